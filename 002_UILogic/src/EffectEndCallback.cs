@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the EffectData of the effect that finished.
+/// </summary>
+public delegate void EffectEndCallback(EffectData data);

@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Receives the resulting Unity object.
+/// </summary>
+public delegate void EndEvent(UnityEngine.Object obj);

@@ -1,0 +1,7 @@
+public interface GetAllTextID
+{
+    /// <summary>
+    /// The implementer returns the text IDs it uses.
+    /// </summary>
+    uint[] GetAllTextID();
+}

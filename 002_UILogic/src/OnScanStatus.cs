@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+using Pathfinding;
+
+/// <summary>
+/// Receives scan progress.
+/// </summary>
+public delegate void OnScanStatus(Progress progress);

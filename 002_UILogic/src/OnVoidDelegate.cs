@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Takes no arguments and returns nothing.
+/// </summary>
+public delegate void OnVoidDelegate();

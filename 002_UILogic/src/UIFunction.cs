@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// A UI callback with no arguments.
+/// </summary>
+public delegate void UIFunction();
