@@ -1,0 +1,138 @@
+// Stand-in for the Unity engine: Texture and Texture2D; images keep their size and pixels, nothing is drawn.
+using System;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        private Color32[] m_Pixels;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
+        {
+        }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            this.width = width;
+            this.height = height;
+            format = textureFormat;
+            m_Pixels = new Color32[width * height];
+        }
+
+        public TextureFormat format { get; private set; }
+
+        public Color GetPixel(int x, int y)
+        {
+            return m_Pixels[Index(x, y)];
+        }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            m_Pixels[Index(x, y)] = color;
+        }
+
+        public Color32[] GetPixels32()
+        {
+            return (Color32[])m_Pixels.Clone();
+        }
+
+        public void SetPixels32(Color32[] colors)
+        {
+            Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
+        }
+
+        public void Apply()
+        {
+        }
+
+        /// <summary>Reads the size of a PNG or JPEG; the pixels are not decoded (nothing is drawn).</summary>
+        public bool LoadImage(byte[] data)
+        {
+            int w;
+            int h;
+            if (!ImageSize(data, out w, out h))
+            {
+                return false;
+            }
+            width = w;
+            height = h;
+            m_Pixels = new Color32[w * h];
+            return true;
+        }
+
+        private int Index(int x, int y)
+        {
+            x = Mathf.Clamp(x, 0, width - 1);
+            y = Mathf.Clamp(y, 0, height - 1);
+            return y * width + x;
+        }
+
+        private static bool ImageSize(byte[] d, out int w, out int h)
+        {
+            w = 0;
+            h = 0;
+            if (d == null || d.Length < 24)
+            {
+                return false;
+            }
+            if (d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G')
+            {
+                w = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
+                h = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
+                return true;
+            }
+            if (d[0] == 0xFF && d[1] == 0xD8)
+            {
+                int i = 2;
+                while (i + 9 < d.Length)
+                {
+                    if (d[i] != 0xFF)
+                    {
+                        return false;
+                    }
+                    int marker = d[i + 1];
+                    int len = (d[i + 2] << 8) | d[i + 3];
+                    if (marker >= 0xC0 && marker <= 0xC3)
+                    {
+                        h = (d[i + 5] << 8) | d[i + 6];
+                        w = (d[i + 7] << 8) | d[i + 8];
+                        return true;
+                    }
+                    i += 2 + len;
+                }
+            }
+            return false;
+        }
+    }
+
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        ARGB4444 = 2,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5,
+        RGB565 = 7
+    }
+
+    public enum FilterMode
+    {
+        Point,
+        Bilinear,
+        Trilinear
+    }
+
+    public enum TextureWrapMode
+    {
+        Repeat,
+        Clamp
+    }
+}
