@@ -289,6 +289,28 @@ namespace UnityEngine
             get { return rotation * Vector3.up; }
         }
 
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                Matrix4x4 local = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
+                return m_Parent == null ? local : m_Parent.localToWorldMatrix * local;
+            }
+        }
+
+        /// <summary>The inverse of localToWorldMatrix, built from the inverse steps (scale must not be zero).</summary>
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Vector3 s = m_LocalScale;
+                Matrix4x4 inv = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1f / s.x, 1f / s.y, 1f / s.z))
+                    * Matrix4x4.TRS(Vector3.zero, Quaternion.Inverse(m_LocalRotation), Vector3.one)
+                    * Matrix4x4.TRS(-m_LocalPosition, Quaternion.identity, Vector3.one);
+                return m_Parent == null ? inv : inv * m_Parent.worldToLocalMatrix;
+            }
+        }
+
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 w = m_LocalRotation * Vector3.Scale(m_LocalScale, p) + m_LocalPosition;
