@@ -89,7 +89,11 @@ namespace UnityEngine
 
         internal static Object FromFile(string file, Type type)
         {
-            byte[] data = File.ReadAllBytes(file);
+            return FromBytes(file, File.ReadAllBytes(file), type);
+        }
+
+        internal static Object FromBytes(string file, byte[] data, Type type)
+        {
             string ext = Path.GetExtension(file).ToLowerInvariant();
             bool image = ext == ".png" || ext == ".jpg" || ext == ".jpeg";
             if (image && (type == typeof(Object) || typeof(Texture).IsAssignableFrom(type) || type == typeof(Sprite)))
