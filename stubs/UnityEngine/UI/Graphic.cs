@@ -48,6 +48,15 @@ namespace UnityEngine.UI
             get { return transform as RectTransform; }
         }
 
+        /// <summary>
+        /// Where the engine fills the element's mesh when it rebuilds it. Nothing is drawn here, so
+        /// nothing rebuilds; a plain graphic leaves the helper empty.
+        /// </summary>
+        protected virtual void OnPopulateMesh(VertexHelper vh)
+        {
+            vh.Clear();
+        }
+
         protected override void OnEnable()
         {
             base.OnEnable();

@@ -5,10 +5,19 @@ namespace UnityEngine.UI
     {
         private Texture mTexture;
 
+        private Rect mUVRect = new Rect(0f, 0f, 1f, 1f);
+
         public Texture texture
         {
             get { return mTexture; }
             set { mTexture = value; }
+        }
+
+        /// <summary>The part of the texture shown, in 0..1 texture coordinates.</summary>
+        public Rect uvRect
+        {
+            get { return mUVRect; }
+            set { mUVRect = value; }
         }
     }
 }
