@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Games.AreaBoss;
-using Games.Items;
-using Games.Leaderboard;
-using Games.Scene;
 using UnityEngine;
 using UnityEngine.UI;
-using Logic;
 
 /// <summary>
 /// 在畫面上展示可以讀取到的世界王列表

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Framework;
-using Logic;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using Framework;
-using Logic;
 
-using Pathfinding.Ionic.Zip;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

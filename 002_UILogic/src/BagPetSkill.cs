@@ -1,4 +1,3 @@
-using Table;
 using UnityEngine.UI;
 using System.Linq;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Google.Protobuf.Collections;
 using Proto;
 using System.Collections.Generic;
 public class BufSys : Singleton<BufSys>

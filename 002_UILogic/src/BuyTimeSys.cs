@@ -1,5 +1,4 @@
 using Framework;
-using Google.Protobuf.Collections;
 using Proto;
 using UnityEngine;
 /// <summary>

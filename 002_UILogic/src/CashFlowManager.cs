@@ -1,7 +1,6 @@
 #define Global
 
 using System.Diagnostics;
-using SimpleFramework.Event;
 
 // 결제 관리자
 public class CashFlowManager : Singleton<CashFlowManager>

@@ -1,4 +1,3 @@
-using Torbedex.Util;
 
 public class FloorStateMachine : FSM<EFloorState>
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 
 using UnityEngine;
-using SimpleFramework.Event;
 using System;
 
 /// <summary>

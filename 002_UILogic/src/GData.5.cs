@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using CustomEventHandle;
-using Manager;
 using System.Linq;
 
 /// <summary>

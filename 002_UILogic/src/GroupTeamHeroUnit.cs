@@ -1,4 +1,3 @@
-using SGameSDK;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using com.net.interfaces;
 using System.Collections.Generic;
 
 #region Main Api

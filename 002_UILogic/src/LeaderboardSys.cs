@@ -4,7 +4,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 using DG.Tweening;
-using NaCl;
 
 /// <summary>
 /// Singleton that owns the leaderboard title tree (folding root and sub rows), the current board,

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RedBlackWallet;
 using UnityEngine;
 
 public class LoadingSys : Singleton<LoadingSys>

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using RedBlackWallet;
 using System.Linq;
 
 public class LoginManager : Singleton<LoginManager>

@@ -1,5 +1,3 @@
-using ArkCrossEngine;
-using GameClient;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

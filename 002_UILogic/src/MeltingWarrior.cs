@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
-using FlatBuffers;
 using Framework;
-using PROTOCOL.Other;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using GameSDK_QUARIZO.UI;
 using Newtonsoft.Json;
 using GameSDK_QUARIZO;
-using GameSDK_QUARIZO_MyCard;
 
 public class GetAuthCodeResult
 {

@@ -1,5 +1,4 @@
 using GameSDK_QUARIZO;
-using GameSDK_QUARIZO_MyCard;
 using UnityEngine;
 
 public class MyCardCashFlow : MyCardBase

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using Data;
 
 /// <summary>
 /// Tracks stamina ("power") and how many purchases are left today, and refills both from server

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Data;
 
 /// <summary>
 /// Tavern state: heroes returned by the server, gifts from the bag that each hero wants, and the

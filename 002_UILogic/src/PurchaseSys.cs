@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Module.Log;
-using Package;
 using System;
 using System.Linq;
-using Pathfinding.Util;
 using System.Diagnostics;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Torbedex.Util;
 
 /// <summary>
 /// Stays silent until Reset supplies a role; the camera callbacks return early while role is null.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ARPG.Common;
 
 public class UI044_MissionDiary : BaseUGUI, IWatcher<MissionNotifyUIChange>
 {

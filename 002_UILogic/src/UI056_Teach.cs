@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameSDK;
 using System;
 using System.Collections;
 using System.Text.RegularExpressions;

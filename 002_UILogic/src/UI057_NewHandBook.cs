@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameSDK;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using NOTIFY;
 
 /// <summary>
 /// Collection screen; it is refreshed on VIP level and player fix notifications while shown.

@@ -1,4 +1,3 @@
-using Cross;
 using DG.Tweening;
 using System;
 using System.Collections;

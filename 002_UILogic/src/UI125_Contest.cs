@@ -1,8 +1,5 @@
-using ExitGames.Client.Photon;
 using System;
 using System.Collections;
-using UI.Contest;
-using UI.Trial;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

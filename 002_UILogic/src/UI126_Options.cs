@@ -1,5 +1,4 @@
 using System;
-using UI.Options;
 using UnityEngine;
 using UnityEngine.UI;
 

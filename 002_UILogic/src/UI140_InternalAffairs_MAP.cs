@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DataTable;
 
 /// <summary>
 /// Territory map screen. It builds one button per fortress plot, plus one unlock-condition label

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using SG;
 
 /// <summary>
 /// 內政-摸烏鴉介面

@@ -1,4 +1,3 @@
-using ArabicSupport;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

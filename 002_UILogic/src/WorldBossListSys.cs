@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Protocol;
-using GameData;
 using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using Battle;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

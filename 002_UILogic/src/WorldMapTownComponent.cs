@@ -1,4 +1,3 @@
-using Shared;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using GameSDK;
 using UnityEngine;
 
 public class login : MonoBehaviour

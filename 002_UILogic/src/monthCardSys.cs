@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PROTOCOL;
-using PROTOCOL.Other;
 using UnityEngine;
 using UnityEngine.Events;
 
