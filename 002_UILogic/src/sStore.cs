@@ -1,0 +1,30 @@
+/// <summary>
+/// Design-table record; StructReader.ReadsStore fills the fields in this order and width.
+/// </summary>
+[System.Serializable]
+public struct sStore
+{
+    public ushort ID;
+    public byte StoreNum;
+    public ushort Kind;
+    public byte Sort;
+    public byte Open;
+    public ushort ItemID;
+    public byte Num;
+    public ushort PriceKind;
+    public int Pricing;
+    public int Discount;
+    public byte Bonus;
+    public byte IconNum;
+    public byte LimitKind;
+    public ushort LimitSign;
+    public ushort LimitStep;
+    public byte BuyKind;
+    public ushort BuySign;
+    public byte BuyStep;
+    public uint Explain;
+    public byte TimeKind;
+    [ArrayLength(2)]
+    public sStoreTime[] TimeData;
+    public ushort CheckPlayerLv;
+}
