@@ -2,7 +2,7 @@
 /// Design-table record; StructReader.ReadsCelebrationType fills the fields in this order and width.
 /// </summary>
 [System.Serializable]
-public struct sCelebrationType
+public struct sCelebrationType : GetAllTextID
 {
     public byte ID;
     public byte IsOpen;
@@ -21,4 +21,9 @@ public struct sCelebrationType
     public sCelMask[] CelMask;
     [ArrayLength(5)]
     public sCelButton[] CelButton;
+
+    public uint[] GetAllTextID()
+    {
+        return new uint[] { Name };
+    }
 }

@@ -2,7 +2,7 @@
 /// Design-table record; StructReader.ReadsChapterBase fills the fields in this order and width.
 /// </summary>
 [System.Serializable]
-public struct sChapterBase
+public struct sChapterBase : GetAllTextID
 {
     public uint ID;
     public byte Rank;
@@ -10,4 +10,9 @@ public struct sChapterBase
     public byte Stage;
     public uint Name;
     public EChapterBaseDifficult Difficult;
+
+    public uint[] GetAllTextID()
+    {
+        return new uint[] { Name };
+    }
 }

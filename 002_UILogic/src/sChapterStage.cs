@@ -2,7 +2,7 @@
 /// Design-table record; StructReader.ReadsChapterStage fills the fields in this order and width.
 /// </summary>
 [System.Serializable]
-public struct sChapterStage
+public struct sChapterStage : GetAllTextID
 {
     public uint ID;
     public uint StageName;
@@ -24,4 +24,9 @@ public struct sChapterStage
     public ushort ThreeStarFlag;
     public uint ThreeStarName;
     public byte OsVerion;
+
+    public uint[] GetAllTextID()
+    {
+        return new uint[] { StageName, TwoStarName, ThreeStarName };
+    }
 }

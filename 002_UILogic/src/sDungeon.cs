@@ -2,7 +2,7 @@
 /// Design-table record; StructReader.ReadsDungeon fills the fields in this order and width.
 /// </summary>
 [System.Serializable]
-public struct sDungeon
+public struct sDungeon : GetAllTextID
 {
     public uint ID;
     public ushort Dymflag;
@@ -32,4 +32,9 @@ public struct sDungeon
     public ushort ThreeStarFlag;
     public uint ThreeStarName;
     public byte OsVerion;
+
+    public uint[] GetAllTextID()
+    {
+        return new uint[] { Name, Contents, WarriorName, TwoStarName, ThreeStarName };
+    }
 }

@@ -2,7 +2,7 @@
 /// Design-table record; StructReader.ReadsNpcValue fills the fields in this order and width.
 /// </summary>
 [System.Serializable]
-public struct sNpcValue
+public struct sNpcValue : GetAllTextID
 {
     public ushort ID;
     public ushort Prize;
@@ -19,4 +19,12 @@ public struct sNpcValue
     public ushort ComonAtk;
     [ArrayLength(10)]
     public sNpcSkill[] SkillAy;
+
+    /// <summary>
+    /// The record holds no text.
+    /// </summary>
+    public uint[] GetAllTextID()
+    {
+        return null;
+    }
 }

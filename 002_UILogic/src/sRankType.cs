@@ -2,7 +2,7 @@
 /// Design-table record; StructReader.ReadsRankType fills the fields in this order and width.
 /// </summary>
 [System.Serializable]
-public struct sRankType
+public struct sRankType : GetAllTextID
 {
     public ushort ID;
     public byte OfficeType;
@@ -13,4 +13,9 @@ public struct sRankType
     [ArrayLength(4)]
     public sRankItem[] Item;
     public byte Lvlimit;
+
+    public uint[] GetAllTextID()
+    {
+        return new uint[] { StringNum };
+    }
 }

@@ -2,7 +2,7 @@
 /// Design-table record; StructReader.ReadsStore fills the fields in this order and width.
 /// </summary>
 [System.Serializable]
-public struct sStore
+public struct sStore : GetAllTextID
 {
     public ushort ID;
     public byte StoreNum;
@@ -27,4 +27,9 @@ public struct sStore
     [ArrayLength(2)]
     public sStoreTime[] TimeData;
     public ushort CheckPlayerLv;
+
+    public uint[] GetAllTextID()
+    {
+        return new uint[] { Explain };
+    }
 }

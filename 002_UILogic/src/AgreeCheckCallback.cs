@@ -1,0 +1,4 @@
+/// <summary>
+/// Answer of a notice page that asks the player to agree.
+/// </summary>
+public delegate void AgreeCheckCallback(bool agree);

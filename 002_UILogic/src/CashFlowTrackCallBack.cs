@@ -1,0 +1,4 @@
+/// <summary>
+/// Reports a purchase to the tracking side.
+/// </summary>
+public delegate void CashFlowTrackCallBack(sCashFlowTrackInfo info);

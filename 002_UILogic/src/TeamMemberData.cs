@@ -1,0 +1,10 @@
+public class TeamMemberData
+{
+    public ushort Level;
+    public ECampKind Camp;
+    public string HeroName;
+    public uint ID;
+    public int Idx;
+    public int Online;
+    public string SceneName;
+}

@@ -1,0 +1,9 @@
+public struct sBuffInfo
+{
+    public sBuffType Buff;
+    public ushort CD;
+    public byte AtkCID;
+    public byte AtkWID;
+    public ushort Lv;
+    public sTotalInfo Total;
+}

@@ -1,0 +1,5 @@
+public struct sChapterStar
+{
+    public byte Star;
+    public byte StarSum;
+}

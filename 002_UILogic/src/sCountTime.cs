@@ -1,0 +1,4 @@
+public struct sCountTime
+{
+    public System.DateTime countTime;
+}

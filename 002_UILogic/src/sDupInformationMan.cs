@@ -1,0 +1,9 @@
+public struct sDupInformationMan
+{
+    public string Name;
+
+    public void Clean()
+    {
+        Name = string.Empty;
+    }
+}

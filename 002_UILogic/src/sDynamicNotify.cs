@@ -1,0 +1,5 @@
+public struct sDynamicNotify
+{
+    public sDynamicFlag sDyn;
+    public EFlagOperation sOpt;
+}

@@ -1,0 +1,5 @@
+public struct sEquipSpValue
+{
+    public ushort ABreak;
+    public ushort APoint;
+}

@@ -1,0 +1,8 @@
+public struct sExProperty
+{
+    public int INT;
+    public int LED;
+    public int POL;
+    public int SEP;
+    public int STR;
+}

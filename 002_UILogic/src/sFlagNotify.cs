@@ -1,0 +1,5 @@
+public struct sFlagNotify
+{
+    public ushort Flag;
+    public EFlagOperation sOpt;
+}

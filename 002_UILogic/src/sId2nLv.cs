@@ -1,0 +1,5 @@
+public struct sId2nLv
+{
+    public ushort Id;
+    public ushort Lv;
+}

@@ -1,0 +1,5 @@
+public struct sLeaderMan
+{
+    public LeaderboardSys.ELeaderPlayerKind Kind;
+    public sLeaderPlayer Player;
+}

@@ -1,0 +1,30 @@
+public struct sLoginType
+{
+    public sLv1nExp4 Vip;
+    public string Account;
+    public uint ActivityCoin;
+    public byte Arms;
+    public uint Bonus;
+    public System.DateTime BornTime;
+    public uint CampValue;
+    public uint ExpPool;
+    public string FBBindId;
+    public uint FakeMoney;
+    public uint GoldMoney;
+    public uint GrowItemValue;
+    public ushort GuildID;
+    public byte GuildKind;
+    public uint GuildMoney;
+    public uint GuildWarValue;
+    public uint HonorCoin;
+    public ushort KillNum;
+    public uint ManID;
+    public uint Money;
+    public string Name;
+    public uint PKCoin;
+    public uint Reputation;
+    public byte Sex;
+    public uint SkillPoint;
+    public uint SoulStone;
+    public byte TotalCashAdd;
+}

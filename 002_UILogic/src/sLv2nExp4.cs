@@ -1,0 +1,5 @@
+public struct sLv2nExp4
+{
+    public ushort Lv;
+    public uint Exp;
+}

@@ -1,0 +1,5 @@
+public struct sModelEffect
+{
+    public EModelBone Bone;
+    public ushort ID;
+}

@@ -1,0 +1,6 @@
+public struct sNotice
+{
+    public byte Kind;
+    public string MSG;
+    public bool QuickLogin;
+}

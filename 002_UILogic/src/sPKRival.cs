@@ -1,0 +1,9 @@
+public struct sPKRival
+{
+    public byte EvoLv;
+    public uint Fight;
+    public int Idx;
+    public ushort Level;
+    public string Name;
+    public ushort WarriorID;
+}

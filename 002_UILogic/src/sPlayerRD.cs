@@ -1,0 +1,6 @@
+public struct sPlayerRD
+{
+    public byte rdIndex;
+    public byte rdPage;
+    public byte rdRange;
+}

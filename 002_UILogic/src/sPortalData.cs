@@ -1,0 +1,6 @@
+public struct sPortalData
+{
+    public bool isSelectMove;
+    public ushort portalIndex;
+    public uint prize;
+}

@@ -1,0 +1,6 @@
+public struct sRobLogInfo
+{
+    public string PlayerName;
+    public int FIdx;
+    public int FLIdx;
+}

@@ -1,0 +1,5 @@
+public struct sSimpleWarrior
+{
+    public ushort ID;
+    public byte Rank;
+}

@@ -1,0 +1,5 @@
+public struct sUIEvent
+{
+    public EUIAct Action;
+    public int UID;
+}

@@ -1,0 +1,7 @@
+public struct sWarriorSupportBox
+{
+    public byte ID;
+    public int Lv;
+    public int Rank;
+    public byte WarIdx;
+}
