@@ -105,7 +105,6 @@ public class UI046_Talk : BaseUGUI
         if (mTalk.Speak == null || mLine >= mTalk.Speak.Length || mTalk.Speak[mLine].Speaker == ESpeaker.Null)
         {
             MonoSingleton<UGUIManager>.Inst.CloseUI(46, true);
-            Singleton<NotifyManager>.Inst.Notify(new TalkDataNotify(ETalkingDataNotify.None, mTalk.ID.ToString()));
             return;
         }
         sSpeak speak = mTalk.Speak[mLine++];
