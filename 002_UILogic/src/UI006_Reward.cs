@@ -19,6 +19,7 @@ public class UI006_Reward : BaseUGUI
     private Button mCloseBtn;
 
     private ushort mEffectID;
+    private string mDefaultHint;
 
     public override string ResName
     {
@@ -38,6 +39,7 @@ public class UI006_Reward : BaseUGUI
     protected override void OnLoadComplete()
     {
         mRewardScrollSys.Init();
+        mDefaultHint = mCloseHint.text;
     }
 
     protected override void InitBtnFunc()
@@ -53,8 +55,9 @@ public class UI006_Reward : BaseUGUI
             Singleton<RewardSys>.Inst.DynamicShowList.Clear();
             return;
         }
+        // The default hint is the prefab's own text.
         mCloseHint.text = Singleton<RewardSys>.Inst.CloseHintKind == RewardSys.eCloseHintKind.Custom ?
-            Singleton<RewardSys>.Inst.ContentHint : GText.Get(20011);
+            Singleton<RewardSys>.Inst.ContentHint : mDefaultHint;
 
         // Five rewards a row, as RewardUnit lays them out.
         int rows = (Singleton<RewardSys>.Inst.GetRewardCount() + 4) / 5;
