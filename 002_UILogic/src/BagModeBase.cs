@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Bag;
+using static Bag;
 
 /*
  *  合成用的背包
@@ -161,7 +161,7 @@ public class BagCompound : IBagUI
         mStandBy = true;
     }
 
-    public void UpdateUnit(int count, ref ItemIconManager.sItemIcon[] itemUnit)
+    public void UpdateUnit(int count, ref sItemIcon[] itemUnit)
     {
         for (int i = 0; i < itemUnit.Length; ++i)
         {
@@ -313,7 +313,7 @@ public class BagStore : IBagUI
         mStandBy = true;
     }
 
-    public void UpdateUnit(int count, ref ItemIconManager.sItemIcon[] itemUnit)
+    public void UpdateUnit(int count, ref sItemIcon[] itemUnit)
     {
         for (int i = 0; i < itemUnit.Length; ++i)
         {
@@ -662,7 +662,7 @@ public class BagWearEquite : IBagUI
         mStandBy = true;
     }
 
-    public void UpdateUnit(int count, ref ItemIconManager.sItemIcon[] itemUnit)
+    public void UpdateUnit(int count, ref sItemIcon[] itemUnit)
     {
         for (int i = 0; i < itemUnit.Length; ++i)
         {

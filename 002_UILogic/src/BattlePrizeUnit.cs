@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using RewardSys;
+using static RewardSys;
 
 public class BattlePrizeUnit : UIBehaviour, IUnitSetup
 {

@@ -2,6 +2,7 @@ using GameSDK;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using _UILogic;
 using UnityEngine;
 using UnityEngine.UI;
 using TNetSdk;

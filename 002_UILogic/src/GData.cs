@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using Newtonsoft.Json;
-using RMS;
+using static RMS;
 using UnityEngine;
 
 using CItem = CItemDetails.eCelebrationType;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using DragUnitG01 = UIStoreDragScrollView.DragUnitG01;
 using static StoreSys;
 
 /// <summary>

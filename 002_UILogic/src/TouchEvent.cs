@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void OnClickEvent(Button aBtn);
 public class TouchEvent
 {
     public OnClickEvent OnClick = null;
@@ -45,13 +44,10 @@ public class TouchEvent
     }
 }
 
-public delegate void OnClickEvent2(GameObject obj);
 public class TouchEvent2 : TouchEvent
 {
     public OnClickEvent2 OnObjClick = null;
-    public delegate void OnClickEvent3(GameObject obj , int tagIndex );
     public OnClickEvent3 OnObjTagIndexClick = null;
-    public delegate void OnClickEvent4(GameObject obj, int tagIndex, EditType type);
     public OnClickEvent4 OnEditCharacterClick = null;
     private int m_iTagIndex = -1;
 

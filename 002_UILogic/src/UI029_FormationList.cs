@@ -1,3 +1,4 @@
+using _UILogic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
