@@ -22,7 +22,7 @@ public class BagCompound : IBagUI
     //---點選到的背包索引
     private ushort mBagIdx;
 
-    private UI071_Bag.sMainInfo mMainInfo = Bag.BagSys.Inst.BagUI.mMainInfo;
+    private UI071_Bag.sMainInfo mMainInfo = BagSys.Inst.BagUI.mMainInfo;
 
     private int mNowSelect = -1;
 
@@ -375,7 +375,7 @@ public class BagWearEquite : IBagUI
     //---點選到的背包索引
     private ushort mBagIdx;
 
-    private UI071_Bag.sMainInfo mMainInfo = Bag.BagSys.Inst.BagUI.mMainInfo;
+    private UI071_Bag.sMainInfo mMainInfo = BagSys.Inst.BagUI.mMainInfo;
 
     private int mNowSelect = -1;
 
@@ -448,7 +448,7 @@ public class BagWearEquite : IBagUI
         });
 
         // +2 檢查訓練所等級狀態
-        sSaveMan warrior = Singleton<GPlayerData>.Inst.GetWarrior(Bag.BagSys.Inst.WarriorIdx);
+        sSaveMan warrior = Singleton<GPlayerData>.Inst.GetWarrior(BagSys.Inst.WarriorIdx);
         // This level check only greys and disables the wear button. UseLeftBtn checks the level
         // again, because the listener is still attached.
         if (warrior.Level.Lv < infoData.LimitLv)
@@ -504,7 +504,7 @@ public class BagWearEquite : IBagUI
     {
         // The text reads "take off" when this item is the one currently worn, and "wear" for any
         // other item.
-        if (Bag.BagSys.Inst.NowWearEquipRealIdx != infoData.RealIdx)
+        if (BagSys.Inst.NowWearEquipRealIdx != infoData.RealIdx)
         {
             return 20127; // 穿戴
         }
@@ -563,13 +563,13 @@ public class BagWearEquite : IBagUI
         }
 
         // 檢查訓練所等級狀態
-        sSaveMan warrior = Singleton<GPlayerData>.Inst.GetWarrior(Bag.BagSys.Inst.WarriorIdx);
+        sSaveMan warrior = Singleton<GPlayerData>.Inst.GetWarrior(BagSys.Inst.WarriorIdx);
         if (warrior.Level.Lv < infoData.LimitLv)
         {
             return;
         }
 
-        Bag.BagSys.Inst.ProcessWearEquip(infoData);
+        BagSys.Inst.ProcessWearEquip(infoData);
         CloseUI();
 
     }
@@ -613,8 +613,8 @@ public class BagWearEquite : IBagUI
 
     public void ItemUpDate()
     {
-        BagSys.Inst.ItemDataList = ItemSys.Inst.GetWarriorItemResult(Bag.BagSys.Inst.GetLimitWeapon(), Bag.BagSys.Inst.GetRealEquipKind(),
-            Bag.BagSys.Inst.NowWearEquipRealIdx, Bag.BagSys.Inst.GetNowWarriorLv());
+        BagSys.Inst.ItemDataList = ItemSys.Inst.GetWarriorItemResult(BagSys.Inst.GetLimitWeapon(), BagSys.Inst.GetRealEquipKind(),
+            BagSys.Inst.NowWearEquipRealIdx, BagSys.Inst.GetNowWarriorLv());
     }
 
     public void CloseUI()

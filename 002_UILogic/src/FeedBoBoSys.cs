@@ -9,7 +9,7 @@ using Random = UnityEngine.Random;
 public class FeedBoBoSys : Singleton<FeedBoBoSys>
 {
     /// <summary>活動資料</summary>
-    private sActData Data = null;
+    private sActData Data = new sActData();
     /// <summary>領獎狀態</summary>
     private byte Reward;
     /// <summary>是否需要顯示UI</summary>

@@ -862,7 +862,7 @@ public class FormationSys : Singleton<FormationSys>
 			break;
 		}
 		mChangeFormationKind = 0;
-		if( mFormationUI.mUIState == UI013_Formation.UIState.Normal || mFormationUI.mUIState == UI013_Formation.UIState.Support )
+		if( mFormationUI.mUIState == UI013_Formation.UIState.Formation || mFormationUI.mUIState == UI013_Formation.UIState.Support )
 		{
 			FormationChangeShow();
 		}
@@ -1039,9 +1039,9 @@ public class FormationSys : Singleton<FormationSys>
 			}
 			for( int i = 0; i < GConst.Num_BattleFormation; i++ )
 			{
-				// The Normal state reads the local team copy. Every other state reads the party
+				// The Formation state reads the local team copy. Every other state reads the party
 				// layout, where WarID 0 marks an empty slot.
-				if( FormationUI.mUIState == UI013_Formation.UIState.Normal )
+				if( FormationUI.mUIState == UI013_Formation.UIState.Formation )
 				{
 					if( mFormation[mTeam].batMan[i].WIdx != byte.MaxValue )
 					{
@@ -1088,7 +1088,7 @@ public class FormationSys : Singleton<FormationSys>
 	public bool SendFormation()
 	{
 		bool IsSend = false;
-		if( mFormationUI != null && mFormationUI.mUIState != UI013_Formation.UIState.Normal )
+		if( mFormationUI != null && mFormationUI.mUIState != UI013_Formation.UIState.Formation )
 		{
 			return false;
 		}

@@ -577,7 +577,7 @@ public static class GFunction
     /// <param name="moveMentID">參考活動表 </param>
     /// <param name="parameter"></param>
     /// <param name="endCallBack"></param>
-    public static void ClickUINavigate(InstructionType moveMent, ushort moveMentID, byte parameter, Action<byte> endCallBack = null)
+    public static void ClickUINavigate(InstructionType moveMent, ushort moveMentID, byte parameter = byte.MaxValue, Action<byte> endCallBack = null)
     {
         switch (moveMent)
         {

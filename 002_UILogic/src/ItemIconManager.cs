@@ -919,7 +919,7 @@ public static class ItemIconManager
     /// <param name="starLv"></param>
     public static void SetStarLv(ItemInfo info, ref Image starLv)
     {
-        sItemType itemType = null;
+        sItemType itemType = new sItemType();
         if (!Singleton<GData>.Inst.TryGetItemType(info.ID, out itemType))
         {
             starLv.gameObject.SetActive(false);

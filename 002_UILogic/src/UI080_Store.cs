@@ -394,9 +394,9 @@ public class UI080_Store : BaseUGUI
     }
     public void SetTopType01Dot(int Idx, bool Flag)
     {
-        GameObject obj;
+        GameObject obj = null;
         // An out-of-range index is logged and ignored instead of throwing.
-        if (!GUtil.CheckIndex(mMainpageDot, Idx, out obj))
+        if (!GUtil.CheckIndex(mMainpageDot, Idx, ref obj))
         {
             D.error("SetTopType01Dot Out Of Ragne");
             return;
@@ -728,8 +728,8 @@ public class UI080_Store : BaseUGUI
     /// </summary>
     public void SetPageHint(int Idx, bool Flag)
     {
-        GameObject obj;
-        if (!GUtil.CheckIndex(mPageDot, Idx, out obj))
+        GameObject obj = null;
+        if (!GUtil.CheckIndex(mPageDot, Idx, ref obj))
         {
             D.error("SetPageHint Out of Range");
             return;
