@@ -143,7 +143,7 @@ public class LegionStore : IStore, IStoreSecondaryPage, IStoreDragUnitG01
                 // CheckStock drives both the sold-out label and the mask together.
                 Unit[i].SoldOut.gameObject.SetActive(Singleton<StoreSys>.Inst.CheckStock(mStoreData));
                 Unit[i].Mask.SetActive(Singleton<StoreSys>.Inst.CheckStock(mStoreData));
-                ItemIconManager.ProcessNormal(ref Unit[i].ItemIcon, mStoreData.ItemID, GUtil.ToUInt(mStoreData.Num));
+                ItemIconManager.ProcessNormal(ref Unit[i].ItemIcon, mStoreData.ItemID, GUtil.ToUint(mStoreData.Num));
 
                 if (mStoreData.Explain == 0)//mStoreData.Explain這是部分商品的介紹，例如斬妖除魔
                 {
