@@ -902,7 +902,7 @@ public class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
         // to. Ties for equipment count are then rechecked, and the warrior's derived stats are
         // recounted.
         sItemType it = Singleton<GData>.Inst.GetItemType(GetBagItem(bagIdx).ID);
-        byte val = GFunction.TransEquipIdx((int)it.Kind);
+        byte val = GFunction.TransEquipIdx((byte)it.Kind);
         ManTempAy[manIdx].ItemAy[val] = bagIdx;
         CheckTies(manIdx , (int)sTiesPairKindEnum.FIT_EQIP_NUM);
         CheckTies(manIdx , (int)sTiesPairKindEnum.SUC_TIES_NUMBER);
@@ -1571,7 +1571,7 @@ public class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
                 if (useIdx == BagAy[i].UseIdx)
                 {
                     sItemType tt = Singleton<GData>.Inst.GetItemType(BagAy[i].ID);
-                    byte val = GFunction.TransEquipIdx((int)tt.Kind);
+                    byte val = GFunction.TransEquipIdx((byte)tt.Kind);
 
                     if (val == 6)
                     {
@@ -1688,7 +1688,7 @@ public class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
         for (int i = 0; i < BagAy.Length; i++){
             if (BagAy[i].UseIdx == manIdx){
                 aInfo = GFunction.GetBagItemInfoData((ushort)i);
-                Singleton<BagSys>.Inst.ReomveEquip(aInfo.RealIdx, manIdx, GFunction.TransEquipIdx((int)aInfo.Kind), aInfo);
+                Singleton<BagSys>.Inst.ReomveEquip(aInfo.RealIdx, manIdx, GFunction.TransEquipIdx((byte)aInfo.Kind), aInfo);
             }
         }
     }

@@ -78,7 +78,7 @@ public class GUIViewCreater {
     /// Reuses an existing component of type T if there is one, otherwise adds it, and always calls
     /// Init afterwards.
     /// </summary>
-    public static T Create<T>(GameObject baseObject, string[] componentNames) where T: InitializeGUIView, new() {
+    public static T Create<T>(GameObject baseObject, string[] componentNames = null) where T: InitializeGUIView, new() {
         T script = baseObject.GetComponent<T>();
 
         if (script == null) {

@@ -102,7 +102,7 @@ public class GameAskSys : Singleton<GameAskSys>
                     }
                     else
                     {
-                        text = string.Format(text, this.mName, GFunction.GetSceneName((int)this.mValue1));
+                        text = string.Format(text, this.mName, GFunction.GetSceneName(this.mValue1));
                     }
                     break;
                 }

@@ -65,7 +65,7 @@ public static class PetIconManager
     /// <summary>
     /// A null info falls back to the empty-slot look, so callers may pass a missing pet.
     /// </summary>
-    public static void ProcessNormal(ref sPetIcon icon, PetInfo info, bool isSelect, bool isUsed = false)
+    public static void ProcessNormal(ref sPetIcon icon, PetInfo info, bool isSelect = false, bool isUsed = false)
     {
         if (info == null)
         {

@@ -145,7 +145,7 @@ public class UI025_WarriorPractice : BaseUGUI
         for (byte i = 0; i < 5; i++)
         {
             temp2 = CkeckString(nowValue[i], maxValue[i]);
-            LeftValue[i].text = string.Format(GText.Get(21034 + i),temp2[0], temp2[1]);
+            LeftValue[i].text = string.Format(GText.Get((uint)(21034 + i)),temp2[0], temp2[1]);
         }
         LeftWarStar.sprite = GFunction.GetRankStarIcon(man.Rank);
         LeftWarName.text = GFunction.GetWarName(man.ID);

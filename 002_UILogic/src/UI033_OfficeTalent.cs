@@ -96,7 +96,7 @@ public class UI033_OfficeTalent : BaseUGUI
 				if (i == tt.OfficeType && tt.PageName != 0)
 				{
 					PgaeButton[i].gameObject.SetActive(true);
-					BtnName[i].text = GText.Get(tt.PageName);
+					BtnName[i].text = GText.Get((uint)tt.PageName);
 					break;
 				}
 			}

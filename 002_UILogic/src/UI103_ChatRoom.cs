@@ -1179,7 +1179,7 @@ public class UI103_ChatRoom : BaseUGUI
 		{
 			channel = 1;
 		}
-		this.lblCurChannelTxt.text = GFunction.GetChannelName((int)channel);
+		this.lblCurChannelTxt.text = GFunction.GetChannelName(channel);
 		this.lblCurChannelTxt.color = GColor.GetColorChannel((int)channel);
 		this.SetChannealRedHint(this.curChannael);
 		this.SetSoundMode(ChatRoomSys.curAudioStatus);

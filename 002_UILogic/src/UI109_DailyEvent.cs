@@ -82,9 +82,9 @@ public class UI109_DailyEvent : BaseUGUI
         // The price and buy button are offered only when the VIP level is high enough and the
         // chest is still closed. Otherwise the box only shows the threshold text.
         if (Singleton<GPlayerData>.Inst.VipLv >= Target.VIPLevel && !Target.isOpen)
-            Singleton<RewardBoxSys>.Inst.OpenRewardBox(GText.Get(110027 + Target.ID), string.Format(GText.Get(110095), Target.ActiveLimit), string.Format(GText.Get(21287), Target.Price), OpenBox);
+            Singleton<RewardBoxSys>.Inst.OpenRewardBox(GText.Get((uint)(110027 + Target.ID)), string.Format(GText.Get(110095), Target.ActiveLimit), string.Format(GText.Get(21287), Target.Price), OpenBox);
         else
-            Singleton<RewardBoxSys>.Inst.OpenRewardBox(GText.Get(110027 + Target.ID), string.Format(GText.Get(110095), Target.ActiveLimit), GText.Get(110096));
+            Singleton<RewardBoxSys>.Inst.OpenRewardBox(GText.Get((uint)(110027 + Target.ID)), string.Format(GText.Get(110095), Target.ActiveLimit), GText.Get(110096));
     }
 
     /// <summary>
@@ -181,7 +181,7 @@ public class UI109_DailyEvent : BaseUGUI
         if (null == Target)
             return;
 
-        Singleton<GMessage>.Inst.ShowPromptMessageBox(GText.Get(110027 + Target.ID), GText.Get(110040), string.Empty,
+        Singleton<GMessage>.Inst.ShowPromptMessageBox(GText.Get((uint)(110027 + Target.ID)), GText.Get(110040), string.Empty,
             null, Target.Price.ToString(), string.Empty, null, 0, null, 0, GText.Get(110094), new OnClickEvent3(ClickBuy), 0, GText.Get(110093));
     }
 
