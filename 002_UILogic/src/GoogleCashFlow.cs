@@ -403,7 +403,7 @@ public class GoogleCashFlow : CashFlowBase, ICashFlowPlatformVerify
         this.DebugLog("[googleIAB] CashFlowVerifyCallback: Name: " + EnumUtil.GetName(state) + ", Code:" + (byte)state);
         switch (state)
         {
-            case eCashFlowServerVerifyState.VerifySuccess_0:
+            case eCashFlowServerVerifyState.Success_0:
                 Singleton<GMessage>.Inst.ShowMessage(EMessageType.SimpleText, GText.Get(28045u));
                 CallbackBuySuccess(orderId);
                 break;

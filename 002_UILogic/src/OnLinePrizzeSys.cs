@@ -399,7 +399,7 @@ public class OnLinePrizzeSys : Singleton<OnLinePrizzeSys>, IWatcher<sFixPlayerNo
 
                 bool hasDraw = GUtil.GetFlag(drawState, i + 1);
 
-                tempData.BoardState = hasDraw ? OnLineRewardData.RewardBoardState.AlreadyDraw : OnLineRewardData.RewardBoardState.Expired;
+                tempData.BoardState = hasDraw ? OnLineRewardData.RewardBoardState.GetReward : OnLineRewardData.RewardBoardState.GetNon;
 
                 if (hasDraw)
                 {
@@ -411,12 +411,12 @@ public class OnLinePrizzeSys : Singleton<OnLinePrizzeSys>, IWatcher<sFixPlayerNo
                 // 判斷剩餘時間是否為零
                 if (tempData.LastTime == 0)
                 {
-                    tempData.BoardState = OnLineRewardData.RewardBoardState.CanDraw;
+                    tempData.BoardState = OnLineRewardData.RewardBoardState.CanGet;
                     HasCanDrawCard = true;
                 }
                 else
                 {
-                    tempData.BoardState = OnLineRewardData.RewardBoardState.NoDraw;
+                    tempData.BoardState = OnLineRewardData.RewardBoardState.WaitCountDown;
 
                     if (hasShowCountDown)
                     {
@@ -565,7 +565,7 @@ public class OnLinePrizzeSys : Singleton<OnLinePrizzeSys>, IWatcher<sFixPlayerNo
     {
         for (int i = 0; i < RewardBoardData.Length; ++i)
         {
-            if (RewardBoardData[i] == null || RewardBoardData[i].BoardState != OnLineRewardData.RewardBoardState.NoDraw)
+            if (RewardBoardData[i] == null || RewardBoardData[i].BoardState != OnLineRewardData.RewardBoardState.WaitCountDown)
             {
                 continue;
             }
