@@ -3,6 +3,11 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
+    /// <summary>
+    /// Sets the scale factor of the root canvas beside it, when enabled and each frame, from the
+    /// screen size and these settings.
+    /// </summary>
+    [RequireComponent(typeof(Canvas))]
     public class CanvasScaler : UIBehaviour
     {
         public enum ScaleMode
@@ -64,7 +69,32 @@ namespace UnityEngine.UI
         /// Canvas units to screen pixels. With the screen size, weighs the width and height ratios
         /// on a log scale by matchWidthOrHeight (or takes the smaller/larger ratio).
         /// </summary>
-        internal float ScaleFactor()
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            Handle();
+        }
+
+        private void Update()
+        {
+            Handle();
+        }
+
+        private void Handle()
+        {
+            Canvas canvas = GetComponent<Canvas>();
+            if (canvas == null || !canvas.isRootCanvas || canvas.renderMode == RenderMode.WorldSpace)
+            {
+                return;
+            }
+            float scale = ScaleFactor();
+            if (canvas.scaleFactor != scale)
+            {
+                canvas.scaleFactor = scale;
+            }
+        }
+
+        private float ScaleFactor()
         {
             if (mUiScaleMode != ScaleMode.ScaleWithScreenSize)
             {

@@ -5,10 +5,11 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     /// <summary>
-    /// Sits on a canvas root whose rect is centred on the screen, as the engine places a screen-space
-    /// canvas, scaled by the CanvasScaler beside it. A graphic is hit when it is enabled, a raycast
-    /// target, under the canvas, and its rect holds the point.
+    /// Sits on a screen-space canvas, whose rect is the screen divided by the canvas's scale
+    /// factor, centred. A graphic is hit when it is enabled, a raycast target, under the canvas,
+    /// and its rect holds the point.
     /// </summary>
+    [RequireComponent(typeof(Canvas))]
     public class GraphicRaycaster : UIBehaviour
     {
         private static readonly List<GraphicRaycaster> mRaycasters = new List<GraphicRaycaster>();
@@ -53,8 +54,12 @@ namespace UnityEngine.UI
 
         private void Raycast(Vector2 screenPoint, List<Graphic> hits)
         {
-            CanvasScaler scaler = GetComponent<CanvasScaler>();
-            float scale = scaler != null ? scaler.ScaleFactor() : 1f;
+            Canvas canvas = GetComponent<Canvas>();
+            if (canvas == null || canvas.renderMode == RenderMode.WorldSpace)
+            {
+                return;
+            }
+            float scale = canvas.scaleFactor;
             Vector3 point = new Vector3((screenPoint.x - Screen.width * 0.5f) / scale, (screenPoint.y - Screen.height * 0.5f) / scale, 0f);
             foreach (Graphic graphic in Graphic.ActiveGraphics)
             {

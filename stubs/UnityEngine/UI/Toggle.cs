@@ -63,7 +63,7 @@ namespace UnityEngine.UI
                 return;
             }
             mIsOn = value;
-            if (mGroup != null && IsActive())
+            if (mGroup != null && mGroup.isActiveAndEnabled && IsActive())
             {
                 if (mIsOn || (!mGroup.AnyTogglesOn() && !mGroup.allowSwitchOff))
                 {

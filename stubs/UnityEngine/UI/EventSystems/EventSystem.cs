@@ -48,15 +48,12 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
-        /// Whether the pointer is over a UI object: the objects a raycast at the mouse position hits.
+        /// Whether the mouse pointer is over a UI object. The input module tracks no pointer here
+        /// (Input has no mouse or touch attached), so it is over nothing.
         /// </summary>
         public bool IsPointerOverGameObject()
         {
-            PointerEventData data = new PointerEventData(this);
-            data.position = Input.mousePosition;
-            List<RaycastResult> results = new List<RaycastResult>();
-            RaycastAll(data, results);
-            return results.Count > 0;
+            return false;
         }
 
         /// <summary>
