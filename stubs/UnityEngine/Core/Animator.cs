@@ -11,7 +11,6 @@ namespace UnityEngine
         private float m_StateStart;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public float speed { get; set; } = 1f;
 
         /// <summary>The engine's id for a parameter or state name (CRC-32 of its UTF-8 bytes).</summary>
         public static int StringToHash(string name)
@@ -36,25 +35,6 @@ namespace UnityEngine
         public void SetBool(int id, bool value) { m_Params[id] = value; }
         public void SetTrigger(string name) { m_Params[StringToHash(name)] = true; }
         public void SetTrigger(int id) { m_Params[id] = true; }
-        public void ResetTrigger(string name) { m_Params.Remove(StringToHash(name)); }
-
-        public float GetFloat(string name)
-        {
-            object v;
-            return m_Params.TryGetValue(StringToHash(name), out v) && v is float ? (float)v : 0f;
-        }
-
-        public int GetInteger(string name)
-        {
-            object v;
-            return m_Params.TryGetValue(StringToHash(name), out v) && v is int ? (int)v : 0;
-        }
-
-        public bool GetBool(string name)
-        {
-            object v;
-            return m_Params.TryGetValue(StringToHash(name), out v) && v is bool && (bool)v;
-        }
 
         public void Play(string stateName)
         {
@@ -73,7 +53,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(m_State, (Time.time - m_StateStart) * speed);
+            return new AnimatorStateInfo(m_State, Time.time - m_StateStart);
         }
 
         internal override void OnCloned()
@@ -91,21 +71,6 @@ namespace UnityEngine
         {
             m_Name = name;
             m_Time = time;
-        }
-
-        public int fullPathHash
-        {
-            get { return m_Name; }
-        }
-
-        public float length
-        {
-            get { return 1f; }
-        }
-
-        public float normalizedTime
-        {
-            get { return m_Time / length; }
         }
 
         public bool IsName(string name)

@@ -33,11 +33,6 @@ namespace UnityEngine
             get { return Folder("UNITY_STREAMING_ASSETS_PATH", Path.Combine(dataPath, "StreamingAssets")); }
         }
 
-        public static string temporaryCachePath
-        {
-            get { return Path.Combine(Path.GetTempPath(), "UnityCache"); }
-        }
-
         public static string absoluteURL
         {
             get { return ""; }

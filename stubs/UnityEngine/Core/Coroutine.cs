@@ -13,8 +13,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
-        internal string m_MethodName;
         internal bool m_Done;
         private readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         private object m_Wait;
@@ -24,7 +22,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Root = routine;
             m_Stack.Push(routine);
             EngineLoop.s_Coroutines.Add(this);
         }
@@ -52,10 +49,6 @@ namespace UnityEngine
             {
                 return phase == CoroutinePhase.EndOfFrame;
             }
-            if (w is WaitForFixedUpdate)
-            {
-                return phase == CoroutinePhase.Fixed && Time.frameCount > m_WaitFrame;
-            }
             if (phase != CoroutinePhase.Update || Time.frameCount <= m_WaitFrame)
             {
                 return false;
@@ -63,10 +56,6 @@ namespace UnityEngine
             if (w is WaitForSeconds)
             {
                 return Time.time >= m_ResumeAt;
-            }
-            if (w is WaitForSecondsRealtime)
-            {
-                return Time.realtimeSinceStartup >= m_ResumeAt;
             }
             if (w is Coroutine)
             {
@@ -125,10 +114,6 @@ namespace UnityEngine
                 {
                     m_ResumeAt = Time.time + ((WaitForSeconds)y).m_Seconds;
                 }
-                else if (y is WaitForSecondsRealtime)
-                {
-                    m_ResumeAt = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)y).m_Seconds;
-                }
                 return;
             }
         }
@@ -137,7 +122,6 @@ namespace UnityEngine
     internal enum CoroutinePhase
     {
         Start,
-        Fixed,
         Update,
         EndOfFrame
     }
@@ -152,21 +136,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float m_Seconds;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            m_Seconds = time;
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
 
@@ -229,8 +199,5 @@ namespace UnityEngine
         {
             get { return isDone ? 1f : 0f; }
         }
-
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

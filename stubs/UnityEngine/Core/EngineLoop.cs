@@ -32,7 +32,6 @@ namespace UnityEngine
             Time.Advance(deltaTime);
             RunStarts();
             Send("FixedUpdate");
-            StepCoroutines(CoroutinePhase.Fixed);
             Send("Update");
             RunInvokes();
             StepCoroutines(CoroutinePhase.Update);

@@ -42,11 +42,6 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool Has(object target, string name)
-        {
-            return Find(target.GetType(), name) != null;
-        }
-
         /// <summary>Calls a method by name with no or one argument; false when the object has none.</summary>
         internal static bool Call(object target, string name, object arg)
         {
@@ -69,24 +64,6 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException ?? e);
             }
             return true;
-        }
-
-        internal static object Invoke(object target, string name, object arg)
-        {
-            MethodInfo m = Find(target.GetType(), name);
-            if (m == null)
-            {
-                return null;
-            }
-            try
-            {
-                return m.Invoke(target, m.GetParameters().Length == 0 ? null : new object[] { arg });
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException ?? e);
-                return null;
-            }
         }
 
         internal static void ComponentAdded(Component c)

@@ -20,13 +20,6 @@ namespace UnityEngine
             m_Started = false;
         }
 
-        public bool useGUILayout { get; set; } = true;
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -44,53 +37,11 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = Lifecycle.Invoke(this, methodName, value) as IEnumerator;
-            if (routine == null)
-            {
-                return null;
-            }
-            Coroutine co = StartCoroutine(routine);
-            if (co != null)
-            {
-                co.m_MethodName = methodName;
-            }
-            return co;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in m_Coroutines.ToArray())
-            {
-                if (co.m_Root == routine)
-                {
-                    co.Stop();
-                }
-            }
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null && routine.m_Owner == this)
             {
                 routine.Stop();
-            }
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine co in m_Coroutines.ToArray())
-            {
-                if (co.m_MethodName == methodName)
-                {
-                    co.Stop();
-                }
             }
         }
 
@@ -122,11 +73,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             m_Invokes.RemoveAll(i => i.MethodName == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return m_Invokes.Count > 0;
         }
 
         public bool IsInvoking(string methodName)

@@ -18,19 +18,12 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public bool isGrounded { get; private set; }
 
         /// <summary>Moves by motion; with no physics here nothing blocks it.</summary>
         public CollisionFlags Move(Vector3 motion)
         {
             transform.position += motion;
             return CollisionFlags.None;
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            transform.position += speed * Time.deltaTime;
-            return false;
         }
     }
 

@@ -10,10 +10,8 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
-        public bool isVisible { get { return false; } }
 
         public Material sharedMaterial
         {
@@ -21,16 +19,6 @@ namespace UnityEngine
             set
             {
                 m_Materials = value == null ? new Material[0] : new Material[] { value };
-                m_Instanced = false;
-            }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set
-            {
-                m_Materials = value == null ? new Material[0] : (Material[])value.Clone();
                 m_Instanced = false;
             }
         }
@@ -46,20 +34,6 @@ namespace UnityEngine
             set
             {
                 sharedMaterial = value;
-                m_Instanced = true;
-            }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                Instance();
-                return sharedMaterials;
-            }
-            set
-            {
-                sharedMaterials = value;
                 m_Instanced = true;
             }
         }
@@ -94,7 +68,6 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
         public Transform[] bones { get; set; }
-        public Transform rootBone { get; set; }
         public Bounds localBounds { get; set; }
     }
 
@@ -111,44 +84,12 @@ namespace UnityEngine
 
     public sealed class Mesh : Object
     {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int[] triangles { get; set; } = new int[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Vector4[] tangents { get; set; } = new Vector4[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Vector2[] uv2 { get; set; } = new Vector2[0];
         public int subMeshCount { get; set; } = 1;
         public Color[] colors { get; set; } = new Color[0];
-        public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
-        public Bounds bounds { get; set; }
-
-        public int vertexCount
-        {
-            get { return vertices.Length; }
-        }
-
-        public void Clear()
-        {
-            vertices = new Vector3[0];
-            triangles = new int[0];
-            uv = new Vector2[0];
-            colors = new Color[0];
-        }
-
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0)
-            {
-                bounds = new Bounds();
-                return;
-            }
-            Bounds b = new Bounds(vertices[0], Vector3.zero);
-            foreach (Vector3 v in vertices)
-            {
-                b.Encapsulate(v);
-            }
-            bounds = b;
-        }
     }
 
     [Serializable]

@@ -61,10 +61,6 @@ namespace UnityEngine
             return new AsyncOperation { isDone = true };
         }
 
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
         private static string Normalize(string path)
         {
             return path.Replace('\\', '/').Trim('/');

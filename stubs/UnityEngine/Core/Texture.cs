@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     public class Texture2D : Texture
@@ -31,26 +29,6 @@ namespace UnityEngine
         }
 
         public TextureFormat format { get; private set; }
-
-        public Color GetPixel(int x, int y)
-        {
-            return m_Pixels[Index(x, y)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            m_Pixels[Index(x, y)] = color;
-        }
-
-        public Color32[] GetPixels32()
-        {
-            return (Color32[])m_Pixels.Clone();
-        }
-
-        public void SetPixels32(Color32[] colors)
-        {
-            Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
-        }
 
         public void Apply()
         {
@@ -150,13 +128,6 @@ namespace UnityEngine
             return true;
         }
 
-        private int Index(int x, int y)
-        {
-            x = Mathf.Clamp(x, 0, width - 1);
-            y = Mathf.Clamp(y, 0, height - 1);
-            return y * width + x;
-        }
-
         private static bool ImageSize(byte[] d, out int w, out int h)
         {
             w = 0;
@@ -203,18 +174,5 @@ namespace UnityEngine
         RGBA32 = 4,
         ARGB32 = 5,
         RGB565 = 7
-    }
-
-    public enum FilterMode
-    {
-        Point,
-        Bilinear,
-        Trilinear
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat,
-        Clamp
     }
 }

@@ -9,19 +9,5 @@ namespace UnityEngine
         public Color32 color;
         public Vector2 uv0;
         public Vector2 uv1;
-
-        public static UIVertex simpleVert
-        {
-            get
-            {
-                return new UIVertex
-                {
-                    position = Vector3.zero,
-                    normal = Vector3.back,
-                    tangent = new Vector4(1f, 0f, 0f, -1f),
-                    color = new Color32(255, 255, 255, 255)
-                };
-            }
-        }
     }
 }
