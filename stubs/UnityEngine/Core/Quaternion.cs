@@ -159,6 +159,25 @@ namespace UnityEngine
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
         }
 
+        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+        {
+            float cos = Dot(a, b);
+            if (cos < 0f)
+            {
+                cos = -cos;
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+            }
+            if (cos > 0.9995f)
+            {
+                return LerpUnclamped(a, b, t);
+            }
+            double angle = Math.Acos(cos);
+            double sin = Math.Sin(angle);
+            float wa = (float)(Math.Sin((1 - t) * angle) / sin);
+            float wb = (float)(Math.Sin(t * angle) / sin);
+            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+        }
+
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
         {
             return LerpUnclamped(a, b, Mathf.Clamp01(t));
