@@ -8,9 +8,9 @@ namespace UnityEngine
     {
         private Dictionary<int, object> m_Params = new Dictionary<int, object>();
         private int m_State;
-        private float m_StateStart;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public float speed { get; set; } = 1f;
 
         /// <summary>The engine's id for a parameter or state name (CRC-32 of its UTF-8 bytes).</summary>
         public static int StringToHash(string name)
@@ -44,7 +44,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             m_State = StringToHash(stateName);
-            m_StateStart = Time.time;
         }
 
         public void StopPlayback()
@@ -53,7 +52,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(m_State, Time.time - m_StateStart);
+            return new AnimatorStateInfo(m_State);
         }
 
         internal override void OnCloned()
@@ -65,12 +64,10 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         private readonly int m_Name;
-        private readonly float m_Time;
 
-        internal AnimatorStateInfo(int name, float time)
+        internal AnimatorStateInfo(int name)
         {
             m_Name = name;
-            m_Time = time;
         }
 
         public bool IsName(string name)
