@@ -136,7 +136,7 @@ namespace UnityEngine
             foreach (object attr in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 RequireComponent req = (RequireComponent)attr;
-                foreach (Type need in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type need in new Type[] { req.m_Type0 })
                 {
                     if (need != null && GetComponent(need) == null)
                     {
