@@ -8,6 +8,7 @@ namespace UnityEngine
     {
         private Dictionary<int, object> m_Params = new Dictionary<int, object>();
         private int m_State;
+        private float m_StateLength;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
@@ -44,6 +45,17 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             m_State = StringToHash(stateName);
+            m_StateLength = 0f;
+            if (runtimeAnimatorController != null)
+            {
+                foreach (AnimationClip clip in runtimeAnimatorController.animationClips)
+                {
+                    if (clip != null && clip.name == stateName)
+                    {
+                        m_StateLength = clip.length;
+                    }
+                }
+            }
         }
 
         public void StopPlayback()
@@ -52,7 +64,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(m_State);
+            return new AnimatorStateInfo(m_State, m_StateLength);
         }
 
         internal override void OnCloned()
@@ -64,10 +76,18 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         private readonly int m_Name;
+        private readonly float m_Length;
 
-        internal AnimatorStateInfo(int name)
+        internal AnimatorStateInfo(int name, float length)
         {
             m_Name = name;
+            m_Length = length;
+        }
+
+        /// <summary>Seconds of the clip named like the state that Play started (0 when there is none).</summary>
+        public float length
+        {
+            get { return m_Length; }
         }
 
         public bool IsName(string name)
