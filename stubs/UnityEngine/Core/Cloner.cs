@@ -1,4 +1,8 @@
 // Stand-in for the Unity engine: Instantiate's copy of a GameObject hierarchy and its components.
+// As in the engine, a script copy is a new instance (its constructor and field initializers run) that
+// takes the serialized fields of the original (public or [SerializeField], of a type the engine
+// serializes); the engine's own components copy all their state. References to objects inside the
+// copied hierarchy are pointed at the copies; lists, arrays and [Serializable] objects are copied.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +13,7 @@ namespace UnityEngine
     internal static class Cloner
     {
         private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
+        private static readonly Assembly s_Engine = typeof(Object).Assembly;
 
         internal static Object Clone(Object original, Transform parent, bool worldSpace, Pose? pose)
         {
@@ -16,6 +21,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
+            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject srcRoot = original as GameObject;
             if (srcRoot == null && original is Component)
             {
@@ -23,21 +29,16 @@ namespace UnityEngine
             }
             if (srcRoot == null)
             {
-                Object copy = original.CloneShallow();
-                copy.NewIdentity();
+                Object copy = CopyObject(original, map);
                 copy.name = original.name + "(Clone)";
-                Dictionary<object, object> plain = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-                plain[original] = copy;
-                FixFields(copy, plain);
                 return copy;
             }
-            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            List<Component> made = new List<Component>();
+            List<KeyValuePair<Component, Component>> made = new List<KeyValuePair<Component, Component>>();
             GameObject root = CopyTree(srcRoot, map, made);
             root.name = srcRoot.name + "(Clone)";
-            foreach (Component c in made)
+            foreach (KeyValuePair<Component, Component> p in made)
             {
-                FixFields(c, map);
+                CopyFields(p.Value, p.Key, map);
             }
             Transform t = root.transform;
             if (parent != null)
@@ -55,11 +56,11 @@ namespace UnityEngine
                 t.position = pose.Value.position;
                 t.rotation = pose.Value.rotation;
             }
-            foreach (Component c in made)
+            foreach (KeyValuePair<Component, Component> p in made)
             {
-                if (c is MonoBehaviour)
+                if (p.Value is MonoBehaviour)
                 {
-                    EngineLoop.s_Behaviours.Add((MonoBehaviour)c);
+                    EngineLoop.s_Behaviours.Add((MonoBehaviour)p.Value);
                 }
             }
             if (root.activeInHierarchy)
@@ -69,7 +70,7 @@ namespace UnityEngine
             return (Object)map[original];
         }
 
-        private static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<Component> made)
+        private static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> made)
         {
             GameObject go = new GameObject(src.name, true);
             go.m_ActiveSelf = src.m_ActiveSelf;
@@ -82,20 +83,23 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component copy = (Component)c.CloneShallow();
-                copy.NewIdentity();
-                copy.OnCloned();
-                copy.m_GameObject = go;
-                map[c] = copy;
-                if (copy is Transform)
+                Component copy;
+                if (c is Transform)
                 {
+                    copy = (Component)c.CloneShallow();
+                    copy.NewIdentity();
+                    copy.OnCloned();
+                    copy.m_GameObject = go;
                     go.SetTransform((Transform)copy);
                 }
                 else
                 {
+                    copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                    copy.m_GameObject = go;
                     go.m_Components.Add(copy);
-                    made.Add(copy);
+                    made.Add(new KeyValuePair<Component, Component>(c, copy));
                 }
+                map[c] = copy;
             }
             foreach (Transform child in src.transform.m_Children)
             {
@@ -106,6 +110,7 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>The fields a copy takes: all of the engine's own, and the serialized ones of the game's types.</summary>
         private static FieldInfo[] Fields(Type type)
         {
             FieldInfo[] fields;
@@ -114,11 +119,15 @@ namespace UnityEngine
                 return fields;
             }
             List<FieldInfo> list = new List<FieldInfo>();
-            for (Type t = type; t != null && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
             {
+                if (t == typeof(Component) || t == typeof(MonoBehaviour) || t == typeof(Transform))
+                {
+                    continue;
+                }
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.DeclaringType != typeof(Transform))
+                    if (t.Assembly == s_Engine || IsSerialized(f))
                     {
                         list.Add(f);
                     }
@@ -129,27 +138,68 @@ namespace UnityEngine
             return fields;
         }
 
-        /// <summary>Points references at the copies and gives the copy its own lists, arrays and serializable objects.</summary>
-        private static void FixFields(object target, Dictionary<object, object> map)
+        private static bool IsSerialized(FieldInfo f)
         {
-            foreach (FieldInfo f in Fields(target.GetType()))
+            if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
             {
-                object v = f.GetValue(target);
-                if (v == null || v is string || v is Delegate || f.FieldType.IsValueType)
-                {
-                    continue;
-                }
-                object nv = CopyValue(v, map);
-                if (!ReferenceEquals(nv, v))
-                {
-                    f.SetValue(target, nv);
-                }
+                return false;
             }
+            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))
+            {
+                return false;
+            }
+            return IsSerializable(f.FieldType);
+        }
+
+        private static bool IsSerializable(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
+            {
+                return true;
+            }
+            if (t.IsArray)
+            {
+                return t.GetArrayRank() == 1 && IsSerializable(t.GetElementType());
+            }
+            if (t.IsGenericType)
+            {
+                return t.GetGenericTypeDefinition() == typeof(List<>) && IsSerializable(t.GetGenericArguments()[0]);
+            }
+            if (t.Assembly == s_Engine)
+            {
+                return t.IsValueType || (t.Attributes & TypeAttributes.Serializable) != 0;
+            }
+            return t.Assembly != typeof(object).Assembly && !t.IsAbstract && !t.IsInterface && (t.Attributes & TypeAttributes.Serializable) != 0;
+        }
+
+        private static void CopyFields(object copy, object source, Dictionary<object, object> map)
+        {
+            foreach (FieldInfo f in Fields(copy.GetType()))
+            {
+                f.SetValue(copy, CopyValue(f.GetValue(source), map));
+            }
+            Component c = copy as Component;
+            if (c != null)
+            {
+                c.OnCloned();
+            }
+        }
+
+        private static Object CopyObject(Object original, Dictionary<object, object> map)
+        {
+            Object copy = original.CloneShallow();
+            copy.NewIdentity();
+            map[original] = copy;
+            foreach (FieldInfo f in Fields(copy.GetType()))
+            {
+                f.SetValue(copy, CopyValue(f.GetValue(original), map));
+            }
+            return copy;
         }
 
         private static object CopyValue(object v, Dictionary<object, object> map)
         {
-            if (v == null || v is string || v is Delegate || v.GetType().IsPrimitive || v.GetType().IsEnum)
+            if (v == null || v is string || v is Delegate || v.GetType().IsPrimitive || v.GetType().IsEnum || v.GetType().IsValueType)
             {
                 return v;
             }
@@ -188,11 +238,17 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if ((type.Attributes & TypeAttributes.Serializable) != 0 && !type.IsValueType && !(v is IEnumerable) && type.Assembly != typeof(object).Assembly)
+            if (IsSerializable(type))
             {
                 object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 map[v] = copy;
-                FixFields(copy, map);
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!f.FieldType.IsValueType)
+                    {
+                        f.SetValue(copy, CopyValue(f.GetValue(v), map));
+                    }
+                }
                 return copy;
             }
             return v;

@@ -54,9 +54,10 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A copy shares the materials and makes its own instance on first use of material.</summary>
         internal override void OnCloned()
         {
-            m_Materials = (Material[])m_Materials.Clone();
+            m_Instanced = false;
         }
     }
 
