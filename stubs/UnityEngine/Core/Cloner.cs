@@ -43,6 +43,10 @@ namespace UnityEngine
             Transform t = root.transform;
             if (parent != null)
             {
+                if (!worldSpace && t is RectTransform)
+                {
+                    ((RectTransform)t).SetParentKeepAnchored(parent);
+                }
                 t.m_Parent = parent;
                 parent.m_Children.Add(t);
                 if (worldSpace)

@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine: RectTransform, the 2D layout rectangle of UI objects.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
@@ -35,7 +37,7 @@ namespace UnityEngine
         public Vector2 sizeDelta
         {
             get { return m_SizeDelta; }
-            set { m_SizeDelta = value; }
+            set { KeepAnchored(() => m_SizeDelta = value); }
         }
 
         /// <summary>Position of the pivot relative to the anchor reference point in the parent.</summary>
@@ -108,7 +110,7 @@ namespace UnityEngine
             int i = (int)axis;
             Vector2 sd = m_SizeDelta;
             sd[i] = size - (i == 0 ? pr.width : pr.height) * (m_AnchorMax[i] - m_AnchorMin[i]);
-            m_SizeDelta = sd;
+            sizeDelta = sd;
         }
 
         private Rect ParentRect()
@@ -133,11 +135,44 @@ namespace UnityEngine
             return new Vector2(pr.x + pr.width * a.x, pr.y + pr.height * a.y);
         }
 
+        /// <summary>
+        /// Makes a change to this rectangle while it and every RectTransform below it keep their
+        /// anchoredPosition, as the engine keeps it (the local positions follow the new rectangles).
+        /// </summary>
         private void KeepAnchored(System.Action change)
         {
-            Vector2 ap = anchoredPosition;
+            List<RectTransform> all = new List<RectTransform>();
+            Collect(this, all);
+            Vector2[] kept = new Vector2[all.Count];
+            for (int i = 0; i < all.Count; i++)
+            {
+                kept[i] = all[i].anchoredPosition;
+            }
             change();
-            anchoredPosition = ap;
+            for (int i = 0; i < all.Count; i++)
+            {
+                all[i].anchoredPosition = kept[i];
+            }
         }
-    }
+
+        private static void Collect(RectTransform rt, List<RectTransform> all)
+        {
+            all.Add(rt);
+            foreach (Transform child in rt.m_Children)
+            {
+                RectTransform c = child as RectTransform;
+                if (c != null)
+                {
+                    Collect(c, all);
+                }
+            }
+        }
+
+        /// <summary>Reparents without keeping the world position: the anchoredPosition is kept.</summary>
+        internal void SetParentKeepAnchored(Transform p)
+        {
+            Vector2 ap = anchoredPosition;
+            m_Parent = p;
+            anchoredPosition = ap;
+        }    }
 }

@@ -100,6 +100,10 @@ namespace UnityEngine
             {
                 m_Parent.m_Children.Remove(this);
             }
+            if (!worldPositionStays && this is RectTransform)
+            {
+                ((RectTransform)this).SetParentKeepAnchored(p);
+            }
             m_Parent = p;
             if (p != null)
             {
