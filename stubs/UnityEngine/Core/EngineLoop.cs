@@ -48,7 +48,7 @@ namespace UnityEngine
                 if (!mb.m_Started && mb.m_Awoken && !mb.m_Destroyed && mb.isActiveAndEnabled)
                 {
                     mb.m_Started = true;
-                    Lifecycle.Call(mb, "Start", null);
+                    Lifecycle.Call(mb, "Start");
                 }
             }
         }
@@ -59,7 +59,7 @@ namespace UnityEngine
             {
                 if (mb.m_Started && !mb.m_Destroyed && mb.isActiveAndEnabled)
                 {
-                    Lifecycle.Call(mb, message, null);
+                    Lifecycle.Call(mb, message);
                 }
             }
         }
@@ -94,7 +94,7 @@ namespace UnityEngine
                     {
                         mb.m_Invokes.Remove(inv);
                     }
-                    Lifecycle.Call(mb, inv.MethodName, null);
+                    Lifecycle.Call(mb, inv.MethodName);
                 }
             }
         }

@@ -27,7 +27,7 @@ namespace UnityEngine
             {
                 foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.IsGenericMethodDefinition && !mi.IsAbstract)
+                    if (mi.Name == name && mi.GetParameters().Length == 0 && !mi.IsGenericMethodDefinition && !mi.IsAbstract)
                     {
                         m = mi;
                         break;
@@ -42,17 +42,17 @@ namespace UnityEngine
             return m;
         }
 
-        /// <summary>Calls a method by name with no or one argument; false when the object has none.</summary>
-        internal static bool Call(object target, string name, object arg)
+        /// <summary>Calls a parameterless method by name, as the engine sends its messages; an IEnumerator it returns runs as a coroutine.</summary>
+        internal static void Call(object target, string name)
         {
             MethodInfo m = Find(target.GetType(), name);
             if (m == null)
             {
-                return false;
+                return;
             }
             try
             {
-                object r = m.Invoke(target, m.GetParameters().Length == 0 ? null : new object[] { arg });
+                object r = m.Invoke(target, null);
                 MonoBehaviour mb = target as MonoBehaviour;
                 if (r is IEnumerator && mb != null)
                 {
@@ -63,7 +63,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException ?? e);
             }
-            return true;
         }
 
         internal static void ComponentAdded(Component c)
@@ -85,11 +84,11 @@ namespace UnityEngine
             if (!mb.m_Awoken)
             {
                 mb.m_Awoken = true;
-                Call(mb, "Awake", null);
+                Call(mb, "Awake");
             }
             if (mb.m_Enabled && !mb.m_Destroyed && mb.gameObject.activeInHierarchy)
             {
-                Call(mb, "OnEnable", null);
+                Call(mb, "OnEnable");
             }
         }
 
@@ -113,7 +112,7 @@ namespace UnityEngine
                     mb.StopAllCoroutines();
                     if (mb.m_Awoken && mb.m_Enabled)
                     {
-                        Call(mb, "OnDisable", null);
+                        Call(mb, "OnDisable");
                     }
                 }
             }
@@ -144,7 +143,7 @@ namespace UnityEngine
             {
                 return;
             }
-            Call(mb, mb.m_Enabled ? "OnEnable" : "OnDisable", null);
+            Call(mb, mb.m_Enabled ? "OnEnable" : "OnDisable");
         }
 
         /// <summary>Removes a component at once: OnDisable and OnDestroy when it was awake.</summary>
@@ -163,9 +162,9 @@ namespace UnityEngine
                 {
                     if (mb.m_Enabled && mb.gameObject.activeInHierarchy)
                     {
-                        Call(mb, "OnDisable", null);
+                        Call(mb, "OnDisable");
                     }
-                    Call(mb, "OnDestroy", null);
+                    Call(mb, "OnDestroy");
                 }
                 EngineLoop.s_Behaviours.Remove(mb);
             }
