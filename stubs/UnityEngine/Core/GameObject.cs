@@ -9,7 +9,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_All = new List<GameObject>();
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
-        internal bool m_DontDestroy;
         private Transform m_Transform;
 
         public GameObject() : this("New Game Object")

@@ -140,19 +140,10 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj, t);
         }
 
+        /// <summary>Only one scene ever runs here and nothing is unloaded, so every object already stays.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (go == null && target is Component)
-            {
-                go = ((Component)target).gameObject;
-            }
-            if (go != null)
-            {
-                go.transform.root.gameObject.m_DontDestroy = true;
-            }
         }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));
