@@ -5,6 +5,12 @@ namespace UnityEngine
 {
     public static class Debug
     {
+        /// <summary>This stand-in runs as a development build.</summary>
+        public static bool isDebugBuild
+        {
+            get { return true; }
+        }
+
 
         public static void Log(object message)
         {
