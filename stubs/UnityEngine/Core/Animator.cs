@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         private Dictionary<int, object> m_Params = new Dictionary<int, object>();
         private int m_State;
-        private float m_StateStart;
+        private float m_StateLength;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
@@ -36,25 +36,6 @@ namespace UnityEngine
         public void SetBool(int id, bool value) { m_Params[id] = value; }
         public void SetTrigger(string name) { m_Params[StringToHash(name)] = true; }
         public void SetTrigger(int id) { m_Params[id] = true; }
-        public void ResetTrigger(string name) { m_Params.Remove(StringToHash(name)); }
-
-        public float GetFloat(string name)
-        {
-            object v;
-            return m_Params.TryGetValue(StringToHash(name), out v) && v is float ? (float)v : 0f;
-        }
-
-        public int GetInteger(string name)
-        {
-            object v;
-            return m_Params.TryGetValue(StringToHash(name), out v) && v is int ? (int)v : 0;
-        }
-
-        public bool GetBool(string name)
-        {
-            object v;
-            return m_Params.TryGetValue(StringToHash(name), out v) && v is bool && (bool)v;
-        }
 
         public void Play(string stateName)
         {
@@ -64,7 +45,17 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             m_State = StringToHash(stateName);
-            m_StateStart = Time.time;
+            m_StateLength = 0f;
+            if (runtimeAnimatorController != null)
+            {
+                foreach (AnimationClip clip in runtimeAnimatorController.animationClips)
+                {
+                    if (clip != null && clip.name == stateName)
+                    {
+                        m_StateLength = clip.length;
+                    }
+                }
+            }
         }
 
         public void StopPlayback()
@@ -73,7 +64,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(m_State, (Time.time - m_StateStart) * speed);
+            return new AnimatorStateInfo(m_State, m_StateLength);
         }
 
         internal override void OnCloned()
@@ -85,27 +76,18 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         private readonly int m_Name;
-        private readonly float m_Time;
+        private readonly float m_Length;
 
-        internal AnimatorStateInfo(int name, float time)
+        internal AnimatorStateInfo(int name, float length)
         {
             m_Name = name;
-            m_Time = time;
+            m_Length = length;
         }
 
-        public int fullPathHash
-        {
-            get { return m_Name; }
-        }
-
+        /// <summary>Seconds of the clip named like the state that Play started (0 when there is none).</summary>
         public float length
         {
-            get { return 1f; }
-        }
-
-        public float normalizedTime
-        {
-            get { return m_Time / length; }
+            get { return m_Length; }
         }
 
         public bool IsName(string name)

@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine: RectTransform, the 2D layout rectangle of UI objects.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
@@ -12,14 +14,6 @@ namespace UnityEngine
         {
             Horizontal,
             Vertical
-        }
-
-        public enum Edge
-        {
-            Left,
-            Right,
-            Top,
-            Bottom
         }
 
         public Vector2 anchorMin
@@ -43,7 +37,7 @@ namespace UnityEngine
         public Vector2 sizeDelta
         {
             get { return m_SizeDelta; }
-            set { m_SizeDelta = value; }
+            set { KeepAnchored(() => m_SizeDelta = value); }
         }
 
         /// <summary>Position of the pivot relative to the anchor reference point in the parent.</summary>
@@ -116,49 +110,7 @@ namespace UnityEngine
             int i = (int)axis;
             Vector2 sd = m_SizeDelta;
             sd[i] = size - (i == 0 ? pr.width : pr.height) * (m_AnchorMax[i] - m_AnchorMin[i]);
-            m_SizeDelta = sd;
-        }
-
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            float anchor = end ? 1f : 0f;
-            Vector2 v = m_AnchorMin;
-            v[axis] = anchor;
-            m_AnchorMin = v;
-            v = m_AnchorMax;
-            v[axis] = anchor;
-            m_AnchorMax = v;
-            Vector2 sd = m_SizeDelta;
-            sd[axis] = size;
-            m_SizeDelta = sd;
-            Vector2 ap = anchoredPosition;
-            ap[axis] = end ? -inset - size * (1f - m_Pivot[axis]) : inset + size * m_Pivot[axis];
-            anchoredPosition = ap;
-        }
-
-        /// <summary>Fills the four corners (bottom-left, top-left, top-right, bottom-right) in world space.</summary>
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
-        }
-
-        public void GetLocalCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin, 0f);
-            corners[1] = new Vector3(r.xMin, r.yMax, 0f);
-            corners[2] = new Vector3(r.xMax, r.yMax, 0f);
-            corners[3] = new Vector3(r.xMax, r.yMin, 0f);
-        }
-
-        public void ForceUpdateRectTransforms()
-        {
+            sizeDelta = sd;
         }
 
         private Rect ParentRect()
@@ -183,11 +135,44 @@ namespace UnityEngine
             return new Vector2(pr.x + pr.width * a.x, pr.y + pr.height * a.y);
         }
 
+        /// <summary>
+        /// Makes a change to this rectangle while it and every RectTransform below it keep their
+        /// anchoredPosition, as the engine keeps it (the local positions follow the new rectangles).
+        /// </summary>
         private void KeepAnchored(System.Action change)
         {
-            Vector2 ap = anchoredPosition;
+            List<RectTransform> all = new List<RectTransform>();
+            Collect(this, all);
+            Vector2[] kept = new Vector2[all.Count];
+            for (int i = 0; i < all.Count; i++)
+            {
+                kept[i] = all[i].anchoredPosition;
+            }
             change();
-            anchoredPosition = ap;
+            for (int i = 0; i < all.Count; i++)
+            {
+                all[i].anchoredPosition = kept[i];
+            }
         }
-    }
+
+        private static void Collect(RectTransform rt, List<RectTransform> all)
+        {
+            all.Add(rt);
+            foreach (Transform child in rt.m_Children)
+            {
+                RectTransform c = child as RectTransform;
+                if (c != null)
+                {
+                    Collect(c, all);
+                }
+            }
+        }
+
+        /// <summary>Reparents without keeping the world position: the anchoredPosition is kept.</summary>
+        internal void SetParentKeepAnchored(Transform p)
+        {
+            Vector2 ap = anchoredPosition;
+            m_Parent = p;
+            anchoredPosition = ap;
+        }    }
 }
