@@ -1,0 +1,7 @@
+// Stand-in for the A* Pathfinding Project's scan Progress (namespace Pathfinding).
+namespace Pathfinding
+{
+    public struct Progress
+    {
+    }
+}
