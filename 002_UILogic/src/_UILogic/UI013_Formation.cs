@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System.Text;
-using Phantom;
 namespace _UILogic
 {
     public class UI013_Formation : BaseUGUI
