@@ -157,6 +157,13 @@ namespace DG.Tweening
                 t => target.anchoredPosition = Snap(start + (endValue - start) * t, snapping));
         }
 
+        public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false)
+        {
+            Vector3 start = Vector3.zero;
+            return new Tweener(target, duration, () => start = target.anchoredPosition3D,
+                t => target.anchoredPosition3D = Snap(Vector3.LerpUnclamped(start, endValue, t), snapping));
+        }
+
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
         {
             Vector2 start = Vector2.zero;
