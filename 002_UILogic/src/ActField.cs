@@ -1,0 +1,6 @@
+public enum ActField
+{
+    CommParam7,
+    CommParam3,
+    CommParam6,
+}

@@ -1,0 +1,7 @@
+public enum ActiveState
+{
+    ACTIVE,
+    None,
+    POINT,
+    NOTACTIVE,
+}

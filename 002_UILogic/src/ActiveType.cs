@@ -1,0 +1,4 @@
+public enum ActiveType
+{
+    ACTIVE_SIGN,
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Activity drop kinds.
+/// </summary>
+public static class ActivityData
+{
+    public enum EActDropType
+    {
+        CelebrityFame,
+        LegionActivity,
+    }
+}

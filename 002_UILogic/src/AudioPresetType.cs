@@ -1,0 +1,4 @@
+public enum AudioPresetType
+{
+    Count10Sec,
+}

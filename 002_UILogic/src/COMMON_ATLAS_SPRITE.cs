@@ -1,0 +1,4 @@
+public enum COMMON_ATLAS_SPRITE
+{
+    IMG,
+}

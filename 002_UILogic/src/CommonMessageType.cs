@@ -1,0 +1,5 @@
+public enum CommonMessageType
+{
+    General,
+    Param,
+}

@@ -1,0 +1,4 @@
+public static class EBINGO
+{
+    public const int MAIN_ID = 0;
+}

@@ -1,0 +1,5 @@
+public enum EBattleChild
+{
+    ReqContinuousBattle,
+    ReqCleanContinuousCount,
+}

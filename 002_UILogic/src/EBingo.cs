@@ -1,0 +1,7 @@
+public enum EBingo
+{
+    PROP_SECRET_MAP,
+    FLAGS_DOUBLE,
+    COIN_USE,
+    PLAY,
+}

@@ -1,0 +1,4 @@
+public enum EBingo_RewardKind
+{
+    Basic,
+}

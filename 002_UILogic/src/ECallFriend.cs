@@ -1,0 +1,15 @@
+public enum ECallFriend
+{
+    SearchList,
+    SearchID,
+    Agree,
+    SendList,
+    Greet,
+    OneKey,
+    GreetNumDayUp,
+    UserGift,
+    FindFriend,
+    SimpleInfo,
+    SupportReq,
+    SearchMan,
+}

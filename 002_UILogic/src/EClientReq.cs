@@ -1,0 +1,4 @@
+public enum EClientReq
+{
+    Opt_DailyGift,
+}

@@ -1,0 +1,4 @@
+public static class EGameUI
+{
+    public const int Messagebox = 0;
+}

@@ -1,0 +1,5 @@
+public enum EJumpPortalKind
+{
+    JUMP_ATTACK_CAMP,
+    JUMP_BACK_GUILD_HOME,
+}

@@ -1,0 +1,4 @@
+public enum EManState
+{
+    NPCINTERNALAFFAIRS,
+}

@@ -1,0 +1,7 @@
+public enum EMaskSible
+{
+    Front,
+    Center,
+    Middle,
+    BackGround,
+}

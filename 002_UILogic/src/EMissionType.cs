@@ -1,0 +1,7 @@
+public enum EMissionType
+{
+    DAY,
+    WEEK,
+    MONTHLY,
+    SUGGEST,
+}

@@ -1,0 +1,5 @@
+public enum ENUM_GCCard_Cli
+{
+    GCCardmsg_LevelUp,
+    GCCardmsg_Equip,
+}

@@ -1,0 +1,4 @@
+public static class EPeer
+{
+    public const int BattleChild = 0;
+}

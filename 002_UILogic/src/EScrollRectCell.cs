@@ -1,0 +1,4 @@
+public enum EScrollRectCell
+{
+    UI148 = 148,
+}

@@ -1,0 +1,4 @@
+public enum EServiceProtocols
+{
+    C2GS_AUCTION,
+}

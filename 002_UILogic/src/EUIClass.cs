@@ -1,0 +1,5 @@
+public enum EUIClass
+{
+    UI002 = 2,
+    UI004 = 4,
+}

@@ -1,0 +1,5 @@
+public static class EUIConsume
+{
+    public const int MAIN_ID = 0;
+    public const int EtcCharge = 1;
+}

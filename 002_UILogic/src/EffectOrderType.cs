@@ -1,0 +1,4 @@
+public enum EffectOrderType
+{
+    BELOW_TOP,
+}

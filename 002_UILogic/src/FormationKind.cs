@@ -1,0 +1,7 @@
+public enum FormationKind
+{
+    Move,
+    Change,
+    Add,
+    PartyCannotMove,
+}

@@ -1,0 +1,10 @@
+namespace PROTOCOL
+{
+    /// <summary>
+    /// Message modules.
+    /// </summary>
+    public enum CSMG
+    {
+        MODULE,
+    }
+}

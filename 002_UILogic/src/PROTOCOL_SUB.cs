@@ -1,0 +1,4 @@
+public enum PROTOCOL_SUB
+{
+    SDK_LOGIN_TEMPCODE_FB,
+}

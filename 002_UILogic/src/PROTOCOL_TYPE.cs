@@ -1,0 +1,4 @@
+public enum PROTOCOL_TYPE
+{
+    PKT_SDK,
+}

@@ -1,0 +1,7 @@
+public enum Page
+{
+    Formation,
+    Main,
+    Formation_List,
+    Formation_LvUp,
+}

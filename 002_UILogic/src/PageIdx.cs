@@ -1,0 +1,5 @@
+public enum PageIdx
+{
+    NewHandBook,
+    Notice,
+}

@@ -1,0 +1,4 @@
+public enum ParticleId
+{
+    ENCOUNTERFIGHTSCENE_EFFECT,
+}

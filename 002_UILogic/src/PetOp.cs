@@ -1,0 +1,11 @@
+/// <summary>
+/// Pet operations: the reinforce requests.
+/// </summary>
+public static class PetOp
+{
+    public enum ReinforceType
+    {
+        RankUp,
+        Evolution,
+    }
+}

@@ -1,0 +1,6 @@
+public enum PlayerOp
+{
+    Formation,
+    ChangeTeam,
+    SetFormationUse,
+}

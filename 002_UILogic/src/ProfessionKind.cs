@@ -1,0 +1,5 @@
+public enum ProfessionKind
+{
+    Country,
+    Group,
+}

@@ -1,0 +1,8 @@
+namespace Proto
+{
+    public enum DUNGEON
+    {
+        REQ_BUYDUNGEONMAX_CHECK,
+        REQ_BUYDUNGEONMAX,
+    }
+}

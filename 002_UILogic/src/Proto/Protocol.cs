@@ -1,0 +1,12 @@
+namespace Proto
+{
+    /// <summary>
+    /// Message modules.
+    /// </summary>
+    public enum Protocol
+    {
+        ACTOR,
+        CAMPAIGN,
+        DUNGEON,
+    }
+}

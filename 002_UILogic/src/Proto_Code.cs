@@ -1,0 +1,4 @@
+public enum Proto_Code
+{
+    Client_Map,
+}

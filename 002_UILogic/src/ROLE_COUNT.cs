@@ -1,0 +1,4 @@
+public enum ROLE_COUNT
+{
+    BOSS_ADD_HP,
+}

@@ -1,0 +1,7 @@
+public enum RelationAttrType
+{
+    Attack,
+    Support,
+    Defense,
+    Combo,
+}

@@ -1,0 +1,4 @@
+public static class ResType
+{
+    public const int ResUI107 = 107;
+}

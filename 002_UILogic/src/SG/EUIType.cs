@@ -1,0 +1,10 @@
+namespace SG
+{
+    /// <summary>
+    /// Screen numbers.
+    /// </summary>
+    public enum EUIType
+    {
+        UI008_HUD = 8,
+    }
+}

@@ -1,0 +1,4 @@
+public enum ServerID
+{
+    CMD_INTERNAL_AFFAIRS,
+}

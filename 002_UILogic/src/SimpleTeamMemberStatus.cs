@@ -1,0 +1,5 @@
+public enum SimpleTeamMemberStatus
+{
+    Free,
+    Busy,
+}

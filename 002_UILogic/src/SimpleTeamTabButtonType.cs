@@ -1,0 +1,5 @@
+public enum SimpleTeamTabButtonType
+{
+    NearBy,
+    Apply,
+}

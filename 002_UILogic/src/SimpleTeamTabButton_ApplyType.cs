@@ -1,0 +1,4 @@
+public enum SimpleTeamTabButton_ApplyType
+{
+    Cancel,
+}

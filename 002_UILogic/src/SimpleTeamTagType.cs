@@ -1,0 +1,5 @@
+public enum SimpleTeamTagType
+{
+    ApplyMenuList,
+    NearbyJoinableList,
+}

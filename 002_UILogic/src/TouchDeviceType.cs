@@ -1,0 +1,7 @@
+public enum TouchDeviceType
+{
+    Device,
+    Picking,
+    TargetNPC,
+    Player,
+}

@@ -1,0 +1,4 @@
+public static class UGUIComponentID
+{
+    public const int UCID_101 = 101;
+}

@@ -1,0 +1,6 @@
+public enum UINameConst
+{
+    UINameTopUIPanel,
+    UI059_Collection = 59,
+    UINameViewShowPanel = 139,
+}

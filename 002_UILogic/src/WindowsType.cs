@@ -1,0 +1,5 @@
+public enum WindowsType
+{
+    TeamMemberInfo,
+    SimpleTeamInfo,
+}

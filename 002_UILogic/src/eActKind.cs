@@ -1,0 +1,4 @@
+public enum eActKind
+{
+    ACT_CONSUMER_RANK,
+}

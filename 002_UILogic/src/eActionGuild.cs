@@ -1,0 +1,4 @@
+public enum eActionGuild
+{
+    GUILD_CHANGE_NAME,
+}

@@ -1,0 +1,4 @@
+public enum eActionHome
+{
+    UPDATE_BATTLE_TAKE,
+}

@@ -1,0 +1,5 @@
+public enum eBuyKind
+{
+    Flag,
+    DynamicFlag,
+}

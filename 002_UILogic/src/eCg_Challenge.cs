@@ -1,0 +1,5 @@
+public enum eCg_Challenge
+{
+    CG_CHALLENGE_DOUBLE,
+    CG_CHALLENGE_CLEAR,
+}

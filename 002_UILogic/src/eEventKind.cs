@@ -1,0 +1,4 @@
+public enum eEventKind
+{
+    E_EVENT,
+}

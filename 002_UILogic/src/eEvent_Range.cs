@@ -1,0 +1,4 @@
+public enum eEvent_Range
+{
+    E_RANGE_NONE,
+}

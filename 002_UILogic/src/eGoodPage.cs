@@ -1,0 +1,5 @@
+public enum eGoodPage
+{
+    RoleInfo,
+    RoleSkill,
+}

@@ -1,0 +1,6 @@
+public enum eInquiryBtn
+{
+    Cancel,
+    Confirm,
+    Close,
+}

@@ -1,0 +1,6 @@
+public enum eLimitedProduct
+{
+    ShowFlag,
+    MainTitle,
+    SubTitle,
+}

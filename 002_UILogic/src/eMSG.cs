@@ -1,0 +1,4 @@
+public enum eMSG
+{
+    MSG_REQ_ACT_FLAG_AY,
+}

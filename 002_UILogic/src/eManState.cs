@@ -1,0 +1,4 @@
+public enum eManState
+{
+    MSTATE_FIGHT,
+}

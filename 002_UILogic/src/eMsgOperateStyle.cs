@@ -1,0 +1,5 @@
+public enum eMsgOperateStyle
+{
+    NoneBtn,
+    ValueOneBtn,
+}

@@ -1,0 +1,5 @@
+public enum eMsgType
+{
+    SYSTEM,
+    sendmsg_push_notify,
+}

@@ -1,0 +1,5 @@
+public enum eNation
+{
+    Zebrang,
+    Lockey,
+}

@@ -1,0 +1,4 @@
+public enum eNetCmdCType
+{
+    CTYPE_SCENE,
+}

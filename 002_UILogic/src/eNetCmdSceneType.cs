@@ -1,0 +1,4 @@
+public enum eNetCmdSceneType
+{
+    MOVE_TELEPORT,
+}

@@ -1,0 +1,4 @@
+public enum eNtfType
+{
+    sendmsg_push_notify_info,
+}

@@ -1,0 +1,5 @@
+public enum ePetType
+{
+    Attack,
+    Support,
+}

@@ -1,0 +1,5 @@
+public enum ePopupIndex
+{
+    Skill_ShowHint,
+    SpecialSkill,
+}

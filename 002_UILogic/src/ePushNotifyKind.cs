@@ -1,0 +1,5 @@
+public enum ePushNotifyKind
+{
+    NONE,
+    REGISTRATION,
+}

@@ -1,0 +1,4 @@
+public enum eResultID
+{
+    UPDATE_OK,
+}

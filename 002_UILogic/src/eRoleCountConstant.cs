@@ -1,0 +1,5 @@
+public enum eRoleCountConstant
+{
+    eContestAtk,
+    eTourneyAtk,
+}

@@ -1,0 +1,8 @@
+public enum eSearchKind
+{
+    SK_Npc,
+    SK_Trigger,
+    SK_Switch,
+    SK_Player,
+    SK_Picking,
+}

@@ -1,0 +1,4 @@
+public enum eType
+{
+    MATTER_EXP,
+}

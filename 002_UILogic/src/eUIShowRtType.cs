@@ -1,0 +1,6 @@
+public enum eUIShowRtType
+{
+    RankUp_PetOrg,
+    RankUp_PetNext,
+    Evolution,
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Packet numbers of the attack-city requests.
+/// </summary>
+public static class p
+{
+    public enum C_PackID
+    {
+        E_ATTACK_CITY_NO,
+    }
+
+    public enum C_AttackCity
+    {
+        E_NUMBERINFO_REQUEST,
+    }
+}

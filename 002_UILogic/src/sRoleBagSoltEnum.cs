@@ -1,0 +1,4 @@
+public enum sRoleBagSoltEnum
+{
+    RBS_CHOICE,
+}
