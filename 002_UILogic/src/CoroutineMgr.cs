@@ -7,6 +7,22 @@ using UnityEngine;
 /// </summary>
 public class CoroutineMgr : MonoSingleton<CoroutineMgr>
 {
+    /// <summary>
+    /// What StartCoroutineEx hands back; yield its coroutine to wait for the end, or Stop it.
+    /// </summary>
+    public class CoroutineEx
+    {
+        public Coroutine coroutine;
+
+        public void Stop()
+        {
+            if (coroutine != null)
+            {
+                Inst.StopCoroutine(coroutine);
+            }
+        }
+    }
+
     protected override void Init()
     {
         DontDestroyOnLoad(gameObject);
@@ -30,6 +46,6 @@ public class CoroutineMgr : MonoSingleton<CoroutineMgr>
     private static IEnumerator Delayed(IEnumerator routine, float delay)
     {
         yield return new WaitForSeconds(delay);
-        yield return Inst.StartCoroutine(routine);
+        yield return routine;
     }
 }

@@ -9,7 +9,7 @@ public class EnumerateDelegate<TEnum, TDelegate> where TEnum : struct
 {
     private Dictionary<TEnum, TDelegate> mDelegates = new Dictionary<TEnum, TDelegate>();
 
-    public EnumerateDelegate(TDelegate[] delegates)
+    public EnumerateDelegate(params TDelegate[] delegates)
     {
         Array values = Enum.GetValues(typeof(TEnum));
         for (int i = 0; i < values.Length && i < delegates.Length; i++)

@@ -3,9 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A group of tab buttons (m_ButtonGroup) and groups of graphics (m_ObjectManagerAy) on one
-/// object. A tab click marks its button with SelectColor, the others NormalColor, and tells
-/// OnTabClick; an object group shows NormalColor, or GrayColor when not normal.
+/// A group of tab buttons (m_ButtonGroup), of toggles (m_ToggleGroup) and of graphics
+/// (m_ObjectManagerAy) on one object. A tab click marks its button with SelectColor, the others
+/// NormalColor, and tells OnTabClick; an object group shows NormalColor, or GrayColor when not
+/// normal.
 /// </summary>
 public class MultiGroupManager : MonoBehaviour
 {
@@ -22,6 +23,43 @@ public class MultiGroupManager : MonoBehaviour
         public BtnColorManager[] BtnColorManagerAy = new BtnColorManager[0];
     }
 
+    /// <summary>
+    /// One toggle with its background and icon. While ColorRefresh is on, setting IsOn recolours
+    /// the background (OnColor or OffColor).
+    /// </summary>
+    [Serializable]
+    public class TglColorManager
+    {
+        public Toggle TglColorControl;
+        public Graphic BG;
+        public Image Icon;
+        public Color OnColor = Color.white;
+        public Color OffColor = Color.gray;
+        public bool ColorRefresh = true;
+
+        public bool IsOn
+        {
+            get { return TglColorControl != null && TglColorControl.isOn; }
+            set
+            {
+                if (TglColorControl != null)
+                {
+                    TglColorControl.isOn = value;
+                }
+                if (ColorRefresh && BG != null)
+                {
+                    BG.color = value ? OnColor : OffColor;
+                }
+            }
+        }
+    }
+
+    [Serializable]
+    public class TglGroup
+    {
+        public TglColorManager[] TglColorManagerAy = new TglColorManager[0];
+    }
+
     [Serializable]
     public class ObjectManager
     {
@@ -29,6 +67,7 @@ public class MultiGroupManager : MonoBehaviour
     }
 
     public ButtonGroup m_ButtonGroup = new ButtonGroup();
+    public TglGroup m_ToggleGroup = new TglGroup();
     public ObjectManager[] m_ObjectManagerAy = new ObjectManager[0];
     public Color NormalColor = Color.white;
     public Color SelectColor = Color.yellow;
@@ -87,6 +126,33 @@ public class MultiGroupManager : MonoBehaviour
         }
     }
 
+    public void ShowToggleBG(int idx, bool show)
+    {
+        TglColorManager tgl = GetToggle(idx);
+        if (tgl != null && tgl.BG != null)
+        {
+            tgl.BG.gameObject.SetActive(show);
+        }
+    }
+
+    public void SetToggleInteractable(int idx, bool interactable)
+    {
+        TglColorManager tgl = GetToggle(idx);
+        if (tgl != null && tgl.TglColorControl != null)
+        {
+            tgl.TglColorControl.interactable = interactable;
+        }
+    }
+
+    public void SetToggleIcon(int idx, Sprite sprite)
+    {
+        TglColorManager tgl = GetToggle(idx);
+        if (tgl != null && tgl.Icon != null)
+        {
+            tgl.Icon.sprite = sprite;
+        }
+    }
+
     public void SetObjectManagerColor(int idx, bool normal)
     {
         if (idx < 0 || idx >= m_ObjectManagerAy.Length || m_ObjectManagerAy[idx] == null)
@@ -117,6 +183,15 @@ public class MultiGroupManager : MonoBehaviour
             return null;
         }
         return m_ButtonGroup.BtnColorManagerAy[idx].BtnColorControl;
+    }
+
+    private TglColorManager GetToggle(int idx)
+    {
+        if (idx < 0 || idx >= m_ToggleGroup.TglColorManagerAy.Length)
+        {
+            return null;
+        }
+        return m_ToggleGroup.TglColorManagerAy[idx];
     }
 
     private Image GetButtonImage(int idx)

@@ -44,6 +44,11 @@ public static class TPacket
         mSendBuf.WriteByte((byte)value);
     }
 
+    public static void PushByte(bool value)
+    {
+        mSendBuf.WriteByte(value ? (byte)1 : (byte)0);
+    }
+
     public static void PushWord(ushort value)
     {
         mSendBuf.WriteByte((byte)value);
