@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Basic;
 using System.Collections;
 
 /// <summary>

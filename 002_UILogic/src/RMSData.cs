@@ -4,7 +4,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.Core;
 using Newtonsoft.Json;
 using DG.Tweening;
 

@@ -34,12 +34,10 @@ public static class TPacket
     }
 
     #region Push
-    public static void PushByte(byte value)
-    {
-        mSendBuf.WriteByte(value);
-    }
-
-    public static void PushByte(sbyte value)
+    /// <summary>
+    /// Byte, word and dword take the low 8, 16 and 32 bits of value.
+    /// </summary>
+    public static void PushByte(int value)
     {
         mSendBuf.WriteByte((byte)value);
     }
@@ -49,26 +47,16 @@ public static class TPacket
         mSendBuf.WriteByte(value ? (byte)1 : (byte)0);
     }
 
-    public static void PushWord(ushort value)
+    public static void PushWord(int value)
     {
         mSendBuf.WriteByte((byte)value);
         mSendBuf.WriteByte((byte)(value >> 8));
     }
 
-    public static void PushWord(short value)
+    public static void PushDWord(long value)
     {
-        PushWord((ushort)value);
-    }
-
-    public static void PushDWord(uint value)
-    {
-        PushWord((ushort)value);
-        PushWord((ushort)(value >> 16));
-    }
-
-    public static void PushDWord(int value)
-    {
-        PushDWord((uint)value);
+        PushWord((int)(value & 0xFFFF));
+        PushWord((int)((value >> 16) & 0xFFFF));
     }
 
     public static void PushString(string value)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework.DirectorSystem;
 
 /// <summary>
 /// Pipe for lines where both sides show a character at once.

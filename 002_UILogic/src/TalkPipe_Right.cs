@@ -1,4 +1,3 @@
-using Framework.DirectorSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Framework.Data;
 using UnityEngine;
 using UnityEngine.UI;
 

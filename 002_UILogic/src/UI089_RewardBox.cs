@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.BattleNetwork;
 using DG.Tweening;
 
 public class UI089_RewardBox : BaseUGUI
