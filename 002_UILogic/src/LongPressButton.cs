@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// LongPressTime and then once a second while held, OnLongUp when a long press is let go, and
 /// OnClick when a short press is.
 /// </summary>
-public class LongPressButton : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
+public class LongPressButton : UIBehaviour, IPointerDownHandler, IPointerUpHandler
 {
     public float LongPressTime = 0.5f;
 
@@ -41,15 +41,6 @@ public class LongPressButton : UIBehaviour, IPointerDownHandler, IPointerUpHandl
         else
         {
             OnClick.Invoke();
-        }
-    }
-
-    public void OnPointerExit(PointerEventData eventData)
-    {
-        if (mIsPressing && mIsLongPress)
-        {
-            mIsPressing = false;
-            OnLongUp.Invoke();
         }
     }
 

@@ -36,7 +36,8 @@ public class SceneSys : MonoSingleton<SceneSys>
     private bool mIsLoadingComplete = true;
     private bool mFirstTimeEnterScene = true;
     private CameraControl mCameraControl;
-    private Light mLight;
+    private Transform mLight;
+    private bool mLightShadows;
     private string mSpecificSceneParam = string.Empty;
 
     public bool UseLightMove { get; set; }
@@ -108,9 +109,8 @@ public class SceneSys : MonoSingleton<SceneSys>
         {
             GameObject light = new GameObject("SceneLight");
             light.transform.SetParent(transform);
-            mLight = light.AddComponent<Light>();
-            mLight.type = LightType.Directional;
             light.transform.localRotation = Quaternion.Euler(50f, -30f, 0f);
+            mLight = light.transform;
         }
         SetLightShadows(Singleton<SettingSys>.Inst.shadowsEnable);
     }
@@ -240,15 +240,15 @@ public class SceneSys : MonoSingleton<SceneSys>
         }
         System.DateTime now = Singleton<GData>.Inst.ServerDateTime;
         float day = (float)now.TimeOfDay.TotalSeconds / 86400f;
-        mLight.transform.localRotation = Quaternion.Euler(50f, day * 360f, 0f);
+        mLight.localRotation = Quaternion.Euler(50f, day * 360f, 0f);
     }
 
+    /// <summary>
+    /// Whether the scene light casts shadows (the setting, or off while the HUD is hidden).
+    /// </summary>
     public void SetLightShadows(bool enable)
     {
-        if (mLight != null)
-        {
-            mLight.shadows = enable ? LightShadows.Soft : LightShadows.None;
-        }
+        mLightShadows = enable;
     }
 
     public void PlaySceneAudio()
