@@ -1,0 +1,138 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The achievement view of the profile screen (UI 036): page 0 lists the achievements of the
+/// chosen class with their rewards, page 1 the titles (all, or only those owned) and the one to
+/// wear.
+/// </summary>
+public class NormalArch : IArchUI, IArchPage, IArchUnit
+{
+    public byte mNowPage;
+
+    private byte mArchClass = 1;
+    private int mSelectTitle = -1;
+    private List<sAchievement> mPageList = new List<sAchievement>();
+
+    private UI036_Arch UI
+    {
+        get { return Singleton<ArchSys>.Inst.ArchUI; }
+    }
+
+    public void InitUI()
+    {
+        SetAllData();
+        SetPage(0);
+    }
+
+    public void CloseUI()
+    {
+        MonoSingleton<UGUIManager>.Inst.LastPage();
+    }
+
+    /// <summary>
+    /// Page 0 the achievements, page 1 the titles.
+    /// </summary>
+    public void SetPage(byte page)
+    {
+        mNowPage = page;
+        UI.mInfoPageObj.SetActive(page == 0);
+        UI.mTitlePageObj.SetActive(page == 1);
+        if (page == 0)
+        {
+            SetArchClass(mArchClass);
+        }
+        else
+        {
+            UI.gTitleList = Singleton<ArchSys>.Inst.GetTitleList(UI.HaveTog.isOn);
+            UI.mTitleCountText.text = string.Format("{0}/{1}", Singleton<ArchSys>.Inst.checkAppCount,
+                Singleton<ArchSys>.Inst.GetTitleList(false).Count);
+            UI.TitleSCRsys.CommonExpand(UI.gTitleList.Count);
+            UI.TitleSCRsys.RefreshData();
+        }
+    }
+
+    /// <summary>
+    /// The achievements of one class, in their order.
+    /// </summary>
+    private void SetArchClass(byte archClass)
+    {
+        mArchClass = archClass;
+        mPageList.Clear();
+        List<sAchievement> all = Singleton<ArchSys>.Inst.mArchObj;
+        for (int i = 0; i < all.Count; i++)
+        {
+            if (all[i].archClass == archClass)
+            {
+                mPageList.Add(all[i]);
+            }
+        }
+        mPageList.Sort((a, b) => a.Order.CompareTo(b.Order));
+        UI.ArchSCRsys.CommonExpand(mPageList.Count);
+        UI.ArchSCRsys.RefreshData();
+    }
+
+    /// <summary>
+    /// The counts and menus after the achievement data changed.
+    /// </summary>
+    public void SetAllData()
+    {
+        Singleton<ArchSys>.Inst.SetAllData();
+        UI.mCountText.text = Singleton<ArchSys>.Inst.GetArchTotal().ToString();
+        UI.MenuSCRsys.CommonExpand(Singleton<ArchSys>.Inst.classMax);
+        UI.MenuSCRsys.RefreshData();
+        UI.DownSCRsys.CommonExpand(Singleton<ArchSys>.Inst.getArchCountList.Count);
+        UI.DownSCRsys.MoveToSomeOneForOneUnit(Singleton<ArchSys>.Inst.CheckArchDownPos());
+        UI.DownSCRsys.RefreshData();
+    }
+
+    /// <summary>
+    /// One achievement row: done or not, and its reward (claimed, or claimable once done).
+    /// </summary>
+    public void UpdateUnit(int count, ref ArchUnit.ArchItem unit)
+    {
+        if (count < 0 || count >= mPageList.Count)
+        {
+            unit.ChapterObj.SetActive(false);
+            return;
+        }
+        unit.ChapterObj.SetActive(true);
+        sAchievement arch = Singleton<GData>.Inst.GetArchAI(mPageList[count].ID);
+        bool done = Singleton<GPlayerData>.Inst.CheckFlagAy(arch.archFlag);
+        bool claimed = Singleton<GPlayerData>.Inst.CheckFlagAy(arch.addFlag);
+        unit.StatusOK.SetActive(claimed);
+        unit.LockObj.SetActive(!done);
+        unit.Image_Reward.overrideSprite = GFunction.GetItemIcon(arch.ItemID);
+        unit.Button_Reward.interactable = done && !claimed;
+        unit.Button_Reward.onClick.RemoveAllListeners();
+        ushort id = arch.ID;
+        unit.Button_Reward.onClick.AddListener(() => { Singleton<ArchSys>.Inst.Send004_015(id); });
+    }
+
+    /// <summary>
+    /// The owned-titles toggle: the title list is built again.
+    /// </summary>
+    public void selectUpdate(Toggle toggle)
+    {
+        if (mNowPage == 1)
+        {
+            SetPage(1);
+        }
+    }
+
+    /// <summary>
+    /// Wears (or takes off) the title chosen in the list.
+    /// </summary>
+    public void EquipTitleBtnHandler()
+    {
+        if (mSelectTitle < 0 || mSelectTitle >= UI.gTitleList.Count)
+        {
+            mSelectTitle = 0;
+        }
+        if (UI.gTitleList.Count > 0)
+        {
+            Singleton<ArchSys>.Inst.Send004_118(mSelectTitle);
+        }
+    }
+}
