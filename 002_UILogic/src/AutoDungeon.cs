@@ -176,13 +176,13 @@ public class AutoDungeonSys : MonoSingleton<AutoDungeonSys>, IWatcher<EMainRoleA
     }
     protected override void Init()
     {
-        Singleton<NotifyManager>.Inst.Register<EMainRoleAction>(this);
-        Singleton<NotifyManager>.Inst.Register<ESceneStatus>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<EMainRoleAction>)this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<ESceneStatus>)this);
     }
     protected override void OnDestroyInst()
     {
-        Singleton<NotifyManager>.Inst.UnRegister<EMainRoleAction>(this);
-        Singleton<NotifyManager>.Inst.UnRegister<ESceneStatus>(this);
+        Singleton<NotifyManager>.Inst.UnRegister((IWatcher<EMainRoleAction>)this);
+        Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ESceneStatus>)this);
     }
     public void AutoSysInit()
     {

@@ -65,7 +65,7 @@ public class BagEvolution : IBagUI, IItemUnit, IBagItemInfoDisPlay, IUIStandBy
             return;
 
         ItemInfo info = null;
-        if (!Singleton<BagSys>.Inst.TryGetItemData(btnIdx, out info))
+        if (!Singleton<BagSys>.Inst.TryGetItemData(btnIdx, ref info))
             return;
 
         mNowSelect = btnIdx;
@@ -153,7 +153,7 @@ public class BagEvolution : IBagUI, IItemUnit, IBagItemInfoDisPlay, IUIStandBy
         {
             // Four icons per row: row 1, slot 2 gives 1*4+2 = 6.
             mBagIdx = (ushort)((count * 4) + i);
-            if (Singleton<BagSys>.Inst.TryGetItemData(mBagIdx, out mItemInfo))
+            if (Singleton<BagSys>.Inst.TryGetItemData(mBagIdx, ref mItemInfo))
             {
                 ItemIconManager.ProcessBagCompound(ref itemUnit[i], mItemInfo, Singleton<BagSys>.Inst.NowSelect == mBagIdx);
             }

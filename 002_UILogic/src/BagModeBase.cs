@@ -67,7 +67,7 @@ public class BagCompound : IBagUI
 
         ItemInfo infoData = null;
 
-        if (!BagSys.Inst.TryGetItemData(btnIdx, out infoData))
+        if (!BagSys.Inst.TryGetItemData(btnIdx, ref infoData))
         {
             return;
         }
@@ -169,7 +169,7 @@ public class BagCompound : IBagUI
             // the end of the list shows as empty but still gets a click handler.
             mBagIdx = (ushort)((count * 4) + i);
 
-            if (BagSys.Inst.TryGetItemData(mBagIdx, out mItemInfo))
+            if (BagSys.Inst.TryGetItemData(mBagIdx, ref mItemInfo))
             {
                 // The highlight is driven by BagSys.Inst.NowSelect, not mNowSelect. Both must be
                 // updated together, or the frame and the info panel fall out of step.
@@ -262,7 +262,7 @@ public class BagStore : IBagUI
 
         ItemInfo infoData = null;
 
-        if (!BagSys.Inst.TryGetItemData(btnIdx, out infoData))
+        if (!BagSys.Inst.TryGetItemData(btnIdx, ref infoData))
         {
             return;
         }
@@ -319,7 +319,7 @@ public class BagStore : IBagUI
         {
             mBagIdx = (ushort)((count * 4) + i);
 
-            if (BagSys.Inst.TryGetItemData(mBagIdx, out mItemInfo))
+            if (BagSys.Inst.TryGetItemData(mBagIdx, ref mItemInfo))
             {
                 // Highlighting follows the multi-select set, not NowSelect, so several slots can
                 // be marked at once.
@@ -418,7 +418,7 @@ public class BagWearEquite : IBagUI
 
         ItemInfo infoData = null;
 
-        if (!BagSys.Inst.TryGetItemData(btnIdx, out infoData))
+        if (!BagSys.Inst.TryGetItemData(btnIdx, ref infoData))
         {
             return;
         }
@@ -668,7 +668,7 @@ public class BagWearEquite : IBagUI
         {
             mBagIdx = (ushort)((count * 4) + i);
 
-            if (BagSys.Inst.TryGetItemData(mBagIdx, out mItemInfo))
+            if (BagSys.Inst.TryGetItemData(mBagIdx, ref mItemInfo))
             {
                 ItemIconManager.ProcessWearEquip(ref itemUnit[i], mItemInfo, BagSys.Inst.NowSelect == mBagIdx);
             }

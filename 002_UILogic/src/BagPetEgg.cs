@@ -99,7 +99,7 @@ public class BagPetEgg : IBagUI, IItemUnit, IBagItemInfoDisPlay, IUIStandBy
             return;
 
         ItemInfo itemInfo = null;
-        if (!Singleton<BagSys>.Inst.TryGetItemData(btnIdx, out itemInfo))
+        if (!Singleton<BagSys>.Inst.TryGetItemData(btnIdx, ref itemInfo))
             return;
 
         mNowSelect = btnIdx;
@@ -147,7 +147,7 @@ public class BagPetEgg : IBagUI, IItemUnit, IBagItemInfoDisPlay, IUIStandBy
         {
             // Four icons per row: row 3, slot 1 gives 3*4+1 = 13.
             mBagIdx = (ushort)((count * 4) + i);
-            if (Singleton<BagSys>.Inst.TryGetItemData(mBagIdx, out mItemInfo))
+            if (Singleton<BagSys>.Inst.TryGetItemData(mBagIdx, ref mItemInfo))
             {
                 ItemIconManager.ProcessBagCompound(ref itemUnit[i], mItemInfo, Singleton<BagSys>.Inst.NowSelect == mBagIdx);
             }

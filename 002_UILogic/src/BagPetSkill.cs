@@ -123,7 +123,7 @@ public class BagPetSkill : IBagUI, IItemUnit, IBagItemInfoDisPlay, IUIStandBy
             return;
 
         ItemInfo itemInfo = null;
-        if (!Singleton<BagSys>.Inst.TryGetItemData(btnIdx, out itemInfo))
+        if (!Singleton<BagSys>.Inst.TryGetItemData(btnIdx, ref itemInfo))
             return;
 
         mNowSelect = btnIdx;
@@ -187,7 +187,7 @@ public class BagPetSkill : IBagUI, IItemUnit, IBagItemInfoDisPlay, IUIStandBy
         {
             // Four icons per row: row 2, slot 3 gives 2*4+3 = 11.
             mBagIdx = (ushort)((count * 4) + i);
-            if (Singleton<BagSys>.Inst.TryGetItemData(mBagIdx, out mItemInfo))
+            if (Singleton<BagSys>.Inst.TryGetItemData(mBagIdx, ref mItemInfo))
             {
                 ItemIconManager.ProcessBagCompound(ref itemUnit[i], mItemInfo, Singleton<BagSys>.Inst.NowSelect == mBagIdx);
             }

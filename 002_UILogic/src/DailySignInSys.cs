@@ -45,8 +45,8 @@ public class DailySignInSys : Singleton<DailySignInSys>, IWatcher<UpdateVipLvEve
             signInDataList.Add(new SignInData { ItemID = (ushort)i, Amount = i.ToString() } );
         // Forced off before the check below, so the init log only prints if this line is edited.
         IsDebugMode = false;
-        Singleton<NotifyManager>.Inst.Register<UpdateVipLvEvent>(this);
-        Singleton<NotifyManager>.Inst.Register<sFixPlayerNotify>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<UpdateVipLvEvent>)this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<sFixPlayerNotify>)this);
         if (IsDebugMode) D.error(" #269--------------- DailySignInSys Init ");
     }
     /// <summary>

@@ -3384,9 +3384,9 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
         // NotifyManager may already be gone during shutdown, so unregistering is skipped then.
         if (Singleton<NotifyManager>.IsExist)
         {
-            Singleton<NotifyManager>.Inst.UnRegister<EMainRoleAction>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<ESceneStatus>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<sUrltext>(this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<EMainRoleAction>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ESceneStatus>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<sUrltext>)this);
         }
 
         base.OnDestroyInst();
@@ -3756,12 +3756,12 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
     }
 
     protected override void Init(){
-        Singleton<NotifyManager>.Inst.Register<ESceneStatus>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<ESceneStatus>)this);
 
-        Singleton<NotifyManager>.Inst.Register<sUrltext>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<sUrltext>)this);
 
         //主角事件
-        Singleton<NotifyManager>.Inst.Register<EMainRoleAction>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<EMainRoleAction>)this);
     }
 
     /// <summary>

@@ -31,7 +31,7 @@ public class Main : MonoBehaviourEx
         set
         {
             Main.mGameState = value;
-            Singleton<NotifyManager>.GetInstance().Notify<EGameState>(Main.mGameState);
+            Singleton<NotifyManager>.GetInstance().Notify(Main.mGameState);
         }
     }
 
@@ -193,7 +193,7 @@ public class Main : MonoBehaviourEx
             Singleton<MagicBoxSys>.Instance.Update();
             ReddotModuleFactory.Update();
             this.mTime.countTime = Singleton<GData>.GetInstance().mServerDateTime;
-            Singleton<NotifyManager>.GetInstance().Notify<sCountTime>(this.mTime);
+            Singleton<NotifyManager>.GetInstance().Notify(this.mTime);
         }
     }
     private void InitBaseSetting()

@@ -162,7 +162,7 @@ public class MeltingEquip : IForgeUI, IMeltingLeftDrag, IMeltingRightDrag, IForg
         {
             // If any selected index no longer resolves to an item, both totals are reset to zero
             // and the loop stops, so the preview shows 0/0 rather than a partial sum.
-            if(!Singleton<MeltingSys>.Inst.TryGetItemData(Singleton<MeltingSys>.Inst.GetSingleDataFromSelectedThings(idx), out mItemInfo))
+            if(!Singleton<MeltingSys>.Inst.TryGetItemData(Singleton<MeltingSys>.Inst.GetSingleDataFromSelectedThings(idx), ref mItemInfo))
             {
                 SoldStone = 0;
                 GrowValue = 0;
@@ -243,7 +243,7 @@ public class MeltingEquip : IForgeUI, IMeltingLeftDrag, IMeltingRightDrag, IForg
         mLeftIdx = count;
         // Fields that are not reset for a missing item stay from the previous use of the unit, so
         // the whole unit is hidden instead.
-        if (Singleton<MeltingSys>.Inst.TryGetItemData(mLeftIdx, out mItemInfo))
+        if (Singleton<MeltingSys>.Inst.TryGetItemData(mLeftIdx, ref mItemInfo))
         {
             Unit.UnitObj.SetActive(true);
             Unit.IsSkill.gameObject.SetActive(false);
@@ -314,7 +314,7 @@ public class MeltingEquip : IForgeUI, IMeltingLeftDrag, IMeltingRightDrag, IForg
             // A fresh instance is used here so the shared mItemInfo field is not overwritten from
             // a click handler.
             ItemInfo iteminfo = new ItemInfo();
-            if (Singleton<MeltingSys>.Inst.TryGetItemData(Idx, out iteminfo))
+            if (Singleton<MeltingSys>.Inst.TryGetItemData(Idx, ref iteminfo))
             {
                 GFunction.ItemHint(iteminfo);
             }
@@ -329,7 +329,7 @@ public class MeltingEquip : IForgeUI, IMeltingLeftDrag, IMeltingRightDrag, IForg
             // position 1*5+2 = 7. Positions past the selection count find no item and draw an
             // empty frame.
             mRightIdx = count * 5 + idx;
-            if(Singleton<MeltingSys>.Inst.TryGetItemData(Singleton<MeltingSys>.Inst.GetSingleDataFromSelectedThings(mRightIdx), out mItemInfo))
+            if(Singleton<MeltingSys>.Inst.TryGetItemData(Singleton<MeltingSys>.Inst.GetSingleDataFromSelectedThings(mRightIdx), ref mItemInfo))
             {
                 Unit[idx].UpEffect.gameObject.SetActive(false);
                 Unit[idx].HeadImge.gameObject.SetActive(true);

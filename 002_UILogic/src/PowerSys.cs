@@ -384,7 +384,7 @@ public class PowerSys : Singleton<PowerSys>, IWatcher<sFixPlayerNotify>, IWatche
 
     protected override void Init()
     {
-        Singleton<NotifyManager>.Inst.Register<sFixPlayerNotify>(this);
-        Singleton<NotifyManager>.Inst.Register<sLv2nExp4>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<sFixPlayerNotify>)this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<sLv2nExp4>)this);
     }
 }

@@ -77,7 +77,7 @@ public class ProgressBarSys : Singleton<ProgressBarSys>, IWatcher<sUIEvent>
     /// </summary>
     protected override void OnDestroyInst()
     {
-        Singleton<NotifyManager>.Inst.UnRegister<sUIEvent>(this);
+        Singleton<NotifyManager>.Inst.UnRegister((IWatcher<sUIEvent>)this);
         base.OnDestroyInst();
     }
 
@@ -113,7 +113,7 @@ public class ProgressBarSys : Singleton<ProgressBarSys>, IWatcher<sUIEvent>
 
         mProgressEvent = pge;
 
-        Singleton<NotifyManager>.Inst.Register<sUIEvent>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<sUIEvent>)this);
 
         MonoSingleton<UGUIManager>.Inst.OpenUI(ProgressUID);
         return true;
@@ -131,7 +131,7 @@ public class ProgressBarSys : Singleton<ProgressBarSys>, IWatcher<sUIEvent>
             // start.
             isPlay = false;
             mProgressEvent = null;
-            Singleton<NotifyManager>.Inst.UnRegister<sUIEvent>(this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<sUIEvent>)this);
         }
     }
 }

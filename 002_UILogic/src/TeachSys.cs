@@ -638,18 +638,18 @@ public class TeachSys : Singleton<TeachSys>, IWatcher<sUIEvent>, IWatcher<sDynam
     {
         mEventTeachID = 0;
 
-        Singleton<NotifyManager>.Inst.Register<sUIEvent>(this);
-        Singleton<NotifyManager>.Inst.Register<sDynamicNotify>(this);
-        Singleton<NotifyManager>.Inst.Register<ESceneStatus>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<sUIEvent>)this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<sDynamicNotify>)this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<ESceneStatus>)this);
     }
 
     protected override void OnDestroyInst()
     {
         if (Singleton<NotifyManager>.IsExist)
         {
-            Singleton<NotifyManager>.Inst.UnRegister<ESceneStatus>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<sUIEvent>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<sDynamicNotify>(this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ESceneStatus>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<sUIEvent>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<sDynamicNotify>)this);
         }
     }
 

@@ -22,15 +22,15 @@ public class UI054_ProgressInScene : BaseUGUI, IWatcher<ProgressEvent>, IWatcher
         {
             mInProgress = false;
             mProgress = null;
-            Singleton<NotifyManager>.Inst.Register<ProgressEvent>(this);
-            Singleton<NotifyManager>.Inst.Register<EMainRoleAction>(this);
-            Singleton<NotifyManager>.Inst.Register<ESceneStatus>(this);
+            Singleton<NotifyManager>.Inst.Register((IWatcher<ProgressEvent>)this);
+            Singleton<NotifyManager>.Inst.Register((IWatcher<EMainRoleAction>)this);
+            Singleton<NotifyManager>.Inst.Register((IWatcher<ESceneStatus>)this);
         }
         else
         {
-            Singleton<NotifyManager>.Inst.UnRegister<ESceneStatus>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<EMainRoleAction>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<ProgressEvent>(this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ESceneStatus>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<EMainRoleAction>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ProgressEvent>)this);
         }
     }
 
@@ -108,8 +108,8 @@ public class UI054_ProgressInScene : BaseUGUI, IWatcher<ProgressEvent>, IWatcher
         // here; hiding the panel unregisters all three.
         if (Singleton<NotifyManager>.IsExist)
         {
-            Singleton<NotifyManager>.Inst.UnRegister<EMainRoleAction>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<ProgressEvent>(this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<EMainRoleAction>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ProgressEvent>)this);
         }
 
         base.OnDestroy();
