@@ -294,7 +294,7 @@ public class AttackCitySys : Singleton<AttackCitySys>
         {
             return 0;
         }
-        return Singleton<GData>.Inst.GetWarriorData(mPowerWarriorAy[idx]).Name;
+        return (int)Singleton<GData>.Inst.GetWarriorData(mPowerWarriorAy[idx]).Name;
     }
 
     public bool CheckIsMyCity()

@@ -2597,7 +2597,7 @@ public static class BattleCalculate
         sBattleManInfo info = new sBattleManInfo(true);
         if (((npcValueData.ID != 0) && (npcValueData.AttrID != 0)) && (npcValueData.ExtraAttr != 0))
         {
-            ushort grow = Singleton<GData>.Inst.GetPrestigeExpData(npcValueData.Level).Grow;
+            uint grow = Singleton<GData>.Inst.GetPrestigeExpData(npcValueData.Level).Grow;
             sAttrValue attrValueData = Singleton<GData>.Inst.GetAttrValueData(npcValueData.AttrID);
             sAttrValue value4 = Singleton<GData>.Inst.GetAttrValueData(npcValueData.ExtraAttr);
             float num3 = 0.01f * (((float)grow) / 2762f);

@@ -1564,7 +1564,7 @@ public class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
         for (int i = 0; i < BagAy.Length; i++)
         {
             sItemType it = Singleton<GData>.Inst.GetItemType(BagAy[i].ID);
-            if (Singleton<ItemSys>.Inst.CheckKindRange((eItemKind)it.Kind,
+            if (Singleton<ItemSys>.Inst.CheckKindRange(it.Kind,
                     ItemSys.eItemKindRange.WeaponRangeStart_101,
                     ItemSys.eItemKindRange.EquipRangeEnd_115))
             {
@@ -3686,7 +3686,7 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
             }),
             0,
             GText.Get(20699),
-            anchor: TextAnchor.MiddleCenter);
+            TextAnchor: TextAnchor.MiddleCenter);
     }
 
     /// <summary>

@@ -196,12 +196,12 @@ public class JailSys : Singleton<JailSys>
         // The confirm box shows the hire item as owned/1 and sends the hire request with this room
         // index when confirmed.
         Singleton<GMessage>.Inst.ShowMessageBox(
-            str3: GText.Get(20168),
-            msgStr: string.Format(GText.Get(28023), HireItemStr, GFunction.GetWarName(WarriorData.ID))
+            title: GText.Get(20168),
+            message: string.Format(GText.Get(28023), HireItemStr, GFunction.GetWarName(WarriorData.ID))
             + "\n" + HireItemStr + "(" + HaveHireItemNum.ToString() + "/" + 1.ToString() + ")" +
             "\n\n" + GText.Get(28024),
-            func: SendMsg_003_052,
-            Num: idx);
+            FuncEvent_2: SendMsg_003_052,
+            FuncValue_2: idx);
     }
 
 
@@ -248,10 +248,10 @@ public class JailSys : Singleton<JailSys>
         ReleaseWarriorName = GFunction.GetWarName(WarriorData.ID);
 
         Singleton<GMessage>.Inst.ShowMessageBox(
-            str3: GText.Get(20169),
-            msgStr: string.Format(GText.Get(28025), ReleaseWarriorName) + "\n\n\n" + GText.Get(28026),
-            func: SendMsg_003_053,
-            Num: idx);
+            title: GText.Get(20169),
+            message: string.Format(GText.Get(28025), ReleaseWarriorName) + "\n\n\n" + GText.Get(28026),
+            FuncEvent_2: SendMsg_003_053,
+            FuncValue_2: idx);
     }
 
     /// <summary>

@@ -306,7 +306,7 @@ public class MissionNavInfoSys : Singleton<MissionNavInfoSys>, IWatcher<sDynamic
             if (uiMission.Mission.conditionData.Kind != EMission.Dungeon ||
                 uiMission.Mission.conditionData.Kind != EMission.Warrior)
             {
-                NewMissionStringTemp = GText.Get(newMission.conditionData.TitleID);
+                NewMissionStringTemp = GText.Get((uint)newMission.conditionData.TitleID);
                 Ui02.ShowMsgQueue.Enqueue(() =>
                 {
                     Singleton<GMessage>.Inst.ShowMessage(EMessageType.InfoMission, string.Format(GText.Get(160268), NewMissionStringTemp));
@@ -348,7 +348,7 @@ public class MissionNavInfoSys : Singleton<MissionNavInfoSys>, IWatcher<sDynamic
         if (uiMission.Mission.conditionData.Kind != EMission.Dungeon ||
             uiMission.Mission.conditionData.Kind != EMission.Warrior)
         {
-            OldMissionStringTemp = GText.Get(uiMission.Mission.conditionData.TitleID);
+            OldMissionStringTemp = GText.Get((uint)uiMission.Mission.conditionData.TitleID);
 
             // A quest matching the recorded give-up flag is reported as given up and gets no
             // finish message or teleport.

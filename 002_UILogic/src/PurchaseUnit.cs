@@ -29,7 +29,7 @@ public class PurchaseUnit : UIBehaviour, IUnitSetup
 		{
 			mIdx = (ushort)(Count * 2 + i);
 
-			if (Singleton<PurchaseSys>.Inst.GetPurchaseDataByIdx(mIdx, out mResultData))
+			if (Singleton<PurchaseSys>.Inst.GetPurchaseDataByIdx(mIdx, ref mResultData))
 			{
 				mPurchaseUnit[i].Self.SetActive(true);
 

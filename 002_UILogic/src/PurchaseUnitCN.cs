@@ -25,7 +25,7 @@ public class PurchaseUnitCN : UIBehaviour, IUnitSetup
 		{
 			mIdx = (ushort)(Count * 2 + i);
 
-			if (Singleton<PurchaseSys>.Inst.GetPurchaseDataByIdx(mIdx, out mResultData))
+			if (Singleton<PurchaseSys>.Inst.GetPurchaseDataByIdx(mIdx, ref mResultData))
 			{
 				mPurchaseUnit[i].Self.SetActive(true);
 				mPurchaseUnit[i].Name.text = mResultData.Name;

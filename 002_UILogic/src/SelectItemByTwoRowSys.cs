@@ -66,7 +66,7 @@ public class SelectItemByTwoRowSys : Singleton<SelectItemByTwoRowSys>
 			return Singleton<GData>.Inst.ServerListAy[idx].Name;
 		case SelectItemByTwoRowSys.ESelectType.SceneBranch:
 			// Branch names take the one-based branch number, so row 0 is branch 1.
-			return GFunction.GetSceneNameAndBranch((int)MonoSingleton<SceneSys>.Inst.SceneID, (byte)(idx + 1));
+			return GFunction.GetSceneNameAndBranch((ushort)MonoSingleton<SceneSys>.Inst.SceneID, (byte)(idx + 1));
 		default:
 			return string.Empty;
 		}

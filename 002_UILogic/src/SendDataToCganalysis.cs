@@ -175,7 +175,7 @@ public class SendDataToCganalysis
         SentData.DeviceUID = SaveDeviceInformation.Inst.DataInFile.UID;
         SentData.IsSimulator = SaveDeviceInformation.Inst.DataInFile.IsSimulator;
 
-        List<AnalysisData> analysisDatas = GData.Inst.AnalysisListAy;
+        List<sAnalysisURL> analysisDatas = GData.Inst.AnalysisListAy;
         // With no analysis entry the queue is kept, but SendDataWithQueueMission is already false,
         // so new events go straight to SendData.
         if (analysisDatas.Count <= 0)

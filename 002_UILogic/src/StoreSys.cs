@@ -373,7 +373,7 @@ public class StoreSys : Singleton<StoreSys>
         MonoSingleton<UGUIManager>.Inst.NextPage(EUINum.Store, new int[] { Convert.ToInt32(storeUI), Convert.ToInt32(storeNum), storeKind });
     }
 
-    public void OpenStoreAssignUI<T1,T2>(eStoreUI storeUI, T1 mainPage, T2 secodaryPage, int storeKind)
+    public void OpenStoreAssignUI<T1,T2>(eStoreUI storeUI, T1 mainPage, T2 secodaryPage, int storeKind = 0)
     {
         AssignFlag = true;
         // Page arguments: store UI, secondary page, kind, assign flag, main page, secondary page.

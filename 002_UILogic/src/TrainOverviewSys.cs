@@ -124,7 +124,7 @@ public class TrainOverviewSys : Singleton<TrainOverviewSys>
                 sSaveMan Role = Singleton<GPlayerData>.Inst.GetWarrior((byte)eOfficeType.Player);
                 // Talent page is refused for the God job, which matches CkeckTrain never showing a
                 // talent red dot for that job.
-                if (Singleton<GData>.Inst.GetWarriorData((uint)Role.ID).Job == (byte)eChapterOffice.God) { Singleton<GMessage>.Inst.ShowMessage(EMessageType.MidBox, GText.Get(980074));/*天尊無天賦武技可升級*/ }
+                if (Singleton<GData>.Inst.GetWarriorData((ushort)Role.ID).Job == (byte)eChapterOffice.God) { Singleton<GMessage>.Inst.ShowMessage(EMessageType.MidBox, GText.Get(980074));/*天尊無天賦武技可升級*/ }
                 else { MonoSingleton<UGUIManager>.Inst.NextPage(EUINum.OfficeTalent, 0); }
             break;
             case eTarget.WarriorPartice:
@@ -263,7 +263,7 @@ public class TrainOverviewSys : Singleton<TrainOverviewSys>
                 break;
             case eTarget.OfficeTalent://職務天賦
                 var Role = Singleton<GPlayerData>.Inst.GetWarrior((byte)eOfficeType.Player);
-                var RolesWarrior = Singleton<GData>.Inst.GetWarriorData((uint)Role.ID);
+                var RolesWarrior = Singleton<GData>.Inst.GetWarriorData((ushort)Role.ID);
                 if (RolesWarrior.Job == (byte)eChapterOffice.God)
                 {
                     return false;//天尊無紅點

@@ -68,7 +68,7 @@ public class UI014_PlayerInfo : BaseUGUI
                 {
                     // The next price comes from the consume system, so repeated renames can show a
                     // different cost.
-                    int price   = Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.ChangeName);
+                    uint price  = Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.ChangeName);
                     mShowText.text = string.Format(GText.Get(21327), price, Singleton<GPlayerData>.Inst.FakeMoney);//需要花費%d鑽石 目前擁有%d鑽石
                 }
                 mChangeTitle.text       = GText.Get(21330);     //Change Name

@@ -526,14 +526,14 @@ public class UI051_MissionNavigation : BaseUGUI,IWatcher<EMainRoleAction>,IWatch
                 else
                     conditionLv = string.Format(GText.Get(160383), ui.Mission.conditionData.Lv);
 
-                exp.Text_Title.text = GText.Get(ui.Mission.conditionData.TitleID);
+                exp.Text_Title.text = GText.Get((uint)ui.Mission.conditionData.TitleID);
                 exp.Text_Explain.text = ui.ExplainString + conditionLv;
             }
             else
             {
                 if (ui.Mission != null)
                 {
-                    exp.Text_Title.text = GText.Get(ui.Mission.conditionData.TitleID);
+                    exp.Text_Title.text = GText.Get((uint)ui.Mission.conditionData.TitleID);
                 }
                 else
                 {
@@ -557,14 +557,14 @@ public class UI051_MissionNavigation : BaseUGUI,IWatcher<EMainRoleAction>,IWatch
             {
                 if (ui.isDefault)
                 {
-                    exp.Text_Title.text = GText.Get(ui.Mission.conditionData.TitleID);
+                    exp.Text_Title.text = GText.Get((uint)ui.Mission.conditionData.TitleID);
                     exp.Text_Explain.text = ui.ExplainString;
                 }
                 else
                 {
                     // Non-default country missions show the title together with the country's
                     // current time and the constant 8 in the formatted title.
-                    string text = string.Format(GText.Get(161797u), GText.Get(ui.Mission.conditionData.TitleID), GFunction.CountryNowTime(), 8);
+                    string text = string.Format(GText.Get(161797u), GText.Get((uint)ui.Mission.conditionData.TitleID), GFunction.CountryNowTime(), 8);
                     exp.Text_Title.text = text;
                     exp.Text_Explain.text = ui.ExplainString;
                 }

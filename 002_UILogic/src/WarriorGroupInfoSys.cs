@@ -47,7 +47,7 @@ public class WarriorGroupInfoSys : Singleton<WarriorGroupInfoSys>
         MonoSingleton<UGUIManager>.Inst.OpenUI((int)eUINameType.WarriorGroupInfo);
     }
 
-    public void ShowWarriorInfo(int SeekWeights, byte SeekKind, int PrizeWeights, ushort PrizeID, bool ShowProbability) 
+    public void ShowWarriorInfo(int SeekWeights, byte SeekKind, int PrizeWeights, ushort PrizeID, bool ShowProbability = false) 
     {
         mInfoStatus = eInfoStatus.ProbabilityDataStatus;
         mIsShowProbability = ShowProbability;

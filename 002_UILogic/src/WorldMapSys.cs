@@ -100,7 +100,7 @@ public class WorldMapSys : Singleton<WorldMapSys>, IWatcher<ESceneStatus>
             MonoSingleton<UGUIManager>.Inst.LastPage(); 
         });
     }
-    public void OnWorldMapClick(int index,bool showWarrior)
+    public void OnWorldMapClick(int index,bool showWarrior = true)
     {
         if (!GFunction.CheckAyIdx(mTownDataAy, index))
             return;
