@@ -529,7 +529,7 @@ public class ArchSys : Singleton<ArchSys>
             {
                 Singleton<GMessage>.Inst.ShowMessage(EMessageType.Floating,
                     string.Format(GText.Get(21563u),
-                        Singleton<GData>.Inst.GetBstring(EBstringKind.Ap, mAppObj[i].ID)));
+                        Singleton<GData>.Inst.GetBstring(EBstringKind.AppellationName, mAppObj[i].ID)));
 
                 AppDot = true;
 
@@ -1122,7 +1122,7 @@ public class ArchSys : Singleton<ArchSys>
             if (item.condition != (sbyte)ArchSys.EArchType.ArchCountCheck) {
                 MonoSingleton<MultimediaSys>.Inst.PlayAudio(SE_ID.SE_ID_GET, MultimediaSys.PlayMode.PlayOneShot);
                 Singleton<GMessage>.Inst.ShowMessage(EMessageType.Floating,
-                    string.Format(GText.Get(21562u), Singleton<GData>.Inst.GetBstring(EBstringKind.Arch, item.ID)));
+                    string.Format(GText.Get(21562u), Singleton<GData>.Inst.GetBstring(EBstringKind.AcrhName, item.ID)));
 
                 // The new total may unlock count milestones, so the ArchCountCheck list is checked
                 // straight after each grant.

@@ -436,7 +436,7 @@ public class BatBody : IBattleShow
                 // following it.
                 for (int i = step; i < def.HealNum; i++)
                 {
-                    textData[i] = UI011_Battle.CreateData(EHurtType.Healthy, string.Empty, ((uint)(def.Heal / HitNum) / def.HealNum).ToString());
+                    textData[i] = UI011_Battle.CreateData(EHurtType.Heal, string.Empty, ((uint)(def.Heal / HitNum) / def.HealNum).ToString());
                     AddHp((uint)(def.Heal / HitNum) / def.HealNum);
                 }
                 CoroutineMgr.StartCoroutineEx(MonoSingleton<BattleSys>.Inst.BattleUI.ShowDamageText(this, textData));

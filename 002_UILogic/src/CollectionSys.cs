@@ -92,7 +92,7 @@ public class CollectionSys : Singleton<CollectionSys>, IWatcher<UpdateVipLvEvent
     }
     public string GetShowName(ECollectionKind kind)
     {
-        if (kind == ECollectionKind.Use)
+        if (kind == ECollectionKind.Active)
         {
             // Every entry is assumed to share the name of the first one, so index 0 names the
             // whole list.
@@ -108,13 +108,13 @@ public class CollectionSys : Singleton<CollectionSys>, IWatcher<UpdateVipLvEvent
     }
     public int GetCount()
     {
-        if (mShowKind == ECollectionKind.Use)
+        if (mShowKind == ECollectionKind.Active)
             return mUseInfo.Count;
         return mActInfo.Count;
     }
     public sCollection GetInfo(int idx)
     {
-        if (mShowKind == ECollectionKind.Use)
+        if (mShowKind == ECollectionKind.Active)
         {
             if (GUtil.CheckIndex(mUseInfo, idx))
                 return mUseInfo[idx];

@@ -3030,7 +3030,7 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
 
         // Listeners hear about the start before the role starts moving; EndPathFind runs when the
         // move ends.
-        Singleton<NotifyManager>.Inst.Notify(EMainRoleAction.StartTargetNav);
+        Singleton<NotifyManager>.Inst.Notify(EMainRoleAction.StartNavigation);
 
         MonoSingleton<PlayerManager>.Inst.Self.MoveToTarget(sceneID, m_TargetPosition, Trigdist, EndPathFind);
 

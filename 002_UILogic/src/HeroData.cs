@@ -45,7 +45,7 @@ public class HeroData
     public bool IsOpen { get { return (SuccessGetActData) ? CheckActIsOpen() : SuccessGetActData; } }
     public bool IsFree { get { return CheckIsFree(); } }
 
-    public ERoleTimeCount FreeRoleTime = ERoleTimeCount.NoTime;
+    public ERoleTimeCount FreeRoleTime = ERoleTimeCount.None;
 
     public int SeekWeights = 0;
     public int PrizeWeights = 0;
@@ -200,7 +200,7 @@ public class HeroData
 
     public void SendFreeTime()
     {
-        if (FreeRoleTime != ERoleTimeCount.NoTime)
+        if (FreeRoleTime != ERoleTimeCount.None)
             Singleton<RoleCountSys>.Inst.Send_RoleTimeCountInfo((byte)FreeRoleTime);
     }
 

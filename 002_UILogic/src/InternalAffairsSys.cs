@@ -1837,7 +1837,7 @@ public class InternalAffairsSys : Singleton<InternalAffairsSys>
     }
     #endregion
 
-    private ERoleCount m_RoleCounKind=ERoleCount.Non;
+    private ERoleCount m_RoleCounKind=ERoleCount.None;
     /// <summary> 送出請求協助的有第幾次了 int:當日次數 int2:最大次數
     /// </summary>
     public byte HelpNowCont = 0;

@@ -210,7 +210,7 @@ public class JoystickSys : Singleton<JoystickSys>,
         this.mShowData.isJoystickBGVisible = true;
         this.mShowData.isDirty = true;
 
-		Singleton<NotifyManager>.Inst.Notify(EMainRoleAction.MoveUpdate);
+		Singleton<NotifyManager>.Inst.Notify(EMainRoleAction.StartMoveToDirection);
 	}
 
     /// <summary>
@@ -599,7 +599,7 @@ public class JoystickSys : Singleton<JoystickSys>,
             else if ( hits[num].collider.isTrigger == false && hits[num].collider.CompareTag("Terrain") )
             {
                 MonoSingleton<PlayerManager>.Inst.Self.StopNavigation();
-                Singleton<NotifyManager>.Inst.Notify(EMainRoleAction.Move);
+                Singleton<NotifyManager>.Inst.Notify(EMainRoleAction.StartMove);
                 MonoSingleton<PlayerManager>.Inst.Self.Move(hits[num].point.x, hits[num].point.z, canwalk: false, isSendMsg: false);
                 break;
             }

@@ -239,7 +239,7 @@ public class LeaderboardSys : Singleton<LeaderboardSys>
                 title.Value1 = mLeaderList[i].Type;
                 title.Value2 = false;
 
-                string str = Singleton<GData>.Inst.GetBstring(EBstringKind.LeaderType, mLeaderList[i].Type);
+                string str = Singleton<GData>.Inst.GetBstring(EBstringKind.LeaderTitleRoot, mLeaderList[i].Type);
 
                 // A missing type name falls back to "Root <type>" so the row is never blank.
                 if (string.IsNullOrEmpty(str))

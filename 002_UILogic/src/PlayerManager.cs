@@ -63,11 +63,11 @@ public class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESceneStatus
         player.AttatchToRole(getter);
 
         // While a batch is still loading, the notify is held back until the last role finishes, so
-        // ScenePlayerCreated fires once per batch instead of once per role.
+        // FinishLoadingPlayer fires once per batch instead of once per role.
         if (isLoading == false)
         {
             // 当没有时就直接发送通知
-            NotifyManager.Inst.Notify(ESceneStatus.ScenePlayerCreated);
+            NotifyManager.Inst.Notify(ESceneStatus.FinishLoadingPlayer);
         }
     }
 
@@ -165,7 +165,7 @@ public class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESceneStatus
         {
             mLoadPlayerCount = 0;
 
-            NotifyManager.Inst.Notify(ESceneStatus.ScenePlayerCreated);
+            NotifyManager.Inst.Notify(ESceneStatus.FinishLoadingPlayer);
         }
         else
         {
@@ -349,7 +349,7 @@ public class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESceneStatus
         if (NewHandBattle.isEnterNewHandScene(SceneSys.Inst.SceneID))
         {
             mSelf.UpdateSpeed();
-            NotifyManager.Inst.Notify(EMainRoleAction.ChangeStatus);
+            NotifyManager.Inst.Notify(EMainRoleAction.LoadingComplete);
         }
         else
         {
@@ -359,7 +359,7 @@ public class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESceneStatus
 
             mSelf.UpdateSpeed();
 
-            NotifyManager.Inst.Notify(EMainRoleAction.ChangeStatus);
+            NotifyManager.Inst.Notify(EMainRoleAction.LoadingComplete);
         }
     }
 

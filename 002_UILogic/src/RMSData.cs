@@ -716,7 +716,7 @@ public class RMSData
 	public IEnumerator LoadAsync(string name, EndAsyncEvent endAsyncEvent, Action endload)
 	{
 		//使用Resource資料夾
-		if (RMSGlobal.LoadType == ELoadType.FromResources)
+		if (RMSGlobal.LoadType == ELoadType.Resource)
 		{
 			yield return null;
 			
@@ -742,7 +742,7 @@ public class RMSData
 			if(!mUsingAssetsList.ContainsKey(aAssetsName)) mUsingAssetsList.Add(aAssetsName, new UsingAssetsInfo());
 			switch(mUsingAssetsList[aAssetsName].State)
 			{
-				case ELoadState.None:
+				case ELoadState.New:
 					mUsingAssetsList[aAssetsName].State = ELoadState.Loading;
 					using (WWW www = new WWW(RMSGlobal.GetUrlPath(aAssetsName, ".unity3d")))
 					{
@@ -784,7 +784,7 @@ public class RMSData
 	{
 		resource.data = null;
 		//使用Resource資料夾
-		if (RMSGlobal.LoadType == ELoadType.FromResources)
+		if (RMSGlobal.LoadType == ELoadType.Resource)
 		{
 			if(!assetInfoList.Infos.ContainsKey(name))
 				yield break;
@@ -807,7 +807,7 @@ public class RMSData
 			if(!mUsingAssetsList.ContainsKey(aAssetsName)) mUsingAssetsList.Add(aAssetsName, new UsingAssetsInfo());
 			switch(mUsingAssetsList[aAssetsName].State)
 			{
-				case ELoadState.None:
+				case ELoadState.New:
 					D.log(string.Format("RMS.LoadEx <{0}> {1} New Load", typeof(T).ToString(), name));
 					mUsingAssetsList[aAssetsName].State = ELoadState.Loading;
 					using (WWW www = new WWW(RMSGlobal.GetUrlPath(aAssetsName, ".unity3d")))

@@ -189,7 +189,7 @@ public class UI011_Battle : BaseUGUI, IUIStandBy
         // A skip that has already reached the end of the battle show is ignored, so the wave end
         // is not processed twice.
         if (MonoSingleton<BattleSys>.Inst.EndKind == EBattleEndKind.Skip &&
-            MonoSingleton<BattleActShow>.Inst.BattleStatus == EBattleStatus.BattleShowEnd)
+            MonoSingleton<BattleActShow>.Inst.BattleStatus == EBattleStatus.End)
         {
             return;
         }
@@ -252,7 +252,7 @@ public class UI011_Battle : BaseUGUI, IUIStandBy
     public void BattleGiveUP()
     {
         // Giving up is ignored once a give-up is already in progress or the show has ended.
-        if (MonoSingleton<BattleSys>.Inst.EndKind == EBattleEndKind.GiveUp || MonoSingleton<BattleActShow>.Inst.BattleStatus == EBattleStatus.BattleShowEnd)
+        if (MonoSingleton<BattleSys>.Inst.EndKind == EBattleEndKind.GiveUp || MonoSingleton<BattleActShow>.Inst.BattleStatus == EBattleStatus.End)
         {
             return;
         }

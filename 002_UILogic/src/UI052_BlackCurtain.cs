@@ -126,7 +126,7 @@ public class UI052_BlackCurtain : BaseUGUI,IWatcher<ESceneStatus>
     private void OnCloseCurtainCompleteNotify()
     {
         MonoSingleton<UGUIManager>.Inst.CloseUI(52, true);
-        Singleton<NotifyManager>.Inst.Notify(ESceneStatus.EndCurtain);
+        Singleton<NotifyManager>.Inst.Notify(ESceneStatus.ExitShow);
     }
 
     protected override void OnDestroy()

@@ -178,7 +178,7 @@ public class UI060_Treasure : BaseUGUI
 		GetMyWarriorHead();
 		CheckTreasureTick();
 		SwichKindEnemyWarriorHead();
-		CoroutineMgr.StartCoroutineEx(ShowModel(NowDate.Group[ETreasureDifficult.e_Common].ModelID));
+		CoroutineMgr.StartCoroutineEx(ShowModel(NowDate.Group[ETreasureDifficult.Normal].ModelID));
 		SetDifficultPanel();
 	}
 

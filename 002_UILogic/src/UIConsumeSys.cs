@@ -254,14 +254,14 @@ public class UIConsumeSys : Singleton<UIConsumeSys>
         }
         // For the mixed currency the purchase is refused only when both balances are below the
         // price, e.g. price 100 with 80 and 120 still proceeds.
-        if (uiConsumerData.usekind == (ushort)ItemSys.eItemValueKind.FakeAndGoldMoney
+        if (uiConsumerData.usekind == (ushort)ItemSys.eItemValueKind.GoldMoney_1
            && (Singleton<GPlayerData>.Inst.FakeAndGoldMoney < uiConsumerData.nextPrice
            && Singleton<GPlayerData>.Inst.GoldMoney < uiConsumerData.nextPrice))
         {
             GFunction.NotEnoughHint(EnumUtil.ToEnum<ItemSys.eItemValueKind>(uiConsumerData.usekind));
             return;
         }
-        if (uiConsumerData.usekind == (ushort)ItemSys.eItemValueKind.Gold
+        if (uiConsumerData.usekind == (ushort)ItemSys.eItemValueKind.GoldMoney_2
             && Singleton<GPlayerData>.Inst.GoldMoney < uiConsumerData.nextPrice)
         {
             GFunction.NotEnoughHint(EnumUtil.ToEnum<ItemSys.eItemValueKind>(uiConsumerData.usekind));
@@ -297,7 +297,7 @@ public class UIConsumeSys : Singleton<UIConsumeSys>
             D.error("Send_UIConsume Get Data Error : " + consumerId);
             return;
         }
-        if (uiConsumerData.usekind == (ushort)ItemSys.eItemValueKind.FakeAndGoldMoney
+        if (uiConsumerData.usekind == (ushort)ItemSys.eItemValueKind.GoldMoney_1
            && (Singleton<GPlayerData>.Inst.FakeAndGoldMoney < uiConsumerData.nextPrice
            && Singleton<GPlayerData>.Inst.GoldMoney < uiConsumerData.nextPrice))
         {
