@@ -33,6 +33,11 @@ namespace UnityEngine
             }
         }
 
+        public bool isRootCanvas
+        {
+            get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; }
+        }
+
         private void FitScreen()
         {
             RectTransform rt = transform as RectTransform;
