@@ -83,7 +83,7 @@ namespace UnityEngine.UI
         private void Handle()
         {
             Canvas canvas = GetComponent<Canvas>();
-            if (canvas == null || !canvas.isRootCanvas || canvas.renderMode == RenderMode.WorldSpace)
+            if (canvas == null || canvas.renderMode == RenderMode.WorldSpace)
             {
                 return;
             }
