@@ -33,11 +33,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isRootCanvas
-        {
-            get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; }
-        }
-
         private void FitScreen()
         {
             RectTransform rt = transform as RectTransform;
