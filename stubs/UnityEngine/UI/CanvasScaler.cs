@@ -83,7 +83,8 @@ namespace UnityEngine.UI
         private void Handle()
         {
             Canvas canvas = GetComponent<Canvas>();
-            if (canvas == null || !canvas.isRootCanvas || canvas.renderMode == RenderMode.WorldSpace)
+            bool nested = transform.parent != null && transform.parent.GetComponentInParent<Canvas>() != null;
+            if (canvas == null || nested || canvas.renderMode == RenderMode.WorldSpace)
             {
                 return;
             }
