@@ -27,8 +27,6 @@ namespace UnityEngine.UI
 
         private MovementType mMovementType = MovementType.Elastic;
 
-        private Vector2 mVelocity;
-
         public RectTransform content
         {
             get { return mContent; }
@@ -72,10 +70,12 @@ namespace UnityEngine.UI
             set { SetNormalizedPosition(value, 1); }
         }
 
-        /// <summary>Stops the content's inertia.</summary>
+        /// <summary>
+        /// Stops the content's inertia. Only a drag gives the content speed, and no pointer drags
+        /// it here, so it is always still.
+        /// </summary>
         public void StopMovement()
         {
-            mVelocity = Vector2.zero;
         }
 
         private RectTransform ViewRect
@@ -136,12 +136,10 @@ namespace UnityEngine.UI
             if (axis == 0)
             {
                 position.x += offset;
-                mVelocity.x = 0f;
             }
             else
             {
                 position.y += offset;
-                mVelocity.y = 0f;
             }
             mContent.localPosition = position;
         }

@@ -3,26 +3,9 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData
     {
-        private readonly EventSystem mEventSystem;
-
+        /// <summary>An event of the given event system (null when a host or test sends it).</summary>
         public BaseEventData(EventSystem eventSystem)
         {
-            mEventSystem = eventSystem;
-        }
-
-        /// <summary>
-        /// The object the event system has selected.
-        /// </summary>
-        public GameObject selectedObject
-        {
-            get { return mEventSystem != null ? mEventSystem.currentSelectedGameObject : null; }
-            set
-            {
-                if (mEventSystem != null)
-                {
-                    mEventSystem.SetSelectedGameObject(value);
-                }
-            }
         }
     }
 }
