@@ -32,16 +32,20 @@ namespace UnityEngine.UI
             set { mTransition = value; }
         }
 
-        public Graphic targetGraphic
-        {
-            get { return mTargetGraphic; }
-            set { mTargetGraphic = value; }
-        }
-
-        /// <summary>The target graphic when it is an Image.</summary>
+        /// <summary>
+        /// The Image that shows the control's state. A scene names it; unset, it is the graphic on
+        /// the control's own object, as the editor assigns when the control is added.
+        /// </summary>
         public Image image
         {
-            get { return mTargetGraphic as Image; }
+            get
+            {
+                if (mTargetGraphic == null)
+                {
+                    mTargetGraphic = GetComponent<Graphic>();
+                }
+                return mTargetGraphic as Image;
+            }
             set { mTargetGraphic = value; }
         }
 
