@@ -1564,7 +1564,7 @@ public class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
         for (int i = 0; i < BagAy.Length; i++)
         {
             sItemType it = Singleton<GData>.Inst.GetItemType(BagAy[i].ID);
-            if (Singleton<ItemSys>.Inst.CheckKindRange((eItemKind)it.Kind,
+            if (Singleton<ItemSys>.Inst.CheckKindRange(it.Kind,
                     ItemSys.eItemKindRange.WeaponRangeStart_101,
                     ItemSys.eItemKindRange.EquipRangeEnd_115))
             {
@@ -3030,7 +3030,7 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
 
         // Listeners hear about the start before the role starts moving; EndPathFind runs when the
         // move ends.
-        Singleton<NotifyManager>.Inst.Notify(EMainRoleAction.StartTargetNav);
+        Singleton<NotifyManager>.Inst.Notify(EMainRoleAction.StartNavigation);
 
         MonoSingleton<PlayerManager>.Inst.Self.MoveToTarget(sceneID, m_TargetPosition, Trigdist, EndPathFind);
 
@@ -3384,9 +3384,9 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
         // NotifyManager may already be gone during shutdown, so unregistering is skipped then.
         if (Singleton<NotifyManager>.IsExist)
         {
-            Singleton<NotifyManager>.Inst.UnRegister<EMainRoleAction>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<ESceneStatus>(this);
-            Singleton<NotifyManager>.Inst.UnRegister<sUrltext>(this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<EMainRoleAction>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ESceneStatus>)this);
+            Singleton<NotifyManager>.Inst.UnRegister((IWatcher<sUrltext>)this);
         }
 
         base.OnDestroyInst();
@@ -3686,7 +3686,7 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
             }),
             0,
             GText.Get(20699),
-            anchor: TextAnchor.MiddleCenter);
+            TextAnchor: TextAnchor.MiddleCenter);
     }
 
     /// <summary>
@@ -3756,12 +3756,12 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
     }
 
     protected override void Init(){
-        Singleton<NotifyManager>.Inst.Register<ESceneStatus>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<ESceneStatus>)this);
 
-        Singleton<NotifyManager>.Inst.Register<sUrltext>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<sUrltext>)this);
 
         //主角事件
-        Singleton<NotifyManager>.Inst.Register<EMainRoleAction>(this);
+        Singleton<NotifyManager>.Inst.Register((IWatcher<EMainRoleAction>)this);
     }
 
     /// <summary>
