@@ -65,10 +65,6 @@ namespace UnityEngine.UI
             set { mReferencePixelsPerUnit = value; }
         }
 
-        /// <summary>
-        /// Canvas units to screen pixels. With the screen size, weighs the width and height ratios
-        /// on a log scale by matchWidthOrHeight (or takes the smaller/larger ratio).
-        /// </summary>
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -80,6 +76,7 @@ namespace UnityEngine.UI
             Handle();
         }
 
+        /// <summary>Only a root screen-space canvas takes a scale from its scaler.</summary>
         private void Handle()
         {
             Canvas canvas = GetComponent<Canvas>();
@@ -95,6 +92,10 @@ namespace UnityEngine.UI
             }
         }
 
+        /// <summary>
+        /// Canvas units to screen pixels. With the screen size, weighs the width and height ratios
+        /// on a log scale by matchWidthOrHeight (or takes the smaller/larger ratio).
+        /// </summary>
         private float ScaleFactor()
         {
             if (mUiScaleMode != ScaleMode.ScaleWithScreenSize)

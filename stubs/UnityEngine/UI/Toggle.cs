@@ -53,10 +53,10 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get { return mIsOn; }
-            set { Set(value, true); }
+            set { Set(value); }
         }
 
-        private void Set(bool value, bool sendCallback)
+        private void Set(bool value)
         {
             if (mIsOn == value)
             {
@@ -71,10 +71,7 @@ namespace UnityEngine.UI
                     mGroup.NotifyToggleOn(this);
                 }
             }
-            if (sendCallback)
-            {
-                mOnValueChanged.Invoke(mIsOn);
-            }
+            mOnValueChanged.Invoke(mIsOn);
         }
 
         private void InternalToggle()
