@@ -1,4 +1,3 @@
-using Logic.Dalvazo;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Games.GlobalDefine;
-using Games.LogicObj;
-using Logic;
 using UnityEngine;
 using UnityEngine.Events;
 

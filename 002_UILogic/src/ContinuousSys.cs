@@ -1,4 +1,3 @@
-using cProtocol;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using System;
 using _UILogic;
 using UnityEngine;
 using UnityEngine.UI;
-using TNetSdk;
 
 /// <summary>
 /// 排陣系統

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Linq;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using GameSDK;
 
 public class UI022_WarriorUpgrade : BaseUGUI
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameSDK;
 
 public class UI109_DailyEvent : BaseUGUI
 {

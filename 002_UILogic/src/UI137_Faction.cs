@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
 
 public class UI137_Faction : BaseUGUI
 {

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Proto;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine;

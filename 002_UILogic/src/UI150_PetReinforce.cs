@@ -1,6 +1,4 @@
 using DG.Tweening;
-using GameSDK;
-using GNet;
 using System;
 using System.Collections;
 using System.Collections.Generic;
