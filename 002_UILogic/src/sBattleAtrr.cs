@@ -21,4 +21,6 @@ public struct sBattleAtrr
     public uint MagicAtk;
     public ushort SpAdd;
     public ushort Speed;
+    public byte Relation;
+    public byte UniteRate;
 }
