@@ -1,3 +1,8 @@
-public class FloorData
+using UnityEngine;
+
+/// <summary>
+/// A floor trigger object of the scene; FloorManager finds it by scene index.
+/// </summary>
+public class FloorData : MonoBehaviour
 {
 }

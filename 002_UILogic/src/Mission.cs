@@ -4,7 +4,7 @@
 public class Mission : GetAllTextID
 {
     public sMissionCondition conditionData;
-    public sMissionStepStorage[] StepAy;
+    public sMissionStep[] StepAy;
     public sMissionPrize[] PrizeAy;
 
     /// <summary>
@@ -13,8 +13,11 @@ public class Mission : GetAllTextID
     public Mission(ref sMissionStorage data)
     {
         conditionData = data.conditionData;
-        StepAy = new sMissionStepStorage[data.StepCount];
-        System.Array.Copy(data.StepAy, StepAy, data.StepCount);
+        StepAy = new sMissionStep[data.StepCount];
+        for (int i = 0; i < StepAy.Length; i++)
+        {
+            StepAy[i] = new sMissionStep(ref data.StepAy[i]);
+        }
         PrizeAy = new sMissionPrize[data.PrizeCount];
         System.Array.Copy(data.PrizeAy, PrizeAy, data.PrizeCount);
     }

@@ -28,6 +28,15 @@ public struct sStore : GetAllTextID
     public sStoreTime[] TimeData;
     public ushort CheckPlayerLv;
 
+    /// <summary>
+    /// An empty row with its two time slots.
+    /// </summary>
+    public sStore(bool flag)
+    {
+        this = default(sStore);
+        TimeData = new sStoreTime[2];
+    }
+
     public uint[] GetAllTextID()
     {
         return new uint[] { Explain };

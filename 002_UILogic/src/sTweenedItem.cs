@@ -20,4 +20,13 @@ public struct sTweenedItem
     public ETweenAddKind AddKind;
     [ArrayLength(10)]
     public int[] param;
+
+    /// <summary>
+    /// A copy whose param array is its own.
+    /// </summary>
+    public sTweenedItem(sTweenedItem item)
+    {
+        this = item;
+        param = item.param == null ? null : (int[])item.param.Clone();
+    }
 }
