@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One card picture of a card set: its root, warrior icon, colour frame and name.
+/// One card of a card set on the card screen (UI 127): warrior icon, quality frame and name.
 /// </summary>
 [System.Serializable]
 public struct CardInfoPic

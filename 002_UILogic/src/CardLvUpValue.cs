@@ -1,7 +1,7 @@
 using UnityEngine.UI;
 
 /// <summary>
-/// One row of the card level-up values: level, effect and score texts.
+/// One row of a card's level-up values on the card screen (UI 127): level, effect and score.
 /// </summary>
 [System.Serializable]
 public struct CardLvUpValue
