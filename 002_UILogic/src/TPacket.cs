@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -78,23 +79,87 @@ public static class TPacket
     }
 
     /// <summary>
-    /// Appends a struct as its sequential memory layout.
+    /// Appends a struct field by field in declaration order: numbers little-endian, an enum as
+    /// its underlying number, a DateTime as its OLE date (double), a string as PushString does
+    /// (or in SizeConst bytes when MarshalAs gives them), an array element by element (its count
+    /// from ArrayLength, MarshalAs SizeConst or the array itself), a struct by its own fields.
     /// </summary>
     public static void PushType<T>(T value) where T : struct
     {
-        int size = Marshal.SizeOf(typeof(T));
-        byte[] bytes = new byte[size];
-        IntPtr ptr = Marshal.AllocHGlobal(size);
-        try
+        WriteValue(typeof(T), value, null);
+    }
+
+    private static FieldInfo[] Fields(Type type)
+    {
+        FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        Array.Sort(fields, (x, y) => x.MetadataToken.CompareTo(y.MetadataToken));
+        return fields;
+    }
+
+    private static int FixedCount(FieldInfo field)
+    {
+        if (field == null)
         {
-            Marshal.StructureToPtr(value, ptr, false);
-            Marshal.Copy(ptr, bytes, 0, size);
+            return -1;
         }
-        finally
+        ArrayLengthAttribute length = field.GetCustomAttribute<ArrayLengthAttribute>();
+        if (length != null)
         {
-            Marshal.FreeHGlobal(ptr);
+            return length.Length;
         }
-        mSendBuf.Write(bytes, 0, size);
+        MarshalAsAttribute marshal = field.GetCustomAttribute<MarshalAsAttribute>();
+        return marshal != null && marshal.SizeConst > 0 ? marshal.SizeConst : -1;
+    }
+
+    private static void WriteValue(Type type, object value, FieldInfo field)
+    {
+        if (type.IsEnum)
+        {
+            type = Enum.GetUnderlyingType(type);
+            value = Convert.ChangeType(value, type);
+        }
+        switch (Type.GetTypeCode(type))
+        {
+            case TypeCode.Boolean: PushByte((bool)value); return;
+            case TypeCode.Byte: case TypeCode.SByte: PushByte(Convert.ToInt32(value)); return;
+            case TypeCode.Int16: case TypeCode.UInt16: case TypeCode.Char: PushWord(Convert.ToInt32(value)); return;
+            case TypeCode.Int32: case TypeCode.UInt32: PushDWord(Convert.ToInt64(value)); return;
+            case TypeCode.Int64: case TypeCode.UInt64: mSendBuf.Write(BitConverter.GetBytes(Convert.ToInt64(value)), 0, 8); return;
+            case TypeCode.Single: mSendBuf.Write(BitConverter.GetBytes((float)value), 0, 4); return;
+            case TypeCode.Double: mSendBuf.Write(BitConverter.GetBytes((double)value), 0, 8); return;
+            case TypeCode.DateTime: mSendBuf.Write(BitConverter.GetBytes(((DateTime)value).ToOADate()), 0, 8); return;
+            case TypeCode.String:
+                int size = FixedCount(field);
+                if (size < 0)
+                {
+                    PushString((string)value);
+                    return;
+                }
+                byte[] text = Encoding.UTF8.GetBytes((string)value ?? string.Empty);
+                byte[] bytes = new byte[size];
+                Buffer.BlockCopy(text, 0, bytes, 0, Math.Min(text.Length, size));
+                mSendBuf.Write(bytes, 0, size);
+                return;
+        }
+        if (type.IsArray)
+        {
+            Array array = (Array)value;
+            int count = FixedCount(field);
+            if (count < 0)
+            {
+                count = array != null ? array.Length : 0;
+            }
+            Type element = type.GetElementType();
+            for (int i = 0; i < count; i++)
+            {
+                WriteValue(element, array != null && i < array.Length ? array.GetValue(i) : (element.IsValueType ? Activator.CreateInstance(element) : null), null);
+            }
+            return;
+        }
+        foreach (FieldInfo f in Fields(type))
+        {
+            WriteValue(f.FieldType, f.GetValue(value), f);
+        }
     }
 
     /// <summary>
@@ -200,28 +265,77 @@ public static class TPacket
     }
 
     /// <summary>
-    /// Reads a struct laid out as PushType writes it; false, with nothing read, when the buffer
-    /// holds fewer bytes than the struct.
+    /// Reads a struct laid out as PushType writes it (an array without a fixed count takes the
+    /// length value already holds); false, with nothing read, when the buffer ends first.
     /// </summary>
     public static bool GetBufToType<T>(ref ByteArray buf, ref T value) where T : struct
     {
-        int size = Marshal.SizeOf(typeof(T));
-        if (buf.Data == null || buf.Index + size > buf.Size)
-        {
-            return false;
-        }
-        IntPtr ptr = Marshal.AllocHGlobal(size);
+        int start = buf.Index;
         try
         {
-            Marshal.Copy(buf.Data, buf.Index, ptr, size);
-            value = (T)Marshal.PtrToStructure(ptr, typeof(T));
+            value = (T)ReadValue(ref buf, typeof(T), value, null);
+            return true;
         }
-        finally
+        catch (IndexOutOfRangeException)
         {
-            Marshal.FreeHGlobal(ptr);
+            buf.Index = start;
+            return false;
         }
-        buf.Index += size;
-        return true;
+    }
+
+    private static object ReadValue(ref ByteArray buf, Type type, object old, FieldInfo field)
+    {
+        if (type.IsEnum)
+        {
+            return Enum.ToObject(type, ReadValue(ref buf, Enum.GetUnderlyingType(type), null, field));
+        }
+        switch (Type.GetTypeCode(type))
+        {
+            case TypeCode.Boolean: return GetBufToBool(ref buf);
+            case TypeCode.Byte: return GetBufToByte(ref buf);
+            case TypeCode.SByte: return (sbyte)GetBufToByte(ref buf);
+            case TypeCode.UInt16: return GetBufToWord(ref buf);
+            case TypeCode.Int16: return (short)GetBufToWord(ref buf);
+            case TypeCode.Char: return (char)GetBufToWord(ref buf);
+            case TypeCode.UInt32: return GetBufToDWord(ref buf);
+            case TypeCode.Int32: return (int)GetBufToDWord(ref buf);
+            case TypeCode.UInt64: return (ulong)GetBufToDWord(ref buf) | ((ulong)GetBufToDWord(ref buf) << 32);
+            case TypeCode.Int64: return (long)((ulong)GetBufToDWord(ref buf) | ((ulong)GetBufToDWord(ref buf) << 32));
+            case TypeCode.Single: return BitConverter.Int32BitsToSingle((int)GetBufToDWord(ref buf));
+            case TypeCode.Double: return GetBufToDouble(ref buf);
+            case TypeCode.DateTime: return DateTime.FromOADate(GetBufToDouble(ref buf));
+            case TypeCode.String:
+                int size = FixedCount(field);
+                if (size < 0)
+                {
+                    return GetBufToStr(ref buf);
+                }
+                Check(ref buf, size);
+                string text = Encoding.UTF8.GetString(buf.Data, buf.Index, size).TrimEnd('\0');
+                buf.Index += size;
+                return text;
+        }
+        if (type.IsArray)
+        {
+            int count = FixedCount(field);
+            if (count < 0)
+            {
+                count = old != null ? ((Array)old).Length : 0;
+            }
+            Type element = type.GetElementType();
+            Array array = Array.CreateInstance(element, count);
+            for (int i = 0; i < count; i++)
+            {
+                array.SetValue(ReadValue(ref buf, element, null, null), i);
+            }
+            return array;
+        }
+        object boxed = old ?? Activator.CreateInstance(type);
+        foreach (FieldInfo f in Fields(type))
+        {
+            f.SetValue(boxed, ReadValue(ref buf, f.FieldType, f.GetValue(boxed), f));
+        }
+        return boxed;
     }
     #endregion
 

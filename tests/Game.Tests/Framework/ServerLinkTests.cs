@@ -156,5 +156,41 @@ namespace Game.Tests.Framework
 
             Assert.Equal(0x4321, got);
         }
+
+        /// <summary>
+        /// The shape of the game's sActInfo: bytes, dates and a loop array sized by the caller.
+        /// </summary>
+        private struct ActInfo
+        {
+            public byte Idx;
+            public byte State;
+            public byte ActDay;
+            public DateTime StartTime;
+            public DateTime EndTime;
+            public DateTime ActStart;
+            public DateTime ActEnd;
+            public byte LoopKind;
+            public byte[] sLoopDateAy;
+        }
+
+        [Fact]
+        public void StructIsReadFieldByFieldAndAShortBufferReadsNothing()
+        {
+            DateTime start = new DateTime(2020, 1, 2, 3, 4, 0);
+            byte[] body = Concat(new byte[] { 7, 1, 30 }, BitConverter.GetBytes(start.ToOADate()), new byte[24], new byte[] { 2, 5, 6, 7 });
+            ByteArray buf = new ByteArray(body, body.Length);
+            ActInfo info = new ActInfo { sLoopDateAy = new byte[3] };
+
+            Assert.True(TPacket.GetBufToType(ref buf, ref info));
+            Assert.Equal(7, info.Idx);
+            Assert.Equal(30, info.ActDay);
+            Assert.Equal(start, info.StartTime);
+            Assert.Equal(new byte[] { 5, 6, 7 }, info.sLoopDateAy);
+            Assert.Equal(body.Length, buf.Index);
+
+            ByteArray shortBuf = new ByteArray(body, body.Length - 1);
+            Assert.False(TPacket.GetBufToType(ref shortBuf, ref info));
+            Assert.Equal(0, shortBuf.Index);
+        }
     }
 }
