@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's log: plain, warning and error lines go to the engine's log. With args, message is
-/// a format string.
+/// The game's log: plain, warning and error lines go to the engine's log. With args, the first
+/// is a format string.
 /// </summary>
 public static class D
 {
@@ -13,7 +13,7 @@ public static class D
 
     public static void log(string format, params object[] args)
     {
-        Debug.Log(string.Format(format, args));
+        Debug.Log(Text(format, args));
     }
 
     public static void warn(object message)
@@ -23,7 +23,7 @@ public static class D
 
     public static void warn(string format, params object[] args)
     {
-        Debug.LogWarning(string.Format(format, args));
+        Debug.LogWarning(Text(format, args));
     }
 
     public static void error(object message)
@@ -33,6 +33,14 @@ public static class D
 
     public static void error(string format, params object[] args)
     {
-        Debug.LogError(string.Format(format, args));
+        Debug.LogError(Text(format, args));
+    }
+
+    /// <summary>
+    /// A line with no args is taken as it is, braces and all.
+    /// </summary>
+    private static string Text(string format, object[] args)
+    {
+        return args == null || args.Length == 0 ? format : string.Format(format, args);
     }
 }
