@@ -100,6 +100,10 @@ namespace UnityEngine
             {
                 m_Parent.m_Children.Remove(this);
             }
+            if (!worldPositionStays && this is RectTransform)
+            {
+                ((RectTransform)this).SetParentKeepAnchored(p);
+            }
             m_Parent = p;
             if (p != null)
             {
@@ -125,14 +129,6 @@ namespace UnityEngine
             {
                 m_Parent.m_Children.Remove(this);
                 m_Parent = null;
-            }
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in m_Children.ToArray())
-            {
-                c.SetParent(null, true);
             }
         }
 
@@ -173,11 +169,6 @@ namespace UnityEngine
                 t = found;
             }
             return t;
-        }
-
-        public Transform FindChild(string n)
-        {
-            return Find(n);
         }
 
         public bool IsChildOf(Transform p)
@@ -329,11 +320,6 @@ namespace UnityEngine
             return rotation * d;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 d)
-        {
-            return Quaternion.Inverse(rotation) * d;
-        }
-
         public void Translate(Vector3 translation)
         {
             Translate(translation, Space.Self);
@@ -342,11 +328,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z));
         }
 
         public void Rotate(Vector3 eulers)
@@ -365,11 +346,6 @@ namespace UnityEngine
             {
                 rotation = q * rotation;
             }
-        }
-
-        public void Rotate(float x, float y, float z)
-        {
-            Rotate(new Vector3(x, y, z));
         }
 
         public void LookAt(Transform target)
