@@ -7,7 +7,6 @@ using System.Collections.Generic;
 public class GameTrackManager : MonoSingleton<GameTrackManager>
 {
     private GameTrackMessageBase mMessage = new GameTrackMessageBase();
-    private Queue<GameTrackMessageBase> mSendQueue = new Queue<GameTrackMessageBase>();
 
     public void Game_Init(string appID)
     {
@@ -27,7 +26,7 @@ public class GameTrackManager : MonoSingleton<GameTrackManager>
         {
             msg.PushDataDynamic(key, data, GameTrackJson.JsonType.Object);
         }
-        mSendQueue.Enqueue(msg);
+        Singleton<NotifyManager>.Inst.Notify(msg);
     }
 
     /// <summary>
@@ -40,7 +39,7 @@ public class GameTrackManager : MonoSingleton<GameTrackManager>
         msg.PushDataDynamic("QuestName", questName, GameTrackJson.JsonType.String);
         msg.PushDataDynamic("QuestStatus", ((GameTrackEnum.QuestStatus)status).ToString(), GameTrackJson.JsonType.String);
         msg.PushDataDynamic("QuestType", kind.ToString(), GameTrackJson.JsonType.String);
-        mSendQueue.Enqueue(msg);
+        Singleton<NotifyManager>.Inst.Notify(msg);
     }
 
     public void Game_Economy(string itemID, string itemName, int num, string currencyKind, int currencyNumber)
@@ -51,7 +50,7 @@ public class GameTrackManager : MonoSingleton<GameTrackManager>
         msg.PushDataDynamic("ItemAmount", num, GameTrackJson.JsonType.Int);
         msg.PushDataDynamic("CurrencyType", currencyKind, GameTrackJson.JsonType.String);
         msg.PushDataDynamic("CurrencyAmount", currencyNumber, GameTrackJson.JsonType.Int);
-        mSendQueue.Enqueue(msg);
+        Singleton<NotifyManager>.Inst.Notify(msg);
     }
 
     /// <summary>
@@ -65,7 +64,7 @@ public class GameTrackManager : MonoSingleton<GameTrackManager>
         msg.PushDataDynamic("CurrencyType", info.CurrencyType, GameTrackJson.JsonType.String);
         msg.PushDataDynamic("CurrencyAmount", info.CurrencyAmount, GameTrackJson.JsonType.String);
         msg.PushDataDynamic("VirtualCoinAmount", info.VirtualCoinAmount, GameTrackJson.JsonType.String);
-        mSendQueue.Enqueue(msg);
+        Singleton<NotifyManager>.Inst.Notify(msg);
     }
 
     private GameTrackMessageBase NewMessage(string action)
