@@ -83,8 +83,7 @@ namespace UnityEngine.UI
         private void Handle()
         {
             Canvas canvas = GetComponent<Canvas>();
-            bool nested = transform.parent != null && transform.parent.GetComponentInParent<Canvas>() != null;
-            if (canvas == null || nested || canvas.renderMode == RenderMode.WorldSpace)
+            if (canvas == null || canvas.renderMode == RenderMode.WorldSpace)
             {
                 return;
             }
