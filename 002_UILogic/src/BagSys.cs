@@ -83,6 +83,7 @@ public class BagSys : Singleton<BagSys>
     {
         AllSelect = 0,
         AntiSelect,
+        Single,
     }
 
     public const byte BAG_ONE_ROW_NUM = 4;

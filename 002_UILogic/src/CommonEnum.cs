@@ -385,6 +385,17 @@ public enum EBattleBuffValue : byte
 	Chaos,
 	//背叛
 	Betray,
+	AbsorbNum,
+	Achieve,
+	AddSpeed,
+	AtackChangeMag,
+	AtackChangePhy,
+	DefTurn,
+	Dizzy,
+	DmgTurn,
+	Guard,
+	HealTurn,
+	HurtChange,
 }
 /// <summary>
 /// Common = 0 is the default end kind. Skip is 1 and GiveUp is 2.
@@ -572,6 +583,11 @@ public enum ECareer : byte {
 	/// 魔
 	/// </summary>
 	Cult = 3,
+	Assassin,
+	Default,
+	General,
+	Sol,
+	Warrior,
 }
 /// <summary>
 /// 武将捕捉类型
@@ -1081,6 +1097,8 @@ public enum ELeaderTitleKind : byte {
 	/// 左边 + 右边
 	/// </summary>
 	Sub,
+	Error,
+	HIDDEN,
 }
 /// <summary>
 /// BaseData is 0. PatchData is 1 and Assets is 2.
@@ -1275,6 +1293,74 @@ public enum EMessageType : byte {
 	/// 错误
 	/// </summary>
 	Error = 255,
+	Alert = 13,
+	Announcement = 14,
+	Attention = 15,
+	AttractAttention = 16,
+	BagMax = 17,
+	Bingo = 18,
+	Bottom = 19,
+	Center = 20,
+	CenterTips = 21,
+	ColorPrint = 22,
+	CustomSystemMessage = 23,
+	Description = 24,
+	End = 25,
+	Error_Message = 26,
+	Floating = 27,
+	HideBg = 28,
+	Hint = 29,
+	HorizontalFade = 30,
+	Important = 31,
+	InfoMission = 32,
+	Item = 33,
+	LDShow = 34,
+	LangMessage = 35,
+	LightMessage = 36,
+	LightRed = 37,
+	Locale = 38,
+	MB = 39,
+	Message = 40,
+	Message_7 = 41,
+	MidBox = 42,
+	Msg = 43,
+	MsgBar = 44,
+	MsgBox2 = 45,
+	Normal = 46,
+	Notice = 47,
+	NoticeLow = 48,
+	NoticeText = 49,
+	Notice_paopao = 50,
+	Notification = 51,
+	Notify = 52,
+	OnlyText = 53,
+	PopFloat = 54,
+	PopupWords = 55,
+	PromptMessage = 56,
+	Rainmoji_O_Normal = 57,
+	Reconnect = 58,
+	Red = 59,
+	RedPrompt = 60,
+	RedWord = 61,
+	Remind = 62,
+	ShowScreenCenter = 63,
+	SimpleText = 64,
+	Style3 = 65,
+	SystemInfo = 66,
+	Text = 67,
+	TextAndTextID = 68,
+	Tip = 69,
+	Tips = 70,
+	TipsMsg = 71,
+	Title = 72,
+	Toast = 73,
+	Txt = 74,
+	UIAndBattle = 75,
+	Visual = 76,
+	WarnAndSound = 77,
+	Warning = 78,
+	Word = 79,
+	XYInform = 80,
 }
 /// <summary>
 /// 任务类型
@@ -2054,6 +2140,7 @@ public enum ERoleCount : int {
 	/// InternalRaven = 173 jumps past the 150s and 160s, which have no name in this enum.
 	/// </summary>
 	InternalRaven = 173,
+	Plunder = 201,
 };
 public enum ERoleDWordCount : int {
 	None = 0,
@@ -2573,6 +2660,26 @@ public enum EShowParticle : byte {
 	/// UI显示
 	/// </summary>
 	HUD,
+	AddEquip,
+	Backdrop,
+	Battle,
+	BattleAddEffect,
+	BattleEffect,
+	DefaultRoot,
+	Depth,
+	EsBind,
+	GUI,
+	NoneEvent,
+	Role,
+	Session,
+	ShowPartical,
+	ShowSystem,
+	Special,
+	UI_2D,
+	WindowUI,
+	_2D,
+	bg,
+	spUI,
 }
 /// <summary>
 /// Dungeon = 0 is the only member, so default(EShowPosKind) is Dungeon.
@@ -2742,6 +2849,7 @@ public enum EStateValue : byte {
 	/// 属性减少
 	/// </summary>
 	LessValue,
+	RaceMapSpeed,
 }
 /// <summary>
 /// The values 0 to 7 are explicit.
@@ -3129,6 +3237,10 @@ public enum EUILayer : byte {
 	/// n - 1.
 	/// </summary>
 	Layer_HUD,
+	High = Layer_8,
+	Higher = Layer_9,
+	Top = Layer_9,
+	MaxOnTop = Layer_10,
 }
 /// <summary>
 /// 界面序号
@@ -3251,4 +3363,64 @@ public enum EUINum : int {
 	/// 地区Boss
 	/// </summary>
 	AreaBossList = 156,
+	MainUI = 2,
+	Loading = 4,
+	UI007 = 7,
+	UI011_Battle = 11,
+	UI011_HUD = 11,
+	FormationMenu = 13,
+	UI013 = 13,
+	UI013_DrawStore = 13,
+	UI014 = 14,
+	UI016 = 16,
+	UI021 = 21,
+	UI022_Warp_Point = 22,
+	UI034_BattleResult = 34,
+	UI035 = 35,
+	UI036 = 36,
+	ChapterSelect = 42,
+	UI042 = 42,
+	MissionDiary = 44,
+	UI044 = 44,
+	ChapterLevel = 45,
+	UI048_Dungeon = 48,
+	MissionNavigation = 51,
+	UI051_MissionNavigation = 51,
+	UI053 = 53,
+	UI057 = 57,
+	UI060_Treasure = 60,
+	UI065 = 65,
+	SeekWarrior = 73,
+	UI073 = 73,
+	UI083 = 83,
+	UI087 = 87,
+	UI087_DailySignIn = 87,
+	UI094 = 94,
+	UI094_Bingo = 94,
+	HeroAssembly = 96,
+	WarriorInfo = 97,
+	UI101 = 101,
+	UI104 = 104,
+	Friend = 105,
+	UI105 = 105,
+	Leaderboard = 106,
+	UI109 = 109,
+	UI109_DailyEvent = 109,
+	UI112 = 112,
+	UI113 = 113,
+	UI114 = 114,
+	UI127 = 127,
+	WarriorCard = 127,
+	UI134 = 134,
+	Faction = 137,
+	UI140 = 140,
+	ImagineSpace = 157,
+	ItemJumpWord = 158,
+	ManyPeopleBattle = 159,
+	ModifyCounter = 160,
+	MountAwaken = 161,
+	ProduceMenu = 162,
+	RuinsUI = 163,
+	SelectItemKind = 164,
+	UILock = 165,
 }

@@ -180,7 +180,8 @@ public class CompoundItemSys : Singleton<CompoundItemSys>
     //合成開放UI別
     public enum eUIKind : int
     {
-        Compound = 0
+        Compound = 0,
+        Default,
     }
 
     //素材UIを表示するクラス

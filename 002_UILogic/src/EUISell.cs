@@ -258,5 +258,23 @@ public enum EUISell
     /// Highest value declared here.
     /// </summary>
     EmeraldStarlight = 200, //翠綠星光
+    JobChange = 199,
+    JobSkill1 = 200,
+    JobSkill2 = 201,
+    JobSkill3 = 202,
+    JobSkill4 = 203,
+    JobSkill5 = 204,
+    Page22_Lv_Update_Midas_1 = 205,
+    Page22_Star_1 = 206,
+    Page22_Star_2 = 207,
+    Page22_Star_3 = 208,
+    Page22_Star_4 = 209,
+    Page22_Star_5 = 210,
+    Page22_Star_6 = 211,
+    Promote = 212,
+    WarSupSlotRandom = 213,
+    WarSupSlotUnlock = 214,
+    WarriorExp = 215,
+    WarriorLvUp = 216,
 };
 //Enum End

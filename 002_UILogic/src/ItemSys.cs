@@ -145,6 +145,7 @@ public class ItemSys : Singleton<ItemSys>
         /// <summary>查詢裝備武器道具 </summary>
         EquipALL_257 = 257,
 
+        Coin_116 = 116,
     }
 
     public enum eItemValueKind
@@ -222,7 +223,11 @@ public class ItemSys : Singleton<ItemSys>
         /// <summary>武將強化道具</summary>
         SoulStone_49 =49,
         /// <summary>以實體道具招收武將，套用重複武將邏輯，再回傳優先陣容 </summary>
-        JailWarrior_50 =50
+        JailWarrior_50 =50,
+        Stamina_1 = 1,
+        WarriorCard_15 = 15,
+        TitleChest_29 = 29,
+        AttackBuffChest_30 = 30,
     }
 
 

@@ -18,5 +18,7 @@ public enum LoginType : byte
     YiJie = 28,
     /// <summary> 小米登入 </summary>
     Mi = 13,
+    Facebook = 29,
+    TerceraWeb = 30,
 };
 //Enum End

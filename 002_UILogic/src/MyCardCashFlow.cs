@@ -33,7 +33,7 @@ public class MyCardCashFlow : MyCardBase
     public override void BuySuccess(string info)
     {
         this.CloseLoadingUI();
-        Singleton<GMessage>.Inst.ShowMessage(GameSDK_QUARIZO.UI.EMessageType.SimpleText, info);
+        Singleton<GMessage>.Inst.ShowMessage(EMessageType.SimpleText, info);
     }
     #endregion
 }
