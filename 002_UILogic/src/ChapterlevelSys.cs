@@ -478,13 +478,13 @@ public class ChapterLevelSys : Singleton<ChapterLevelSys>, IWatcher<sFixPlayerNo
     void IWatcher<sFixPlayerNotify>.OnStateChange(sFixPlayerNotify state)
     {
         UI045_ChapterLevel sUI;
-        if (MonoSingleton<UGUIManager>.Inst.TryGetUI<UI045_ChapterLevel>(EUINum.ChapterLevel, out sUI) && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.ChapterLevel))
+        if (MonoSingleton<UGUIManager>.Inst.TryGetUI<UI045_ChapterLevel>((int)EUINum.ChapterLevel, out sUI) && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.ChapterLevel))
         {
             sUI.Refresh();
         }
         //關卡選擇
         UI042_ChapterSelect _ChapterSelectUI;
-        if (MonoSingleton<UGUIManager>.Inst.TryGetUI<UI042_ChapterSelect>(EUINum.ChapterSelect, out _ChapterSelectUI) && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.ChapterSelect))
+        if (MonoSingleton<UGUIManager>.Inst.TryGetUI<UI042_ChapterSelect>((int)EUINum.ChapterSelect, out _ChapterSelectUI) && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.ChapterSelect))
         {
             _ChapterSelectUI.RefreshLevelShowDate();
         }

@@ -311,7 +311,7 @@ public class ContestSys : Singleton<ContestSys>, IWatcher<sLeaderMan>
     int GetContestItem()
     {
         int Num = 0;
-        ItemInfo[] item = GFunction.GetBagItemKindkAy((short)EItemType.Contest);
+        ItemInfo[] item = GFunction.GetBagItemKindkAy((byte)EItemType.Contest);
         if (item == null) return Num;
 
         for (int i = 0; i < item.Length; ++i)

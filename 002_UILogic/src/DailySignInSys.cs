@@ -73,7 +73,7 @@ public class DailySignInSys : Singleton<DailySignInSys>, IWatcher<UpdateVipLvEve
         SwornSignInMax = 75;
         // Starts the refresh chain: active data, then role counts (RoleCountCallback), then the
         // catch-up cost (UIQueryCallback), and only then a UI redraw.
-        Singleton<ActiveSys>.Inst.Send_UpdateActive((short)ActiveType.ACTIVE_SIGN, ActiveUpdateCallback);
+        Singleton<ActiveSys>.Inst.Send_UpdateActive((ushort)ActiveType.ACTIVE_SIGN, ActiveUpdateCallback);
     }
 
     public void ActiveUpdateCallback(bool success, ActivePackage activePackage) {

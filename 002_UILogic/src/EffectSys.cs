@@ -546,7 +546,7 @@ public class EffectSys : MonoSingleton<EffectSys>
 	}
 
 	public EffectData Play(EShowParticle kind, ushort particleId, int layer, bool loop, Transform parent, 
-	                              float speed, float lifeTime, EffectEndCallback callback)
+	                              float speed, float lifeTime = 0, EffectEndCallback callback = null)
 	{
 		return Play (kind, particleId, layer, loop, parent, 
 		             false, false, Vector3.zero, Vector3.zero, Vector3.zero, 

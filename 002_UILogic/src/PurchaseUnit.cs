@@ -77,7 +77,7 @@ public class PurchaseUnit : UIBehaviour, IUnitSetup
             // CheckHaveSmallMothCard holds for it.
             if (Singleton<PurchaseSys>.Inst.GetMonthCardMarskState(data.Idx) && !Singleton<PurchaseSys>.Inst.CheckHaveSmallMothCard(data.Idx))
             {
-                Singleton<GMessage>.Inst.ShowMessage((byte)EMessageType.CustomSystemMessage, GText.Get(20208));
+                Singleton<GMessage>.Inst.ShowMessage(EMessageType.CustomSystemMessage, GText.Get(20208));
                 return;
             }
             Singleton<CashFlowManager>.Inst.BuyProduct(data.Idx);

@@ -111,7 +111,7 @@ public class TrainOverviewSys : Singleton<TrainOverviewSys>
                 if (isMain) {Singleton<WarriorSys>.Inst.SetNowRoleIdx(Singleton<WarriorSys>.Inst.GetWarriorDataIdx(0));}
                 // With the role-change flag set, the second list entry is chosen instead of the
                 // first when coming from the main overview.
-                if (isMain && Singleton<GPlayerData>.Inst.CheckDynamicFlag((uint)ERoleDyn.RoleChange) == true)
+                if (isMain && Singleton<GPlayerData>.Inst.CheckDynamicFlag((ushort)ERoleDyn.RoleChange) == true)
                 {
                     Singleton<WarriorSys>.Inst.SetNowRoleIdx(Singleton<WarriorSys>.Inst.GetWarriorDataIdx(1));
                 }
