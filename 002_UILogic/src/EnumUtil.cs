@@ -153,7 +153,7 @@ public static class EnumUtil
     /// <typeparam name="T">获得的枚举类型</typeparam>
     /// <param name="kind">枚举值,用于判断</param>
     /// <returns>枚举值的Idx</returns>
-    public static int AutoSelectConverToIdx<T>(T kind)
+    public static int AutoSelectConverToIdx<T>(this T kind)
     {
         int Idx = 0;
 

@@ -1887,6 +1887,13 @@ public class FormationSys : Singleton<FormationSys>
 		}
 	}
 	public byte mLastFormaDotResult = 0;
+	/// <summary>
+	/// Values of mLastFormaDotResult (CheckCanSetFormaUpData): 0 shows no dot.
+	/// </summary>
+	public enum FormaDotResult : byte
+	{
+		Dot_Nil = 0
+	}
 	DateTime timeT;
 	TimeSpan leftTime;
 	public void SetLab( bool success, Dictionary<byte, sRoleTimeCountInfo> infoAy )

@@ -818,6 +818,10 @@ public static class GConst
     /// This equals byte.MaxValue.
     /// </summary>
     public const byte MaxCard = 255;
+    /// <summary>
+    /// An empty formation slot (WIdx) or no warrior index.
+    /// </summary>
+    public const byte INVALID_INDEX = byte.MaxValue;
     public const byte Max_CardLv = 4;
     public const byte MAX_ADDITEMMAIL = 4;
     #endregion

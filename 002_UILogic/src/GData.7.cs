@@ -440,6 +440,18 @@ public partial class GData : Singleton<GData>
 		return mTrainUIDataAy.Count;
 	}
 
+	public bool TryGetPetDataByID(ushort id, out sPetData data)
+	{
+		data = new sPetData();
+		return mPetDataAy != null && mPetDataAy.TryGetValue(id, out data);
+	}
+
+	public bool TryGetPetReinforceById(byte id, out sPetReinforce data)
+	{
+		data = new sPetReinforce();
+		return mPetReinforceDataAy != null && mPetReinforceDataAy.TryGetValue(id, out data);
+	}
+
 	public byte GetPetDestroyId(PetInfo pet)
 	{
  		if(mPetDestroyAy == null){ return 0; }

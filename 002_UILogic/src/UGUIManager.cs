@@ -11,6 +11,14 @@ public class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext>
     public const float GameUIWidth = 960;
     public const float GameUIHeight = 540;
     /// <summary>
+    /// Screen numbers under the names some callers give them.
+    /// </summary>
+    public static class EUI { public const int UI002_Main = 2, UI108_Info = 108, UI137_GuildInfo = 137; }
+    public static class eUIname { public const int UI002_Main = 2, UI095_ConsumerRank = 95, UI125_Contest = 125; }
+    public static class UI_ID { public const int MAIN = 2, BATTLE = 11, NAVIGATION = 51, TEACH = 56, SWORN = 113; }
+    public static class WindowID { public const int FormationLvup = 28; }
+    public static class EUIType { public const int NormalUI = 134; }
+    /// <summary>
     /// One back-stack entry: the panel number and the arguments it was opened with.
     /// </summary>
     private struct sStackInfo

@@ -9,6 +9,7 @@ using DG.Tweening;
 /// </summary>
 public class UI009_Show : BaseUGUI
 {
+    public const int UIID = 9;
     public GameObject UnitObj;
     public GameObject PowerObj;
 

@@ -9,6 +9,7 @@ using UnityEngine.UI;
 
 public class UI107_StepPrize : BaseUGUI
 {
+    public const int UIID = 107;
     // ------------ NOTE: 这里的悬挂不要删除 ------------
     public Text TitleText;
     /// <summary>

@@ -41,7 +41,7 @@ public class WarriorGroupInfoUnit : UIBehaviour, IUnitSetup
         // In Seek mode the title is always built with its percentage hidden and only hero slots
         // are filled; otherwise item icons may be shown and odds text depends on
         // IsShowProbability.
-        if (Singleton<WarriorGroupInfoSys>.GetInstance().InfoStatus == WarriorGroupInfoSys.WarriorInfoStatus.Seek)
+        if (Singleton<WarriorGroupInfoSys>.GetInstance().InfoStatus == eInfoStatus.SeekDataStatus)
         {
             SetTitleText(false);
 

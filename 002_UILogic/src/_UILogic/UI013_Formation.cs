@@ -15,6 +15,13 @@ namespace _UILogic
         {
             Formation = 0, Party, ShowInfo, Support
         }
+        /// <summary>
+        /// First value passed on open: the 1-based page number (OnShow takes one off).
+        /// </summary>
+        public enum StatePage : int
+        {
+            Nomal = 1
+        }
         public struct PosMan
         {
             public Text name;
