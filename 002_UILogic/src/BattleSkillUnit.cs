@@ -1,4 +1,3 @@
-using SGet;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
