@@ -85,6 +85,8 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// The content's and the view's lower edge and size along an axis, in the view's space.
+        /// Content smaller than the view counts as view-sized, grown around its pivot, as the
+        /// engine does.
         /// </summary>
         private bool GetBounds(int axis, out float contentMin, out float contentSize, out float viewMin, out float viewSize)
         {
@@ -102,6 +104,13 @@ namespace UnityEngine.UI
             contentSize = axis == 0 ? Mathf.Abs(max.x - min.x) : Mathf.Abs(max.y - min.y);
             viewMin = axis == 0 ? viewRect.xMin : viewRect.yMin;
             viewSize = axis == 0 ? viewRect.width : viewRect.height;
+            if (contentSize < viewSize)
+            {
+                float pivot = axis == 0 ? mContent.pivot.x : mContent.pivot.y;
+                float centre = contentMin + contentSize * 0.5f - (viewSize - contentSize) * (pivot - 0.5f);
+                contentSize = viewSize;
+                contentMin = centre - viewSize * 0.5f;
+            }
             return true;
         }
 
