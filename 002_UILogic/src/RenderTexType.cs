@@ -1,4 +1,5 @@
-public enum RenderTexType
+public static class RenderTexType
 {
-    HitWarNode,
+    /// <summary>The place the pet screen shows its pet in (PetSys.LoadUIPetModel with 0).</summary>
+    public const int HitWarNode = 0;
 }
