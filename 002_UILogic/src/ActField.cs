@@ -1,6 +1,9 @@
+/// <summary>
+/// Fields of an activity record's ValueAy; CommParamN is slot N.
+/// </summary>
 public enum ActField
 {
-    CommParam7,
-    CommParam3,
-    CommParam6,
+    CommParam3 = 3,
+    CommParam6 = 6,
+    CommParam7 = 7,
 }

@@ -1,8 +1,11 @@
+/// <summary>
+/// Seek-warrior ranks; the value indexes SeekWarriorSys' lists by rank.
+/// </summary>
 public enum CallGirl_Rank
 {
-    G03,
-    G02,
-    G04,
     G01,
+    G02,
+    G03,
+    G04,
     G05,
 }

@@ -1,4 +1,7 @@
+/// <summary>
+/// Treasure difficulties, valued as ETreasureDifficult.
+/// </summary>
 public enum DifficultIndex
 {
-    Normal,
+    Normal = 2,
 }

@@ -5,5 +5,6 @@ public enum sTiesPairKindEnum
     M_HEA,
     M_DEVELOP,
     M_TIRE,
-    TIES_MAX,
+    /// <summary>The number of kinds; sExManTemp.TiesFirstOpen holds 6.</summary>
+    TIES_MAX = 6,
 }
