@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using NetProto;
 
 public class BagSys : Singleton<BagSys>
 {
@@ -83,6 +82,7 @@ public class BagSys : Singleton<BagSys>
     {
         AllSelect = 0,
         AntiSelect,
+        Single,
     }
 
     public const byte BAG_ONE_ROW_NUM = 4;
