@@ -23,6 +23,7 @@ public class PlayerData
     private int mSpeedPercent = BASE_SPEED_PERCENT;
     private float mSpeed;
     private int mMoveVersion;
+    private Action<bool> mNavEnd;
 
     public bool ShowWarrior;
     public uint TitleID;
@@ -217,28 +218,34 @@ public class PlayerData
     }
 
     /// <summary>
-    /// Walks toward a point of the scene until within trigDist of it, then calls endEvent.
+    /// Walks toward a point of the scene until within trigDist of it. endEvent hears true on
+    /// arrival and false when the walk is stopped or replaced first.
     /// </summary>
-    public void MoveToTarget(ushort sceneID, Vector3 target, float trigDist, Action endEvent)
+    public void MoveToTarget(ushort sceneID, Vector3 target, float trigDist, Action<bool> endEvent)
     {
+        StartWalk(new Vector3(target.x, Position.y, target.z), trigDist, () => EndNavigation(true));
         isNavigation = true;
-        StartWalk(new Vector3(target.x, Position.y, target.z), trigDist, () =>
-        {
-            isNavigation = false;
-            if (endEvent != null)
-                endEvent();
-        });
+        mNavEnd = endEvent;
     }
 
     public void StopMove()
     {
         mMoveVersion++;
         isMoving = false;
+        EndNavigation(false);
+    }
+
+    private void EndNavigation(bool isArrived)
+    {
+        isNavigation = false;
+        Action<bool> end = mNavEnd;
+        mNavEnd = null;
+        if (end != null)
+            end(isArrived);
     }
 
     public void StopNavigation()
     {
-        isNavigation = false;
         StopMove();
     }
 

@@ -5,6 +5,6 @@ public class TeamMemberData
     public string HeroName;
     public uint ID;
     public int Idx;
-    public int Online;
+    public byte Online;
     public string SceneName;
 }

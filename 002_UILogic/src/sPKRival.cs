@@ -2,7 +2,7 @@ public struct sPKRival
 {
     public byte EvoLv;
     public uint Fight;
-    public int Idx;
+    public byte Idx;
     public ushort Level;
     public string Name;
     public ushort WarriorID;
