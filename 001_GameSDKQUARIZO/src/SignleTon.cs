@@ -1,21 +1,21 @@
 namespace DesignPattern
 {
     /// <summary>
-    /// Singleton base of the account SDK: Instance is made on first use.
+    /// Singleton base of the account SDK: Inst is made on first use.
     /// </summary>
     public class SignleTon<T> where T : class, new()
     {
-        private static T mInstance;
+        private static T mInst;
 
-        public static T Instance
+        public static T Inst
         {
             get
             {
-                if (mInstance == null)
+                if (mInst == null)
                 {
-                    mInstance = new T();
+                    mInst = new T();
                 }
-                return mInstance;
+                return mInst;
             }
         }
     }

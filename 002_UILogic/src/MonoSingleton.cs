@@ -31,6 +31,14 @@ public class MonoSingleton<T> : MonoBehaviourEx where T : MonoBehaviour
         get { return Inst; }
     }
 
+    /// <summary>
+    /// The name the singleton's object goes by.
+    /// </summary>
+    public virtual string ResName
+    {
+        get { return typeof(T).Name; }
+    }
+
     protected virtual void Init()
     {
     }
