@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using ResourceManagement;
 using UnityEngine;
 using Xunit;
 
@@ -130,6 +131,42 @@ namespace Game.Tests.Framework
             Assert.Equal(1, Counted.Destroys);
             Assert.NotSame(first, Counted.Inst);
             Assert.Equal(2, Counted.Inits);
+        }
+    }
+
+    [Collection("EngineLoop")]
+    public class PoolTests
+    {
+        public class Recycled : MonoBehaviour, IRecycled
+        {
+            public int Clears;
+            public int Resets;
+
+            public void DoClear() { Clears++; }
+            public void DoReset() { Resets++; }
+        }
+
+        [Fact]
+        public void PooledComponentIsClearedHiddenAndHandedOutAgainReset()
+        {
+            GameObject root = new GameObject("PoolRoot");
+            GameObject template = new GameObject("Template");
+            template.AddComponent<Recycled>();
+            template.SetActive(false);
+            MonoBehaviourPool<Recycled> pool = new MonoBehaviourPool<Recycled>(root.transform, 1, template);
+
+            Recycled first = pool.GetObject();
+            Assert.True(first.gameObject.activeSelf);
+            Assert.Same(root.transform, first.transform.parent);
+            Assert.Equal(1, first.Resets);
+
+            pool.PoolObject(first);
+            Assert.False(first.gameObject.activeSelf);
+            Assert.Equal(1, first.Clears);
+
+            Assert.Same(first, pool.GetObject());
+            Assert.Equal(2, first.Resets);
+            Assert.NotSame(first, pool.GetObject());
         }
     }
 }
