@@ -21,6 +21,14 @@ public class ItemSys : Singleton<ItemSys>
         Mounts = 115,  //坐騎
     }
 
+    /// <summary>
+    /// Item grade; Normal is the default a new record starts with.
+    /// </summary>
+    public enum eItemGrade
+    {
+        Normal,
+    }
+
     public enum eWeaponKind
     {
         Knife = 101,

@@ -8,6 +8,14 @@ using UnityEngine;
 /// </summary>
 public class TrainOverviewSys : Singleton<TrainOverviewSys>
 {
+    /// <summary>
+    /// ShowType when UI021 opens with fewer than three values; 2 (pet) is passed explicitly.
+    /// </summary>
+    public enum eTrainShowType : byte
+    {
+        eShowType_Main = 1
+    }
+
     public UI021_Train UI
     {
         get

@@ -5,6 +5,13 @@ using UnityEngine.EventSystems;
 
 public class TrainUnit : UIBehaviour, IUnitSetup
 {
+  /// <summary>
+  /// Second value UI021 gets when opened from the role screen (UI015 passes 2).
+  /// </summary>
+  public enum eTrainRoll
+  {
+    eTrainRollBtn = 2
+  }
   [SerializeField]
   private TrainUnit.sTrainUnit mTrainUnit = new TrainUnit.sTrainUnit();
 
