@@ -43,7 +43,7 @@ public class Init : MonoBehaviour
     {
         if (!mIsInit)
         {
-            mIsInit = Client_API.Inst.Init(GameID, GameKey, PlatType, TestVersion, Debug.isDebugBuild);
+            mIsInit = Client_API.Instance.Init(GameID, GameKey, PlatType, TestVersion, Debug.isDebugBuild);
         }
         return mIsInit;
     }
@@ -138,7 +138,7 @@ public class Init : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(Client_API.Inst.Apply(id, pass, mail, (code, msg) =>
+        StartCoroutine(Client_API.Instance.Apply(id, pass, mail, (code, msg) =>
         {
             SDK_Data.Result_Json result;
             if (!TryGetResult(code, msg, out result))
@@ -158,7 +158,7 @@ public class Init : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(Client_API.Inst.Login(id, pass, (code, msg) =>
+        StartCoroutine(Client_API.Instance.Login(id, pass, (code, msg) =>
         {
             SDK_Data.Result_Json result;
             if (!TryGetResult(code, msg, out result))
@@ -178,7 +178,7 @@ public class Init : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(Client_API.Inst.Quick_Login((code, msg) =>
+        StartCoroutine(Client_API.Instance.Quick_Login((code, msg) =>
         {
             SDK_Data.Result_Quick result = Parse<SDK_Data.Result_Quick>(code, msg);
             if (result == null || result.code != CODE_SUCCESS)
@@ -202,7 +202,7 @@ public class Init : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(Client_API.Inst.Verify(token, (code, msg) =>
+        StartCoroutine(Client_API.Instance.Verify(token, (code, msg) =>
         {
             SDK_Data.Result_Json result;
             if (!TryGetResult(code, msg, out result))
@@ -224,7 +224,7 @@ public class Init : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(Client_API.Inst.Quick_Bind(id, pass, mail, q_loginid, token, (code, msg) =>
+        StartCoroutine(Client_API.Instance.Quick_Bind(id, pass, mail, q_loginid, token, (code, msg) =>
         {
             SDK_Data.Result_Bind result = Parse<SDK_Data.Result_Bind>(code, msg);
             if (result == null || result.code != CODE_SUCCESS)
@@ -246,7 +246,7 @@ public class Init : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(Client_API.Inst.Change_Pass(id, mail, (code, msg) =>
+        StartCoroutine(Client_API.Instance.Change_Pass(id, mail, (code, msg) =>
         {
             SDK_Data.Result_Json result;
             SDK_Data.mChange.Enable_AllButton();
@@ -267,7 +267,7 @@ public class Init : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(Client_API.Inst.Group_Login(groupID, kind.ToString(), groupToken, (code, msg) =>
+        StartCoroutine(Client_API.Instance.Group_Login(groupID, kind.ToString(), groupToken, (code, msg) =>
         {
             SDK_Data.Result_Quick result = Parse<SDK_Data.Result_Quick>(code, msg);
             if (result == null || result.code != CODE_SUCCESS)

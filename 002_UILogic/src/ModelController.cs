@@ -153,11 +153,11 @@ public class ModelController : MonoBehaviour
         Transform bone = GetBone((byte)effect.Bone);
         if (setParent)
         {
-            MonoSingleton<EffectSys>.Inst.Play(EShowParticle.Role, effect.ID, loop, bone);
+            MonoSingleton<EffectSys>.Inst.Play(EShowParticle.Model, effect.ID, loop, bone);
         }
         else
         {
-            MonoSingleton<EffectSys>.Inst.Play(EShowParticle.Role, effect.ID, loop, bone.position, Vector3.zero, Vector3.one);
+            MonoSingleton<EffectSys>.Inst.Play(EShowParticle.Model, effect.ID, loop, bone.position, Vector3.zero, Vector3.one);
         }
     }
 

@@ -213,7 +213,7 @@ public class SceneSys : MonoSingleton<SceneSys>
     /// </summary>
     public bool CheckViewChange()
     {
-        return mSceneKind != EScene.Battle && mCameraControl != null && mCameraControl.CanChangeView;
+        return mSceneKind != EScene.Battle && mCameraControl != null;
     }
 
     /// <summary>
