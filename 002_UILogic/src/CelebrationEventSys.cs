@@ -151,13 +151,12 @@ public class CelebrationEventSys : Singleton<CelebrationEventSys>
             {
                 continue;
             }
-            sActiveEventData data = new sActiveEventData();
+            sActiveEventData data = new sActiveEventData(true);
             data.ID = (ushort)(actID * 100 + i);
-            data.Title = prize.InfoAy[i].Explan;
             data.EventKind = package.ActKind;
-            data.RewardID = prize.InfoAy[i].PrizeID;
-            data.GetFlagID = prize.InfoAy[i].PrizeFlag;
-            data.ProgressRate = new uint[] { package.GetDataValue(i), prize.InfoAy[i].Value };
+            data.ProgressRate[0] = package.GetDataValue(i);
+            // goal, reward, flag and the title from the prize record's explanation text
+            data.UpdateEventData(prize.InfoAy[i]);
             UpdateEventInfo(ref data, false);
             list.Add(data);
         }

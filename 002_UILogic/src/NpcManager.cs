@@ -57,7 +57,7 @@ public class NpcManager : MonoSingleton<NpcManager>, IWatcher<ESceneStatus>
             int count = 0;
             foreach (NpcDataEx npc in mNpcAy.Values)
             {
-                if (npc.GrowData.NpcMode == (byte)ENpcMode.FollowBoss_Npc && npc.Visible)
+                if (npc.GrowData.NpcMode == ENpcMode.FollowBoss_Npc && npc.Visible)
                 {
                     count++;
                 }
@@ -86,7 +86,7 @@ public class NpcManager : MonoSingleton<NpcManager>, IWatcher<ESceneStatus>
     {
         foreach (NpcDataEx npc in mNpcAy.Values)
         {
-            if (npc.GrowData.NpcMode != (byte)mode)
+            if (npc.GrowData.NpcMode != mode)
             {
                 continue;
             }

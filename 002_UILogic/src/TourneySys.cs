@@ -77,7 +77,7 @@ public class TourneySys : Singleton<TourneySys>, IWatcher<sLeaderMan>
     /// </summary>
     public void OnStateChange(sLeaderMan man)
     {
-        if (UI == null || man.Kind != ELeaderKind.Player)
+        if (UI == null || man.Kind != LeaderboardSys.ELeaderPlayerKind.Self)
         {
             return;
         }
