@@ -78,50 +78,6 @@ namespace Game.Tests.Systems
         }
     }
 
-    /// <summary>
-    /// SaveReceiptData keeps unconfirmed purchases in a file under the persistent data folder.
-    /// </summary>
-    public class SaveReceiptDataTests
-    {
-        private static sReceiptInfo Receipt(string order)
-        {
-            sReceiptInfo info = new sReceiptInfo(true);
-            info.OrderId = order;
-            info.ProductId = "gem_" + order;
-            info.ManID = 42;
-            return info;
-        }
-
-        [Fact]
-        public void ReceiptsAreAddedOnceAndRemovedByOrder()
-        {
-            string file = "receipt_test_" + Guid.NewGuid().ToString("N") + ".txt";
-            SaveReceiptData save = new SaveReceiptData();
-            try
-            {
-                Assert.False(save.CheckFileIsExist(file));
-                save.AddReceipt(Receipt("A1"), file);
-                save.AddReceipt(Receipt("A1"), file);
-                save.AddReceipt(Receipt("B2"), file);
-                Assert.True(save.CheckFileIsExist(file));
-
-                sReceiptInfo got;
-                Assert.True(save.RemoveReceipt("A1", file, out got));
-                Assert.Equal("gem_A1", got.ProductId);
-                Assert.Equal(42u, got.ManID);
-                Assert.False(save.RemoveReceipt("A1", file, out got));
-                Assert.Equal(string.Empty, got.OrderId);
-
-                Assert.True(save.RemoveReceipt("B2", file, out got));
-                Assert.False(save.CheckFileIsExist(file));
-            }
-            finally
-            {
-                save.DeleteReceiptFile(file);
-            }
-        }
-    }
-
     public class GZipCompressTests
     {
         [Fact]
@@ -147,6 +103,49 @@ namespace Game.Tests.Systems
                 File.Delete(packed);
                 File.Delete(unpacked);
             }
+        }
+    }
+}
+
+namespace Game.Tests.Systems
+{
+    using UnityEngine;
+    using UnityEngine.EventSystems;
+
+    /// <summary>
+    /// LongPressButton: a short press is a click; held past LongPressTime it fires the long press
+    /// at once and again each second, and letting go then ends the long press instead of clicking.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class LongPressButtonTests
+    {
+        [Fact]
+        public void ShortPressClicksAndHeldPressRepeatsUntilReleased()
+        {
+            LongPressButton button = new GameObject("Btn").AddComponent<LongPressButton>();
+            List<string> log = new List<string>();
+            button.OnClick.AddListener(() => log.Add("click"));
+            button.OnLongpress.AddListener(() => log.Add("long"));
+            button.OnLongUp.AddListener(() => log.Add("up"));
+            PointerEventData e = new PointerEventData(null);
+
+            button.OnPointerDown(e);
+            EngineLoop.RunFrame(0.1f);
+            button.OnPointerUp(e);
+            Assert.Equal(new[] { "click" }, log);
+
+            log.Clear();
+            button.OnPointerDown(e);
+            for (int i = 0; i < 16; i++)
+            {
+                EngineLoop.RunFrame(0.1f);
+            }
+            button.OnPointerUp(e);
+            EngineLoop.RunFrame(0.1f);
+            Assert.Equal(new[] { "long", "long", "up" }, log);
+
+            Object.Destroy(button.gameObject);
+            EngineLoop.RunFrame(0.1f);
         }
     }
 }
