@@ -790,7 +790,7 @@ public class UI073_SeekWarrior : BaseUGUI, IWatcher<sFixPlayerNotify>
         Appearance mAppearance;
         if (appearanceID!=0)
         {
-            mAppearance = new Appearance(appearanceID, war);
+            mAppearance = new Appearance(appearanceID, war, 0);
         }
         else 
         {
