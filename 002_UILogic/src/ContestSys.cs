@@ -402,7 +402,7 @@ public class ContestSys : Singleton<ContestSys>, IWatcher<sLeaderMan>
     public void OnStateChange(sLeaderMan man)
     {
         // Only player leader changes are handled, and only while the contest UI exists.
-        if (!ContestUI || man.Kind != ELeaderKind.Player) return;
+        if (!ContestUI || man.Kind != LeaderboardSys.ELeaderPlayerKind.Self) return;
 
         ContestUI.SelfFight.text = GPlayerData.Inst.GetTotalBattlePoint().ToString();
         ContestUI.SelfRank.text = LeaderboardSys.Inst.GetRankString(man.Player.Rank);

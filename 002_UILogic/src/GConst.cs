@@ -6,7 +6,7 @@ using UnityEngine;
 /// DragMagnitude, so GConst must not be touched before those can be read. If any initializer
 /// throws, the type stays unusable and every later access throws TypeInitializationException.
 /// </summary>
-public static class GConst
+public static partial class GConst
 {
     public static readonly string Project_Email = ProjectDataManager.GetData().Project_Email;
 

@@ -659,7 +659,7 @@ public partial class GData : Singleton<GData>
 	{
 		List<ushort> data = new List<ushort>();
 		foreach (KeyValuePair<ushort, sItemType> item in mItemTypeAy) {
-			if (item.Value.Kind == (byte)EItemKind.CITY_GIFT) {
+			if (item.Value.Kind == (byte)ItemSys.eItemKind.FavorabilityGift_162) {
 				// Assumes every CITY_GIFT item has at least one BaseValueAy entry; its first
 				// entry's Kind selects the gift category compared with need.
 				if ((EItemCityGiftKind)item.Value.BaseValueAy[0].Kind == (EItemCityGiftKind)need)

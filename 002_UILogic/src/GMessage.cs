@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Facade over two UI components: the inquiry pop-up (component 1) and the banner message view
 /// (component 5). Every Show method returns silently when its component is not available.
 /// </summary>
-public class GMessage : Singleton<GMessage>
+public partial class GMessage : Singleton<GMessage>
 {
     #region System
     protected override void Init()

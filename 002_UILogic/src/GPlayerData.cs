@@ -2043,7 +2043,7 @@ public class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
             if (pair.Value.OfficeID == warrior.Job){
                 skillData = Singleton<GData>.Inst.GetSkillData(pair.Value.SkillID);
                 lv = JobSkillAy[(int)pair.Value.OfficeType].lv[pair.Value.PagePos - 1];
-                if (skillData.UseType == (byte)eSkillUseType.SkillType_RoleData){
+                if (skillData.UseType == (byte)ESKillUseType.AllTime){
                     sShareEffect effect = Singleton<GData>.Inst.GetSkillEffectData(skillData.EffectID);
                     for (int j = 0; j < effect.Column.Length; j++){
                         if (effect.Column[j].ID == 13){

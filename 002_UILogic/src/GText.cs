@@ -749,7 +749,7 @@ public struct sSimpleAppearanceData
 /// <summary>
 /// 對像外觀數據(*不要用泛型)
 /// </summary>
-public class Appearance
+public partial class Appearance
 {
     public uint Id;                //PC/NPC/MONSTER的編號
     public byte force;             //陣營

@@ -292,7 +292,7 @@ public partial class MAffairsBtnType : MonoBehaviour
     {
         sRequireAssistInfo t_FriendInfo = Singleton<InternalAffairsSys>.Inst.m_InternalAffairsData.RequireAssistInfo;
         // The HelpMe count is requested before HelpNowCont and HelpMaxCont are read below.
-        Singleton<InternalAffairsSys>.Inst.SendRoleCount(DataTable.ERoleCount.HelpMe);
+        Singleton<InternalAffairsSys>.Inst.SendRoleCount(ERoleCount.HelpMe);
         // Asking for help is offered only when no request is pending (both indices 0) and the
         // daily count is below the maximum. Otherwise the city page opens.
         if (t_FriendInfo.FIdx == 0 && t_FriendInfo.FLIdx == 0 && Singleton<InternalAffairsSys>.Inst.HelpNowCont < Singleton<InternalAffairsSys>.Inst.HelpMaxCont)

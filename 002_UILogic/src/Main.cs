@@ -110,14 +110,14 @@ public class Main : MonoBehaviourEx
             IEnumerator loadResPathCor = RMSGlobal.LoadResourcePath();
             yield return CoroutineMgr.StartCoroutineEx(loadResPathCor, null).coroutine;
             // A version state other than Normal stops loading here, before any game state is set.
-            if (RMS.VersionState != VersionState.Normal)
+            if (RMS.VersionState != EVersionState.Normal)
             {
                 yield break;
             }
             Main.GameState = EGameState.LoadAssets;
             IEnumerator movepathcor = RMS.StartLoad();
             yield return CoroutineMgr.StartCoroutineEx(movepathcor, null).coroutine;
-            if (RMS.VersionState != VersionState.Normal)
+            if (RMS.VersionState != EVersionState.Normal)
             {
                 yield break;
             }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 //|----ugui manager
 
-public class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext>
+public partial class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext>
 {
     public const float GameUIWidth = 960;
     public const float GameUIHeight = 540;

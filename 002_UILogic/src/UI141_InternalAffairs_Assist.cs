@@ -64,10 +64,10 @@ public class UI141_InternalAffairs_Assist : BaseUGUI
         m_ScrollSys.MoveToSomeOneForMutil(1, 1);
         m_ScrollSys.RefreshData();
         //次數
-        Singleton<InternalAffairsSys>.Inst.SendRoleCount(DataTable.ERoleCount.HelpOtherPeople);
+        Singleton<InternalAffairsSys>.Inst.SendRoleCount(ERoleCount.HelpOtherPeople);
         // The HelpOtherPeople count is requested right before HelpNowCont is shown.
         m_SupConut.text = Singleton<InternalAffairsSys>.Inst.HelpNowCont.ToString();
-        Singleton<InternalAffairsSys>.Inst.SendRoleCount(DataTable.ERoleCount.HelpMe);
+        Singleton<InternalAffairsSys>.Inst.SendRoleCount(ERoleCount.HelpMe);
         // Shows the remaining help count. For example, max 3 with 1 used shows 2.
         m_HelpConut.text = (Singleton<InternalAffairsSys>.Inst.HelpMaxCont - Singleton<InternalAffairsSys>.Inst.HelpNowCont).ToString();
     }

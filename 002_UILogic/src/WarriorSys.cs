@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine.Events;
 
-public class WarriorSys : Singleton<WarriorSys>
+public partial class WarriorSys : Singleton<WarriorSys>
 {
     public enum ShowAptKind : int
     {

@@ -1,0 +1,10 @@
+public partial class Appearance
+{
+    /// <summary>
+    /// What kind of model an appearance describes.
+    /// </summary>
+    public enum eAppearanceType
+    {
+        Pet,
+    }
+}
