@@ -1,4 +1,0 @@
-public static class EBINGO
-{
-    public const int MAIN_ID = 0;
-}

@@ -1,4 +1,0 @@
-public enum eManState
-{
-    MSTATE_FIGHT,
-}
