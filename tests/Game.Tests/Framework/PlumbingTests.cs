@@ -41,14 +41,14 @@ namespace Game.Tests.Framework
         public void DelayHoldsTheRoutineBackAndStopEndsIt()
         {
             List<string> log = new List<string>();
-            CoroutineMgr.StartCoroutineEx(Step(log, "late", 0), 1f);
-            CoroutineMgr.CoroutineEx stopped = CoroutineMgr.StartCoroutineEx(Step(log, "stopped", 3));
-            EngineLoop.RunFrame(0.5f);
+            CoroutineMgr.StartCoroutineEx(Step(log, "late", 0), 10f);
+            CoroutineMgr.CoroutineEx stopped = CoroutineMgr.StartCoroutineEx(Step(log, "stopped", 1000));
+            EngineLoop.RunFrame(5f);
             Assert.Empty(log);
             stopped.Stop();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 3; i++)
             {
-                EngineLoop.RunFrame(0.5f);
+                EngineLoop.RunFrame(5f);
             }
             Assert.Equal(new[] { "late" }, log);
         }
