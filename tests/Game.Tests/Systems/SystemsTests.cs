@@ -136,7 +136,7 @@ namespace Game.Tests.Systems
 
             log.Clear();
             button.OnPointerDown(e);
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < 20; i++)
             {
                 EngineLoop.RunFrame(0.1f);
             }
