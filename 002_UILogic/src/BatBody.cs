@@ -428,7 +428,7 @@ public class BatBody : IBattleShow
                     // drops remainders, so the shown total can fall short of Dmg; the
                     // authoritative HP is re-read later in AfterHurtHandle.
                     textData[i] = UI011_Battle.CreateData(def.HurtType, string.Empty, ((uint)(def.Dmg / HitNum) / def.DmgNum).ToString());
-                    DecHp((uint)(def.Dmg / HitNum) / def.DmgNum);
+                    DecHp((uint)(def.Dmg / HitNum / def.DmgNum));
                 }
 
                 // Heal texts use the same indices as damage texts (from step up to HealNum), so
@@ -437,7 +437,7 @@ public class BatBody : IBattleShow
                 for (int i = step; i < def.HealNum; i++)
                 {
                     textData[i] = UI011_Battle.CreateData(EHurtType.Heal, string.Empty, ((uint)(def.Heal / HitNum) / def.HealNum).ToString());
-                    AddHp((uint)(def.Heal / HitNum) / def.HealNum);
+                    AddHp((uint)(def.Heal / HitNum / def.HealNum));
                 }
                 CoroutineMgr.StartCoroutineEx(MonoSingleton<BattleSys>.Inst.BattleUI.ShowDamageText(this, textData));
                 ShowHpChange();

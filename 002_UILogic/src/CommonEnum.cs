@@ -1361,6 +1361,7 @@ public enum EMessageType : byte {
 	Warning = 78,
 	Word = 79,
 	XYInform = 80,
+	BubbleMessage_7 = 81,
 }
 /// <summary>
 /// 任务类型
