@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using eMessageType = EMessageType;
 using UnityEngine;
+using eMessageType = EMessageType;
 
 
 public class BagSys : Singleton<BagSys>
