@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using eMessageType = EMessageType;
 using UnityEngine;
-using eMessageType = EMessageType;
 
 
 public class BagSys : Singleton<BagSys>
