@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static NumFormatSys1;
 
 //2017/02/09 - UI051的第三版 & 改名為MissionNvigation(任務導航)
 
