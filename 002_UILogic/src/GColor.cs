@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The game's colour palette: numbered UI colours, named colours and the colour a grade, skill,
 /// nation, state or channel shows in. Numbered colours are white unless their callers use them to
-/// dim (grey), warn or show a loss (red) or show a gain (green).
+/// dim (grey), warn or show a loss (red), show a gain (green) or mark the chosen row (yellow).
 /// </summary>
 public static class GColor
 {
@@ -26,7 +26,7 @@ public static class GColor
     public static readonly Color Game_Color_61 = Color.white;
     public static readonly Color Game_Color_62 = Rgb(64, 224, 64);
     public static readonly Color Game_Color_65 = Color.white;
-    public static readonly Color Game_Color_66 = Color.white;
+    public static readonly Color Game_Color_66 = Rgb(255, 220, 100);
     public static readonly Color Game_Color_71 = Color.white;
     public static readonly Color Game_Color_72 = Color.white;
     public static readonly Color Game_Color_76 = Color.white;
