@@ -3,61 +3,65 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>
-/// A screen wires its buttons through TouchEvent2; a click on the button reaches the screen's
-/// callback with the button's object and the tag index.
-/// </summary>
-public class TouchEventTests
+namespace Game.Tests.EngineUI
 {
-    private readonly Button mButton = new GameObject("B01").AddComponent<Button>();
-    private GameObject mClicked;
-    private int mTag = -2;
-
-    private void Click()
+    /// <summary>
+    /// A screen wires its buttons through TouchEvent2; a click on the button reaches the screen's
+    /// callback with the button's object and the tag index.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class TouchEventTests
     {
-        mButton.OnPointerClick(new PointerEventData(null));
-    }
+        private readonly Button mButton = new GameObject("B01").AddComponent<Button>();
+        private GameObject mClicked;
+        private int mTag = -2;
 
-    private void OnClick(GameObject obj, int tagIndex)
-    {
-        mClicked = obj;
-        mTag = tagIndex;
-    }
+        private void Click()
+        {
+            mButton.OnPointerClick(new PointerEventData(null));
+        }
 
-    [Fact]
-    public void ClickReachesTheCallbackWithTheTag()
-    {
-        TouchEvent2 touch = new TouchEvent2();
-        touch.TagIndex = 7;
-        touch.SetOnClickEvent3(mButton, OnClick);
+        private void OnClick(GameObject obj, int tagIndex)
+        {
+            mClicked = obj;
+            mTag = tagIndex;
+        }
 
-        Click();
+        [Fact]
+        public void ClickReachesTheCallbackWithTheTag()
+        {
+            TouchEvent2 touch = new TouchEvent2();
+            touch.TagIndex = 7;
+            touch.SetOnClickEvent3(mButton, OnClick);
 
-        Assert.Same(mButton.gameObject, mClicked);
-        Assert.Equal(7, mTag);
-    }
+            Click();
 
-    [Fact]
-    public void ClearedButtonNoLongerCallsBack()
-    {
-        TouchEvent2 touch = new TouchEvent2();
-        touch.SetOnClickEvent3(mButton, OnClick);
-        touch.ClearAllEvent(mButton);
+            Assert.Same(mButton.gameObject, mClicked);
+            Assert.Equal(7, mTag);
+        }
 
-        Click();
+        [Fact]
+        public void ClearedButtonNoLongerCallsBack()
+        {
+            TouchEvent2 touch = new TouchEvent2();
+            touch.SetOnClickEvent3(mButton, OnClick);
+            touch.ClearAllEvent(mButton);
 
-        Assert.Null(mClicked);
-    }
+            Click();
 
-    [Fact]
-    public void ButtonThatIsNotInteractableIgnoresTheClick()
-    {
-        TouchEvent2 touch = new TouchEvent2();
-        touch.SetOnClickEvent3(mButton, OnClick);
-        mButton.interactable = false;
+            Assert.Null(mClicked);
+        }
 
-        Click();
+        [Fact]
+        public void ButtonThatIsNotInteractableIgnoresTheClick()
+        {
+            TouchEvent2 touch = new TouchEvent2();
+            touch.SetOnClickEvent3(mButton, OnClick);
+            mButton.interactable = false;
 
-        Assert.Null(mClicked);
+            Click();
+
+            Assert.Null(mClicked);
+        }
     }
 }
