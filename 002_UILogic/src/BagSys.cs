@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using eMessageType = EMessageType;
 using UnityEngine;
+using eMessageType = EMessageType;
 
 
 public class BagSys : Singleton<BagSys>
