@@ -1,13 +1,13 @@
 namespace DesignPattern
 {
     /// <summary>
-    /// Singleton base of the account SDK: Inst is made on first use.
+    /// Singleton base of the account SDK: Instance is made on first use.
     /// </summary>
     public class SignleTon<T> where T : class, new()
     {
         private static T mInst;
 
-        public static T Inst
+        public static T Instance
         {
             get
             {
