@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using eMessageType = EMessageType;
+using UnityEngine;
 
 
 public class BagSys : Singleton<BagSys>
