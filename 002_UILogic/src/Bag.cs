@@ -276,7 +276,7 @@ public class Bag : IBagUI, IBagPage, IItemUnit, IBagItemInfoDisPlay, IUIStandBy
 		}
 		if (ItemSys.Inst.CheckKindRange(infoData.Kind, ItemSys.eItemKindRange.WeaponRangeStart_101, ItemSys.eItemKindRange.EquipRangeEnd_115))
 		{
-			WarriorSys.Inst.OpenRoleInfoUI(WarriorSys.eRoleInfoOpenKind.Equip);
+			WarriorSys.Inst.OpenRoleInfoUI((byte)WarriorSys.eRoleInfoOpenKind.Equip);
 			return;
 		}
 		// true means the kind was handled by opening a screen or showing a message. Otherwise the

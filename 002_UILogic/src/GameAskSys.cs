@@ -129,10 +129,10 @@ public class GameAskSys : Singleton<GameAskSys>
             return;
         }
         this.ShowAskDo();
-        Singleton<GMessage>.Inst.ShowMessageTimeWaitBox(GText.Get(this.mTitleNo), text, GMessage.EButton.YesNo, delegate (GameObject obj, int tagIndex)
+        Singleton<GMessage>.Inst.ShowMessageTimeWaitBox(GText.Get(this.mTitleNo), text, (int)GMessage.EButton.YesNo, delegate (GameObject obj, int tagIndex)
         {
             this.ClickEvent(obj, tagIndex);
-        }, GMessage.EButton.Yes, new OnClickEvent3(this.ClickEvent), GMessage.EButton.No, string.Empty, new OnClickEvent3(this.ClickEvent), 1, string.Empty, string.Empty, 0, TextAnchor.MiddleCenter);
+        }, (int)GMessage.EButton.Yes, new OnClickEvent3(this.ClickEvent), (int)GMessage.EButton.No, string.Empty, new OnClickEvent3(this.ClickEvent), 1, string.Empty, string.Empty, 0, TextAnchor.MiddleCenter);
         // The close button is hidden so the prompt can only end through one of its three buttons.
         Singleton<GMessage>.Inst.InquiryUICloseBtnHide();
     }

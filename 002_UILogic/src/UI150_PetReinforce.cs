@@ -724,7 +724,7 @@ public class UI150_PetReinforce : BaseUGUI
 
         public IEnumerator LoadUIPetModel()
         {
-            Appearance apperance = new Appearance(Appearance.eAppearanceType.Pet, mAppearance.ID, mAppearance);
+            Appearance apperance = new Appearance((uint)Appearance.eAppearanceType.Pet, mAppearance.ID, mAppearance);
 
             yield return CoroutineMgr.StartCoroutineEx(
                 RenderTextureManager.ShowModel_Complete((int)eUIShowRtType.Evolution, mPetModel.transform, apperance, LoadPetEndCallback, true)
