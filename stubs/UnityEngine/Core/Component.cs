@@ -86,6 +86,11 @@ namespace UnityEngine
             m_GameObject.GetComponentsInChildren<T>(includeInactive, result);
         }
 
+        public void GetComponentsInChildren<T>(List<T> result)
+        {
+            m_GameObject.GetComponentsInChildren<T>(false, result);
+        }
+
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             return m_GameObject.GetComponentsInChildren(type, includeInactive);
