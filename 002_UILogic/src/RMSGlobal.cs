@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Security.Cryptography;
+using SevenZip;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
