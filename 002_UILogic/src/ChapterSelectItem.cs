@@ -19,6 +19,10 @@ public class ChapterSelectItem : MonoBehaviour
     public struct ChapterItem
     {
         public GameObject Obj;
+        /// <summary>
+        /// Opens or closes the chapter's stages.
+        /// </summary>
+        public Button Button_ChapterItme;
         public Text Text_Star;
         public Text Text_ChapterName;
         public Button Button_Pirze;

@@ -11,6 +11,14 @@ public class LevelSelectItem : MonoBehaviour
     [Serializable]
     public struct LevelItem
     {
+        /// <summary>
+        /// The stage's root, moved under the opened chapter and back to the pool.
+        /// </summary>
+        public GameObject obj;
+        /// <summary>
+        /// Picks the stage.
+        /// </summary>
+        public Button Button_Level;
         public Text Text_LevelName;
         public Image Image_Prompt;
         public Text Text_Prompt;
