@@ -29,7 +29,7 @@ public static class GFunction
     /// </summary>
     /// <param name="dateTime"></param>
     /// <returns></returns>
-	public static DateTime DelphiTimeToDateTime(double dateTime)
+	public static DateTime DelphiTimeToDateTime(this double dateTime)
 	{
 		// The gap is added back onto Now, so the result equals the OLE Automation date except for
 		// the small drift between the two DateTime.Now reads.
