@@ -38,7 +38,7 @@ public class ActiveEventUnit : UIBehaviour, IUnitSetup
 
     private TouchEvent2 m_ClickEvent = new TouchEvent2();
     private int mID;
-    private uint mTitle;
+    private string mTitle;
 
     public GameObject Unit { get { return gameObject; } }
 
@@ -48,13 +48,13 @@ public class ActiveEventUnit : UIBehaviour, IUnitSetup
         set { mID = value; }
     }
 
-    public uint Title
+    public string Title
     {
         get { return mTitle; }
         set
         {
             mTitle = value;
-            txtTitle.text = GText.Get(value);
+            txtTitle.text = value;
         }
     }
 

@@ -83,7 +83,7 @@ public class BattleSys : MonoSingleton<BattleSys>
     public sSelectSkill CurrentSelect;
     public EBattleEndKind EndKind = EBattleEndKind.Common;
     public EBattleResult Result = EBattleResult.None;
-    public byte BattleKind;
+    public EBattleKind BattleKind;
     public uint StageID;
     public string BattleName = string.Empty;
     public int NowWave;
@@ -122,7 +122,7 @@ public class BattleSys : MonoSingleton<BattleSys>
         return mManDataDic.TryGetValue(dataID, out man) ? man : null;
     }
 
-    public BattleManData GetBattleManData(byte cid, byte wid)
+    public BattleManData GetBattleManData(byte cid, int wid)
     {
         if (cid >= CAMP_NUM || wid >= MAX_WID)
         {

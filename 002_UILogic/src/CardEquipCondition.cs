@@ -1,6 +1,9 @@
+/// <summary>
+/// Conditions a card set puts on the warrior who equips it; 0 is no condition, so they start at 1.
+/// </summary>
 public enum CardEquipCondition
 {
-    WarNation0,
+    WarNation0 = 1,
     WarNation1,
     WarNation2,
     WarNation3,

@@ -83,7 +83,7 @@ public class ChangeSkillSys : Singleton<ChangeSkillSys>
     /// <summary>
     /// Skill points to raise the skill from level lv.
     /// </summary>
-    public int GetSkillSpend(ushort skillID, ushort lv)
+    public uint GetSkillSpend(ushort skillID, ushort lv)
     {
         sClassSkill skill;
         if (!TryGetClassSkill(skillID, out skill) || skill.SpendAy == null || skill.SpendAy.Length == 0)

@@ -909,7 +909,7 @@ public class UI015_RoleInfo : BaseUGUI
             if (mNowManIdx == 0)
             {
                 isMaxLv = Singleton<ChangeSkillSys>.Inst.CheckSkillLvMax(skillID, lv);
-                neeMoney = Singleton<ChangeSkillSys>.Inst.GetSkillSpend(skillID, lv);
+                neeMoney = (int)Singleton<ChangeSkillSys>.Inst.GetSkillSpend(skillID, lv);
                 // The balance shown subtracts what the levels added during the hold would cost, so
                 // the affordability colour stays correct mid-hold.
                 moneyNow = Singleton<GPlayerData>.Inst.SkillPoint - GetNowUseItem(true);

@@ -124,7 +124,7 @@ namespace UnityEngine
             isPlaying = false;
         }
 
-        public void Clear()
+        public void Clear(bool withChildren = true)
         {
         }
     }
