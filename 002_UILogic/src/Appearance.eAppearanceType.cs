@@ -5,6 +5,6 @@ public partial class Appearance
     /// </summary>
     public enum eAppearanceType
     {
-        Pet,
+        Pet = 1,
     }
 }

@@ -1,5 +1,5 @@
 public enum ENUM_GCCard_Cli
 {
-    GCCardmsg_LevelUp,
-    GCCardmsg_Equip,
+    GCCardmsg_LevelUp = 2,
+    GCCardmsg_Equip = 3,
 }
