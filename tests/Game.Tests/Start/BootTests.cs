@@ -19,7 +19,7 @@ namespace Game.Tests.Start
     public class BootTests
     {
         private static TcpListener sProxy;
-        private static string sBody;
+        private static System.Func<string, string> sAnswer;
 
         /// <summary>
         /// Answers every request with the given body, as a proxy on 127.0.0.1 would. The stand-in's
@@ -27,7 +27,13 @@ namespace Game.Tests.Start
         /// </summary>
         internal static void Serve(string body)
         {
-            sBody = body;
+            Serve(request => body);
+        }
+
+        /// <summary>As Serve(string), the body chosen from the request line.</summary>
+        internal static void Serve(System.Func<string, string> answer)
+        {
+            sAnswer = answer;
             if (sProxy != null)
             {
                 return;
@@ -42,8 +48,9 @@ namespace Game.Tests.Start
                     {
                         NetworkStream s = c.GetStream();
                         byte[] buf = new byte[8192];
-                        await s.ReadAsync(buf, 0, buf.Length);
-                        byte[] b = Encoding.UTF8.GetBytes(sBody);
+                        int n = await s.ReadAsync(buf, 0, buf.Length);
+                        string line = Encoding.ASCII.GetString(buf, 0, n).Split('\n')[0];
+                        byte[] b = Encoding.UTF8.GetBytes(sAnswer(line));
                         byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + b.Length + "\r\nConnection: close\r\n\r\n");
                         await s.WriteAsync(head, 0, head.Length);
                         await s.WriteAsync(b, 0, b.Length);
@@ -56,7 +63,6 @@ namespace Game.Tests.Start
         [Fact]
         public void AVersionFileWithoutThisBuildStopsWithGameVersionError()
         {
-            ProjectDataManager.SetCustomData(eArea.Global, eVersionDefine.Release, BitArrayUtil.Create(), eBuildTarget.Android);
             Serve("[{\"ExeVer\":" + (GConst.Bundle_Version_Code + 1) + ",\"DataVer\":\"7\"}]");
             {
                 CoroutineMgr.StartCoroutineEx(RMSGlobal.LoadResourcePath(), null);
@@ -74,7 +80,6 @@ namespace Game.Tests.Start
         [Fact]
         public void BootPassesTheVersionCheckAndStartsLoadingAssets()
         {
-            ProjectDataManager.SetCustomData(eArea.Global, eVersionDefine.Release, BitArrayUtil.Create(), eBuildTarget.Android);
             Serve("[{\"ExeVer\":" + GConst.Bundle_Version_Code + ",\"DataVer\":\"7\"}]");
             {
                 GameObject go = new GameObject("Main");
