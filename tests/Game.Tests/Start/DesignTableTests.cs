@@ -36,5 +36,37 @@ namespace Game.Tests.Start
             Assert.Equal("hi", data.NoticeList[0].MSG);
             Assert.True(Singleton<SettingSys>.Inst.ShowQuickLogin);
         }
+
+        /// <summary>
+        /// A packed table is a record count and the records field by field; a blob with bytes left
+        /// over disagrees with the layout and is rejected, not read misaligned.
+        /// </summary>
+        [Fact]
+        public void PackedTableReadsItsRecordsAndRejectsLeftoverBytes()
+        {
+            System.IO.MemoryStream ms = new System.IO.MemoryStream();
+            System.IO.BinaryWriter bw = new System.IO.BinaryWriter(ms);
+            bw.Write(2);
+            foreach (ushort no in new ushort[] { 7, 300 })
+            {
+                bw.Write(no);
+                bw.Write((byte)1);
+                bw.Write((byte)2);
+                bw.Write((byte)3);
+                bw.Write((byte)4);
+                bw.Write((ushort)(no + 1));
+            }
+            byte[] blob = ms.ToArray();
+
+            sMapBlockType[] rows = StructReader.ReadsMapBlockTypeArray(blob);
+            Assert.Equal(2, rows.Length);
+            Assert.Equal(300, rows[1].BlockNo);
+            Assert.Equal(4, rows[1].MapNo);
+            Assert.Equal(301, rows[1].MapRotateY);
+
+            byte[] longer = new byte[blob.Length + 1];
+            blob.CopyTo(longer, 0);
+            Assert.ThrowsAny<System.Exception>(() => StructReader.ReadsMapBlockTypeArray(longer));
+        }
     }
 }
