@@ -1,0 +1,90 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace Game.Tests.Plumbing
+{
+    /// <summary>
+    /// CardSys over the server link as the game joins it: its request goes out through
+    /// TPacket/GSocket, and a 3-70 answer is dispatched by NetMsgTable's handler to CardSys.
+    /// </summary>
+    [Collection("GSocket")]
+    public class CardLinkTests : IDisposable
+    {
+        private TcpListener mListener;
+        private Socket mServer;
+
+        public CardLinkTests()
+        {
+            GSocket.Initialization();
+            mListener = new TcpListener(IPAddress.Loopback, 0);
+            mListener.Start();
+            bool? result = null;
+            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
+            mServer = mListener.AcceptSocket();
+            Pump(() => result.HasValue);
+            Assert.True(result.Value);
+        }
+
+        public void Dispose()
+        {
+            GSocket.Finalization();
+            mServer.Close();
+            mListener.Stop();
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!done() && DateTime.Now < end)
+            {
+                GSocket.OnSocketRead();
+                Thread.Sleep(5);
+            }
+        }
+
+        [Fact]
+        public void EquipRequestReachesTheServerAsCardPacket()
+        {
+            Singleton<CardSys>.Inst.SendMsg003(4, 2);
+
+            byte[] got = new byte[9];
+            int read = 0;
+            mServer.ReceiveTimeout = 5000;
+            while (read < got.Length)
+            {
+                read += mServer.Receive(got, read, got.Length - read, SocketFlags.None);
+            }
+            // header: 6 + body length, MsgNo 3, SubNo 70; body: kind Equip, set, slot
+            Assert.Equal(new byte[] { 9, 0, 3, 70, (byte)ENUM_GCCard_Cli.GCCardmsg_Equip, 4, 2 }, got[2..]);
+        }
+
+        [Fact]
+        public void EquipAnswerReplacesTheEquippedSets()
+        {
+            CardSys sys = Singleton<CardSys>.Inst;
+            byte[] slots = { 5, 0, 7, 0, 0, 0, 0, 0, 0, 9 };
+            byte[] body = new byte[12];
+            body[0] = 3; // kind: equip answer
+            body[1] = 0; // set index 0 shows no notice
+            slots.CopyTo(body, 2);
+            byte[] packet = new byte[6 + body.Length];
+            packet[0] = unchecked((byte)TPacket.HEADER);
+            packet[1] = (byte)(TPacket.HEADER >> 8);
+            packet[2] = (byte)packet.Length;
+            packet[4] = 3;
+            packet[5] = 70;
+            body.CopyTo(packet, 6);
+
+            mServer.Send(packet);
+            Pump(() => GSocket.Cmds.CmdHead != GSocket.Cmds.CmdTail);
+            TPacket.Handle_Commands(ref GSocket.Cmds);
+
+            Assert.Equal(slots, sys.CardEquips);
+            Assert.Equal(GSocket.Cmds.CmdHead, GSocket.Cmds.CmdTail);
+            Assert.Equal(2, sys.Get_CardEquipsByIdx(7));
+        }
+    }
+}
