@@ -86,5 +86,24 @@ namespace Game.Tests.Plumbing
             Assert.Equal(GSocket.Cmds.CmdHead, GSocket.Cmds.CmdTail);
             Assert.Equal(2, sys.Get_CardEquipsByIdx(7));
         }
+
+        /// <summary>
+        /// The server closing the link: what arrived before the close is still queued, then the
+        /// session ends and the wait flag is cleared.
+        /// </summary>
+        [Fact]
+        public void ServerCloseKeepsTheLastAnswerAndEndsTheSession()
+        {
+            GSocket.ProtocalFlag = true;
+            byte[] packet = { unchecked((byte)TPacket.HEADER), (byte)(TPacket.HEADER >> 8), 8, 0, 3, 70, 4, 1 };
+            mServer.Send(packet);
+            mServer.Shutdown(SocketShutdown.Both);
+            mServer.Close();
+            Pump(() => GSocket.FSocket == null);
+
+            Assert.Null(GSocket.FSocket);
+            Assert.False(GSocket.ProtocalFlag);
+            Assert.Equal(1, (GSocket.Cmds.CmdTail - GSocket.Cmds.CmdHead + GSocket.Cmds.Cmds.Length) % GSocket.Cmds.Cmds.Length);
+        }
     }
 }

@@ -104,5 +104,32 @@ namespace Game.Tests.Plumbing
             Assert.Null(header.ReadInfos(data, 0, data.Length + 1));
             Assert.Null(header.ReadInfos(data, 0, data.Length - 3));
         }
+
+        [Fact]
+        public void FlatBonusKindAndItsReadKindMeetOnTheSameField()
+        {
+            sManTemp man = new sManTemp();
+            GCalculate.SetTempValue(1, 7, ref man);
+            GCalculate.SetTempValue(1, 5, ref man);
+            GCalculate.SetTempValue(27, 9, ref man);
+
+            Assert.Equal(12, GCalculate.GetTempValue(29, man));
+            Assert.Equal(1, GCalculate.GetPToValue(29));
+            Assert.Equal(0, GCalculate.GetPToValue(28));
+        }
+
+        [Fact]
+        public void CostPagesAndObjectIndexesFollowTheirBounds()
+        {
+            Assert.Equal(50, GFunction.GetRealCost(80f, 10, 50, 1));
+            Assert.Equal(1, GFunction.GetRealCost(10f, 10, 50, 1));
+            Assert.Equal(21, GFunction.GetRealCost(20.2f, 10, 50, 1));
+
+            Assert.Equal(7, GFunction.GetMaxPage(10, 4, 1));
+            Assert.Equal(0, GFunction.GetMaxPage(0, 8, 1));
+
+            Assert.Equal(13, GFunction.GetIndexByUIObject("B12", 1));
+            Assert.Equal(-1, GFunction.GetIndexByUIObject("Btn", 1));
+        }
     }
 }
