@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Game.Tests.Plumbing
 {
+    [Collection("EngineLoop")]
     public class NotificationTests
     {
         private class StateWatcher : IWatcher<EGameState>
@@ -79,6 +80,38 @@ namespace Game.Tests.Plumbing
 
             hint.showFriendsDot = true;
             Assert.True(hint.GetG_RightDot());
+        }
+
+        private class CountWatcher : IWatcher<sCountTime>
+        {
+            public int Seen;
+
+            public void OnStateChange(sCountTime state) { Seen++; }
+        }
+
+        /// <summary>
+        /// Countdown notices are throttled: with 0.3 s frames one call in three gets through.
+        /// </summary>
+        [Fact]
+        public void CountdownNoticesPassOnlyEveryHalfSecond()
+        {
+            UnityEngine.EngineLoop.RunFrame(0.3f);
+            CountWatcher watcher = new CountWatcher();
+            NotifyManager notify = Singleton<NotifyManager>.Inst;
+            notify.Register(watcher);
+            for (int i = 0; i < 3 && watcher.Seen == 0; i++)
+            {
+                notify.Notify(new sCountTime());
+            }
+            watcher.Seen = 0;
+
+            for (int i = 0; i < 6; i++)
+            {
+                notify.Notify(new sCountTime());
+            }
+            notify.UnRegister(watcher);
+
+            Assert.Equal(2, watcher.Seen);
         }
     }
 }
