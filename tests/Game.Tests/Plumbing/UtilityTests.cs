@@ -131,5 +131,16 @@ namespace Game.Tests.Plumbing
             Assert.Equal(13, GFunction.GetIndexByUIObject("B12", 1));
             Assert.Equal(-1, GFunction.GetIndexByUIObject("Btn", 1));
         }
+
+        [Fact]
+        public void TextTagsAreReplacedAndUnknownTagsShownInRed()
+        {
+            string input = "a <t=Hi/> b <t=Yo,c=2/> <z=1/>";
+            Assert.True(UITextParserUtil.ParseCheck(input));
+            Assert.False(UITextParserUtil.ParseCheck("a </t> b"));
+
+            string expected = "a Hi b " + GColor.FormatHtmlColor(GColor.PureBlue, "Yo") + " " + GColor.FormatHtmlColor(GColor.LightRed, "<z=1/>");
+            Assert.Equal(expected, UITextParserUtil.ParseString(input));
+        }
     }
 }
