@@ -1,0 +1,70 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace Game.Tests.Account
+{
+    /// <summary>
+    /// The create-role request UI102_CreateRole's OK sends through LoginManager, read by a TCP
+    /// listener on this machine.
+    /// </summary>
+    [Collection("GSocket")]
+    public class CreateRoleTests : IDisposable
+    {
+        private readonly TcpListener mListener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly Socket mServer;
+
+        public CreateRoleTests()
+        {
+            GSocket.Initialization();
+            mListener.Start();
+            bool? result = null;
+            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
+            mServer = mListener.AcceptSocket();
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!result.HasValue && DateTime.Now < end)
+            {
+                GSocket.OnSocketRead();
+                Thread.Sleep(5);
+            }
+            Assert.True(result.Value);
+            GSocket.ProtocalFlag = false;
+        }
+
+        public void Dispose()
+        {
+            GSocket.ProtocalFlag = false;
+            GSocket.Finalization();
+            mServer.Close();
+            mListener.Stop();
+        }
+
+        [Fact]
+        public void CreateRoleSendsNameSexArmsPetThenBattleInfoAndBlocksASecondSend()
+        {
+            Singleton<LoginManager>.Inst.SendCreateRole("Hero1", 1, 2, 3);
+            Singleton<LoginManager>.Inst.SendCreateRole("Hero2", 0, 0, 0);
+
+            byte[] expected =
+            {
+                0, 0, 16, 0, 1, 72, 5, 0, (byte)'H', (byte)'e', (byte)'r', (byte)'o', (byte)'1', 1, 2, 3,
+                0, 0, 7, 0, 1, 86, 1,
+            };
+            expected[0] = expected[16] = unchecked((byte)TPacket.HEADER);
+            expected[1] = expected[17] = (byte)(TPacket.HEADER >> 8);
+            byte[] got = new byte[expected.Length];
+            int read = 0;
+            mServer.ReceiveTimeout = 5000;
+            while (read < got.Length)
+            {
+                read += mServer.Receive(got, read, got.Length - read, SocketFlags.None);
+            }
+            Assert.Equal(expected, got);
+            Thread.Sleep(100);
+            Assert.Equal(0, mServer.Available);
+            Assert.True(GSocket.ProtocalFlag);
+        }
+    }
+}
