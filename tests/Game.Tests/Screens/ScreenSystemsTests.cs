@@ -1,0 +1,176 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace Game.Tests.Screens
+{
+    /// <summary>
+    /// Requests the screens' systems push, read back by a TCP listener on this machine.
+    /// </summary>
+    [Collection("GSocket")]
+    public class ScreenRequestTests : IDisposable
+    {
+        private TcpListener mListener;
+        private Socket mServer;
+
+        public ScreenRequestTests()
+        {
+            GSocket.Initialization();
+            mListener = new TcpListener(IPAddress.Loopback, 0);
+            mListener.Start();
+            bool? result = null;
+            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
+            mServer = mListener.AcceptSocket();
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!result.HasValue && DateTime.Now < end)
+            {
+                GSocket.OnSocketRead();
+                Thread.Sleep(5);
+            }
+            Assert.True(result.Value);
+        }
+
+        public void Dispose()
+        {
+            GSocket.Finalization();
+            mServer.Close();
+            mListener.Stop();
+        }
+
+        private byte[] Receive(int len)
+        {
+            byte[] got = new byte[len];
+            int read = 0;
+            mServer.ReceiveTimeout = 5000;
+            while (read < len)
+            {
+                read += mServer.Receive(got, read, len - read, SocketFlags.None);
+            }
+            return got;
+        }
+
+        private static byte[] Packet(byte msgNo, byte subNo, params byte[] body)
+        {
+            int len = 6 + body.Length;
+            byte[] p = new byte[len];
+            ushort mark = TPacket.HEADER;
+            p[0] = (byte)mark;
+            p[1] = (byte)(mark >> 8);
+            p[2] = (byte)len;
+            p[3] = (byte)(len >> 8);
+            p[4] = msgNo;
+            p[5] = subNo;
+            body.CopyTo(p, 6);
+            return p;
+        }
+
+        /// <summary>UI007 Buf: cancelling an effect sends its slot byte, then its ID word.</summary>
+        [Fact]
+        public void BufCancelSendsSlotThenEffectId()
+        {
+            Singleton<BufSys>.Inst.CancelPlayerBufInfo(4, 0x0203);
+            byte[] expected = Packet((byte)Proto.Protocol.ACTOR, (byte)Proto.ACTOR.REQ_CANCEL_ACTORBUF, 4, 0x03, 0x02);
+            Assert.Equal(expected, Receive(expected.Length));
+        }
+
+        /// <summary>UI050 WarReport: a level's report is asked as 6/6, a dungeon's as 19/7, each with its ID.</summary>
+        [Fact]
+        public void WarReportAsksForLevelAndDungeonReports()
+        {
+            Singleton<WarReportSys>.Inst.LevelSendSocket(0x01020304);
+            Singleton<WarReportSys>.Inst.DungeonSendSocket(9);
+            byte[] level = Packet(6, 6, 4, 3, 2, 1);
+            byte[] dungeon = Packet(19, 7, 9, 0, 0, 0);
+            Assert.Equal(level, Receive(level.Length));
+            Assert.Equal(dungeon, Receive(dungeon.Length));
+            Assert.Equal(0, mServer.Available);
+        }
+    }
+
+    /// <summary>
+    /// GConst reads the project data on first use; the build defines no region symbol, so the
+    /// region is picked through the code's own SetCustomData as a build's symbol would.
+    /// </summary>
+    internal static class Project
+    {
+        public static void Pick()
+        {
+            if (ProjectDataManager.GetCustomData == null)
+            {
+                ProjectDataManager.SetCustomData(eArea.Global, eVersionDefine.Release, BitArrayUtil.Create(), eBuildTarget.Android);
+            }
+        }
+    }
+
+    public class BufSysTests
+    {
+        /// <summary>UI007 Buf lists only the slots holding an effect (ID above zero); Clear empties them.</summary>
+        [Fact]
+        public void ListMirrorsOnlyFilledSlots()
+        {
+            BufSys sys = Singleton<BufSys>.Inst;
+            sys.Clear();
+            sys.buffInfoAy[2].Buff.ID = 11;
+            sys.buffInfoAy[7].Buff.ID = 12;
+            sys.SetPlayerBufInfo();
+            Assert.Equal(new ushort[] { 11, 12 }, sys.buffInfoList.ConvertAll(b => (ushort)b.Buff.ID).ToArray());
+            sys.Clear();
+            sys.SetPlayerBufInfo();
+            Assert.Empty(sys.buffInfoList);
+        }
+    }
+
+    public class CollectionSysTests
+    {
+        /// <summary>
+        /// UI059 Collection: the count answer's index is 1-based (0 is ignored); each stored byte
+        /// holds two 4-bit counts read back by number.
+        /// </summary>
+        [Fact]
+        public void CountAnswerIsStoredByOneBasedIndex()
+        {
+            Project.Pick();
+            byte[] body = { 3, 0x52, 0, 0x77 };
+            ByteArray buf = new ByteArray(body, body.Length);
+            Singleton<CollectionSys>.Inst.Protocol_Count(ref buf);
+            Singleton<CollectionSys>.Inst.Protocol_Count(ref buf);
+
+            GPlayerData player = Singleton<GPlayerData>.Inst;
+            Assert.Equal(2, player.GetCollectionCount(5));
+            Assert.Equal(5, player.GetCollectionCount(6));
+            Assert.Equal(GConst.INVALID_INDEX, player.GetCollectionCount(0));
+        }
+    }
+
+    public class SettingSysTests
+    {
+        /// <summary>
+        /// UI053 SysSetting / login: a saved account moves to the end, keeps its last two servers
+        /// (newest first), and only the three latest accounts are kept.
+        /// </summary>
+        [Fact]
+        public void SavedAccountsKeepTheLatestThreeAndTwoServers()
+        {
+            Project.Pick();
+            SettingSys sys = Singleton<SettingSys>.Inst;
+            sys.Load();
+            GPlayerData player = Singleton<GPlayerData>.Inst;
+            foreach (ushort server in new ushort[] { 5, 7, 9 })
+            {
+                player.LastServerID = server;
+                sys.SaveAccount("a@ud", "p");
+            }
+            AccountData last = sys.LastAccount();
+            Assert.Equal(EAccount.Guest, last.kind);
+            Assert.Equal(new ushort[] { 9, 7 }, last.serverList.ToArray());
+
+            sys.SaveAccount("b", "p");
+            sys.SaveAccount("c@fb", "p");
+            sys.SaveAccount("d", "p");
+            Assert.Equal(new[] { "b", "c@fb", "d" }, sys.AccountsList().ConvertAll(a => a.account).ToArray());
+            Assert.Equal(EAccount.Facebook, sys.AccountsList()[1].kind);
+        }
+    }
+}
