@@ -174,3 +174,59 @@ namespace Game.Tests.Screens
         }
     }
 }
+
+namespace Game.Tests.Screens
+{
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    /// <summary>
+    /// UI003 (the spinner) is loaded by UGUIManager.LoadFirstUI from a prefab under FirstUI and
+    /// driven by LoadingSys's busy waits.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class SpinnerScreenTests
+    {
+        [Fact]
+        public void BusyWaitShowsSpinnerUntilClosed()
+        {
+            Project.Pick();
+            GameObject prefab = new GameObject("UI003");
+            UI003_QuickLoading screen = prefab.AddComponent<UI003_QuickLoading>();
+            GameObject bg = new GameObject("imgReading_BG");
+            bg.transform.SetParent(prefab.transform);
+            screen.m_imgLoading_BG = bg.AddComponent<Image>();
+            screen.m_Dynamic_OBJ = new GameObject("Dynamic");
+            screen.m_Dynamic_OBJ.transform.SetParent(prefab.transform);
+            screen.m_Dynamic_OBJ.SetActive(false);
+            Resources.Add("FirstUI/UI003", prefab);
+
+            UGUIManager ui = MonoSingleton<UGUIManager>.Inst;
+            if (ui.GetUIComponent(EUINum.Spinner) == null)
+            {
+                CoroutineMgr.StartCoroutineEx(ui.LoadFirstUI());
+                for (int i = 0; i < 5; i++)
+                {
+                    EngineLoop.RunFrame(0.02f);
+                }
+            }
+            UI003_QuickLoading shown = ui.GetUIComponent(EUINum.Spinner) as UI003_QuickLoading;
+            Assert.NotNull(shown);
+            Assert.False(shown.gameObject.activeSelf);
+
+            LoadingSys loading = Singleton<LoadingSys>.Inst;
+            loading.OpenBusyLoading(EBusyLoadingKind.LoadUI, 9);
+            Assert.True(loading.MaskLock);
+            Assert.True(shown.gameObject.activeSelf);
+            Assert.True(shown.m_Dynamic_OBJ.activeSelf);
+            // A mask request is ignored while the wait holds the lock.
+            ui.OpenUI(EUINum.Spinner, (int)UI003_QuickLoading.eQuickLoginKind.Mask);
+            Assert.True(shown.m_Dynamic_OBJ.activeSelf);
+            Assert.Equal(42, ((Color32)shown.m_imgLoading_BG.color).a);
+
+            loading.CloseBusyLoading(EBusyLoadingKind.LoadUI, 9);
+            Assert.False(loading.MaskLock);
+            Assert.False(shown.gameObject.activeSelf);
+        }
+    }
+}
