@@ -144,6 +144,39 @@ namespace Game.Tests.Screens
         }
     }
 
+    /// <summary>
+    /// UI042 ChapterSelect: the sweep count is what stamina allows (stamina from PowerSys's count
+    /// answer), limited by the sweeps left and capped at 10; 255 sweeps left means no limit.
+    /// </summary>
+    [Collection("GSocket")]
+    public class ChapterLevelSysTests
+    {
+        [Fact]
+        public void SweepCountFollowsStaminaSweepsLeftAndTheCap()
+        {
+            Singleton<RoleCountSys>.Inst.Clear();
+            Singleton<PowerSys>.Inst.ReSetPowerInfo();
+            byte[] body = { 2, 1, 0, 0, 5, 118, 0, 57, 100 };
+            TNetMsg msg = new TNetMsg();
+            msg.MsgNo = RoleCountSys.MSG_ROLE_COUNT;
+            msg.SubNo = RoleCountSys.SUB_COUNT;
+            msg.Value = new ByteArray(body, body.Length);
+            Singleton<RoleCountSys>.Inst.RecMsg_RoleCount(ref msg);
+            Singleton<RoleCountSys>.Inst.Clear();
+            Assert.Equal(57, Singleton<PowerSys>.Inst.NowPower);
+
+            ChapterLevelSys sys = Singleton<ChapterLevelSys>.Inst;
+            sChapterStage costly = new sChapterStage { Power = 6 };
+            sChapterStage cheap = new sChapterStage { Power = 2 };
+            Assert.Equal(9, sys.CheckCleanTime(costly, 255));
+            Assert.Equal(9, sys.CheckCleanTime(costly, 14));
+            Assert.Equal(4, sys.CheckCleanTime(costly, 4));
+            Assert.Equal(10, sys.CheckCleanTime(cheap, 255));
+            Assert.Equal(10, sys.CheckCleanTime(cheap, 14));
+            Assert.Equal(0, sys.CheckCleanTime(new sChapterStage { Power = 60 }, 5));
+        }
+    }
+
     public class SettingSysTests
     {
         /// <summary>
