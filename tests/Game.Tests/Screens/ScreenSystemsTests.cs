@@ -90,11 +90,13 @@ namespace Game.Tests.Screens
     }
 
     /// <summary>
-    /// GConst reads the project data on first use; the build defines no region symbol, so the
-    /// region is picked through the code's own SetCustomData as a build's symbol would.
+    /// GConst reads the project data once, on first use; the build defines no region symbol, so the
+    /// region is picked through the code's own SetCustomData, as a build's symbol would, when the
+    /// test assembly loads (before any test can touch GConst).
     /// </summary>
     internal static class Project
     {
+        [System.Runtime.CompilerServices.ModuleInitializer]
         public static void Pick()
         {
             if (ProjectDataManager.GetCustomData == null)
@@ -131,7 +133,6 @@ namespace Game.Tests.Screens
         [Fact]
         public void CountAnswerIsStoredByOneBasedIndex()
         {
-            Project.Pick();
             byte[] body = { 3, 0x52, 0, 0x77 };
             ByteArray buf = new ByteArray(body, body.Length);
             Singleton<CollectionSys>.Inst.Protocol_Count(ref buf);
@@ -186,7 +187,6 @@ namespace Game.Tests.Screens
         [Fact]
         public void SavedAccountsKeepTheLatestThreeAndTwoServers()
         {
-            Project.Pick();
             SettingSys sys = Singleton<SettingSys>.Inst;
             sys.Load();
             GPlayerData player = Singleton<GPlayerData>.Inst;
@@ -223,7 +223,6 @@ namespace Game.Tests.Screens
         [Fact]
         public void BusyWaitShowsSpinnerUntilClosed()
         {
-            Project.Pick();
             GameObject prefab = new GameObject("UI003");
             UI003_QuickLoading screen = prefab.AddComponent<UI003_QuickLoading>();
             GameObject bg = new GameObject("imgReading_BG");
@@ -248,6 +247,7 @@ namespace Game.Tests.Screens
             Assert.False(shown.gameObject.activeSelf);
 
             LoadingSys loading = Singleton<LoadingSys>.Inst;
+            loading.Clear();
             loading.OpenBusyLoading(EBusyLoadingKind.LoadUI, 9);
             Assert.True(loading.MaskLock);
             Assert.True(shown.gameObject.activeSelf);
