@@ -1,0 +1,110 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace Game.Tests.World
+{
+    /// <summary>
+    /// The screens' systems push their requests through TPacket and GSocket to a listener on this
+    /// machine; each test reads back the exact packet the server would get.
+    /// </summary>
+    [Collection("GSocket")]
+    public class ScreenRequestTests : IDisposable
+    {
+        private TcpListener mListener;
+        private Socket mServer;
+
+        public ScreenRequestTests()
+        {
+            // No region symbol is compiled in; pick one as a build's settings would, so that
+            // GConst (and GPlayerData through it) can load.
+            ProjectDataManager.Init();
+            ProjectDataManager.SetCustomData(eArea.TW, eVersionDefine.Release, BitArrayUtil.Create(), eBuildTarget.Android);
+            GSocket.Initialization();
+            mListener = new TcpListener(IPAddress.Loopback, 0);
+            mListener.Start();
+            bool? result = null;
+            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
+            mServer = mListener.AcceptSocket();
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!result.HasValue && DateTime.Now < end)
+            {
+                GSocket.OnSocketRead();
+                Thread.Sleep(5);
+            }
+            Assert.True(result.Value);
+        }
+
+        public void Dispose()
+        {
+            GSocket.Finalization();
+            mServer.Close();
+            mListener.Stop();
+        }
+
+        /// <summary>Reads one packet: header (mark, length, MsgNo, SubNo) then the body.</summary>
+        private byte[] ReadPacket(out byte msgNo, out byte subNo)
+        {
+            mServer.ReceiveTimeout = 5000;
+            byte[] head = Read(6);
+            msgNo = head[4];
+            subNo = head[5];
+            return Read(head[2] + (head[3] << 8) - 6);
+        }
+
+        private byte[] Read(int len)
+        {
+            byte[] got = new byte[len];
+            int read = 0;
+            while (read < len)
+            {
+                read += mServer.Receive(got, read, len - read, SocketFlags.None);
+            }
+            return got;
+        }
+
+        private void AssertPacket(byte msgNo, byte subNo, byte[] body)
+        {
+            byte m, s;
+            byte[] got = ReadPacket(out m, out s);
+            Assert.Equal(new[] { msgNo, subNo }, new[] { m, s });
+            Assert.Equal(body, got);
+        }
+
+        [Fact]
+        public void InfoSysAsksForAnotherPlayersProfileButNotForNobody()
+        {
+            Singleton<InfoSys>.Inst.GetInfo(0);
+            Singleton<InfoSys>.Inst.GetInfo(0x01020304);
+            AssertPacket(1, 5, new byte[] { 108, 1, 4, 3, 2, 1 });
+            Assert.Equal(0, mServer.Available);
+        }
+
+        [Fact]
+        public void FriendsSysSendsTheCountThenEachIdOfAList()
+        {
+            ArrayList ids = new ArrayList { 5u, 0x100u };
+            Singleton<FriendsSys>.Inst.SendFriendsHandler((byte)ECallFriend.SendList, ids);
+            AssertPacket(8, 12, new byte[] { (byte)ECallFriend.SendList, 2, 5, 0, 0, 0, 0, 1, 0, 0 });
+
+            Singleton<FriendsSys>.Inst.DelFriendsHandler(2, 7);
+            AssertPacket(8, 13, new byte[] { 2, 7, 0, 0, 0 });
+        }
+
+        [Fact]
+        public void MailSysDayClearEmptiesTheRewardListsAndTellsTheServer()
+        {
+            MailSys sys = Singleton<MailSys>.Inst;
+            sys.mSystemItemList.Add(new GetItemMailData());
+            sys.mGmItemList.Add(new GetGMMailData());
+            sys.DayClear();
+            AssertPacket(8, 11, new byte[] { 5 });
+            Assert.Empty(sys.mSystemItemList);
+            Assert.Empty(sys.mGmItemList);
+        }
+    }
+}
