@@ -106,5 +106,19 @@ namespace Game.Tests.World
             Assert.Empty(sys.mSystemItemList);
             Assert.Empty(sys.mGmItemList);
         }
+
+        [Fact]
+        public void AuctionSysInquirySendsKindsPageIdsAndTheSerialOnlyWhenGiven()
+        {
+            byte msgNo = (byte)EServiceProtocols.C2GS_AUCTION;
+            byte subNo = (byte)EAuctionProtocol.C2GS_AUCTION_40;
+            Singleton<AuctionSys>.Inst.SendInquireItem(1, 9, 2, 2, new ushort[] { 0x0102, 3 });
+            AssertPacket(msgNo, subNo, new byte[] { 1, 9, 2, 2, 2, 1, 3, 0 });
+            Singleton<AuctionSys>.Inst.SendInquireItem(1, 9, 0, 0, new ushort[0], 6);
+            AssertPacket(msgNo, subNo, new byte[] { 1, 9, 0, 0, 6, 0, 0, 0 });
+            // Over 255 ids can't be counted in one byte: nothing goes out.
+            Singleton<AuctionSys>.Inst.SendInquireItem(1, 9, 0, 256, new ushort[256]);
+            Assert.Equal(0, mServer.Available);
+        }
     }
 }

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Xunit;
+
+namespace Game.Tests.World
+{
+    /// <summary>
+    /// Rules the bag, auction, pet and friends screens rest on.
+    /// </summary>
+    public class ScreenRuleTests
+    {
+        [Fact]
+        public void BagSysPricesGearAsOneUnitAndStacksByTheCountSelected()
+        {
+            // BagSys caches the gear rows of the item table when it starts: give it a one-row table.
+            typeof(GData).GetMethod("LoadItemTypeAy", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Singleton<GData>.Inst, new object[] { new[] { new sItemType { ID = 1, Kind = 101 } } });
+            BagSys sys = Singleton<BagSys>.Inst;
+            sys.ClearMultiSelect();
+            List<ItemInfo> selected = sys.GetMultiSelectData();
+            selected.Add(new ItemInfo { Kind = 101, SellMoney = 50, SoldNum = 3 });
+            selected.Add(new ItemInfo { Kind = 1, SellMoney = 7, SoldNum = 4 });
+
+            Assert.Equal(50u + 28u, sys.GetMultiSelectPrice());
+            Assert.Equal(7, sys.GetMultiSelectDisplayCount());
+            sys.ClearMultiSelect();
+        }
+
+        [Fact]
+        public void AuctionSysListsLaunchedItemsBySerialAndSkipsBadSlots()
+        {
+            AuctionSys sys = Singleton<AuctionSys>.Inst;
+            sys.ClearAllLaunchDatAy();
+            sys.SetLaunchData(0, new sAuctionData { SeriaNo = 9 });
+            sys.SetLaunchData(1, new sAuctionData { SeriaNo = 0 });
+            sys.SetLaunchData(2, new sAuctionData { SeriaNo = 4 });
+            sys.SetLaunchData(AuctionSys.LAUNCH_MAX_NUM, new sAuctionData { SeriaNo = 1 });
+            sys.LaunchDataSort();
+
+            sAuctionData data = new sAuctionData();
+            Assert.Equal(3, sys.GetLaunchListCount());
+            Assert.False(sys.GetLaunchData(0, ref data));
+            Assert.True(sys.GetLaunchData(1, ref data));
+            Assert.Equal(4u, data.SeriaNo);
+            Assert.True(sys.GetLaunchData(2, ref data));
+            Assert.Equal(9u, data.SeriaNo);
+            sys.ClearAllLaunchDatAy();
+        }
+
+        [Fact]
+        public void PetSysEggIsDoneOnlyOnceItsTimeHasPassed()
+        {
+            PetSys sys = Singleton<PetSys>.Inst;
+            Singleton<GData>.Inst.mServerDateTime = new DateTime(2026, 1, 1, 12, 0, 0);
+            sys.SetIncubator(0, new sPetIncubator { mID = 5, mTime = new DateTime(2026, 1, 1, 11, 0, 0).ToOADate() });
+            sys.SetIncubator(1, new sPetIncubator { mID = 5, mTime = new DateTime(2026, 1, 1, 13, 0, 0).ToOADate() });
+
+            Assert.True(sys.CheckIncubateEggEnd(0));
+            Assert.False(sys.CheckIncubateEggEnd(1));
+            Assert.True(sys.CheckIncubatorDirty(1));
+            // A slot past the three incubators reads as empty.
+            Assert.False(sys.CheckIncubateEggEnd(3));
+        }
+
+        [Fact]
+        public void FriendsSysSortsFriendsByStatus()
+        {
+            FriendsSys sys = Singleton<FriendsSys>.Inst;
+            sys.FriendsInfoDicAy = new List<Friend>
+            {
+                new Friend { ManID = 1, TFriendStatus = 2 },
+                new Friend { ManID = 2, TFriendStatus = 0 },
+                new Friend { ManID = 3, TFriendStatus = 1 },
+            };
+            sys.FriendSetSortStatusResult(3);
+            Assert.Equal(new uint[] { 2, 3, 1 }, sys.FriendsInfoDicAy.ConvertAll(f => f.ManID).ToArray());
+        }
+    }
+}
