@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -118,6 +119,27 @@ namespace Game.Tests.World
             AssertPacket(msgNo, subNo, new byte[] { 1, 9, 0, 0, 6, 0, 0, 0 });
             // Over 255 ids can't be counted in one byte: nothing goes out.
             Singleton<AuctionSys>.Inst.SendInquireItem(1, 9, 0, 256, new ushort[256]);
+            Assert.Equal(0, mServer.Available);
+        }
+
+        [Fact]
+        public void StoreSysSellsTheBagSelectionOnceUntilCleared()
+        {
+            // BagSys caches the gear rows of the item table when it starts: give it a one-row table.
+            typeof(GData).GetMethod("LoadItemTypeAy", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Singleton<GData>.Inst, new object[] { new[] { new sItemType { ID = 1, Kind = 101 } } });
+            StoreSys store = Singleton<StoreSys>.Inst;
+            store.Clear();
+            BagSys bag = Singleton<BagSys>.Inst;
+            bag.ClearMultiSelect();
+            bag.GetMultiSelectData().Add(new ItemInfo { RealIdx = 3, ID = 0x0201, SoldNum = 5 });
+            bag.GetMultiSelectData().Add(new ItemInfo { RealIdx = 4, ID = 7, SoldNum = 1 });
+
+            store.SoldOut();
+            store.SoldOut();
+            AssertPacket(3, 4, new byte[] { 2, 3, 0, 1, 2, 5, 4, 0, 7, 0, 1 });
+            bag.ClearMultiSelect();
+            Thread.Sleep(50);
             Assert.Equal(0, mServer.Available);
         }
     }
