@@ -98,9 +98,8 @@ public class MailSys : Singleton<MailSys>
                 // to stay in step.
                 setMailData.amailData.RemoveAt(i);
                 setMailData.manIDAy.RemoveAt(i);
-                // The scan restarts after each removal, so the loop's own increment makes the next
-                // checked index 1.
-                i = 0;
+                // Step back so the letter that moved into slot i is checked next.
+                i--;
             }
         }
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -21,10 +20,7 @@ namespace Game.Tests.World
 
         public ScreenRequestTests()
         {
-            // No region symbol is compiled in; pick one as a build's settings would, so that
-            // GConst (and GPlayerData through it) can load.
-            ProjectDataManager.Init();
-            ProjectDataManager.SetCustomData(eArea.TW, eVersionDefine.Release, BitArrayUtil.Create(), eBuildTarget.Android);
+            WorldSetup.Region();
             GSocket.Initialization();
             mListener = new TcpListener(IPAddress.Loopback, 0);
             mListener.Start();
@@ -125,9 +121,7 @@ namespace Game.Tests.World
         [Fact]
         public void StoreSysSellsTheBagSelectionOnceUntilCleared()
         {
-            // BagSys caches the gear rows of the item table when it starts: give it a one-row table.
-            typeof(GData).GetMethod("LoadItemTypeAy", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Singleton<GData>.Inst, new object[] { new[] { new sItemType { ID = 1, Kind = 101 } } });
+            WorldSetup.ItemTable();
             StoreSys store = Singleton<StoreSys>.Inst;
             store.Clear();
             BagSys bag = Singleton<BagSys>.Inst;

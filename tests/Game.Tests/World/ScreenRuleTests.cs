@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.World
@@ -13,9 +15,7 @@ namespace Game.Tests.World
         [Fact]
         public void BagSysPricesGearAsOneUnitAndStacksByTheCountSelected()
         {
-            // BagSys caches the gear rows of the item table when it starts: give it a one-row table.
-            typeof(GData).GetMethod("LoadItemTypeAy", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Singleton<GData>.Inst, new object[] { new[] { new sItemType { ID = 1, Kind = 101 } } });
+            WorldSetup.ItemTable();
             BagSys sys = Singleton<BagSys>.Inst;
             sys.ClearMultiSelect();
             List<ItemInfo> selected = sys.GetMultiSelectData();
@@ -75,6 +75,27 @@ namespace Game.Tests.World
             };
             sys.FriendSetSortStatusResult(3);
             Assert.Equal(new uint[] { 2, 3, 1 }, sys.FriendsInfoDicAy.ConvertAll(f => f.ManID).ToArray());
+        }
+
+        [Fact]
+        public void MailSysDropsEveryLetterPastItsEightDaysWhenLoading()
+        {
+            WorldSetup.Region();
+            Singleton<GData>.Inst.mServerDateTime = new DateTime(2026, 1, 20);
+            List<GetMailData> letters = new List<GetMailData>();
+            foreach (int day in new[] { 1, 2, 19 })
+            {
+                GetMailData letter = new GetMailData(true);
+                letter.MailData.MailDate = new DateTime(2026, 1, day).ToOADate();
+                letters.Add(letter);
+            }
+            PlayerPrefs.SetString("SettingMailData", JsonConvert.SerializeObject(new { manIDAy = new uint[] { 1, 2, 3 }, amailData = letters }));
+
+            Singleton<MailSys>.Inst.Load();
+
+            JObject saved = JObject.Parse(PlayerPrefs.GetString("SettingMailData"));
+            Assert.Single(saved["amailData"]);
+            Assert.Single(saved["manIDAy"]);
         }
     }
 }
