@@ -57,7 +57,7 @@ namespace Game.Tests.Start
                     }
                 }
             });
-            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)sProxy.LocalEndpoint).Port);
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)sProxy.LocalEndpoint).Port) { BypassProxyOnLocal = true };
         }
 
         [Fact]
