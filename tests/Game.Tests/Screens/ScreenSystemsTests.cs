@@ -244,10 +244,11 @@ namespace Game.Tests.Screens
             }
             UI003_QuickLoading shown = ui.GetUIComponent(EUINum.Spinner) as UI003_QuickLoading;
             Assert.NotNull(shown);
-            Assert.False(shown.gameObject.activeSelf);
-
+            // Another test's screen load may still hold a busy wait; Clear drops it and hides the spinner.
             LoadingSys loading = Singleton<LoadingSys>.Inst;
             loading.Clear();
+            Assert.False(shown.gameObject.activeSelf);
+
             loading.OpenBusyLoading(EBusyLoadingKind.LoadUI, 9);
             Assert.True(loading.MaskLock);
             Assert.True(shown.gameObject.activeSelf);
