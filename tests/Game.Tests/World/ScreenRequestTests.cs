@@ -136,5 +136,15 @@ namespace Game.Tests.World
             Thread.Sleep(50);
             Assert.Equal(0, mServer.Available);
         }
+
+        [Fact]
+        public void FactionSysSearchesByIdAsAWordAndByNameAsText()
+        {
+            FactionSys sys = Singleton<FactionSys>.Inst;
+            sys.SendInquiryFaction(1, "258");
+            AssertPacket(10, 19, new byte[] { 1, 2, 1 });
+            sys.SendInquiryFaction(2, "ab");
+            AssertPacket(10, 19, new byte[] { 2, 2, 0, (byte)'a', (byte)'b' });
+        }
     }
 }
