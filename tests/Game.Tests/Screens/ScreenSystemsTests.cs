@@ -89,23 +89,6 @@ namespace Game.Tests.Screens
         }
     }
 
-    /// <summary>
-    /// GConst reads the project data once, on first use; the build defines no region symbol, so the
-    /// region is picked through the code's own SetCustomData, as a build's symbol would, when the
-    /// test assembly loads (before any test can touch GConst).
-    /// </summary>
-    internal static class Project
-    {
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        public static void Pick()
-        {
-            if (ProjectDataManager.GetCustomData == null)
-            {
-                ProjectDataManager.SetCustomData(eArea.Global, eVersionDefine.Release, BitArrayUtil.Create(), eBuildTarget.Android);
-            }
-        }
-    }
-
     public class BufSysTests
     {
         /// <summary>UI007 Buf lists only the slots holding an effect (ID above zero); Clear empties them.</summary>

@@ -3,9 +3,9 @@ using System.Runtime.CompilerServices;
 namespace Game.Tests.Start
 {
     /// <summary>
-    /// The build defines no region symbol, so ProjectDataManager would pick no project data and
-    /// GConst (read by RMSGlobal, GSocket, ...) could never initialise. The region is chosen here,
-    /// before any test touches GConst, as a region build would; and the HTTP proxy is set up.
+    /// In the game Main.Awake has ProjectDataManager pick the project data before anything reads
+    /// GConst (RMSGlobal, GSocket, ...); tests have no Main, so the project data are chosen here,
+    /// before any test touches GConst, with the build's region; and the HTTP proxy is set up.
     /// </summary>
     internal static class Region
     {
