@@ -13,40 +13,8 @@ namespace Game.Tests.Framework
     /// GSocket/TPacket against a TCP listener on this machine.
     /// </summary>
     [Collection("GSocket")]
-    public class ServerLinkTests : IDisposable
+    public class ServerLinkTests : LocalServer
     {
-        private TcpListener mListener;
-        private Socket mServer;
-
-        public ServerLinkTests()
-        {
-            GSocket.Initialization();
-            mListener = new TcpListener(IPAddress.Loopback, 0);
-            mListener.Start();
-            bool? result = null;
-            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
-            mServer = mListener.AcceptSocket();
-            Pump(() => result.HasValue);
-            Assert.True(result.Value);
-        }
-
-        public void Dispose()
-        {
-            GSocket.Finalization();
-            mServer.Close();
-            mListener.Stop();
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!done() && DateTime.Now < end)
-            {
-                GSocket.OnSocketRead();
-                Thread.Sleep(5);
-            }
-        }
-
         private static byte[] Header(int len, byte msgNo, byte subNo, ushort mark = TPacket.HEADER)
         {
             return new byte[] { (byte)mark, (byte)(mark >> 8), (byte)len, (byte)(len >> 8), msgNo, subNo };

@@ -11,40 +11,8 @@ namespace Game.Tests.Plumbing
     /// TPacket/GSocket, and a 3-70 answer is dispatched by NetMsgTable's handler to CardSys.
     /// </summary>
     [Collection("GSocket")]
-    public class CardLinkTests : IDisposable
+    public class CardLinkTests : LocalServer
     {
-        private TcpListener mListener;
-        private Socket mServer;
-
-        public CardLinkTests()
-        {
-            GSocket.Initialization();
-            mListener = new TcpListener(IPAddress.Loopback, 0);
-            mListener.Start();
-            bool? result = null;
-            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
-            mServer = mListener.AcceptSocket();
-            Pump(() => result.HasValue);
-            Assert.True(result.Value);
-        }
-
-        public void Dispose()
-        {
-            GSocket.Finalization();
-            mServer.Close();
-            mListener.Stop();
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!done() && DateTime.Now < end)
-            {
-                GSocket.OnSocketRead();
-                Thread.Sleep(5);
-            }
-        }
-
         [Fact]
         public void EquipRequestReachesTheServerAsCardPacket()
         {

@@ -10,35 +10,8 @@ namespace Game.Tests.Screens
     /// Requests the screens' systems push, read back by a TCP listener on this machine.
     /// </summary>
     [Collection("GSocket")]
-    public class ScreenRequestTests : IDisposable
+    public class ScreenRequestTests : LocalServer
     {
-        private TcpListener mListener;
-        private Socket mServer;
-
-        public ScreenRequestTests()
-        {
-            GSocket.Initialization();
-            mListener = new TcpListener(IPAddress.Loopback, 0);
-            mListener.Start();
-            bool? result = null;
-            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
-            mServer = mListener.AcceptSocket();
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!result.HasValue && DateTime.Now < end)
-            {
-                GSocket.OnSocketRead();
-                Thread.Sleep(5);
-            }
-            Assert.True(result.Value);
-        }
-
-        public void Dispose()
-        {
-            GSocket.Finalization();
-            mServer.Close();
-            mListener.Stop();
-        }
-
         private byte[] Receive(int len)
         {
             byte[] got = new byte[len];
