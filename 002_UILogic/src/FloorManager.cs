@@ -5,54 +5,21 @@ using UnityEngine;
 /// The scene's floor triggers (zones the player walks into) by scene index: lookups and firing one's trigger when the player
 /// reaches it. They are dropped when the scene is left.
 /// </summary>
-public class FloorManager : MonoSingleton<FloorManager>, IWatcher<ESceneStatus>
+public class FloorManager : SceneObjectManager<FloorManager, FloorData>
 {
-    private Dictionary<ushort, FloorData> mDataAy = new Dictionary<ushort, FloorData>();
-
-    protected override void Init()
-    {
-        Singleton<NotifyManager>.Inst.Register(this);
-    }
-
-    protected override void OnDestroyInst()
-    {
-        if (Singleton<NotifyManager>.IsExist)
-        {
-            Singleton<NotifyManager>.Inst.UnRegister(this);
-        }
-    }
-
-    public void OnStateChange(ESceneStatus state)
-    {
-        if (state == ESceneStatus.ExitScene)
-        {
-            mDataAy.Clear();
-        }
-    }
-
     public void AddFloor(ushort sceneIndex, FloorData data)
     {
-        mDataAy[sceneIndex] = data;
+        Add(sceneIndex, data);
     }
 
     public FloorData GetFloor(ushort sceneIndex)
     {
-        FloorData data;
-        return mDataAy.TryGetValue(sceneIndex, out data) ? data : null;
+        return Get(sceneIndex);
     }
 
     public void TrigColliderEvent(ushort sceneIndex)
     {
-        FloorData data = GetFloor(sceneIndex);
-        if (data == null)
-        {
-            return;
-        }
-        TSMTrigger trigger = data.GetComponent<TSMTrigger>();
-        if (trigger != null)
-        {
-            trigger.OnEvent(MonoSingleton<PlayerManager>.Inst.Self.gameObject, (int)TSMTriggerType.tr_Collider);
-        }
+        Trig(sceneIndex, TSMTriggerType.tr_Collider);
     }
 
     /// <summary>
