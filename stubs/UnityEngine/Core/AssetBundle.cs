@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: AssetBundle. A bundle here is a zip archive; each entry is an asset named by its file name.
+// Stand-in for the Unity engine: AssetBundle. A bundle here is a zip archive; each entry is an asset named by its file name
+// (a `.prefab` entry is a prefab file, loaded as Resources loads one).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +9,7 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
+        private readonly Dictionary<string, GameObject> m_Prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, KeyValuePair<string, byte[]>> m_Entries = new Dictionary<string, KeyValuePair<string, byte[]>>(StringComparer.OrdinalIgnoreCase);
 
         internal static AssetBundle FromBytes(byte[] data)
@@ -36,7 +38,7 @@ namespace UnityEngine
             return bundle;
         }
 
-        /// <summary>Loads an asset by name (no extension) as the asked type: images as textures, the rest as TextAsset.</summary>
+        /// <summary>Loads an asset by name (no extension) as the asked type: images as textures, prefabs as templates, the rest as TextAsset.</summary>
         public Object LoadAsset(string name, Type type)
         {
             KeyValuePair<string, byte[]> entry;
@@ -44,7 +46,22 @@ namespace UnityEngine
             {
                 return null;
             }
-            Object asset = Resources.FromBytes(entry.Key, entry.Value, type);
+            Object asset;
+            if (Path.GetExtension(entry.Key).ToLowerInvariant() == ".prefab")
+            {
+                // A prefab entry is built once, as the engine keeps a bundle's loaded asset.
+                GameObject template;
+                if (!m_Prefabs.TryGetValue(entry.Key, out template) || template == null)
+                {
+                    template = PrefabFile.Load(entry.Key, entry.Value);
+                    m_Prefabs[entry.Key] = template;
+                }
+                asset = PrefabFile.AsType(template, type);
+            }
+            else
+            {
+                asset = Resources.FromBytes(entry.Key, entry.Value, type);
+            }
             if (asset != null)
             {
                 asset.name = Path.GetFileNameWithoutExtension(entry.Key);

@@ -2,17 +2,19 @@
 // As in the engine, a script copy is a new instance (its constructor and field initializers run) that
 // takes the serialized fields of the original (public or [SerializeField], of a type the engine
 // serializes); the engine's own components copy all their state. References to objects inside the
-// copied hierarchy are pointed at the copies; lists, arrays and [Serializable] objects are copied.
+// copied hierarchy are pointed at the copies; lists, arrays, [Serializable] objects and structs are copied.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
     internal static class Cloner
     {
         private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
+        private static readonly Dictionary<Type, FieldInfo[]> s_StructFields = new Dictionary<Type, FieldInfo[]>();
         private static readonly Assembly s_Engine = typeof(Object).Assembly;
 
         internal static Object Clone(Object original, Transform parent, bool worldSpace, Pose? pose)
@@ -203,9 +205,13 @@ namespace UnityEngine
 
         private static object CopyValue(object v, Dictionary<object, object> map)
         {
-            if (v == null || v is string || v is Delegate || v.GetType().IsPrimitive || v.GetType().IsEnum || v.GetType().IsValueType)
+            if (v == null || v is string || v is Delegate || v.GetType().IsPrimitive || v.GetType().IsEnum)
             {
                 return v;
+            }
+            if (v.GetType().IsValueType)
+            {
+                return CopyStruct(v, map);
             }
             object done;
             if (map.TryGetValue(v, out done))
@@ -248,7 +254,7 @@ namespace UnityEngine
                 map[v] = copy;
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (!f.FieldType.IsValueType)
+                    if (!f.FieldType.IsPrimitive && !f.FieldType.IsEnum)
                     {
                         f.SetValue(copy, CopyValue(f.GetValue(v), map));
                     }
@@ -256,6 +262,63 @@ namespace UnityEngine
                 return copy;
             }
             return v;
+        }
+
+        /// <summary>
+        /// A serializable struct is copied field by field, as the engine does, so the references
+        /// inside it point into the copy; a struct holding only plain values comes back as it is.
+        /// </summary>
+        private static object CopyStruct(object v, Dictionary<object, object> map)
+        {
+            Type type = v.GetType();
+            FieldInfo[] fields;
+            if (!s_StructFields.TryGetValue(type, out fields))
+            {
+                List<FieldInfo> list = new List<FieldInfo>();
+                if (IsSerializable(type) && type.Assembly != typeof(object).Assembly)
+                {
+                    foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        if (!f.FieldType.IsPrimitive && !f.FieldType.IsEnum && f.FieldType != typeof(string) && !IsPlainStruct(f.FieldType, 0))
+                        {
+                            list.Add(f);
+                        }
+                    }
+                }
+                fields = list.ToArray();
+                s_StructFields[type] = fields;
+            }
+            if (fields.Length == 0)
+            {
+                return v;
+            }
+            object copy = RuntimeHelpers.GetObjectValue(v);
+            foreach (FieldInfo f in fields)
+            {
+                f.SetValue(copy, CopyValue(f.GetValue(v), map));
+            }
+            return copy;
+        }
+
+        /// <summary>A struct of plain values only (numbers, enums, strings, structs of those).</summary>
+        private static bool IsPlainStruct(Type t, int depth)
+        {
+            if (!t.IsValueType || t.IsPrimitive || t.IsEnum)
+            {
+                return t.IsPrimitive || t.IsEnum;
+            }
+            if (depth > 8)
+            {
+                return false;
+            }
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.FieldType != typeof(string) && !IsPlainStruct(f.FieldType, depth + 1))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
     }
 }

@@ -9,6 +9,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_All = new List<GameObject>();
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
+        /// <summary>The root of a loaded prefab: a template, never active in the hierarchy.</summary>
+        internal bool m_Asset;
         private Transform m_Transform;
 
         public GameObject() : this("New Game Object")
@@ -90,7 +92,7 @@ namespace UnityEngine
                     return false;
                 }
                 Transform p = m_Transform.parent;
-                return p == null || p.gameObject.activeInHierarchy;
+                return p == null ? !m_Asset : p.gameObject.activeInHierarchy;
             }
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Resources, assets read from a folder on disk (or handed over by the host).
+// Stand-in for the Unity engine: Resources, assets read from a folder on disk (or handed over by the host):
+// images, text, and prefabs from `.prefab` files (PrefabFile).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,12 +86,16 @@ namespace UnityEngine
 
         internal static Object FromFile(string file, Type type)
         {
-            return FromBytes(file, File.ReadAllBytes(file), type);
+            return FromBytes(file, Path.GetExtension(file).ToLowerInvariant() == ".prefab" ? null : File.ReadAllBytes(file), type);
         }
 
         internal static Object FromBytes(string file, byte[] data, Type type)
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
+            if (ext == ".prefab")
+            {
+                return PrefabFile.AsType(data == null ? PrefabFile.FromFile(file) : PrefabFile.Load(file, data), type);
+            }
             bool image = ext == ".png" || ext == ".jpg" || ext == ".jpeg";
             if (image && (type == typeof(Object) || typeof(Texture).IsAssignableFrom(type) || type == typeof(Sprite)))
             {

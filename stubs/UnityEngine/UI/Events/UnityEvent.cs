@@ -18,6 +18,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent(Type.EmptyTypes);
             foreach (Delegate call in GetCalls())
             {
                 ((UnityAction)call)();
@@ -35,6 +36,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(new Type[] { typeof(T0) }, arg0);
             foreach (Delegate call in GetCalls())
             {
                 ((UnityAction<T0>)call)(arg0);
@@ -52,6 +54,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1)
         {
+            InvokePersistent(new Type[] { typeof(T0), typeof(T1) }, arg0, arg1);
             foreach (Delegate call in GetCalls())
             {
                 ((UnityAction<T0, T1>)call)(arg0, arg1);

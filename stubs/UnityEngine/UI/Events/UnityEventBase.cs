@@ -7,13 +7,15 @@ namespace UnityEngine.Events
 {
     /// <summary>
     /// Keeps the listeners added in code, in order. They belong to this event object and are not
-    /// serialized, so a copy Instantiate makes starts with none, as in the engine. Listeners set
-    /// in the editor come from scene data, which this stand-in has none of.
+    /// serialized, so a copy Instantiate makes starts with none, as in the engine. The persistent
+    /// listeners a prefab file sets are serialized with the event and run first.
     /// </summary>
     [Serializable]
     public abstract class UnityEventBase
     {
         private static readonly ConditionalWeakTable<UnityEventBase, List<Delegate>> mRuntimeCalls = new ConditionalWeakTable<UnityEventBase, List<Delegate>>();
+
+        internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
         private List<Delegate> Calls
         {
@@ -47,19 +49,33 @@ namespace UnityEngine.Events
             Calls.Clear();
         }
 
+        /// <summary>Runs the persistent listeners with the event's values, before the code's own.</summary>
+        protected void InvokePersistent(Type[] types, params object[] args)
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                call.Invoke(args, types);
+            }
+        }
+
         public int GetPersistentEventCount()
         {
-            return 0;
+            return m_PersistentCalls.Count;
         }
 
         public string GetPersistentMethodName(int index)
         {
-            throw new ArgumentOutOfRangeException("index");
+            return m_PersistentCalls[index].methodName;
+        }
+
+        public Object GetPersistentTarget(int index)
+        {
+            return m_PersistentCalls[index].target;
         }
 
         public void SetPersistentListenerState(int index, UnityEventCallState state)
         {
-            throw new ArgumentOutOfRangeException("index");
+            m_PersistentCalls[index].callState = state;
         }
     }
 }
