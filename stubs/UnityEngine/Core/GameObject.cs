@@ -261,7 +261,10 @@ namespace UnityEngine
 
         // ---- finding ----
 
-        /// <summary>Finds an active GameObject by name, or by a path "a/b/c" from a root.</summary>
+        /// <summary>
+        /// Finds an active GameObject by name, or by a path "a/b/c": from a root when it starts with
+        /// "/", else from any object named as its first part.
+        /// </summary>
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name))
@@ -270,12 +273,13 @@ namespace UnityEngine
             }
             if (name.IndexOf('/') >= 0)
             {
+                bool fromRoot = name[0] == '/';
                 string path = name.TrimStart('/');
                 int slash = path.IndexOf('/');
                 string rootName = slash < 0 ? path : path.Substring(0, slash);
                 foreach (GameObject go in s_All)
                 {
-                    if (go.m_Transform != null && go.m_Transform.parent == null && go.name == rootName && go.activeInHierarchy)
+                    if (go.m_Transform != null && (!fromRoot || go.m_Transform.parent == null) && go.name == rootName && go.activeInHierarchy)
                     {
                         Transform t = slash < 0 ? go.m_Transform : go.m_Transform.Find(path.Substring(slash + 1));
                         if (t != null && t.gameObject.activeInHierarchy)

@@ -140,7 +140,13 @@ namespace UnityEngine
         {
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
-                return (v as Object) == null ? Blank(b, host, name, t, depth) : v;
+                if ((v as Object) != null)
+                {
+                    return v;
+                }
+                // A field naming the kind of component the prefab's root holds (a row's screen) is that component.
+                Component own = typeof(MonoBehaviour).IsAssignableFrom(t) && t != typeof(MonoBehaviour) ? b.Root.GetComponent(t) : null;
+                return own != null ? own : Blank(b, host, name, t, depth);
             }
             if (t == typeof(string))
             {
