@@ -1,7 +1,7 @@
 public enum Page
 {
-    Formation,
-    Main,
-    Formation_List,
-    Formation_LvUp,
+    Formation = 13,
+    Main = 2,
+    Formation_List = 29,
+    Formation_LvUp = 28,
 }
