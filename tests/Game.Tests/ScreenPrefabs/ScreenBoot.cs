@@ -54,6 +54,7 @@ namespace Game.Tests.ScreenPrefabs
             // Warrior_C) and the role.
             GPlayerData player = Singleton<GPlayerData>.Inst;
             player.InitBattleFormation();
+            Singleton<FormationSys>.Inst.InitTeam();
             player.SetInitFlag(true);
             player.InitAllManTemp();
             sSaveMan man = new sSaveMan(true);
