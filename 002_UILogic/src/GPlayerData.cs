@@ -3347,6 +3347,9 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
             case ESceneStatus.FinishLoadingScene:
                 EnterScene();
                 break;
+            case ESceneStatus.ExitScene:
+                ExitScene();
+                break;
             case ESceneStatus.EnterEvent:
                 // A target waiting for the next scene is discarded when a scene event begins.
                 if (m_WaitCond == EWaitPathFindCond.Scene){

@@ -513,6 +513,124 @@ public class LoginManager : Singleton<LoginManager>
     }
     #endregion
 
+    #region Receive
+    // The answers carry their request's number; numbers little-endian, a string a u16 byte count
+    // then UTF-8, f32/f64 IEEE.
+    // 1-71 login:       f64 server time (OLE Automation date), u8 result (0 the role follows,
+    //                   1 no role yet: create one, else refused), [role block when 0].
+    // 1-80 quick login: str account, str password (kept for this device), then as 1-71.
+    // 1-72 create role: u8 result (0 the role follows, else the name is refused), [role block].
+    // 1-86 battle info: empty; it ends the create-role wait.
+    // 1-50 server scan: u16 the account's level on that server.
+    // role block:       sLoginType (its own comment gives the fields), the main warrior's
+    //                   sLv2nExp4 (Lv u16, Exp u32), u16 scene ID, u8 branch, f32 x, f32 z,
+    //                   u16 flag count + that many u16 flag numbers that are set,
+    //                   u8 server dynamic flag count + that many sServerDynamicFlag (ID u16,
+    //                   Status u32).
+
+    public void RecMsg_Login(ref TNetMsg Msg)
+    {
+        LoginFlag = false;
+        GSocket.ProtocalFlag = false;
+        Singleton<GData>.Inst.SetServerTime(TPacket.GetBufToDouble(ref Msg.Value));
+        byte result = TPacket.GetBufToByte(ref Msg.Value);
+        if (result == 0)
+        {
+            RecRole(ref Msg.Value);
+        }
+        else if (result == 1)
+        {
+            MonoSingleton<CreateSceneSys>.Inst.CreateRole();
+        }
+        else
+        {
+            D.warn(string.Format("Login refused: {0}", result));
+            DoLogout(false);
+            GSocket.Disconnect(false);
+        }
+    }
+
+    public void RecMsg_QuickLogin(ref TNetMsg Msg)
+    {
+        GetQuickAccountStr(TPacket.GetBufToStr(ref Msg.Value), TPacket.GetBufToStr(ref Msg.Value));
+        Singleton<SettingSys>.Inst.isSend001_080 = true;
+        Singleton<SettingSys>.Inst.SaveAccount(mNomalAcc, mNomalPwd);
+        UI101_Login login = MonoSingleton<UGUIManager>.Inst.GetUIComponent((int)EUIID.Login) as UI101_Login;
+        if (login != null && login.isActiveAndEnabled)
+        {
+            login.ResetQuickLoginAccount(mNomalAcc, mNomalPwd);
+        }
+        RecMsg_Login(ref Msg);
+        MonoSingleton<CreateSceneSys>.Inst.RefreshQuickLoginInfo();
+    }
+
+    public void RecMsg_CreateRole(ref TNetMsg Msg)
+    {
+        if (TPacket.GetBufToByte(ref Msg.Value) == 0)
+        {
+            RecRole(ref Msg.Value);
+        }
+        else
+        {
+            UI102_CreateRole ui = MonoSingleton<CreateSceneSys>.Inst.UI102;
+            if (ui != null)
+            {
+                ui.PlayerName.text = string.Empty;
+            }
+        }
+    }
+
+    public void RecMsg_BattleInfo(ref TNetMsg Msg)
+    {
+        GSocket.ProtocalFlag = false;
+    }
+
+    public void RecMsg_ServerActLv(ref TNetMsg Msg)
+    {
+        GetNextActLv(TPacket.GetBufToWord(ref Msg.Value));
+    }
+
+    /// <summary>
+    /// The role block: the role, its level, its flags, then the scene it stands in, entered at
+    /// once.
+    /// </summary>
+    private void RecRole(ref ByteArray buf)
+    {
+        sLoginType role = new sLoginType();
+        TPacket.GetBufToType(ref buf, ref role);
+        sLv2nExp4 level = new sLv2nExp4();
+        TPacket.GetBufToType(ref buf, ref level);
+        ushort sceneID = TPacket.GetBufToWord(ref buf);
+        byte branch = TPacket.GetBufToByte(ref buf);
+        float posX = BitConverter.Int32BitsToSingle((int)TPacket.GetBufToDWord(ref buf));
+        float posZ = BitConverter.Int32BitsToSingle((int)TPacket.GetBufToDWord(ref buf));
+
+        GPlayerData data = Singleton<GPlayerData>.Inst;
+        byte[] flags = new byte[data.GetFlagAy().Length];
+        ushort count = TPacket.GetBufToWord(ref buf);
+        for (int i = 0; i < count; i++)
+        {
+            flags.SetFlag(TPacket.GetBufToWord(ref buf), true);
+        }
+        data.SetFlagAy(flags);
+        byte dynCount = TPacket.GetBufToByte(ref buf);
+        for (byte i = 0; i < dynCount; i++)
+        {
+            sServerDynamicFlag flag = new sServerDynamicFlag();
+            TPacket.GetBufToType(ref buf, ref flag);
+            data.SetServerDynamicFlag(i, flag);
+        }
+
+        LoginSuccess(role);
+        data.SetWarriorExp(0, level);
+        data.LocalSceneID = sceneID;
+        data.Position = new Vector3(posX, 0f, posZ);
+        MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.Login, true);
+        MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.CreateRole, true);
+        CoroutineMgr.StartCoroutineEx(MonoSingleton<SceneSys>.Inst.ChangeScene(sceneID, branch, posX, posZ, uint.MaxValue, false));
+    }
+    #endregion
+
     //暫存快速登入的帳密
     public void GetQuickAccountStr(string acc, string pw)
     {

@@ -33,6 +33,12 @@ public static class NetMsgTable
         procs[15, 4] = (ref TNetMsg m) => Singleton<ActiveSys>.Inst.Protocol_RecTakeActivePrize(ref m.Value);
         procs[15, 19] = (ref TNetMsg m) => Singleton<ActiveSys>.Inst.Protocol_RecSetActInfo(ref m.Value);
         procs[15, 51] = (ref TNetMsg m) => Singleton<ActiveSys>.Inst.Protocol_RecPRZ(ref m.Value);
+        // Login (LoginManager's Receive region gives the layouts).
+        procs[1, 50] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_ServerActLv(ref m);
+        procs[1, 71] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_Login(ref m);
+        procs[1, 72] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_CreateRole(ref m);
+        procs[1, 80] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_QuickLogin(ref m);
+        procs[1, 86] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_BattleInfo(ref m);
     }
 
     private static void OnMsgSent(int MsgNo, int SubNo, bool isImmediate, Action<byte> overTimeEvent)

@@ -123,6 +123,9 @@ public class SceneSys : MonoSingleton<SceneSys>
     {
         mIsLoadingComplete = false;
         mLoadProgress = 0f;
+        // The loading screen (UI004) follows loadProgress while the game state is LoadScene.
+        Singleton<LoadingSys>.Inst.OpenLoading();
+        Main.GameState = EGameState.LoadScene;
         Singleton<NotifyManager>.Inst.Notify(ESceneStatus.ExitScene);
 
         mSceneID = (ushort)sceneID;
@@ -150,6 +153,8 @@ public class SceneSys : MonoSingleton<SceneSys>
         PlaySceneAudio();
         mLoadProgress = 1f;
         mIsLoadingComplete = true;
+        Main.GameState = EGameState.Complete;
+        Singleton<LoadingSys>.Inst.CloseLoading(true);
 
         Singleton<NotifyManager>.Inst.Notify(ESceneStatus.FinishLoadingScene);
         Singleton<NotifyManager>.Inst.Notify(ESceneStatus.EnterScene);
