@@ -526,7 +526,12 @@ public class LoginManager : Singleton<LoginManager>
     //                   sLv2nExp4 (Lv u16, Exp u32), u16 scene ID, u8 branch, f32 x, f32 z,
     //                   u16 flag count + that many u16 flag numbers that are set,
     //                   u8 server dynamic flag count + that many sServerDynamicFlag (ID u16,
-    //                   Status u32).
+    //                   Status u32),
+    //                   u8 team count (at most GConst.Num_BattlePosAy) + for each team: i32 Use,
+    //                   GConst.Num_BattleFormation x sBattlePosMan (WIdx u8, TeamPos u8),
+    //                   u16 bag slots, u16 pet slots + u8 pet count + that many (u16 slot,
+    //                   sSavePet in its declared order), u16 mail slots,
+    //                   u8 job skill page count (at most 5) + that many sJobSkillPage (48 u8).
 
     public void RecMsg_Login(ref TNetMsg Msg)
     {
@@ -620,9 +625,39 @@ public class LoginManager : Singleton<LoginManager>
             TPacket.GetBufToType(ref buf, ref flag);
             data.SetServerDynamicFlag(i, flag);
         }
+        data.InitBattleFormation();
+        byte teams = TPacket.GetBufToByte(ref buf);
+        for (byte team = 0; team < teams; team++)
+        {
+            data.SetBattlePosUse(team, (int)TPacket.GetBufToDWord(ref buf));
+            for (byte pos = 0; pos < GConst.Num_BattleFormation; pos++)
+            {
+                sBattlePosMan man = new sBattlePosMan();
+                TPacket.GetBufToType(ref buf, ref man);
+                data.SetBattlePosMan(team, pos, man);
+            }
+        }
+        data.InitBag(TPacket.GetBufToWord(ref buf));
+        data.InitPet(TPacket.GetBufToWord(ref buf));
+        byte pets = TPacket.GetBufToByte(ref buf);
+        for (int i = 0; i < pets; i++)
+        {
+            ushort slot = TPacket.GetBufToWord(ref buf);
+            sSavePet pet = new sSavePet(true);
+            TPacket.GetBufToType(ref buf, ref pet);
+            data.SetPet(slot, pet);
+        }
+        data.InitMail(TPacket.GetBufToWord(ref buf));
+        byte pages = TPacket.GetBufToByte(ref buf);
+        for (byte i = 0; i < pages; i++)
+        {
+            sJobSkillPage page = new sJobSkillPage(true);
+            TPacket.GetBufToType(ref buf, ref page);
+            data.SetJobSkillPage(i, page);
+        }
 
         LoginSuccess(role);
-        data.SetWarriorExp(0, level);
+        data.Level = level;
         data.LocalSceneID = sceneID;
         data.Position = new Vector3(posX, 0f, posZ);
         MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.Login, true);

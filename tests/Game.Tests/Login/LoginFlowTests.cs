@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Login
+{
+    /// <summary>
+    /// The login path over a local socket: the server's login answers reach LoginManager through
+    /// NetMsgTable's handlers, as Main's frame does it (OnSocketRead, Handle_Commands, frames).
+    /// </summary>
+    [Collection("GSocket")]
+    public class LoginFlowTests : LocalServer
+    {
+        private static readonly DateTime ServerTime = new DateTime(2026, 5, 4, 3, 2, 1);
+
+        public LoginFlowTests()
+        {
+            Game.Tests.World.WorldSetup.Region();
+            Game.Tests.World.WorldSetup.ItemTable();
+            LoadTable("Scene_C", StructReader.ReadsSceneTypeArray, "LoadSceneTypeAy");
+            LoadTable("SceneLimit_C", StructReader.ReadsSceneLimitArray, "LoadSceneLimitAy");
+            LoadTable("Stage_C", StructReader.ReadsChapterStageArray, "LoadChapterStageAy");
+            LoadTable("Chapter_C", StructReader.ReadsChapterBaseArray, "LoadChapterBaseAy");
+            LoadTable("IllegalWord_C", StructReader.ReadsDirtyWordArray, "LoadDirtyWordData");
+            Singleton<LoginManager>.Inst.DoLogout(false);
+        }
+
+        /// <summary>A shipped table read the way GData reads it.</summary>
+        private static void LoadTable<T>(string name, Func<byte[], T[]> read, string loader)
+        {
+            string root = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "002_UILogic")))
+            {
+                root = Path.GetDirectoryName(root);
+            }
+            byte[] bytes = File.ReadAllBytes(Path.Combine(root, "002_UILogic", "Resources", "Table", name + ".bytes"));
+            typeof(GData).GetMethod(loader, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Singleton<GData>.Inst, new object[] { read(bytes) });
+        }
+
+        private static void Str(BinaryWriter w, string s)
+        {
+            byte[] b = Encoding.UTF8.GetBytes(s);
+            w.Write((ushort)b.Length);
+            w.Write(b);
+        }
+
+        /// <summary>The role block: the role, its level, the scene, the flags.</summary>
+        private static void Role(BinaryWriter w, string name, ushort lv)
+        {
+            w.Write(77u);
+            Str(w, "tester1");
+            Str(w, name);
+            w.Write((byte)1);
+            w.Write((byte)2);
+            w.Write(ServerTime.ToOADate());
+            w.Write((byte)3);
+            w.Write(40u);
+            for (int i = 0; i < 13; i++)
+            {
+                w.Write((uint)(100 + i));
+            }
+            w.Write((ushort)5);
+            w.Write((byte)1);
+            w.Write(0u);
+            w.Write(0u);
+            w.Write((ushort)0);
+            w.Write((byte)0);
+            Str(w, string.Empty);
+            w.Write(lv);
+            w.Write(250u);
+            w.Write((ushort)1);
+            w.Write((byte)2);
+            w.Write(45.5f);
+            w.Write(90f);
+            w.Write((ushort)1);
+            w.Write(GConst.NewHandBattleEndFlag);
+            w.Write((byte)1);
+            w.Write((ushort)12);
+            w.Write(34u);
+            w.Write((byte)1);
+            w.Write(0);
+            for (int i = 0; i < GConst.Num_BattleFormation; i++)
+            {
+                w.Write((byte)(i == 0 ? 0 : 255));
+                w.Write((byte)(i == 0 ? 4 : 255));
+            }
+            w.Write((ushort)20);
+            w.Write((ushort)4);
+            w.Write((byte)0);
+            w.Write((ushort)10);
+            w.Write((byte)0);
+        }
+
+        private void Answer(byte msgNo, byte subNo, Action<BinaryWriter> body)
+        {
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write(TPacket.HEADER);
+            w.Write((ushort)0);
+            w.Write(msgNo);
+            w.Write(subNo);
+            body(w);
+            byte[] packet = ms.ToArray();
+            packet[2] = (byte)packet.Length;
+            packet[3] = (byte)(packet.Length >> 8);
+            mServer.Send(packet);
+            Pump(() => GSocket.Cmds.CmdHead != GSocket.Cmds.CmdTail);
+            TPacket.Handle_Commands(ref GSocket.Cmds);
+        }
+
+        private static void Frames(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+            {
+                EngineLoop.RunFrame(0.05f);
+            }
+        }
+
+        [Fact]
+        public void LoginAnswerWithoutRoleTakesTheServerTimeAndStartsRoleCreation()
+        {
+            Singleton<GPlayerData>.Inst.LoginRoleType = eRoleType.None;
+            Singleton<LoginManager>.Inst.LoginFlag = true;
+            GSocket.ProtocalFlag = true;
+
+            Answer(1, 71, w =>
+            {
+                w.Write(ServerTime.ToOADate());
+                w.Write((byte)1);
+            });
+
+            Assert.Equal(eRoleType.Born, Singleton<GPlayerData>.Inst.LoginRoleType);
+            Assert.InRange((Singleton<GData>.Inst.ServerDateTime - ServerTime).TotalSeconds, -2, 2);
+            Assert.False(Singleton<LoginManager>.Inst.LoginFlag);
+            Assert.False(GSocket.ProtocalFlag);
+            Assert.False(Singleton<LoginManager>.Inst.IsLogin);
+        }
+
+        [Fact]
+        public void LoginAnswerWithRoleLogsInAndEntersTheSceneItNames()
+        {
+            Answer(1, 71, w =>
+            {
+                w.Write(ServerTime.ToOADate());
+                w.Write((byte)0);
+                Role(w, "Hero", 12);
+            });
+            Frames(() => MonoSingleton<SceneSys>.Inst.IsLoadingComplete && MonoSingleton<SceneSys>.Inst.SceneID == 1);
+
+            GPlayerData data = Singleton<GPlayerData>.Inst;
+            Assert.True(Singleton<LoginManager>.Inst.IsLogin);
+            Assert.Equal(77u, data.ManID);
+            Assert.Equal("Hero", data.Name);
+            Assert.Equal(3, data.VipLv);
+            Assert.Equal(12, data.Lv);
+            Assert.True(data.CheckFlagAy(GConst.NewHandBattleEndFlag));
+            Assert.True(data.CheckServerDynamicFlag(12));
+            Assert.Equal(4, data.GetBattleFormation(0, 0).TeamPos);
+            Assert.Equal(0, data.GetFormationUse(0));
+            Assert.Equal(10, data.MailNowNum);
+            Assert.Equal(1, data.LocalSceneID);
+            Assert.True(MonoSingleton<SceneSys>.Inst.IsLoadingComplete);
+            Assert.Equal(1, MonoSingleton<SceneSys>.Inst.SceneID);
+            Assert.Equal(2, MonoSingleton<SceneSys>.Inst.Branch);
+            Assert.Equal(EScene.Town, MonoSingleton<SceneSys>.Inst.SceneKind);
+            Assert.Equal(EGameState.Complete, Main.GameState);
+        }
+
+        /// <summary>UI102's OK with an empty name: GText.CheckPlayCreatName refuses it and nothing goes out.</summary>
+        [Fact]
+        public void EmptyRoleNameIsRefusedAndNotSent()
+        {
+            GameObject go = new GameObject("UI102");
+            UI102_CreateRole ui = go.AddComponent<UI102_CreateRole>();
+            ui.PlayerName = new GameObject("PlayerName").AddComponent<InputField>();
+            ui.MaleToggle = new GameObject("Male").AddComponent<Toggle>();
+            ui.Arms1Toggle = new GameObject("Arms1").AddComponent<Toggle>();
+            ui.Arms1Toggle.isOn = true;
+            ui.PetToggleAy = new Toggle[0];
+            ui.PlayerName.text = string.Empty;
+
+            ui.OnClick_OK();
+
+            Thread.Sleep(100);
+            Assert.Equal(0, mServer.Available);
+            Assert.False(GSocket.ProtocalFlag);
+            UnityEngine.Object.Destroy(go);
+        }
+
+        /// <summary>Logging out leaves the scene, sends 1-9 with the role's ID and closes the link.</summary>
+        [Fact]
+        public void LogoutSendsTheRoleIdAndReturnsToTheLoginScreen()
+        {
+            Answer(1, 71, w =>
+            {
+                w.Write(ServerTime.ToOADate());
+                w.Write((byte)0);
+                Role(w, "Hero", 12);
+            });
+            Frames(() => MonoSingleton<SceneSys>.Inst.IsLoadingComplete && MonoSingleton<SceneSys>.Inst.SceneID == 1);
+
+            Singleton<SettingSys>.Inst.Logout();
+            Frames(() => GSocket.FSocket == null);
+
+            byte[] got = new byte[10];
+            int read = 0;
+            mServer.ReceiveTimeout = 5000;
+            while (read < got.Length)
+            {
+                read += mServer.Receive(got, read, got.Length - read, SocketFlags.None);
+            }
+            Assert.Equal(new byte[] { 10, 0, 1, 9, 77, 0, 0, 0 }, got[2..]);
+            Assert.Null(GSocket.FSocket);
+            Assert.False(Singleton<LoginManager>.Inst.IsLogin);
+            Assert.Equal(0, MonoSingleton<SceneSys>.Inst.SceneID);
+        }
+    }
+}
