@@ -21,6 +21,12 @@ namespace Game.Tests.Login
 
         public LoginFlowTests()
         {
+            Tables();
+        }
+
+        /// <summary>The design tables the login path reads, as shipped; the item table as the world tests give it.</summary>
+        internal static void Tables()
+        {
             Game.Tests.World.WorldSetup.Region();
             Game.Tests.World.WorldSetup.ItemTable();
             LoadTable("Scene_C", StructReader.ReadsSceneTypeArray, "LoadSceneTypeAy");
