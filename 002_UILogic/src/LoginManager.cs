@@ -662,6 +662,8 @@ public class LoginManager : Singleton<LoginManager>
         data.Position = new Vector3(posX, 0f, posZ);
         MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.Login, true);
         MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.CreateRole, true);
+        MonoSingleton<LoginSceneSys>.Inst.Clear();
+        MonoSingleton<CreateSceneSys>.Inst.Clear();
         CoroutineMgr.StartCoroutineEx(MonoSingleton<SceneSys>.Inst.ChangeScene(sceneID, branch, posX, posZ, uint.MaxValue, false));
     }
     #endregion
