@@ -21,7 +21,14 @@ namespace Game.Tests.Login
 
         public LoginFlowTests()
         {
+            Game.Tests.Prefabs.PrefabRoot.Use();
+            Game.Tests.Prefabs.PrefabRoot.Boot();
             Tables();
+        }
+
+        private static bool Visible(int ui)
+        {
+            return MonoSingleton<UGUIManager>.Inst.IsUIVisible(ui);
         }
 
         /// <summary>The design tables the login path reads, as shipped; the item table as the world tests give it.</summary>
@@ -142,6 +149,10 @@ namespace Game.Tests.Login
                 w.Write((byte)1);
             });
 
+            Frames(() => Visible(102));
+
+            Assert.True(Visible(102));
+            Assert.False(Visible(101));
             Assert.Equal(eRoleType.Born, Singleton<GPlayerData>.Inst.LoginRoleType);
             Assert.InRange((Singleton<GData>.Inst.ServerDateTime - ServerTime).TotalSeconds, -2, 2);
             Assert.False(Singleton<LoginManager>.Inst.LoginFlag);
@@ -149,9 +160,14 @@ namespace Game.Tests.Login
             Assert.False(Singleton<LoginManager>.Inst.IsLogin);
         }
 
+        /// <summary>
+        /// The role is read and its scene entered; once the scene's player list brings the
+        /// player's own role (PlayerManager.AddPlayer, a server push), UI002 Main opens.
+        /// </summary>
         [Fact]
-        public void LoginAnswerWithRoleLogsInAndEntersTheSceneItNames()
+        public void LoginAnswerWithRoleEntersTheSceneItNamesAndOpensTheMainScreen()
         {
+            MonoSingleton<UGUIManager>.Inst.CloseUI(2);
             Answer(1, 71, w =>
             {
                 w.Write(ServerTime.ToOADate());
@@ -159,6 +175,10 @@ namespace Game.Tests.Login
                 Role(w, "Hero", 12);
             });
             Frames(() => MonoSingleton<SceneSys>.Inst.IsLoadingComplete && MonoSingleton<SceneSys>.Inst.SceneID == 1);
+            sSceneMan self = new sSceneMan(true);
+            self.ManID = 77;
+            MonoSingleton<PlayerManager>.Inst.AddPlayer(new System.Collections.Generic.List<sSceneMan> { self });
+            Frames(() => Visible(2));
 
             GPlayerData data = Singleton<GPlayerData>.Inst;
             Assert.True(Singleton<LoginManager>.Inst.IsLogin);
@@ -177,6 +197,8 @@ namespace Game.Tests.Login
             Assert.Equal(2, MonoSingleton<SceneSys>.Inst.Branch);
             Assert.Equal(EScene.Town, MonoSingleton<SceneSys>.Inst.SceneKind);
             Assert.Equal(EGameState.Complete, Main.GameState);
+            Assert.True(Visible(2));
+            Assert.False(Visible(101));
         }
 
         /// <summary>UI102's OK with an empty name: GText.CheckPlayCreatName refuses it and nothing goes out.</summary>
@@ -226,6 +248,9 @@ namespace Game.Tests.Login
             Assert.Null(GSocket.FSocket);
             Assert.False(Singleton<LoginManager>.Inst.IsLogin);
             Assert.Equal(0, MonoSingleton<SceneSys>.Inst.SceneID);
+            Frames(() => Visible(101));
+            Assert.True(Visible(101));
+            Assert.False(Visible(2));
         }
     }
 }
