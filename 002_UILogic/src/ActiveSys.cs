@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-public class ActiveSys : Singleton<ActiveSys>, IWatcher<ESceneStatus>
+public partial class ActiveSys : Singleton<ActiveSys>, IWatcher<ESceneStatus>
 {
     /// <summary>
     /// Orders guild entries by Num descending; ties go by ascending ID, so equal scores keep a

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Arch 項目 條件判斷
 /// </summary>
-public class ArchSys : Singleton<ArchSys>
+public partial class ArchSys : Singleton<ArchSys>
 {
     public enum EArchType : byte
     {

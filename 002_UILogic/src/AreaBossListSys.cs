@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 在畫面上展示可以讀取到的世界王列表
 /// </summary>
-public class AreaBossListSys : Singleton<AreaBossListSys>
+public partial class AreaBossListSys : Singleton<AreaBossListSys>
 {
     /// <summary>
     /// Scene IDs from 1501 to 1599 inclusive count as cave scenes; both bounds are checked in

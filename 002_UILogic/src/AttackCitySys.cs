@@ -63,7 +63,7 @@ public struct sAttackCityCamp
 }
 
 //--攻城戰系統--
-public class AttackCitySys : Singleton<AttackCitySys>
+public partial class AttackCitySys : Singleton<AttackCitySys>
 {
     /// <summary>
     /// Activity whose prize table lists every siege city in Init.

@@ -8,7 +8,7 @@ using UnityEngine.Events;
 /// withdraw listings, and buy extra listing slots. Holds the current search page, selections and
 /// fetched result lists.
 /// </summary>
-public class AuctionSys : Singleton<AuctionSys> {
+public partial class AuctionSys : Singleton<AuctionSys> {
     public enum eAuction
     {
         [EnumOrderAttribute(Order = 0)] Fair,

@@ -1,9 +1,9 @@
 public enum BagProto
 {
-    TOS_BagUse,
-    TOS_BagDelProp,
-    TOS_WearEquite,
-    TOS_EquitUse,
-    TOS_StrengthUseNth,
-    TOS_PetUseSkillBook,
+    TOS_BagUse = 1,
+    TOS_BagDelProp = 2,
+    TOS_WearEquite = 3,
+    TOS_EquitUse = 4,
+    TOS_StrengthUseNth = 5,
+    TOS_PetUseSkillBook = 6,
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Holds the last battle's reward tallies and star count, and builds the shortcut lists shown on
 /// the battle result screen.
 /// </summary>
-public class BattleResultSys : Singleton<BattleResultSys>
+public partial class BattleResultSys : Singleton<BattleResultSys>
 {
     public const ushort PRESTIGE_ITEM_ID = 6;  //聲望id
     public const ushort EXP_ITEM_ID = 7;   //經驗id

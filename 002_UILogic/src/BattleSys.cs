@@ -48,10 +48,10 @@ public class BattleSys : MonoSingleton<BattleSys>
     /// Battle packets: main number and sub numbers.
     /// </summary>
     public const byte MSG_BATTLE = 4;
-    public const byte SUB_BATTLE_START = 60;
-    public const byte SUB_BATTLE_END = 61;
-    public const byte SUB_PVP_BATTLE = 62;
-    public const byte SUB_WORLD_BOSS_BATTLE = 63;
+    public const byte SUB_BATTLE_START = 160;
+    public const byte SUB_BATTLE_END = 161;
+    public const byte SUB_PVP_BATTLE = 162;
+    public const byte SUB_WORLD_BOSS_BATTLE = 163;
 
     public const int CAMP_NUM = 2;
     public const int MAX_WID = 9;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Runs the coin-board minigame: coin inserting and charging, doubling, board changes, reward
 /// messages and per-kind prize rates.
 /// </summary>
-public class BingoSys : Singleton<BingoSys>
+public partial class BingoSys : Singleton<BingoSys>
 {
     public const byte MAX_BINGO_COUNT = 20;
     public const byte MAX_BINGO_TXT_COUNT = 6;

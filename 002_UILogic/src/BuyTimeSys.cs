@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 購買時間系統
 /// </summary>
-public class BuyTimeSys : Singleton<BuyTimeSys>
+public partial class BuyTimeSys : Singleton<BuyTimeSys>
 {
     public enum BuyTimeKind : byte
     {

@@ -3,7 +3,7 @@
 using System.Diagnostics;
 
 // 결제 관리자
-public class CashFlowManager : Singleton<CashFlowManager>
+public partial class CashFlowManager : Singleton<CashFlowManager>
 {
     ICashFlowBase mSwitch; // Switch
     private CashFlowTrackCallBack mCashFlowTrackCallBack;

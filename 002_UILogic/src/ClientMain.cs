@@ -5,12 +5,12 @@ public static class ClientMain
 {
     public enum EMsgSC_Big
     {
-        AttackCity,
+        AttackCity = 44,
     }
 
     public enum EMsgSC_AttackCity
     {
-        AttackCity,
-        GetNowAttackCity,
+        AttackCity = 1,
+        GetNowAttackCity = 2,
     }
 }

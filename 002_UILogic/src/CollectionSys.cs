@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class CollectionSys : Singleton<CollectionSys>, IWatcher<UpdateVipLvEvent>
+public partial class CollectionSys : Singleton<CollectionSys>, IWatcher<UpdateVipLvEvent>
 {
 	private System.Collections.Generic.List<sCollection> mUseInfo = new System.Collections.Generic.List<sCollection>();
 	private System.Collections.Generic.List<sCollection> mActInfo = new System.Collections.Generic.List<sCollection>();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 
-public class CompoundItemSys : Singleton<CompoundItemSys>
+public partial class CompoundItemSys : Singleton<CompoundItemSys>
 {
     EnumerateDelegate<ePageKind, System.Action> m_CompoundFun;
     EnumerateDelegate<eEquipKind, Action> m_CompoundEquipFun;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-public class ConsumerRankSys : Singleton<ConsumerRankSys>
+public partial class ConsumerRankSys : Singleton<ConsumerRankSys>
 {
     public const ushort CON_ACT_ID = 101;
 

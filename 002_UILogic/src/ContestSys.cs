@@ -3,7 +3,7 @@ using System.Collections;
 using System.Linq;
 using UnityEngine;
 
-public class ContestSys : Singleton<ContestSys>, IWatcher<sLeaderMan>
+public partial class ContestSys : Singleton<ContestSys>, IWatcher<sLeaderMan>
 {
     #region Struct
     public struct ContestCount { public byte Now, Max; }

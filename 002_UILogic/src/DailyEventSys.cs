@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class DailyEventSys : Singleton<DailyEventSys>, IWatcher<sLv2nExp4>
+public partial class DailyEventSys : Singleton<DailyEventSys>, IWatcher<sLv2nExp4>
 {
     private bool[] SignReceiveStauts;       //依次为 byte, word, dword 计数是否已获取
     private List<DailyEvent> RandomMissionList = new List<DailyEvent>();     //服务器传入的筛选后的活动

@@ -6,7 +6,7 @@ using System;
 /// Holds dungeon lists by kind plus per-run state (team, lineup, achievements, chests, time limit),
 /// and refreshes the dungeon UIs when player data notifications arrive.
 /// </summary>
-public class DungeonSys : MonoSingleton<DungeonSys>, IWatcher<sFixPlayerNotify>
+public partial class DungeonSys : MonoSingleton<DungeonSys>, IWatcher<sFixPlayerNotify>
 {
     List<uint> mDungeonDate = new List<uint>();
     List<uint> mWarriorDate = new List<uint>();

@@ -1,7 +1,7 @@
 public enum EAuctionProtocol
 {
-    C2GS_AUCTION_20,
-    C2GS_AUCTION_10,
-    C2GS_AUCTION_40,
-    C2GS_AUCTION_30,
+    C2GS_AUCTION_20 = 20,
+    C2GS_AUCTION_10 = 10,
+    C2GS_AUCTION_40 = 40,
+    C2GS_AUCTION_30 = 30,
 }

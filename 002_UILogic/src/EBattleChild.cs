@@ -1,5 +1,5 @@
 public enum EBattleChild
 {
-    ReqContinuousBattle,
-    ReqCleanContinuousCount,
+    ReqContinuousBattle = 1,
+    ReqCleanContinuousCount = 2,
 }

@@ -1,6 +1,6 @@
 public enum ECallFriend
 {
-    SearchList,
+    SearchList = 1,
     SearchID,
     Agree,
     SendList,

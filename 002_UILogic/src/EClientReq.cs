@@ -1,4 +1,4 @@
 public enum EClientReq
 {
-    Opt_DailyGift,
+    Opt_DailyGift = 1,
 }

@@ -1,4 +1,4 @@
 public enum EGameSvr
 {
-    PetService,
+    PetService = 59,
 }

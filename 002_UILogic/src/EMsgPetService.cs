@@ -1,4 +1,4 @@
 public enum EMsgPetService
 {
-    PetIncubatorCommand,
+    PetIncubatorCommand = 1,
 }

@@ -1,4 +1,4 @@
 public static class ENetCmd
 {
-    public const int C2M_STAGE = 0;
+    public const int C2M_STAGE = 51;
 }

@@ -1,4 +1,4 @@
 public static class EPeer
 {
-    public const int BattleChild = 0;
+    public const int BattleChild = 53;
 }

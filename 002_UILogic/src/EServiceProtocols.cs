@@ -1,4 +1,4 @@
 public enum EServiceProtocols
 {
-    C2GS_AUCTION,
+    C2GS_AUCTION = 42,
 }

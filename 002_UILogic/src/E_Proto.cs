@@ -1,4 +1,4 @@
 public static class E_Proto
 {
-    public const int BagProto = 0;
+    public const int BagProto = 40;
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Client-side cache of guild state. The server sends results back through the public *Results
 /// methods, and the Send* methods queue packet fields before GSocket.SendMsg sends them.
 /// </summary>
-public class FactionSys : Singleton<FactionSys>
+public partial class FactionSys : Singleton<FactionSys>
 {
 	/// <summary>
 	/// Guild browser state: the listed guilds, the last searched guild and the join requests this
@@ -58,6 +58,7 @@ public class FactionSys : Singleton<FactionSys>
 				{
 					MenuInfoDicAy.Add(iD, MenuData);
 				}
+				UpdateRequestFaction(MenuData);
 			}
 		}
 

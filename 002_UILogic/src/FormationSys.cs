@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 排陣系統
 /// </summary>
-public class FormationSys : Singleton<FormationSys>
+public partial class FormationSys : Singleton<FormationSys>
 {
 	/// <summary>
 	/// 陣型UI

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
 
-public class FriendsSys : Singleton<FriendsSys>
+public partial class FriendsSys : Singleton<FriendsSys>
 {
     private UI105_Friends mFriendsUI;                                               //某個friendsUI
 

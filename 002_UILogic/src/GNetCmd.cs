@@ -1,4 +1,4 @@
 public static class GNetCmd
 {
-    public const int C2M_REQ_CG_CHALLENGE = 0;
+    public const int C2M_REQ_CG_CHALLENGE = 52;
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Tracks one pending player request at a time: its kind, the sender's role ID and the payload
 /// needed to answer it. A new request replaces the old one, which is refused first.
 /// </summary>
-public class GameAskSys : Singleton<GameAskSys>
+public partial class GameAskSys : Singleton<GameAskSys>
 {
     public EGameAskStatus GameAskStatu
     {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Queue of newly gained characters shown one at a time in UI 86. A shown entry is removed from the
 /// queue.
 /// </summary>
-public class GetWarriorSys : Singleton<GetWarriorSys>
+public partial class GetWarriorSys : Singleton<GetWarriorSys>
 {
     private bool mIsShowAll;
 

@@ -36,7 +36,7 @@ public class GrowUpPlanSys : Singleton<GrowUpPlanSys>
     /// </summary>
     uint mOldGoldMoney;
 
-    const ushort ACTIVE_ID = 10;
+    public const ushort ACTIVE_ID = 10;
 
     /// <summary>
     /// Icons are picked by prize index; indexes past the end reuse the last entry, so one name

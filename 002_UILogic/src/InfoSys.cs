@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds the state of the other-player info panel and sends the profile request.
 /// </summary>
-public class InfoSys : Singleton<InfoSys>
+public partial class InfoSys : Singleton<InfoSys>
 {
     public SelectRole nowRole = new SelectRole();
     public sSimpleInfo simpGet = new sSimpleInfo();

@@ -18,7 +18,7 @@ using System.Collections.Generic;
 /// 7.移除該土地:25_29
 /// 
 /// </summary>
-public class InternalAffairsSys : Singleton<InternalAffairsSys>
+public partial class InternalAffairsSys : Singleton<InternalAffairsSys>
 {
     private UI140_InternalAffairs_MAP m_UI140 = null;//建設產出觀看界面
     private UI141_InternalAffairs_Assist m_UI141 = null;//英雄歷練求助界面

@@ -5,7 +5,7 @@ using System;
 /// <summary>
 /// 道具系統
 /// </summary>
-public class ItemSys : Singleton<ItemSys>
+public partial class ItemSys : Singleton<ItemSys>
 {
     /// <summary>
     /// 裝備種類

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Client-side jail state: up to ten rooms of captured warriors, the pending hire or release
 /// decision, and the jail page of UI 12.
 /// </summary>
-public class JailSys : Singleton<JailSys>
+public partial class JailSys : Singleton<JailSys>
 {
     public enum Jail_Decide : byte
     {

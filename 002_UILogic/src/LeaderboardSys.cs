@@ -9,7 +9,7 @@ using DG.Tweening;
 /// Singleton that owns the leaderboard title tree (folding root and sub rows), the current board,
 /// and the ranked player list filled from server replies.
 /// </summary>
-public class LeaderboardSys : Singleton<LeaderboardSys>
+public partial class LeaderboardSys : Singleton<LeaderboardSys>
 {
     UI106_Leaderboard mLeaderboardUI;
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Keeps the player's letters in PlayerPrefs as JSON and holds the system and GM reward mails in
 /// memory only, so those are lost on Clear or DayClear.
 /// </summary>
-public class MailSys : Singleton<MailSys>
+public partial class MailSys : Singleton<MailSys>
 {
     public EMailType mMailType;
 

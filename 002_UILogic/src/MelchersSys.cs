@@ -32,7 +32,7 @@ public class MagicBoxPrize
 /// The magic box gives a prize every 10 seconds from the server start time, sums each kind of gain,
 /// and handles buying refills.
 /// </summary>
-public class MagicBoxSys : Singleton<MagicBoxSys>
+public partial class MagicBoxSys : Singleton<MagicBoxSys>
 {
     /// <summary>
     /// The code below compares against the literal 11 rather than this constant.

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-public class MeltingSys : Singleton<MeltingSys>
+public partial class MeltingSys : Singleton<MeltingSys>
 {
     public enum eKindOfForge : int
     {

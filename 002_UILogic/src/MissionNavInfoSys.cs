@@ -6,7 +6,7 @@ using UnityEngine.Events;
 /// Tracks one active quest per kind and rebuilds it from dynamic-flag notifications, each kind
 /// handled by the delegate matching its EMission value.
 /// </summary>
-public class MissionNavInfoSys : Singleton<MissionNavInfoSys>, IWatcher<sDynamicNotify>
+public partial class MissionNavInfoSys : Singleton<MissionNavInfoSys>, IWatcher<sDynamicNotify>
 {
     private UI_Mission mMainMission;
     private UI_Mission mCountryMission;

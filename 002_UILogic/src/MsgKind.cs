@@ -1,4 +1,4 @@
 public enum MsgKind
 {
-    UI,
+    UI = 58,
 }

@@ -1,4 +1,4 @@
 public enum MsgType
 {
-    PetRankUp,
+    PetRankUp = 1,
 }

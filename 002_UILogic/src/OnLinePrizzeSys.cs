@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// were won, and the special login-streak event. Requests go out as 15-4 and 15-24 packets and the
 /// answers come back through the Receive methods.
 /// </summary>
-public class OnLinePrizzeSys : Singleton<OnLinePrizzeSys>, IWatcher<sFixPlayerNotify>
+public partial class OnLinePrizzeSys : Singleton<OnLinePrizzeSys>, IWatcher<sFixPlayerNotify>
 {
     private UI112_OnLinePrizze OnLinePrizzeUI;
     public bool IsDebugMode;

@@ -1,4 +1,4 @@
 public enum OpCode
 {
-    Player,
+    Player = 41,
 }

@@ -1,4 +1,4 @@
 public enum PROTOCOL_SUB
 {
-    SDK_LOGIN_TEMPCODE_FB,
+    SDK_LOGIN_TEMPCODE_FB = 1,
 }

@@ -1,4 +1,4 @@
 public enum PROTOCOL_TYPE
 {
-    PKT_SDK,
+    PKT_SDK = 60,
 }

@@ -1,4 +1,4 @@
 public enum PacketType
 {
-    MAIN,
+    MAIN = 4,
 }

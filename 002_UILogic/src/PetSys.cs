@@ -4,7 +4,7 @@ using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 
-public class PetSys : Singleton<PetSys>
+public partial class PetSys : Singleton<PetSys>
 {
     #region System
 

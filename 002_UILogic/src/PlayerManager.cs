@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESceneStatus>
+public partial class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESceneStatus>
 {
     private int mLoadPlayerCount = 0;
     private bool mIsReceiveLoadPlayer = false;

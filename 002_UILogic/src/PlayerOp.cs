@@ -1,6 +1,6 @@
 public enum PlayerOp
 {
-    Formation,
-    ChangeTeam,
-    SetFormationUse,
+    Formation = 1,
+    ChangeTeam = 2,
+    SetFormationUse = 3,
 }

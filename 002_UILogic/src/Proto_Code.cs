@@ -1,4 +1,4 @@
 public enum Proto_Code
 {
-    Client_Map,
+    Client_Map = 62,
 }

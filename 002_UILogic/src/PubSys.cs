@@ -7,7 +7,7 @@ using System.Linq;
 /// Tavern state: heroes returned by the server, gifts from the bag that each hero wants, and the
 /// refresh schedule.
 /// </summary>
-public class PubSys : Singleton<PubSys>
+public partial class PubSys : Singleton<PubSys>
 {
     public const int MAX_PUB = 4;                   //单页最多显示4个
     public const int TOTAL_PUB = 20;

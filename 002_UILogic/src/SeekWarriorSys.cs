@@ -6,7 +6,7 @@ using UnityEngine;
 /// Singleton holding hero-seek state: per-area count and reputation caches, the in-flight seek
 /// guard, and area metadata built from seek data.
 /// </summary>
-public class SeekWarriorSys : Singleton<SeekWarriorSys>
+public partial class SeekWarriorSys : Singleton<SeekWarriorSys>
 {
 	public const int ITEM_SEEKWARRIOR = 1;
 

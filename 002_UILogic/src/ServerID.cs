@@ -1,4 +1,4 @@
 public enum ServerID
 {
-    CMD_INTERNAL_AFFAIRS,
+    CMD_INTERNAL_AFFAIRS = 25,
 }

@@ -82,7 +82,7 @@ public static class TPacket
     /// Appends a struct field by field in declaration order: numbers little-endian, an enum as
     /// its underlying number, a DateTime as its OLE date (double), a string as PushString does
     /// (or in SizeConst bytes when MarshalAs gives them), an array element by element (its count
-    /// from ArrayLength, MarshalAs SizeConst or the array itself), a struct by its own fields.
+    /// from ArrayLength, myatt, MarshalAs SizeConst or the array itself), a struct by its own fields.
     /// </summary>
     public static void PushType<T>(T value) where T : struct
     {
@@ -106,6 +106,11 @@ public static class TPacket
         if (length != null)
         {
             return length.Length;
+        }
+        myatt mark = field.GetCustomAttribute<myatt>();
+        if (mark != null)
+        {
+            return mark.arrayLen;
         }
         MarshalAsAttribute marshal = field.GetCustomAttribute<MarshalAsAttribute>();
         return marshal != null && marshal.SizeConst > 0 ? marshal.SizeConst : -1;
@@ -281,6 +286,19 @@ public static class TPacket
             buf.Index = start;
             return false;
         }
+    }
+
+    /// <summary>
+    /// Reads a count byte and then that many structs, each as GetBufToType reads it.
+    /// </summary>
+    public static T[] GetBufToTypeAy<T>(ref ByteArray buf) where T : struct
+    {
+        T[] array = new T[GetBufToByte(ref buf)];
+        for (int i = 0; i < array.Length; i++)
+        {
+            array[i] = (T)ReadValue(ref buf, typeof(T), array[i], null);
+        }
+        return array;
     }
 
     private static object ReadValue(ref ByteArray buf, Type type, object old, FieldInfo field)

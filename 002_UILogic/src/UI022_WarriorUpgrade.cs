@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 
-public class UI022_WarriorUpgrade : BaseUGUI
+public partial class UI022_WarriorUpgrade : BaseUGUI
 {
 
     #region 變數

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Collections;
 using DG.Tweening;
 
-public class UI025_WarriorPractice : BaseUGUI
+public partial class UI025_WarriorPractice : BaseUGUI
 {
     public Text[] LeftValue;
     public Text LeftAtr;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 using UnityEngine.Events;
 
-public class UI027_RoleSkill : BaseUGUI
+public partial class UI027_RoleSkill : BaseUGUI
 {
     public enum eUIKind : byte
     {

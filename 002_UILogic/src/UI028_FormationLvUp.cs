@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UI028_FormationLvUp : BaseUGUI
+public partial class UI028_FormationLvUp : BaseUGUI
 {
 	public override string ResName
 	{

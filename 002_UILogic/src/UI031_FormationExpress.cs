@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// Merge screen: the left side is the target formation (nowFormaIdx), the right side the material
 /// picked through UI029 (selectIdx). 0xffff in selectIdx means no material chosen.
 /// </summary>
-public class UI031_FormationExpress : BaseUGUI {
+public partial class UI031_FormationExpress : BaseUGUI {
 
     [Serializable]
     public struct ValueText {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UI033_OfficeTalent : BaseUGUI
+public partial class UI033_OfficeTalent : BaseUGUI
 {
 	[Serializable]
 	public struct ValueText

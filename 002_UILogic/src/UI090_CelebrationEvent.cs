@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UI090_CelebrationEvent : BaseUGUI
+public partial class UI090_CelebrationEvent : BaseUGUI
 {
     [Serializable]
     public struct SHeroItem

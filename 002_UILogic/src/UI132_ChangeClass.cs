@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 using System;
 
-public class UI132_ChangeClass : BaseUGUI
+public partial class UI132_ChangeClass : BaseUGUI
 {
     [Serializable]
     public class ClassSelModel

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UI138_FactionActivity : BaseUGUI {
+public partial class UI138_FactionActivity : BaseUGUI {
     private enum UIKind {
         None,
         FactionBox,

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// UI消費系統
 /// </summary>
-public class UIConsumeSys : Singleton<UIConsumeSys>
+public partial class UIConsumeSys : Singleton<UIConsumeSys>
 {
     /// <summary>
     /// UI消費資料

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class VipSys : Singleton<VipSys>
+public partial class VipSys : Singleton<VipSys>
 {
     private byte mPlayVip = 15;
 

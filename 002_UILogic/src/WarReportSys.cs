@@ -2,7 +2,7 @@ using UnityEngine;
 /// <summary>
 /// 回戰
 /// </summary>
-public class WarReportSys : Singleton<WarReportSys>
+public partial class WarReportSys : Singleton<WarReportSys>
 {
     //關卡所有人資料
     private sLevelWarReport[] mLevelData = new sLevelWarReport[3];

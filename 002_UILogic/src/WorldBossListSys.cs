@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 /// Tracks world bosses by mID, keeps the notice badge count and builds the paged boss lists and the
 /// reward list used by the panels.
 /// </summary>
-public class WorldBossListSys : Singleton<WorldBossListSys>
+public partial class WorldBossListSys : Singleton<WorldBossListSys>
 {
     #region  簡易資料
     /// <summary>

@@ -1,4 +1,4 @@
 public enum eActKind
 {
-    ACT_CONSUMER_RANK,
+    ACT_CONSUMER_RANK = 1,
 }

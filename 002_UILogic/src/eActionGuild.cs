@@ -1,4 +1,4 @@
 public enum eActionGuild
 {
-    GUILD_CHANGE_NAME,
+    GUILD_CHANGE_NAME = 55,
 }

@@ -1,4 +1,4 @@
 public enum eActionHome
 {
-    UPDATE_BATTLE_TAKE,
+    UPDATE_BATTLE_TAKE = 54,
 }

@@ -1,4 +1,4 @@
 public static class eCRC
 {
-    public const int CM_FORMATION = 0;
+    public const int CM_FORMATION = 57;
 }

@@ -1,5 +1,5 @@
 public enum eCg_Challenge
 {
-    CG_CHALLENGE_DOUBLE,
-    CG_CHALLENGE_CLEAR,
+    CG_CHALLENGE_DOUBLE = 1,
+    CG_CHALLENGE_CLEAR = 2,
 }

@@ -1,4 +1,4 @@
 public enum eCmd_Formation
 {
-    LockFormation,
+    LockFormation = 1,
 }

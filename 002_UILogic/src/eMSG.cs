@@ -1,4 +1,4 @@
 public enum eMSG
 {
-    MSG_REQ_ACT_FLAG_AY,
+    MSG_REQ_ACT_FLAG_AY = 63,
 }

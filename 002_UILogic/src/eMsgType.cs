@@ -1,5 +1,5 @@
 public enum eMsgType
 {
     SYSTEM,
-    sendmsg_push_notify,
+    sendmsg_push_notify = 56,
 }

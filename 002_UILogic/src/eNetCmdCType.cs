@@ -1,4 +1,4 @@
 public enum eNetCmdCType
 {
-    CTYPE_SCENE,
+    CTYPE_SCENE = 61,
 }

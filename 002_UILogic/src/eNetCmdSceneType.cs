@@ -1,4 +1,4 @@
 public enum eNetCmdSceneType
 {
-    MOVE_TELEPORT,
+    MOVE_TELEPORT = 1,
 }

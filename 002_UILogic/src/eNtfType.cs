@@ -1,4 +1,4 @@
 public enum eNtfType
 {
-    sendmsg_push_notify_info,
+    sendmsg_push_notify_info = 1,
 }

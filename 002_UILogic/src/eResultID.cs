@@ -1,4 +1,4 @@
 public enum eResultID
 {
-    UPDATE_OK,
+    UPDATE_OK = 1,
 }

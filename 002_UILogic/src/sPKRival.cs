@@ -1,9 +1,13 @@
+/// <summary>
+/// A contest rival. Wire order, fixed for the server's answers: Idx, Name, Level, WarriorID,
+/// EvoLv, Fight.
+/// </summary>
 public struct sPKRival
 {
+    public byte Idx;
+    public string Name;
+    public ushort Level;
+    public ushort WarriorID;
     public byte EvoLv;
     public uint Fight;
-    public byte Idx;
-    public ushort Level;
-    public string Name;
-    public ushort WarriorID;
 }

@@ -5,6 +5,6 @@ namespace PROTOCOL
     /// </summary>
     public enum CSMG
     {
-        MODULE,
+        MODULE = 43,
     }
 }

@@ -5,7 +5,7 @@ namespace Proto
     /// </summary>
     public enum ACTOR
     {
-        REQ_RES_ACTORBUF_TIMEOUT,
-        REQ_CANCEL_ACTORBUF,
+        REQ_RES_ACTORBUF_TIMEOUT = 1,
+        REQ_CANCEL_ACTORBUF = 2,
     }
 }

@@ -2,7 +2,7 @@ namespace Proto
 {
     public enum DUNGEON
     {
-        REQ_BUYDUNGEONMAX_CHECK,
-        REQ_BUYDUNGEONMAX,
+        REQ_BUYDUNGEONMAX_CHECK = 1,
+        REQ_BUYDUNGEONMAX = 2,
     }
 }

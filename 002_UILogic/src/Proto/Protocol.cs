@@ -5,8 +5,8 @@ namespace Proto
     /// </summary>
     public enum Protocol
     {
-        ACTOR,
-        CAMPAIGN,
-        DUNGEON,
+        ACTOR = 46,
+        CAMPAIGN = 47,
+        DUNGEON = 48,
     }
 }

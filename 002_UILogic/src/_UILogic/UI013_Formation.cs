@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using System.Text;
 namespace _UILogic
 {
-    public class UI013_Formation : BaseUGUI
+    public partial class UI013_Formation : BaseUGUI
     {
         #region Structure
         public enum UIState : int

@@ -1,0 +1,14 @@
+/// <summary>
+/// BuyTimeSys's answer to the cost checks (47-1 a level, 48-1 a dungeon): money kind, cost,
+/// buys left and the most buys.
+/// </summary>
+public partial class BuyTimeSys
+{
+    public void RecMsg_BuyInfo(ref TNetMsg Msg)
+    {
+        byte kind = TPacket.GetBufToByte(ref Msg.Value);
+        uint money = TPacket.GetBufToDWord(ref Msg.Value);
+        byte buyTime = TPacket.GetBufToByte(ref Msg.Value);
+        SetBuyInfo(kind, money, buyTime, TPacket.GetBufToByte(ref Msg.Value));
+    }
+}

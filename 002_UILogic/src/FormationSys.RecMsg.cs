@@ -1,0 +1,26 @@
+/// <summary>
+/// FormationSys's answers: 41-1 (a formation saved) the team; 41-3 (the formation's item set)
+/// no fields; 15-103 and 4-150 (another player's formation) the men (count byte, sPartyPosMan
+/// each), the item in use (sSaveItem) and the player's level.
+/// </summary>
+public partial class FormationSys
+{
+    public void RecMsg_Formation(ref TNetMsg Msg)
+    {
+        SetFormationSucess(TPacket.GetBufToByte(ref Msg.Value));
+        DelSendForMsgCount();
+    }
+
+    public void RecMsg_FormationUse(ref TNetMsg Msg)
+    {
+        SetFormationUseSucess();
+    }
+
+    public void RecMsg_ShowInfoFormation(ref TNetMsg Msg)
+    {
+        sPartyPosMan[] manAy = TPacket.GetBufToTypeAy<sPartyPosMan>(ref Msg.Value);
+        sSaveItem use = new sSaveItem();
+        TPacket.GetBufToType(ref Msg.Value, ref use);
+        SetShowInfoFormation(manAy, use, TPacket.GetBufToWord(ref Msg.Value));
+    }
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// MeltingSys's answers: 4-2 and 3-16 (a melt) the returned items (count byte, sPrizeReward
+/// each); 3-34 the kind of the request, kind 0 (MeltingSys's exchange query) with no more fields.
+/// </summary>
+public partial class MeltingSys
+{
+    public void RecMsg_Melt(ref TNetMsg Msg)
+    {
+        PopUpReceivedMessage(TPacket.GetBufToTypeAy<sPrizeReward>(ref Msg.Value));
+    }
+
+    public void RecMsg_Exchange(ref TNetMsg Msg)
+    {
+        byte kind = TPacket.GetBufToByte(ref Msg.Value);
+        if (kind == 0)
+        {
+            GetExcangeDataSuccess();
+        }
+    }
+}
