@@ -43,7 +43,6 @@ namespace Game.Tests.Answers
         [Fact]
         public void LimitedProductsSlotsRideOnThePlayAnswer()
         {
-            EmptyTable("mActDataAy");
             LimitedProductSys limited = Singleton<LimitedProductSys>.Inst;
             TPacket.PushByte(1);
             TPacket.PushWord(limited.ActID);
@@ -58,7 +57,6 @@ namespace Game.Tests.Answers
         [Fact]
         public void VipAnswerSetsTheLevelsAndTheFlag()
         {
-            EmptyTable("mStoreAy");
             VipSys vip = Singleton<VipSys>.Inst;
             TPacket.PushByte(2);
             TPacket.PushByte(1);
@@ -109,8 +107,6 @@ namespace Game.Tests.Answers
         [Fact]
         public void StageBoxAnswerCallsTheWaitingCallback()
         {
-            EmptyTable("mActDataAy");
-            EmptyTable("mActPrizeAy");
             bool called = false;
             Singleton<ConsumerRankSys>.Inst.d_CallBack_Reward = () => called = true;
             TPacket.PushByte(0);          // no prizes

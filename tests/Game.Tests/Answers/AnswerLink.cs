@@ -11,6 +11,14 @@ namespace Game.Tests.Answers
     [Collection("GSocket")]
     public abstract class AnswerLink : LocalServer
     {
+        protected AnswerLink()
+        {
+            foreach (string table in new[] { "mActDataAy", "mActPrizeAy", "mStoreAy", "mPrestigeExpTypeAy", "mDungeonAy" })
+            {
+                EmptyTable(table);
+            }
+        }
+
         protected void Answer(int main, int sub)
         {
             mServer.Send(TPacket.MakePacket((byte)main, (byte)sub));
@@ -19,9 +27,9 @@ namespace Game.Tests.Answers
         }
 
         /// <summary>
-        /// No design tables are shipped to the tests: a table a receiver looks in starts empty.
+        /// No design tables are shipped to the tests: the tables the receivers look in start empty.
         /// </summary>
-        protected static void EmptyTable(string name)
+        private static void EmptyTable(string name)
         {
             FieldInfo field = typeof(GData).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
             if (field.GetValue(Singleton<GData>.Inst) == null)
