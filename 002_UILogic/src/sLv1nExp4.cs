@@ -1,6 +1,6 @@
 /// <summary>
-/// A one-byte level and a four-byte experience, in that order on the wire (the name's order, as
-/// VipSys reads its ranges): Lv u8, Exp u32.
+/// A level (byte) and its experience (dword). Wire order, fixed for the server's answers (VipSys
+/// reads the same): Lv, Exp.
 /// </summary>
 public struct sLv1nExp4
 {
