@@ -530,7 +530,8 @@ public class LoginManager : Singleton<LoginManager>
     //                   u8 team count (at most GConst.Num_BattlePosAy) + for each team: i32 Use,
     //                   GConst.Num_BattleFormation x sBattlePosMan (WIdx u8, TeamPos u8),
     //                   u16 bag slots, u16 pet slots + u8 pet count + that many (u16 slot,
-    //                   sSavePet in its declared order), u16 mail slots,
+    //                   sSavePet in its declared order), u16 mail slots + u8 mail count + that
+    //                   many (u16 slot, sMailData in its declared order, its text 100 bytes),
     //                   u8 job skill page count (at most 5) + that many sJobSkillPage (48 u8).
 
     public void RecMsg_Login(ref TNetMsg Msg)
@@ -648,6 +649,14 @@ public class LoginManager : Singleton<LoginManager>
             data.SetPet(slot, pet);
         }
         data.InitMail(TPacket.GetBufToWord(ref buf));
+        byte mails = TPacket.GetBufToByte(ref buf);
+        for (int i = 0; i < mails; i++)
+        {
+            ushort slot = TPacket.GetBufToWord(ref buf);
+            sMailData mail = new sMailData(true);
+            TPacket.GetBufToType(ref buf, ref mail);
+            data.SetMailItem(slot, mail);
+        }
         byte pages = TPacket.GetBufToByte(ref buf);
         for (byte i = 0; i < pages; i++)
         {

@@ -97,6 +97,8 @@ namespace Game.Tests.Login
             login.UserContractCallback(true);
             login.PrivacyCallBack(true);
             login.OnClick_KeyInAccount();
+            // No server picked: the game login keeps the account and connects nowhere.
+            Singleton<GPlayerData>.Inst.LastServerID = 0;
             typeof(Client_API).GetField("PLAT_URL", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Client_API.Instance, mUrl);
             return SDK_Data.mInit;
         }

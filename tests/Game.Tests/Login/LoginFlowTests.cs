@@ -15,15 +15,49 @@ namespace Game.Tests.Login
     /// NetMsgTable's handlers, as Main's frame does it (OnSocketRead, Handle_Commands, frames).
     /// </summary>
     [Collection("GSocket")]
-    public class LoginFlowTests : LocalServer
+    public class LoginFlowTests : LocalServer, IDisposable
     {
         private static readonly DateTime ServerTime = new DateTime(2026, 5, 4, 3, 2, 1);
 
         public LoginFlowTests()
         {
+            Fresh();
+        }
+
+        public new void Dispose()
+        {
+            base.Dispose();
+            DropMainScreen();
+        }
+
+        /// <summary>
+        /// The boot's state with the shipped tables and prefab files; UI002 starts unloaded (its
+        /// first opening loads it).
+        /// </summary>
+        internal static void Fresh()
+        {
+            DropMainScreen();
             Game.Tests.Prefabs.PrefabRoot.Use();
             Game.Tests.Prefabs.PrefabRoot.Boot();
             Tables();
+        }
+
+        /// <summary>
+        /// Unloads UI002, so that the next test to open it loads it as the first opening does; loads
+        /// whose coroutines a logout stopped (CoroutineMgr.StopAllCoroutineEx) are forgotten too.
+        /// </summary>
+        internal static void DropMainScreen()
+        {
+            ((System.Collections.Generic.List<int>)typeof(UGUIManager).GetField("mLoadingUI", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(MonoSingleton<UGUIManager>.Inst)).Clear();
+            System.Collections.Generic.Dictionary<int, BaseUGUI> loaded = (System.Collections.Generic.Dictionary<int, BaseUGUI>)typeof(UGUIManager)
+                .GetField("mComAy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MonoSingleton<UGUIManager>.Inst);
+            BaseUGUI main;
+            if (loaded.TryGetValue(2, out main))
+            {
+                loaded.Remove(2);
+                UnityEngine.Object.Destroy(main.gameObject);
+            }
         }
 
         private static bool Visible(int ui)
@@ -108,6 +142,17 @@ namespace Game.Tests.Login
             w.Write((ushort)4);
             w.Write((byte)0);
             w.Write((ushort)10);
+            w.Write((byte)1);
+            w.Write((ushort)3);
+            w.Write(77u);
+            w.Write((byte)1);
+            w.Write(5u);
+            w.Write(6u);
+            w.Write(new byte[12]);
+            w.Write(ServerTime.ToOADate());
+            byte[] text = new byte[100];
+            Encoding.UTF8.GetBytes("hello").CopyTo(text, 0);
+            w.Write(text);
             w.Write((byte)0);
         }
 
@@ -161,13 +206,12 @@ namespace Game.Tests.Login
         }
 
         /// <summary>
-        /// The role is read and its scene entered; once the scene's player list brings the
-        /// player's own role (PlayerManager.AddPlayer, a server push), UI002 Main opens.
+        /// The role is read and its scene entered; once the scene's player list (the 70-1 push)
+        /// brings the player's own role, UI002 Main opens.
         /// </summary>
         [Fact]
         public void LoginAnswerWithRoleEntersTheSceneItNamesAndOpensTheMainScreen()
         {
-            MonoSingleton<UGUIManager>.Inst.CloseUI(2);
             Answer(1, 71, w =>
             {
                 w.Write(ServerTime.ToOADate());
@@ -175,9 +219,16 @@ namespace Game.Tests.Login
                 Role(w, "Hero", 12);
             });
             Frames(() => MonoSingleton<SceneSys>.Inst.IsLoadingComplete && MonoSingleton<SceneSys>.Inst.SceneID == 1);
-            sSceneMan self = new sSceneMan(true);
-            self.ManID = 77;
-            MonoSingleton<PlayerManager>.Inst.AddPlayer(new System.Collections.Generic.List<sSceneMan> { self });
+            Answer(70, 1, w =>
+            {
+                w.Write((byte)1);
+                w.Write(77u);
+                w.Write(new byte[16]);
+                w.Write((byte)1);
+                w.Write(45.5f);
+                w.Write(90f);
+                w.Write(new byte[2 + 12 + 16 + 1 + 2]);
+            });
             Frames(() => Visible(2));
 
             GPlayerData data = Singleton<GPlayerData>.Inst;
@@ -191,6 +242,8 @@ namespace Game.Tests.Login
             Assert.Equal(4, data.GetBattleFormation(0, 0).TeamPos);
             Assert.Equal(0, data.GetFormationUse(0));
             Assert.Equal(10, data.MailNowNum);
+            Assert.Equal("hello", data.GetMailItem(3).MailText);
+            Assert.Equal(6u, data.GetMailItem(3).Msg.MsgID);
             Assert.Equal(1, data.LocalSceneID);
             Assert.True(MonoSingleton<SceneSys>.Inst.IsLoadingComplete);
             Assert.Equal(1, MonoSingleton<SceneSys>.Inst.SceneID);

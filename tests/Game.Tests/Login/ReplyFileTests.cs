@@ -19,7 +19,7 @@ namespace Game.Tests.Login
 
         private void Start(string replies)
         {
-            LoginFlowTests.Tables();
+            LoginFlowTests.Fresh();
             Singleton<LoginManager>.Inst.DoLogout(false);
             string root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs")))
@@ -45,12 +45,13 @@ namespace Game.Tests.Login
         {
             GSocket.Finalization();
             Console.SetOut(mOld);
+            LoginFlowTests.DropMainScreen();
         }
 
-        /// <summary>Main's frame (link read, handlers, engine frame) until done or five seconds pass.</summary>
+        /// <summary>Main's frame (link read, handlers, engine frame) until done or 15 seconds pass.</summary>
         private static void Run(Func<bool> done)
         {
-            DateTime end = DateTime.Now.AddSeconds(5);
+            DateTime end = DateTime.Now.AddSeconds(15);
             while (!done() && DateTime.Now < end)
             {
                 GSocket.OnSocketRead();
@@ -75,24 +76,26 @@ namespace Game.Tests.Login
             Assert.False(Singleton<LoginManager>.Inst.IsLogin);
 
             Singleton<LoginManager>.Inst.SendCreateRole("趙雲", 0, 0, 0);
-            Run(() => InScene() && !GSocket.ProtocalFlag);
+            Run(() => InScene() && !GSocket.ProtocalFlag && MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
 
             Assert.True(Singleton<LoginManager>.Inst.IsLogin);
             Assert.Equal("趙雲", Singleton<GPlayerData>.Inst.Name);
             Assert.Equal(1, Singleton<GPlayerData>.Inst.Lv);
             Assert.True(InScene());
             Assert.False(GSocket.ProtocalFlag);
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
         }
 
         [Fact]
         public void PlayerWithRoleEntersTheSceneAtOnce()
         {
             Start("with-role.txt");
-            Run(InScene);
+            Run(() => InScene() && MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
 
             Assert.True(Singleton<LoginManager>.Inst.IsLogin);
             Assert.Equal(12, Singleton<GPlayerData>.Inst.Lv);
             Assert.True(InScene());
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
         }
     }
 }
