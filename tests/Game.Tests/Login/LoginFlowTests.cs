@@ -254,25 +254,27 @@ namespace Game.Tests.Login
             Assert.False(Visible(101));
         }
 
-        /// <summary>UI102's OK with an empty name: GText.CheckPlayCreatName refuses it and nothing goes out.</summary>
+        /// <summary>
+        /// UI102 from its file, with an empty name: Next and OK are refused by
+        /// GText.CheckPlayCreatName, the character panel stays and nothing goes out.
+        /// </summary>
         [Fact]
         public void EmptyRoleNameIsRefusedAndNotSent()
         {
-            GameObject go = new GameObject("UI102");
-            UI102_CreateRole ui = go.AddComponent<UI102_CreateRole>();
-            ui.PlayerName = new GameObject("PlayerName").AddComponent<InputField>();
-            ui.MaleToggle = new GameObject("Male").AddComponent<Toggle>();
-            ui.Arms1Toggle = new GameObject("Arms1").AddComponent<Toggle>();
-            ui.Arms1Toggle.isOn = true;
-            ui.PetToggleAy = new Toggle[0];
-            ui.PlayerName.text = string.Empty;
+            MonoSingleton<UGUIManager>.Inst.OpenUI(102);
+            Frames(() => Visible(102));
+            Transform ui = MonoSingleton<UGUIManager>.Inst.GetUIComponent(102).transform;
+            ui.Find("PnlChara/PlayerName").GetComponent<InputField>().text = string.Empty;
 
-            ui.OnClick_OK();
+            ui.Find("PnlChara/Btn_Next").GetComponent<Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+            Assert.True(ui.Find("PnlChara").gameObject.activeSelf);
+            Assert.False(ui.Find("PnlPet").gameObject.activeSelf);
+            ui.Find("PnlPet/Btn_OK").GetComponent<Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
 
             Thread.Sleep(100);
             Assert.Equal(0, mServer.Available);
             Assert.False(GSocket.ProtocalFlag);
-            UnityEngine.Object.Destroy(go);
+            MonoSingleton<UGUIManager>.Inst.CloseUI(102);
         }
 
         /// <summary>Logging out leaves the scene, sends 1-9 with the role's ID and closes the link.</summary>
