@@ -32,10 +32,12 @@ namespace Game.Tests.Login
 
         /// <summary>
         /// The boot's state with the shipped tables and prefab files; UI002 starts unloaded (its
-        /// first opening loads it).
+        /// first opening loads it). Coroutines earlier tests left running are stopped first (a
+        /// boot's download would replace the resource list in the middle of the test).
         /// </summary>
         internal static void Fresh()
         {
+            CoroutineMgr.StopAllCoroutineEx();
             DropMainScreen();
             Game.Tests.Prefabs.PrefabRoot.Use();
             Game.Tests.Prefabs.PrefabRoot.Boot();
