@@ -54,7 +54,8 @@ namespace Servers
 
         /// <summary>
         /// Starts the HTTP front. The prefix is a wildcard so that requests for any host (the
-        /// code's fixed addresses, sent in absolute form through the proxy) reach it.
+        /// code's fixed addresses, sent in absolute form through the proxy) reach it; the wildcard
+        /// listens on every address, so only requests from this machine are answered.
         /// </summary>
         public static HttpListener Listen(int httpPort)
         {
@@ -82,6 +83,12 @@ namespace Servers
 
         private static void Answer(HttpListenerContext ctx)
         {
+            if (!IPAddress.IsLoopback(ctx.Request.RemoteEndPoint.Address))
+            {
+                ctx.Response.StatusCode = 403;
+                ctx.Response.Close();
+                return;
+            }
             try
             {
                 if (!AccountService.TryAnswer(ctx))

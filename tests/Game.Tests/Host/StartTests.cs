@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Host
+{
+    /// <summary>
+    /// The start: the boot on the shipped data (002_UILogic/Resources), fetched through the download
+    /// server stand-in, started here on a free port and named by the HTTP proxy; saved files go to a
+    /// folder of this test's own.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class StartTests : IDisposable
+    {
+        private readonly string mPersistent = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
+        private readonly string mOldPersistent = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+        private readonly string mOldResources = Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH");
+        private readonly Uri mOldProxy;
+        private readonly HttpListener mListener;
+
+        public StartTests()
+        {
+            string data = null;
+            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null && data == null; d = d.Parent)
+            {
+                string p = Path.Combine(d.FullName, "002_UILogic", "Resources");
+                data = Directory.Exists(p) ? p : null;
+            }
+            Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", data);
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mPersistent);
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            DownloadServer.Build(data, 7001);
+            mListener = Servers.Program.Listen(port);
+            // The game's HTTP keeps the proxy object it first saw (the tests' own): point it here.
+            WebProxy proxy = (WebProxy)HttpClient.DefaultProxy;
+            mOldProxy = proxy.Address;
+            proxy.Address = new Uri("http://127.0.0.1:" + port);
+            // Loads left over from other tests' boots stop; the resource manager starts afresh.
+            CoroutineMgr.StopAllCoroutineEx();
+            RMSGlobal.ResetRMS();
+            RMS.RD.ClearLoad();
+        }
+
+        public void Dispose()
+        {
+            ((WebProxy)HttpClient.DefaultProxy).Address = mOldProxy;
+            mListener.Stop();
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mOldPersistent);
+            Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", mOldResources);
+            Directory.Delete(mPersistent, true);
+        }
+
+        private static void Frames(Func<bool> done, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end)
+            {
+                EngineLoop.RunFrame(1f / 30f);
+                System.Threading.Thread.Sleep(2);
+            }
+        }
+
+        [Fact]
+        public void MainBootsToTheLoginScreen()
+        {
+            GameObject main = new GameObject("Main");
+            main.AddComponent<Main>();
+            Frames(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(101), 60);
+            Assert.Equal(EVersionState.Normal, RMS.VersionState);
+            Assert.Equal(EGameState.Complete, Main.GameState);
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(101));
+            UnityEngine.Object.Destroy(main);
+            EngineLoop.RunFrame(0.02f);
+        }
+
+        [Fact]
+        public void ASecondStartReusesTheSavedBundles()
+        {
+            Dictionary<string, DateTime> first = Load();
+            Assert.NotEmpty(first);
+            RMSGlobal.ResetRMS();
+            RMS.RD.ClearLoad();
+            Assert.Equal(first, Load());
+        }
+
+        /// <summary>The version check and the resource manager's load, as the boot runs them; the bundles saved, with their times.</summary>
+        private Dictionary<string, DateTime> Load()
+        {
+            CoroutineMgr.StartCoroutineEx(Load(RMSGlobal.LoadResourcePath()));
+            Frames(() => RMS.RD.loadFinished, 30);
+            Assert.True(RMS.RD.loadFinished);
+            Assert.Equal(EVersionState.Normal, RMS.VersionState);
+            Dictionary<string, DateTime> bundles = new Dictionary<string, DateTime>();
+            foreach (string f in Directory.GetFiles(mPersistent, "*" + RMSGlobal.RESOURCES_EXTENSION))
+            {
+                bundles.Add(Path.GetFileName(f), File.GetLastWriteTimeUtc(f));
+            }
+            return bundles;
+        }
+
+        private static System.Collections.IEnumerator Load(System.Collections.IEnumerator versionCheck)
+        {
+            yield return CoroutineMgr.StartCoroutineEx(versionCheck).coroutine;
+            yield return CoroutineMgr.StartCoroutineEx(RMS.StartLoad()).coroutine;
+        }
+    }
+}
