@@ -39,7 +39,7 @@ namespace Game.Tests.Host
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             DownloadServer.Build(data, 7001);
-            mListener = Servers.Program.Listen(port);
+            mListener = global::Servers.Program.Listen(port);
             // The game's HTTP keeps the proxy object it first saw (the tests' own): point it here.
             WebProxy proxy = (WebProxy)HttpClient.DefaultProxy;
             mOldProxy = proxy.Address;
@@ -52,6 +52,9 @@ namespace Game.Tests.Host
 
         public void Dispose()
         {
+            CoroutineMgr.StopAllCoroutineEx();
+            RMSGlobal.ResetRMS();
+            RMS.RD.ClearLoad();
             ((WebProxy)HttpClient.DefaultProxy).Address = mOldProxy;
             mListener.Stop();
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mOldPersistent);
