@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Reflection;
 using Servers;
 using UnityEngine;
 using Xunit;
@@ -23,6 +24,9 @@ namespace Game.Tests.Host
         private readonly string mOldResources = Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH");
         private readonly Uri mOldProxy;
         private readonly HttpListener mListener;
+        private static readonly FieldInfo sFirstStart = typeof(Main).GetField("isFirstStart", BindingFlags.NonPublic | BindingFlags.Static);
+        private readonly object mOldFirstStart = sFirstStart.GetValue(null);
+        private readonly EGameState mOldState = Main.GameState;
 
         public StartTests()
         {
@@ -44,17 +48,38 @@ namespace Game.Tests.Host
             WebProxy proxy = (WebProxy)HttpClient.DefaultProxy;
             mOldProxy = proxy.Address;
             proxy.Address = new Uri("http://127.0.0.1:" + port);
-            // Loads left over from other tests' boots stop; the resource manager starts afresh.
-            CoroutineMgr.StopAllCoroutineEx();
-            RMSGlobal.ResetRMS();
-            RMS.RD.ClearLoad();
+            Fresh();
+            sFirstStart.SetValue(null, false);
         }
 
-        public void Dispose()
+        /// <summary>
+        /// A fresh start, as a new process has it: loads left over from other tests stop, the
+        /// resource manager and the downloader start afresh (a list as a new one has), the design
+        /// data and the screen manager are built again (the constructor also makes Main's next
+        /// start a first one; Dispose puts that and the game state back).
+        /// </summary>
+        private static void Fresh()
         {
             CoroutineMgr.StopAllCoroutineEx();
             RMSGlobal.ResetRMS();
             RMS.RD.ClearLoad();
+            RMS.RD.assetInfoList = new AssetInfoList();
+            Singleton<GData>.DestroyInst();
+            RMSWebLoad.ClearAll();
+            Singleton<RMSWebLoad>.DestroyInst();
+            UGUIManager ui = UnityEngine.Object.FindObjectOfType<UGUIManager>();
+            if (ui != null)
+            {
+                UnityEngine.Object.Destroy(ui.gameObject);
+                EngineLoop.RunFrame(0.02f);
+            }
+        }
+
+        public void Dispose()
+        {
+            Fresh();
+            sFirstStart.SetValue(null, mOldFirstStart);
+            Main.GameState = mOldState;
             ((WebProxy)HttpClient.DefaultProxy).Address = mOldProxy;
             mListener.Stop();
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mOldPersistent);
