@@ -13,15 +13,8 @@ namespace Game.Tests.ScreenPrefabs
     /// </summary>
     internal static class ScreenBoot
     {
-        private static bool sDone;
-
         internal static void Run()
         {
-            if (sDone)
-            {
-                return;
-            }
-            sDone = true;
             // A boot test's download may still be waiting on its answer; this boot starts clean.
             CoroutineMgr.StopAllCoroutineEx();
             PrefabRoot.Use();
@@ -60,15 +53,42 @@ namespace Game.Tests.ScreenPrefabs
             sSaveMan man = new sSaveMan(true);
             man.ID = 1;
             player.SetWarrior(0, man, false);
-            try
+            Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
+        }
+
+        /// <summary>
+        /// Leaves the program as a fresh start would find it for the tests that follow: no
+        /// coroutines, every singleton dropped (the screens go with UGUIManager's object), RMS not
+        /// started, the proxy answering empty bodies.
+        /// </summary>
+        internal static void Reset()
+        {
+            CoroutineMgr.StopAllCoroutineEx();
+            foreach (Type t in typeof(GData).Assembly.GetTypes())
             {
-                Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
+                if (t.IsGenericTypeDefinition || !t.IsClass)
+                {
+                    continue;
+                }
+                if (typeof(MonoBehaviour).IsAssignableFrom(t))
+                {
+                    FieldInfo mono = typeof(MonoSingleton<>).MakeGenericType(t).GetField("mInst", BindingFlags.NonPublic | BindingFlags.Static);
+                    MonoBehaviour inst = mono.GetValue(null) as MonoBehaviour;
+                    if (inst != null)
+                    {
+                        UnityEngine.Object.Destroy(inst.gameObject);
+                        mono.SetValue(null, null);
+                    }
+                }
+                typeof(Singleton<>).MakeGenericType(t).GetField("mInst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
-            catch (NullReferenceException)
+            PrefabRoot.Frames(1);
+            RMSData rms = (RMSData)typeof(RMS).GetField("mRMSData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (string f in new[] { "mLoadStarted", "mLoadFinished" })
             {
-                // InitRole's last step seeds the stage stars from Chapter_C and Stage_C, which
-                // have no rows here; money and formations are set up before it.
+                typeof(RMSData).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rms, false);
             }
+            Start.BootTests.Serve(request => string.Empty);
         }
     }
 }
