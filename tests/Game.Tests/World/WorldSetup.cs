@@ -8,13 +8,13 @@ namespace Game.Tests.World
     internal static class WorldSetup
     {
         /// <summary>
-        /// No region symbol is compiled in; pick one as a build's settings would, so that GConst
-        /// (and GPlayerData through it) can load.
+        /// The build's region (Global) picked again, as Main.Awake has it, so that GConst (and
+        /// GPlayerData through it) can load whatever other tests chose before.
         /// </summary>
         public static void Region()
         {
             ProjectDataManager.Init();
-            ProjectDataManager.SetCustomData(eArea.TW, eVersionDefine.Release, BitArrayUtil.Create(), eBuildTarget.Android);
+            ProjectDataManager.SetCustomData(eArea.Global, eVersionDefine.Release, BitArrayUtil.Create(), eBuildTarget.Android);
         }
 
         /// <summary>BagSys caches the gear rows of the item table when it starts: a one-row table.</summary>
