@@ -20,7 +20,7 @@ namespace Game.Tests.Login
     [Collection("GSocket")]
     public class AccountPanelTests : IDisposable
     {
-        private readonly HttpListener mHttp = new HttpListener();
+        private readonly HttpListener mHttp;
         private readonly string mUrl;
         private readonly GameObject mSdk;
 
@@ -30,11 +30,10 @@ namespace Game.Tests.Login
             Game.Tests.Prefabs.PrefabRoot.Boot();
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            mUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            mHttp.Prefixes.Add(mUrl);
-            mHttp.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            mUrl = "http://127.0.0.1:" + port + "/";
+            mHttp = global::Servers.Program.Listen(port);
             AccountService.Configure("10001", "local-game-key");
             if (System.IO.Directory.Exists(SDK_Data.SDK_FOLDER))
             {
@@ -52,25 +51,6 @@ namespace Game.Tests.Login
             Game.Tests.Prefabs.PrefabRoot.Frames(1);
             mHttp.Close();
             GSocket.Finalization();
-        }
-
-        private void Serve()
-        {
-            try
-            {
-                while (true)
-                {
-                    HttpListenerContext ctx = mHttp.GetContext();
-                    if (!AccountService.TryAnswer(ctx))
-                    {
-                        ctx.Response.StatusCode = 404;
-                        ctx.Response.Close();
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
         }
 
         private static void Frames(Func<bool> done)

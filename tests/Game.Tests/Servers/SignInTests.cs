@@ -21,7 +21,7 @@ namespace Game.Tests.Servers
     {
         private const string GameId = "10001";
         private const string GameKey = "local-game-key";
-        private readonly HttpListener mHttp = new HttpListener();
+        private readonly HttpListener mHttp;
         private readonly Client_API mApi = Client_API.Instance;
 
         public SignInTests()
@@ -31,9 +31,7 @@ namespace Game.Tests.Servers
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             string url = "http://127.0.0.1:" + port + "/";
-            mHttp.Prefixes.Add(url);
-            mHttp.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            mHttp = global::Servers.Program.Listen(port);
             AccountService.Configure(GameId, GameKey);
             Assert.True(mApi.Init(GameId, GameKey, 0, 0, false));
             SetField("PLAT_URL", url);
@@ -48,25 +46,6 @@ namespace Game.Tests.Servers
         private static void SetField(string name, object value)
         {
             typeof(Client_API).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Client_API.Instance, value);
-        }
-
-        private void Serve()
-        {
-            try
-            {
-                while (true)
-                {
-                    HttpListenerContext ctx = mHttp.GetContext();
-                    if (!AccountService.TryAnswer(ctx))
-                    {
-                        ctx.Response.StatusCode = 404;
-                        ctx.Response.Close();
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
         }
 
         /// <summary>Runs a request on engine frames; the callback's code must be 1 (the page answered).</summary>
