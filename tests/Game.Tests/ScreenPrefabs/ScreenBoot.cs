@@ -15,8 +15,9 @@ namespace Game.Tests.ScreenPrefabs
     {
         internal static void Run()
         {
-            // A boot test's download may still be waiting on its answer; this boot starts clean.
-            CoroutineMgr.StopAllCoroutineEx();
+            // Earlier tests' coroutines (a boot's download waiting on its answer) and singletons
+            // go first: this boot starts from a fresh program.
+            Reset();
             PrefabRoot.Use();
             string root = PrefabRoot.Folder;
             RMSData rms = (RMSData)typeof(RMS).GetField("mRMSData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
