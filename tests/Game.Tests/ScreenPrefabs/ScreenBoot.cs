@@ -44,15 +44,18 @@ namespace Game.Tests.ScreenPrefabs
             CoroutineMgr.StartCoroutineEx(ui.LoadGameUI());
             PrefabRoot.Frames(20);
             MonoSingleton<SceneSys>.Inst.Initialize();
-            // The login answer: the player's formations (empty), one warrior (the first row of
-            // Warrior_C) and the role.
+            // The login answer: the player's formations (empty), room for ten warriors, the leader
+            // (Warrior_C's first row) and the role.
             GPlayerData player = Singleton<GPlayerData>.Inst;
             player.InitBattleFormation();
             Singleton<FormationSys>.Inst.InitTeam();
             player.SetInitFlag(true);
             player.InitAllManTemp();
+            player.WarriorPossessionLimit = 10;
             sSaveMan man = new sSaveMan(true);
             man.ID = 1;
+            man.Level.Lv = 1;
+            man.EvoLevel.Lv = 1;
             player.SetWarrior(0, man, false);
             Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
         }
