@@ -58,16 +58,20 @@ namespace Game.Tests.Answers
         public void VipAnswerSetsTheLevelsAndTheFlag()
         {
             VipSys vip = Singleton<VipSys>.Inst;
-            TPacket.PushByte(2);
-            TPacket.PushByte(1);
-            TPacket.PushDWord(100);
-            TPacket.PushByte(2);
-            TPacket.PushDWord(300);
+            // One row a VIP level, as the screens that read the table index it up to Max_PlayVip - 1.
+            TPacket.PushByte(vip.Max_PlayVip);
+            for (int i = 0; i < vip.Max_PlayVip; i++)
+            {
+                TPacket.PushByte((byte)(i + 1));
+                TPacket.PushDWord((uint)(100 * (i + 1)));
+            }
             TPacket.PushWord(0x0005);
             Answer(3, 101);
 
-            Assert.Equal(300u, Field<sLv1nExp4[]>(vip, "mVipRange")[1].Exp);
+            Assert.Equal(200u, Field<sLv1nExp4[]>(vip, "mVipRange")[1].Exp);
             Assert.Equal(5, Field<ushort>(vip, "mVipFlag"));
+            // The other tests open the VIP screens before the range has come, as after a login.
+            typeof(VipSys).GetField("mVipRange", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(vip, null);
         }
 
         [Fact]
