@@ -1,4 +1,4 @@
 public enum EUILocate
 {
-    Middle,
+    Middle = 1,
 }

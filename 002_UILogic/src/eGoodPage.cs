@@ -1,5 +1,5 @@
 public enum eGoodPage
 {
-    RoleInfo,
-    RoleSkill,
+    RoleInfo = 15,
+    RoleSkill = 27,
 }

@@ -1,5 +1,5 @@
 public enum ePopupIndex
 {
-    Skill_ShowHint,
-    SpecialSkill,
+    Skill_ShowHint = 39,
+    SpecialSkill = 131,
 }

@@ -1,4 +1,4 @@
 public enum eUINameType
 {
-    WarriorGroupInfo,
+    WarriorGroupInfo = 97,
 }

@@ -1,4 +1,6 @@
 // Stand-in for the engine's UI: UnityEngine.UI.ScrollRect, a view that scrolls its content.
+using System;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -17,7 +19,16 @@ namespace UnityEngine.UI
             Clamped = 2
         }
 
+        [Serializable]
+        public class ScrollRectEvent : UnityEvent<Vector2>
+        {
+        }
+
         private RectTransform mContent;
+
+        private ScrollRectEvent mOnValueChanged = new ScrollRectEvent();
+
+        private Vector2 mPrevPosition;
 
         private RectTransform mViewport;
 
@@ -38,6 +49,18 @@ namespace UnityEngine.UI
         {
             get { return mViewport; }
             set { mViewport = value; }
+        }
+
+        /// <summary>Raised in LateUpdate, with normalizedPosition, when the position changed since the last frame.</summary>
+        public ScrollRectEvent onValueChanged
+        {
+            get { return mOnValueChanged; }
+            set { mOnValueChanged = value; }
+        }
+
+        public Vector2 normalizedPosition
+        {
+            get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
         }
 
         public bool horizontal
@@ -76,6 +99,23 @@ namespace UnityEngine.UI
         /// </summary>
         public void StopMovement()
         {
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            mPrevPosition = normalizedPosition;
+        }
+
+        /// <summary>As in the engine, the position is compared once a frame, after the content moved.</summary>
+        protected virtual void LateUpdate()
+        {
+            Vector2 position = normalizedPosition;
+            if (position != mPrevPosition)
+            {
+                mPrevPosition = position;
+                mOnValueChanged.Invoke(position);
+            }
         }
 
         private RectTransform ViewRect

@@ -44,20 +44,30 @@ namespace Game.Tests.ScreenPrefabs
             CoroutineMgr.StartCoroutineEx(ui.LoadGameUI());
             PrefabRoot.Frames(20);
             MonoSingleton<SceneSys>.Inst.Initialize();
-            // The login answer: the player's formations (empty), room for ten warriors, the leader
-            // (Warrior_C's first row) and the role.
+            // The login answer: the player's formations (empty), room for ten warriors, the warriors
+            // and the role.
             GPlayerData player = Singleton<GPlayerData>.Inst;
             player.InitBattleFormation();
             Singleton<FormationSys>.Inst.InitTeam();
             player.SetInitFlag(true);
             player.InitAllManTemp();
+            player.InitTiesOpenFlag();
             player.WarriorPossessionLimit = 10;
-            sSaveMan man = new sSaveMan(true);
-            man.ID = 1;
-            man.Level.Lv = 1;
-            man.EvoLevel.Lv = 1;
-            player.SetWarrior(0, man, false);
+            // Two warriors, Warrior_C's first rows: the leader and one more (UI027 lists all but the leader).
+            ushort[] warriors = { 1, 3 };
+            for (byte i = 0; i < warriors.Length; i++)
+            {
+                sSaveMan man = new sSaveMan(true);
+                man.ID = warriors[i];
+                man.Level.Lv = 1;
+                man.EvoLevel.Lv = 1;
+                player.SetWarrior(i, man, false);
+            }
             Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
+            // The warriors' counted stats, and the list UI014 builds before it opens a warrior's pages.
+            player.CountAllManTemp();
+            Singleton<WarriorSys>.Inst.SetNowRoleIdx(0);
+            Singleton<WarriorSys>.Inst.UpdateWarriorList(WarriorSys.ShowAptKind.All, WarriorSys.ShowKind.All, WarriorSys.OutListKind.Normal);
         }
 
         /// <summary>
