@@ -1,5 +1,5 @@
 public enum PageIdx
 {
-    NewHandBook,
-    Notice,
+    NewHandBook = 57,
+    Notice = 58,
 }
