@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Game.Tests.Prefabs;
+using UnityEngine;
+
+namespace Game.Tests.ScreenPrefabs
+{
+    /// <summary>
+    /// The state the game opens its screens in: the boot's own GData.LoadData has read the shipped
+    /// tables (the server and notice lists answered by the test proxy), LoadGameUI has loaded the 13
+    /// game screens, and the login has given the player what its answer gives.
+    /// </summary>
+    internal static class ScreenBoot
+    {
+        internal static void Run()
+        {
+            // A boot test's download may still be waiting on its answer; this boot starts clean.
+            CoroutineMgr.StopAllCoroutineEx();
+            PrefabRoot.Use();
+            string root = PrefabRoot.Folder;
+            RMSData rms = (RMSData)typeof(RMS).GetField("mRMSData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (string file in Directory.GetFiles(root, "*.bytes", SearchOption.AllDirectories))
+            {
+                string name = Path.GetFileNameWithoutExtension(file);
+                string path = Path.ChangeExtension(Path.GetRelativePath(root, file), null).Replace('\\', '/');
+                if (!rms.assetInfoList.Infos.ContainsKey(name))
+                {
+                    rms.AddData(name, new AssetsInfo(name, path, name, 0));
+                }
+            }
+            Start.BootTests.Serve(line => line.Contains("ServerList")
+                ? "[{\"ID\":1,\"Kind\":0,\"Name\":\"Local\",\"IP\":\"127.0.0.1\",\"PORT\":\"7001\"}]"
+                : line.Contains("Notice") ? "[{\"Kind\":0,\"MSG\":\"\",\"QuickLogin\":false}]" : "");
+            PrefabRoot.Boot();
+            CoroutineMgr.StartCoroutineEx(Singleton<GData>.Inst.LoadData());
+            for (int i = 0; i < 300; i++)
+            {
+                EngineLoop.RunFrame(0.02f);
+                System.Threading.Thread.Sleep(2);
+            }
+            UGUIManager ui = MonoSingleton<UGUIManager>.Inst;
+            CoroutineMgr.StartCoroutineEx(ui.LoadGameUI());
+            PrefabRoot.Frames(20);
+            MonoSingleton<SceneSys>.Inst.Initialize();
+            // The login answer: the player's formations (empty), one warrior (the first row of
+            // Warrior_C) and the role.
+            GPlayerData player = Singleton<GPlayerData>.Inst;
+            player.InitBattleFormation();
+            Singleton<FormationSys>.Inst.InitTeam();
+            player.SetInitFlag(true);
+            player.InitAllManTemp();
+            sSaveMan man = new sSaveMan(true);
+            man.ID = 1;
+            player.SetWarrior(0, man, false);
+            Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
+        }
+
+        /// <summary>
+        /// Leaves the program as a fresh start would find it for the tests that follow: no
+        /// coroutines, every singleton dropped (the screens go with UGUIManager's object), RMS not
+        /// started, the proxy answering empty bodies.
+        /// </summary>
+        internal static void Reset()
+        {
+            CoroutineMgr.StopAllCoroutineEx();
+            foreach (Type t in typeof(GData).Assembly.GetTypes())
+            {
+                if (t.IsGenericTypeDefinition || !t.IsClass)
+                {
+                    continue;
+                }
+                if (typeof(MonoBehaviour).IsAssignableFrom(t))
+                {
+                    FieldInfo mono = typeof(MonoSingleton<>).MakeGenericType(t).GetField("mInst", BindingFlags.NonPublic | BindingFlags.Static);
+                    MonoBehaviour inst = mono.GetValue(null) as MonoBehaviour;
+                    if (inst != null)
+                    {
+                        UnityEngine.Object.Destroy(inst.gameObject);
+                        mono.SetValue(null, null);
+                    }
+                }
+                typeof(Singleton<>).MakeGenericType(t).GetField("mInst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+            PrefabRoot.Frames(1);
+            RMSData rms = (RMSData)typeof(RMS).GetField("mRMSData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (string f in new[] { "mLoadStarted", "mLoadFinished" })
+            {
+                typeof(RMSData).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rms, false);
+            }
+            Start.BootTests.Serve(request => string.Empty);
+        }
+    }
+}
