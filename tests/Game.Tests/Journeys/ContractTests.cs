@@ -31,8 +31,7 @@ namespace Game.Tests.Journeys
         [Fact]
         public void ContractAndPrivacyAreAgreedOnUI058()
         {
-            Game.Tests.Prefabs.PrefabRoot.Use();
-            Game.Tests.Prefabs.PrefabRoot.Boot();
+            Game.Tests.Login.LoginFlowTests.Fresh();
             UGUIManager ui = MonoSingleton<UGUIManager>.Inst;
             ui.OpenUI(101);
             Frames(() => ui.IsUIVisible(101));
