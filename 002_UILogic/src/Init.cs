@@ -237,6 +237,7 @@ public class Init : MonoBehaviour
             SDK_Data.isquick = 0;
             SDK_Data.Save_LastLogin();
             Close_UI_Bind();
+            SDK_Data.mHasLogin.Reflesh_Data();
         }));
     }
 
