@@ -41,6 +41,8 @@ namespace Game.Tests.ScreenPrefabs
                 System.Threading.Thread.Sleep(2);
             }
             UGUIManager ui = MonoSingleton<UGUIManager>.Inst;
+            CoroutineMgr.StartCoroutineEx(ui.LoadFirstUI());
+            PrefabRoot.Frames(20);
             CoroutineMgr.StartCoroutineEx(ui.LoadGameUI());
             PrefabRoot.Frames(20);
             MonoSingleton<SceneSys>.Inst.Initialize();
@@ -63,6 +65,11 @@ namespace Game.Tests.ScreenPrefabs
                 man.EvoLevel.Lv = 1;
                 player.SetWarrior(i, man, false);
             }
+            // The login's flag list: the player is past the new-hand battle, so the main town's
+            // screens (first purchase and the rest) load their data.
+            byte[] flags = new byte[player.GetFlagAy().Length];
+            flags.SetFlag(GConst.NewHandBattleEndFlag, true);
+            player.SetFlagAy(flags);
             Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
             // The warriors' counted stats, and the list UI014 builds before it opens a warrior's pages.
             player.CountAllManTemp();
