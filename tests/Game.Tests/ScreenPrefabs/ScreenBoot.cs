@@ -71,6 +71,8 @@ namespace Game.Tests.ScreenPrefabs
             flags.SetFlag(GConst.NewHandBattleEndFlag, true);
             player.SetFlagAy(flags);
             Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
+            // The online prize's data, read from its acts (21) and prizes.
+            Singleton<OnLinePrizzeSys>.Inst.OnLoginInLoadData();
             // The warriors' counted stats, and the list UI014 builds before it opens a warrior's pages.
             player.CountAllManTemp();
             Singleton<WarriorSys>.Inst.SetNowRoleIdx(0);
