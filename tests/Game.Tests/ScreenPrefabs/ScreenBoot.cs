@@ -71,6 +71,9 @@ namespace Game.Tests.ScreenPrefabs
             flags.SetFlag(GConst.NewHandBattleEndFlag, true);
             player.SetFlagAy(flags);
             Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
+            // The player's dynamic flag for main mission 9001 (Story_C) at its first step; the flag's
+            // notice makes MissionNavInfoSys take it as the current main mission (Diary_C chapter 1).
+            player.AddDynamicFlag(9001, 0);
             // The online prize's data, read from its acts (21) and prizes.
             Singleton<OnLinePrizzeSys>.Inst.OnLoginInLoadData();
             // The warriors' counted stats, and the list UI014 builds before it opens a warrior's pages.
