@@ -6,45 +6,21 @@ using UnityEngine;
 /// NPC's event when the player reaches it, and the NPCs that follow the player. The scene's NPCs
 /// are dropped when it is left.
 /// </summary>
-public class NpcManager : MonoSingleton<NpcManager>, IWatcher<ESceneStatus>
+public class NpcManager : SceneObjectManager<NpcManager, NpcDataEx>
 {
-    private Dictionary<ushort, NpcDataEx> mNpcAy = new Dictionary<ushort, NpcDataEx>();
-
-    protected override void Init()
-    {
-        Singleton<NotifyManager>.Inst.Register(this);
-    }
-
-    protected override void OnDestroyInst()
-    {
-        if (Singleton<NotifyManager>.IsExist)
-        {
-            Singleton<NotifyManager>.Inst.UnRegister(this);
-        }
-    }
-
-    public void OnStateChange(ESceneStatus state)
-    {
-        if (state == ESceneStatus.ExitScene)
-        {
-            mNpcAy.Clear();
-        }
-    }
-
     public void AddNpc(NpcDataEx npc)
     {
-        mNpcAy[npc.GrowData.SceneIndex] = npc;
+        Add(npc.GrowData.SceneIndex, npc);
     }
 
     public void RemoveNpc(ushort sceneIndex)
     {
-        mNpcAy.Remove(sceneIndex);
+        mDataAy.Remove(sceneIndex);
     }
 
     public NpcDataEx GetNpc(ushort sceneIndex)
     {
-        NpcDataEx npc;
-        return mNpcAy.TryGetValue(sceneIndex, out npc) ? npc : null;
+        return Get(sceneIndex);
     }
 
     /// <summary>
@@ -55,7 +31,7 @@ public class NpcManager : MonoSingleton<NpcManager>, IWatcher<ESceneStatus>
         get
         {
             int count = 0;
-            foreach (NpcDataEx npc in mNpcAy.Values)
+            foreach (NpcDataEx npc in mDataAy.Values)
             {
                 if (npc.GrowData.NpcMode == ENpcMode.FollowBoss_Npc && npc.Visible)
                 {
@@ -84,7 +60,7 @@ public class NpcManager : MonoSingleton<NpcManager>, IWatcher<ESceneStatus>
     /// </summary>
     public void NpcChangeDirectionForMode(ENpcMode mode)
     {
-        foreach (NpcDataEx npc in mNpcAy.Values)
+        foreach (NpcDataEx npc in mDataAy.Values)
         {
             if (npc.GrowData.NpcMode != mode)
             {
@@ -135,7 +111,7 @@ public class NpcManager : MonoSingleton<NpcManager>, IWatcher<ESceneStatus>
     public List<sMapNpc> GetAllLocalMapNpc()
     {
         List<sMapNpc> list = new List<sMapNpc>();
-        foreach (ushort idx in mNpcAy.Keys)
+        foreach (ushort idx in mDataAy.Keys)
         {
             list.Add(GetLocalMapNpc(idx));
         }

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Base of the managers that keep one kind of the scene's trigger objects (devices, floors, things
+/// Base of the managers that keep one kind of the scene's objects (NPCs, devices, floors, things
 /// to pick up) by scene index: lookups, and firing one's trigger when the player reaches it. They
 /// are dropped when the scene is left.
 /// </summary>
 public class SceneObjectManager<T, TData> : MonoSingleton<T>, IWatcher<ESceneStatus>
     where T : MonoBehaviour
-    where TData : MonoBehaviour
+    where TData : class
 {
     protected Dictionary<ushort, TData> mDataAy = new Dictionary<ushort, TData>();
 
@@ -46,7 +46,7 @@ public class SceneObjectManager<T, TData> : MonoSingleton<T>, IWatcher<ESceneSta
 
     protected void Trig(ushort sceneIndex, TSMTriggerType type)
     {
-        TData data = Get(sceneIndex);
+        Component data = Get(sceneIndex) as Component;
         if (data == null)
         {
             return;
