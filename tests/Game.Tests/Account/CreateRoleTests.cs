@@ -11,34 +11,17 @@ namespace Game.Tests.Account
     /// listener on this machine.
     /// </summary>
     [Collection("GSocket")]
-    public class CreateRoleTests : IDisposable
+    public class CreateRoleTests : LocalServer, IDisposable
     {
-        private readonly TcpListener mListener = new TcpListener(IPAddress.Loopback, 0);
-        private readonly Socket mServer;
-
         public CreateRoleTests()
         {
-            GSocket.Initialization();
-            mListener.Start();
-            bool? result = null;
-            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
-            mServer = mListener.AcceptSocket();
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!result.HasValue && DateTime.Now < end)
-            {
-                GSocket.OnSocketRead();
-                Thread.Sleep(5);
-            }
-            Assert.True(result.Value);
             GSocket.ProtocalFlag = false;
         }
 
-        public void Dispose()
+        public new void Dispose()
         {
             GSocket.ProtocalFlag = false;
-            GSocket.Finalization();
-            mServer.Close();
-            mListener.Stop();
+            base.Dispose();
         }
 
         [Fact]

@@ -13,34 +13,11 @@ namespace Game.Tests.World
     /// machine; each test reads back the exact packet the server would get.
     /// </summary>
     [Collection("GSocket")]
-    public class ScreenRequestTests : IDisposable
+    public class ScreenRequestTests : LocalServer
     {
-        private TcpListener mListener;
-        private Socket mServer;
-
         public ScreenRequestTests()
         {
             WorldSetup.Region();
-            GSocket.Initialization();
-            mListener = new TcpListener(IPAddress.Loopback, 0);
-            mListener.Start();
-            bool? result = null;
-            GSocket.Connect("127.0.0.1", ((IPEndPoint)mListener.LocalEndpoint).Port, true, ok => result = ok);
-            mServer = mListener.AcceptSocket();
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!result.HasValue && DateTime.Now < end)
-            {
-                GSocket.OnSocketRead();
-                Thread.Sleep(5);
-            }
-            Assert.True(result.Value);
-        }
-
-        public void Dispose()
-        {
-            GSocket.Finalization();
-            mServer.Close();
-            mListener.Stop();
         }
 
         /// <summary>Reads one packet: header (mark, length, MsgNo, SubNo) then the body.</summary>
