@@ -1,4 +1,4 @@
 public enum ActID
 {
-    FeedBoBo,
+    FeedBoBo = GConst.FEEDBOBO_ACTID,
 }

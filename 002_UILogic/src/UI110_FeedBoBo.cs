@@ -472,6 +472,21 @@ public class UI110_FeedBoBo : BaseUGUI, IPointerClickHandler
         }
     }
 
+    /// <summary>
+    /// The tap hint sits on mHand's Image; the background effect plays under mBgEffectTransform
+    /// and the two bun effects wait hidden under mEatEffectTransform until ShowBuns. No file
+    /// names these three effects' particle ids and their art isn't shipped: 110 to 112 stand for them.
+    /// </summary>
+    protected override void OnLoadComplete()
+    {
+        Hand = mHand.AddComponent<HandHint>();
+        mBgEffect = MonoSingleton<EffectSys>.Inst.Play(EShowParticle.UI, 110, true, mBgEffectTransform);
+        mBuns = MonoSingleton<EffectSys>.Inst.Play(EShowParticle.UI, 111, true, mEatEffectTransform);
+        mDoubleBuns = MonoSingleton<EffectSys>.Inst.Play(EShowParticle.UI, 112, true, mEatEffectTransform);
+        mBuns.Hide();
+        mDoubleBuns.Hide();
+    }
+
     protected override void OnShow(bool isShow)
     {
         if (isShow)
