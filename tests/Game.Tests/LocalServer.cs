@@ -34,6 +34,19 @@ namespace Game.Tests
             mListener.Stop();
         }
 
+        /// <summary>The next len bytes the game sent, waiting up to five seconds for them.</summary>
+        protected byte[] Receive(int len)
+        {
+            byte[] got = new byte[len];
+            int read = 0;
+            mServer.ReceiveTimeout = 5000;
+            while (read < len)
+            {
+                read += mServer.Receive(got, read, len - read, SocketFlags.None);
+            }
+            return got;
+        }
+
         /// <summary>Reads the link, as Main does each frame, until done or five seconds pass.</summary>
         protected static void Pump(Func<bool> done)
         {

@@ -37,13 +37,7 @@ namespace Game.Tests.Account
             };
             expected[0] = expected[16] = unchecked((byte)TPacket.HEADER);
             expected[1] = expected[17] = (byte)(TPacket.HEADER >> 8);
-            byte[] got = new byte[expected.Length];
-            int read = 0;
-            mServer.ReceiveTimeout = 5000;
-            while (read < got.Length)
-            {
-                read += mServer.Receive(got, read, got.Length - read, SocketFlags.None);
-            }
+            byte[] got = Receive(expected.Length);
             Assert.Equal(expected, got);
             Thread.Sleep(100);
             Assert.Equal(0, mServer.Available);

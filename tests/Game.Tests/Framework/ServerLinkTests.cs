@@ -41,13 +41,7 @@ namespace Game.Tests.Framework
 
             byte[] body = { 2, 0x34, 0x12, 0x0D, 0x0C, 0x0B, 0x0A, 2, 0, (byte)'a', (byte)'b' };
             byte[] expected = Concat(Header(6 + body.Length, 3, 70), body);
-            byte[] got = new byte[expected.Length];
-            int read = 0;
-            mServer.ReceiveTimeout = 5000;
-            while (read < got.Length)
-            {
-                read += mServer.Receive(got, read, got.Length - read, SocketFlags.None);
-            }
+            byte[] got = Receive(expected.Length);
             Assert.Equal(expected, got);
             Assert.Equal(0, mServer.Available);
         }
@@ -62,13 +56,7 @@ namespace Game.Tests.Framework
             GSocket.SendMsg(3, 31);
 
             byte[] expected = Concat(Header(9, 3, 31), new byte[] { 1, 7, 0 });
-            byte[] got = new byte[expected.Length];
-            int read = 0;
-            mServer.ReceiveTimeout = 5000;
-            while (read < got.Length)
-            {
-                read += mServer.Receive(got, read, got.Length - read, SocketFlags.None);
-            }
+            byte[] got = Receive(expected.Length);
             Assert.Equal(expected, got);
         }
 

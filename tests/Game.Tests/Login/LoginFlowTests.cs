@@ -294,13 +294,7 @@ namespace Game.Tests.Login
             Singleton<SettingSys>.Inst.Logout();
             Frames(() => GSocket.FSocket == null);
 
-            byte[] got = new byte[10];
-            int read = 0;
-            mServer.ReceiveTimeout = 5000;
-            while (read < got.Length)
-            {
-                read += mServer.Receive(got, read, got.Length - read, SocketFlags.None);
-            }
+            byte[] got = Receive(10);
             Assert.Equal(new byte[] { 10, 0, 1, 9, 77, 0, 0, 0 }, got[2..]);
             Assert.Null(GSocket.FSocket);
             Assert.False(Singleton<LoginManager>.Inst.IsLogin);

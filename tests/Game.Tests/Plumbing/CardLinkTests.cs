@@ -18,13 +18,7 @@ namespace Game.Tests.Plumbing
         {
             Singleton<CardSys>.Inst.SendMsg003(4, 2);
 
-            byte[] got = new byte[9];
-            int read = 0;
-            mServer.ReceiveTimeout = 5000;
-            while (read < got.Length)
-            {
-                read += mServer.Receive(got, read, got.Length - read, SocketFlags.None);
-            }
+            byte[] got = Receive(9);
             // header: 6 + body length, MsgNo 3, SubNo 70; body: kind Equip, set, slot
             Assert.Equal(new byte[] { 9, 0, 3, 70, (byte)ENUM_GCCard_Cli.GCCardmsg_Equip, 4, 2 }, got[2..]);
         }

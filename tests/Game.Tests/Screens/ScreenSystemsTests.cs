@@ -12,18 +12,6 @@ namespace Game.Tests.Screens
     [Collection("GSocket")]
     public class ScreenRequestTests : LocalServer
     {
-        private byte[] Receive(int len)
-        {
-            byte[] got = new byte[len];
-            int read = 0;
-            mServer.ReceiveTimeout = 5000;
-            while (read < len)
-            {
-                read += mServer.Receive(got, read, len - read, SocketFlags.None);
-            }
-            return got;
-        }
-
         private static byte[] Packet(byte msgNo, byte subNo, params byte[] body)
         {
             int len = 6 + body.Length;

@@ -23,22 +23,10 @@ namespace Game.Tests.World
         /// <summary>Reads one packet: header (mark, length, MsgNo, SubNo) then the body.</summary>
         private byte[] ReadPacket(out byte msgNo, out byte subNo)
         {
-            mServer.ReceiveTimeout = 5000;
-            byte[] head = Read(6);
+            byte[] head = Receive(6);
             msgNo = head[4];
             subNo = head[5];
-            return Read(head[2] + (head[3] << 8) - 6);
-        }
-
-        private byte[] Read(int len)
-        {
-            byte[] got = new byte[len];
-            int read = 0;
-            while (read < len)
-            {
-                read += mServer.Receive(got, read, len - read, SocketFlags.None);
-            }
-            return got;
+            return Receive(head[2] + (head[3] << 8) - 6);
         }
 
         private void AssertPacket(byte msgNo, byte subNo, byte[] body)
