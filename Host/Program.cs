@@ -5,6 +5,9 @@
 //   type <path> <text>  the text into that InputField, then the end of the edit
 //   show                each active object under the open screens, with its text, input or toggle
 //   wait <seconds>      the next line waits that long
+//   key <KeyCode>       that key is down for the next frame (Input.GetKeyDown), e.g. key Escape
+// A handler that throws (tap, type) has its exception logged, as the engine's event system does,
+// and the program goes on.
 // A path counts from a screen's root: the topmost object under a Canvas that holds a game script.
 using System;
 using System.Collections.Concurrent;
@@ -62,7 +65,7 @@ namespace Host
         }
 
         /// <summary>Runs one input line; answers how many seconds the next line waits.</summary>
-        private static double Run(string line)
+        public static double Run(string line)
         {
             string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string verb = words.Length > 0 ? words[0] : string.Empty;
@@ -75,7 +78,14 @@ namespace Host
             switch (verb)
             {
                 case "tap":
-                    Tap(target);
+                    try
+                    {
+                        Tap(target);
+                    }
+                    catch (Exception e)
+                    {
+                        UnityEngine.Debug.LogException(e);
+                    }
                     return 0;
                 case "type":
                     InputField field = target.GetComponent<InputField>();
@@ -84,8 +94,24 @@ namespace Host
                         Console.WriteLine("type: " + words[1] + " is no InputField");
                         return 0;
                     }
-                    field.text = words.Length > 2 ? words[2] : string.Empty;
-                    field.DeactivateInputField();
+                    try
+                    {
+                        field.text = words.Length > 2 ? words[2] : string.Empty;
+                        field.DeactivateInputField();
+                    }
+                    catch (Exception e)
+                    {
+                        UnityEngine.Debug.LogException(e);
+                    }
+                    return 0;
+                case "key":
+                    KeyCode key;
+                    if (words.Length < 2 || !Enum.TryParse(words[1], out key))
+                    {
+                        Console.WriteLine("key: no KeyCode " + (words.Length > 1 ? words[1] : "(none)"));
+                        return 0;
+                    }
+                    Input.PressKey(key);
                     return 0;
                 case "show":
                     Console.WriteLine("--- show");
@@ -101,7 +127,7 @@ namespace Host
                 case "":
                     return 0;
                 default:
-                    Console.WriteLine("unknown line: " + line + " (tap <path>, type <path> <text>, show, wait <seconds>)");
+                    Console.WriteLine("unknown line: " + line + " (tap <path>, type <path> <text>, show, wait <seconds>, key <KeyCode>)");
                     return 0;
             }
         }

@@ -39,6 +39,7 @@ namespace UnityEngine
             Send("LateUpdate");
             StepCoroutines(CoroutinePhase.EndOfFrame);
             RunDestroys();
+            Input.EndFrame();
         }
 
         private static void RunStarts()

@@ -1,8 +1,25 @@
-// Stand-in for the Unity engine: Input. No mouse, touch or keyboard is attached: nothing is pressed.
+// Stand-in for the Unity engine: Input. No mouse or touch is attached; a key is down for one frame
+// only when the host presses it (PressKey).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class Input
     {
+        private static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
+
+        /// <summary>The host's key press: GetKeyDown(key) is true during the next frame.</summary>
+        public static void PressKey(KeyCode key)
+        {
+            s_Down.Add(key);
+        }
+
+        /// <summary>The end of a frame: the keys pressed for it are down no more.</summary>
+        internal static void EndFrame()
+        {
+            s_Down.Clear();
+        }
+
         public static Vector3 mousePosition
         {
             get { return Vector3.zero; }
@@ -35,7 +52,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key)
         {
-            return false;
+            return s_Down.Contains(key);
         }
     }
 
