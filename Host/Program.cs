@@ -24,12 +24,7 @@ namespace Host
     {
         public static void Main()
         {
-            new GameObject("Main").AddComponent<global::Main>();
-            GameObject sdk = Resources.Load<GameObject>("SDK/Init");
-            if (sdk != null)
-            {
-                UnityEngine.Object.Instantiate(sdk).name = sdk.name;
-            }
+            Start();
 
             BlockingCollection<string> input = new BlockingCollection<string>();
             new Thread(() =>
@@ -61,6 +56,17 @@ namespace Host
                 {
                     Thread.Sleep(TimeSpan.FromSeconds(next));
                 }
+            }
+        }
+
+        /// <summary>The scene: "Main" with Main, and the account SDK's Init prefab.</summary>
+        public static void Start()
+        {
+            new GameObject("Main").AddComponent<global::Main>();
+            GameObject sdk = Resources.Load<GameObject>("SDK/Init");
+            if (sdk != null)
+            {
+                UnityEngine.Object.Instantiate(sdk).name = sdk.name;
             }
         }
 
@@ -218,7 +224,7 @@ namespace Host
         }
 
         /// <summary>The active object at a path from a screen's root, else from a scene root object.</summary>
-        private static GameObject Find(string path)
+        public static GameObject Find(string path)
         {
             int slash = path.IndexOf('/');
             string root = slash < 0 ? path : path.Substring(0, slash);

@@ -527,9 +527,13 @@ public class LoginManager : Singleton<LoginManager>
     //                   u16 flag count + that many u16 flag numbers that are set,
     //                   u8 server dynamic flag count + that many sServerDynamicFlag (ID u16,
     //                   Status u32),
+    //                   u8 dynamic flag count + that many sDynamicFlag (ID u16, Status u16),
     //                   u8 team count (at most GConst.Num_BattlePosAy) + for each team: i32 Use,
     //                   GConst.Num_BattleFormation x sBattlePosMan (WIdx u8, TeamPos u8),
-    //                   u16 bag slots, u16 pet slots + u8 pet count + that many (u16 slot,
+    //                   u16 warrior slots + u8 warrior count + that many (u8 slot, sSaveMan in
+    //                   its declared order; slot 0 the main warrior),
+    //                   u16 bag slots + u8 item count + that many (u16 slot, sSaveItem in its
+    //                   declared order), u16 pet slots + u8 pet count + that many (u16 slot,
     //                   sSavePet in its declared order), u16 mail slots + u8 mail count + that
     //                   many (u16 slot, sMailData in its declared order, its text 100 bytes),
     //                   u8 job skill page count (at most 5) + that many sJobSkillPage (48 u8).
@@ -626,6 +630,13 @@ public class LoginManager : Singleton<LoginManager>
             TPacket.GetBufToType(ref buf, ref flag);
             data.SetServerDynamicFlag(i, flag);
         }
+        dynCount = TPacket.GetBufToByte(ref buf);
+        for (byte i = 0; i < dynCount; i++)
+        {
+            sDynamicFlag flag = new sDynamicFlag();
+            TPacket.GetBufToType(ref buf, ref flag);
+            data.SetDynamicFlag(i, flag);
+        }
         data.InitBattleFormation();
         byte teams = TPacket.GetBufToByte(ref buf);
         for (byte team = 0; team < teams; team++)
@@ -638,7 +649,24 @@ public class LoginManager : Singleton<LoginManager>
                 data.SetBattlePosMan(team, pos, man);
             }
         }
+        data.WarriorPossessionLimit = TPacket.GetBufToWord(ref buf);
+        byte warriors = TPacket.GetBufToByte(ref buf);
+        for (int i = 0; i < warriors; i++)
+        {
+            byte slot = TPacket.GetBufToByte(ref buf);
+            sSaveMan man = new sSaveMan(true);
+            TPacket.GetBufToType(ref buf, ref man);
+            data.SetWarrior(slot, man, false);
+        }
         data.InitBag(TPacket.GetBufToWord(ref buf));
+        byte items = TPacket.GetBufToByte(ref buf);
+        for (int i = 0; i < items; i++)
+        {
+            ushort slot = TPacket.GetBufToWord(ref buf);
+            sSaveItem item = new sSaveItem(true);
+            TPacket.GetBufToType(ref buf, ref item);
+            data.SetBagItem(slot, item);
+        }
         data.InitPet(TPacket.GetBufToWord(ref buf));
         byte pets = TPacket.GetBufToByte(ref buf);
         for (int i = 0; i < pets; i++)
@@ -669,6 +697,16 @@ public class LoginManager : Singleton<LoginManager>
         data.Level = level;
         data.LocalSceneID = sceneID;
         data.Position = new Vector3(posX, 0f, posZ);
+        // With the warriors and the bag in: the formation screen's team, the warriors' derived
+        // stats (InitAllManTemp waits for SetInitFlag), the warrior list the screens read, and
+        // the online prize's data.
+        Singleton<FormationSys>.Inst.InitTeam();
+        data.SetInitFlag(true);
+        data.InitAllManTemp();
+        data.InitTiesOpenFlag();
+        data.CountAllManTemp();
+        Singleton<WarriorSys>.Inst.UpdateWarriorList(WarriorSys.ShowAptKind.All, WarriorSys.ShowKind.All, WarriorSys.OutListKind.Normal);
+        Singleton<OnLinePrizzeSys>.Inst.OnLoginInLoadData();
         MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.Login, true);
         MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.CreateRole, true);
         MonoSingleton<LoginSceneSys>.Inst.Clear();

@@ -67,9 +67,10 @@ namespace Game.Tests.Login
             return MonoSingleton<UGUIManager>.Inst.IsUIVisible(ui);
         }
 
-        /// <summary>The design tables the login path reads, as shipped; the item table as the world tests give it.</summary>
+        /// <summary>The design tables as the boot reads them from the shipped files; the item table as the world tests give it.</summary>
         internal static void Tables()
         {
+            Game.Tests.ScreenPrefabs.ScreenBoot.LoadTables();
             Game.Tests.World.WorldSetup.Region();
             Game.Tests.World.WorldSetup.ItemTable();
             LoadTable("Scene_C", StructReader.ReadsSceneTypeArray, "LoadSceneTypeAy");
@@ -100,7 +101,7 @@ namespace Game.Tests.Login
             w.Write(b);
         }
 
-        /// <summary>The role block: the role, its level, the scene, the flags.</summary>
+        /// <summary>The role block: the role, its level, the scene, the flags, no warriors or items.</summary>
         private static void Role(BinaryWriter w, string name, ushort lv)
         {
             w.Write(77u);
@@ -133,6 +134,7 @@ namespace Game.Tests.Login
             w.Write((byte)1);
             w.Write((ushort)12);
             w.Write(34u);
+            w.Write((byte)0);
             w.Write((byte)1);
             w.Write(0);
             for (int i = 0; i < GConst.Num_BattleFormation; i++)
@@ -140,7 +142,10 @@ namespace Game.Tests.Login
                 w.Write((byte)(i == 0 ? 0 : 255));
                 w.Write((byte)(i == 0 ? 4 : 255));
             }
+            w.Write((ushort)10);
+            w.Write((byte)0);
             w.Write((ushort)20);
+            w.Write((byte)0);
             w.Write((ushort)4);
             w.Write((byte)0);
             w.Write((ushort)10);
@@ -294,8 +299,15 @@ namespace Game.Tests.Login
             Singleton<SettingSys>.Inst.Logout();
             Frames(() => GSocket.FSocket == null);
 
-            byte[] got = Receive(10);
-            Assert.Equal(new byte[] { 10, 0, 1, 9, 77, 0, 0, 0 }, got[2..]);
+            // The login's own requests (the online prize's 15-24) go before it.
+            byte[] got = Receive(6);
+            while (got[4] != 1 || got[5] != 9)
+            {
+                Receive(got[2] + got[3] * 256 - 6);
+                got = Receive(6);
+            }
+            Assert.Equal(new byte[] { 10, 0, 1, 9 }, got[2..]);
+            Assert.Equal(new byte[] { 77, 0, 0, 0 }, Receive(4));
             Assert.Null(GSocket.FSocket);
             Assert.False(Singleton<LoginManager>.Inst.IsLogin);
             Assert.Equal(0, MonoSingleton<SceneSys>.Inst.SceneID);

@@ -86,16 +86,17 @@ namespace Game.Tests.Login
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
         }
 
+        /// <summary>With-role.txt from the boot through Main (the shared harness: the login's state needs the game's screens loaded).</summary>
         [Fact]
         public void PlayerWithRoleEntersTheSceneAtOnce()
         {
-            Start("with-role.txt");
-            Run(() => InScene() && MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+            Game.Tests.ScreenPrefabs.HostRun.Boot();
 
             Assert.True(Singleton<LoginManager>.Inst.IsLogin);
             Assert.Equal(12, Singleton<GPlayerData>.Inst.Lv);
             Assert.True(InScene());
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+            Game.Tests.ScreenPrefabs.HostRun.Leave();
         }
     }
 }

@@ -7,18 +7,25 @@ using UnityEngine;
 namespace Game.Tests.ScreenPrefabs
 {
     /// <summary>
-    /// The state the game opens its screens in: the boot's own GData.LoadData has read the shipped
-    /// tables (the server and notice lists answered by the test proxy), LoadGameUI has loaded the 13
-    /// game screens, and the login has given the player what its answer gives.
+    /// The state the game opens its screens in: the program booted through Main against the
+    /// stand-in servers and logged in with stubs/Servers/replies/with-role.txt (HostRun), nothing
+    /// set by hand.
     /// </summary>
     internal static class ScreenBoot
     {
         internal static void Run()
         {
-            // Earlier tests' coroutines (a boot's download waiting on its answer) and singletons
-            // go first: this boot starts from a fresh program.
-            Reset();
+            HostRun.Boot();
+        }
+
+        /// <summary>
+        /// The shipped design tables read by the boot's own GData.LoadData (the server and notice
+        /// lists answered by the test proxy), until the data is ready.
+        /// </summary>
+        internal static void LoadTables()
+        {
             PrefabRoot.Use();
+            Singleton<GData>.DestroyInst();
             string root = PrefabRoot.Folder;
             RMSData rms = (RMSData)typeof(RMS).GetField("mRMSData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             foreach (string file in Directory.GetFiles(root, "*.bytes", SearchOption.AllDirectories))
@@ -35,51 +42,11 @@ namespace Game.Tests.ScreenPrefabs
                 : line.Contains("Notice") ? "[{\"Kind\":0,\"MSG\":\"\",\"QuickLogin\":false}]" : "");
             PrefabRoot.Boot();
             CoroutineMgr.StartCoroutineEx(Singleton<GData>.Inst.LoadData());
-            for (int i = 0; i < 300; i++)
+            for (int i = 0; i < 300 && !Singleton<GData>.Inst.IsDataReady; i++)
             {
                 EngineLoop.RunFrame(0.02f);
                 System.Threading.Thread.Sleep(2);
             }
-            UGUIManager ui = MonoSingleton<UGUIManager>.Inst;
-            CoroutineMgr.StartCoroutineEx(ui.LoadFirstUI());
-            PrefabRoot.Frames(20);
-            CoroutineMgr.StartCoroutineEx(ui.LoadGameUI());
-            PrefabRoot.Frames(20);
-            MonoSingleton<SceneSys>.Inst.Initialize();
-            // The login answer: the player's formations (empty), room for ten warriors, the warriors
-            // and the role.
-            GPlayerData player = Singleton<GPlayerData>.Inst;
-            player.InitBattleFormation();
-            Singleton<FormationSys>.Inst.InitTeam();
-            player.SetInitFlag(true);
-            player.InitAllManTemp();
-            player.InitTiesOpenFlag();
-            player.WarriorPossessionLimit = 10;
-            // Two warriors, Warrior_C's first rows: the leader and one more (UI027 lists all but the leader).
-            ushort[] warriors = { 1, 3 };
-            for (byte i = 0; i < warriors.Length; i++)
-            {
-                sSaveMan man = new sSaveMan(true);
-                man.ID = warriors[i];
-                man.Level.Lv = 1;
-                man.EvoLevel.Lv = 1;
-                player.SetWarrior(i, man, false);
-            }
-            // The login's flag list: the player is past the new-hand battle, so the main town's
-            // screens (first purchase and the rest) load their data.
-            byte[] flags = new byte[player.GetFlagAy().Length];
-            flags.SetFlag(GConst.NewHandBattleEndFlag, true);
-            player.SetFlagAy(flags);
-            Singleton<LoginManager>.Inst.LoginSuccess(new sLoginType { ManID = 1, Name = "Player", Account = "player01", Sex = 1, Arms = 1 });
-            // The player's dynamic flag for main mission 9001 (Story_C) at its first step; the flag's
-            // notice makes MissionNavInfoSys take it as the current main mission (Diary_C chapter 1).
-            player.AddDynamicFlag(9001, 0);
-            // The online prize's data, read from its acts (21) and prizes.
-            Singleton<OnLinePrizzeSys>.Inst.OnLoginInLoadData();
-            // The warriors' counted stats, and the list UI014 builds before it opens a warrior's pages.
-            player.CountAllManTemp();
-            Singleton<WarriorSys>.Inst.SetNowRoleIdx(0);
-            Singleton<WarriorSys>.Inst.UpdateWarriorList(WarriorSys.ShowAptKind.All, WarriorSys.ShowKind.All, WarriorSys.OutListKind.Normal);
         }
 
         /// <summary>
