@@ -123,6 +123,8 @@ public static class NetMsgTable
         procs[10, 23] = (ref TNetMsg m) => Singleton<FactionSys>.Inst.RecMsg_FactionNews(ref m);
         procs[10, 27] = (ref TNetMsg m) => Singleton<FactionSys>.Inst.RecMsg_RefuseAllApply(ref m);
         procs[CashFlowBase.MSG_CASHFLOW, CashFlowBase.SUB_RECEIPT] = (ref TNetMsg m) => Singleton<CashFlowManager>.Inst.RecMsg_Verify(ref m);
+        procs[SceneSys.MSG_SCENE, SceneSys.SUB_BRANCH_INFO] = (ref TNetMsg m) => MonoSingleton<SceneSys>.Inst.RecMsg_BranchInfo(ref m);
+        procs[SceneSys.MSG_SCENE, SceneSys.SUB_CHANGE_BRANCH] = (ref TNetMsg m) => MonoSingleton<SceneSys>.Inst.RecMsg_ChangeBranch(ref m);
         procs[ChatRoomSys.MSG_CHAT, ChatRoomSys.SUB_SIMPLE_INFO] = (ref TNetMsg m) => Singleton<ChatRoomSys>.Inst.RecMsg_SimpleInfo(ref m);
         procs[15, 5] = UI138_FactionActivity.RecMsg_SignUp;
         procs[15, 24] = (ref TNetMsg m) => Singleton<OnLinePrizzeSys>.Inst.RecMsg_OnlineTime(ref m);

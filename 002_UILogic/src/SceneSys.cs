@@ -288,6 +288,30 @@ public class SceneSys : MonoSingleton<SceneSys>
         mBranchBusy = busy ?? new bool[0];
     }
 
+    /// <summary>
+    /// The 3-7 answer: the branch count byte and a busy byte for each; the picker (UI116) lists
+    /// them.
+    /// </summary>
+    public void RecMsg_BranchInfo(ref TNetMsg Msg)
+    {
+        byte count = TPacket.GetBufToByte(ref Msg.Value);
+        bool[] busy = new bool[count];
+        for (int i = 0; i < count; i++)
+        {
+            busy[i] = TPacket.GetBufToByte(ref Msg.Value) != 0;
+        }
+        SetBranchInfo(count, busy);
+        MonoSingleton<UGUIManager>.Inst.OpenUI(116, (int)SelectItemByTwoRowSys.ESelectType.SceneBranch);
+    }
+
+    /// <summary>The 3-6 answer: the branch byte; the scene is entered again on it, where the player stands.</summary>
+    public void RecMsg_ChangeBranch(ref TNetMsg Msg)
+    {
+        byte branch = TPacket.GetBufToByte(ref Msg.Value);
+        Vector3 pos = Singleton<GPlayerData>.Inst.Position;
+        CoroutineMgr.StartCoroutineEx(ChangeScene(mSceneID, branch, pos.x, pos.z, uint.MaxValue, false));
+    }
+
     public void SendGetBranchInfo()
     {
         TPacket.PushWord(mSceneID);

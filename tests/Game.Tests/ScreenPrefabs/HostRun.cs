@@ -206,8 +206,7 @@ namespace Game.Tests.ScreenPrefabs
         /// <summary>Leaves no boot behind: the singletons and the scene go, the link closes.</summary>
         internal static void Leave()
         {
-            CoroutineMgr.StopAllCoroutineEx();
-            Singleton<LoginManager>.Inst.IsLogin = false;
+            ScreenBoot.Reset();
             Fresh();
             if (sOldProxy != null)
             {
