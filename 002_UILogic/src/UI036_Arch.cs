@@ -103,6 +103,17 @@ public class UI036_Arch : BaseUGUI
         }
     }
 
+    /// <summary>
+    /// The four lists make their rows once, before the first page fills them.
+    /// </summary>
+    protected override void OnLoadComplete()
+    {
+        MenuSCRsys.Init();
+        ArchSCRsys.Init();
+        TitleSCRsys.Init();
+        DownSCRsys.Init();
+    }
+
     protected override void OnShow(bool show)
     {
         // Resets the owned-only filter on hide so the screen reopens with it off.
