@@ -568,6 +568,7 @@ public partial class FormationSys : Singleton<FormationSys>
 		}
 		ResetFormationTempUse();
 		ReNewWarriorCollider();
+		InitTeam();
 	}
 
 	public void ResetFormationTempUse()
