@@ -423,7 +423,7 @@ public partial class BattleResultSys : Singleton<BattleResultSys>
             if (MonoSingleton<UGUIManager>.Inst.IsUIVisible((int)EUINum.UI011_HUD))
                 MonoSingleton<UGUIManager>.Inst.LastPage();
 
-            Singleton<NotifyManager>.Inst.Notify(ESceneStatus.LeaveBattle);
+            Singleton<NotifyManager>.Inst.Notify(ESceneStatus.Lobby);
         }
         else
         {
@@ -447,7 +447,7 @@ public partial class BattleResultSys : Singleton<BattleResultSys>
                 MonoSingleton<DungeonSys>.Inst.ExitDungeon();
             }
 
-            Singleton<NotifyManager>.Inst.Notify(ESceneStatus.LeaveBattle);
+            Singleton<NotifyManager>.Inst.Notify(ESceneStatus.Lobby);
         }
     }
 }

@@ -92,7 +92,7 @@ public partial class CollectionSys : Singleton<CollectionSys>, IWatcher<UpdateVi
     }
     public string GetShowName(ECollectionKind kind)
     {
-        if (kind == ECollectionKind.Active)
+        if (kind == ECollectionKind.None)
         {
             // Every entry is assumed to share the name of the first one, so index 0 names the
             // whole list.
@@ -108,13 +108,13 @@ public partial class CollectionSys : Singleton<CollectionSys>, IWatcher<UpdateVi
     }
     public int GetCount()
     {
-        if (mShowKind == ECollectionKind.Active)
+        if (mShowKind == ECollectionKind.None)
             return mUseInfo.Count;
         return mActInfo.Count;
     }
     public sCollection GetInfo(int idx)
     {
-        if (mShowKind == ECollectionKind.Active)
+        if (mShowKind == ECollectionKind.None)
         {
             if (GUtil.CheckIndex(mUseInfo, idx))
                 return mUseInfo[idx];

@@ -2493,7 +2493,7 @@ public enum ESceneLimit : int {
 	SameCampPK = 24,
 }
 /// <summary>
-/// The scene statuses take 0 to 13 in order.
+/// The scene statuses take 0 to 14 in order.
 /// </summary>
 public enum ESceneStatus : byte {
 	None = 0,
@@ -2510,6 +2510,10 @@ public enum ESceneStatus : byte {
 	SkipShow,
 	EndShow,
 	ExitShow,
+	/// <summary>
+	/// Back in the world after a battle's result (BattleResultSys), after LeaveBattle.
+	/// </summary>
+	Lobby,
 }
 /// <summary>
 /// 引导旗状态
@@ -3415,13 +3419,13 @@ public enum EUINum : int {
 	UI134 = 134,
 	Faction = 137,
 	UI140 = 140,
-	ImagineSpace = 157,
+	ImagineSpace = 25,
 	ItemJumpWord = 158,
 	ManyPeopleBattle = 159,
 	ModifyCounter = 160,
 	MountAwaken = 161,
 	ProduceMenu = 162,
 	RuinsUI = 163,
-	SelectItemKind = 164,
-	UILock = 165,
+	SelectItemKind = 116,
+	UILock = 3,
 }

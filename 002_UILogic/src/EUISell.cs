@@ -258,8 +258,8 @@ public enum EUISell
     /// Highest value declared here.
     /// </summary>
     EmeraldStarlight = 200, //翠綠星光
-    JobChange = 199,
-    JobSkill1 = 200,
+    JobChange = 217,
+    JobSkill1 = 218,
     JobSkill2 = 201,
     JobSkill3 = 202,
     JobSkill4 = 203,

@@ -18,8 +18,8 @@ public static class NewHandBattle
     }
 
     /// <summary>
-    /// The server sends a role without the end flag into the new-hand scene only, so any scene
-    /// entered before the flag is set is that scene.
+    /// Neither the code nor its tables name the new-hand scene's id; the server sends a role without
+    /// the end flag into the new-hand scene only, so any scene entered before the flag is set is it.
     /// </summary>
     public static bool isEnterNewHandScene(ushort sceneID)
     {

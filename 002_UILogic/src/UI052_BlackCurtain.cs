@@ -105,7 +105,7 @@ public class UI052_BlackCurtain : BaseUGUI,IWatcher<ESceneStatus>
     private void OnBlackCurtainClose()
     {
         // Without a curtain, completion is still signalled at once and the flag resets, so
-        // listeners waiting for EndCurtain always receive it.
+        // listeners waiting for ExitShow always receive it.
         if (!isUseCurtain)
         {
             isUseCurtain = true;
