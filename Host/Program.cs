@@ -5,6 +5,12 @@
 //   type <path> <text>  the text into that InputField, then the end of the edit
 //   show                each active object under the open screens, with its text, input or toggle
 //   wait <seconds>      the next line waits that long
+//   press <label>       the next OnGUI's GUI.Button with that text answers true (the test scenes)
+//   drag [<path>] <dx> <dy>  the mouse dragged by (dx, dy) over frames, and the pointer and drag
+//                       handlers of the object at that path when a path is given
+// A class named on the command line (dotnet run --project Host -- TestChangeEffect) is started in
+// place of Main and the SDK prefab: the scene file Scene/<class> if the data holds one, else an
+// object holding that class with its serialized fields filled as a prefab file's are.
 // A path counts from a screen's root: the topmost object under a Canvas that holds a game script.
 using System;
 using System.Collections.Concurrent;
@@ -19,13 +25,23 @@ namespace Host
 {
     public static class Program
     {
-        public static void Main()
+        public static void Main(string[] args)
         {
-            new GameObject("Main").AddComponent<global::Main>();
-            GameObject sdk = Resources.Load<GameObject>("SDK/Init");
-            if (sdk != null)
+            if (args.Length > 0)
             {
-                UnityEngine.Object.Instantiate(sdk).name = sdk.name;
+                if (!StartTestScene(args[0]))
+                {
+                    return;
+                }
+            }
+            else
+            {
+                new GameObject("Main").AddComponent<global::Main>();
+                GameObject sdk = Resources.Load<GameObject>("SDK/Init");
+                if (sdk != null)
+                {
+                    UnityEngine.Object.Instantiate(sdk).name = sdk.name;
+                }
             }
 
             BlockingCollection<string> input = new BlockingCollection<string>();
@@ -62,7 +78,7 @@ namespace Host
         }
 
         /// <summary>Runs one input line; answers how many seconds the next line waits.</summary>
-        private static double Run(string line)
+        public static double Run(string line)
         {
             string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string verb = words.Length > 0 ? words[0] : string.Empty;
@@ -93,7 +109,14 @@ namespace Host
                     {
                         Show(screen, screen.name);
                     }
+                    ShowGUI();
                     Console.WriteLine("--- end");
+                    return 0;
+                case "press":
+                    GUI.Press(line.Substring(verb.Length).Trim());
+                    return 0;
+                case "drag":
+                    Drag(line);
                     return 0;
                 case "wait":
                     double seconds;
@@ -124,6 +147,99 @@ namespace Host
             foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(target))
             {
                 h.OnPointerClick(data);
+            }
+        }
+
+        /// <summary>The test scene's object, when one was started.</summary>
+        private static GameObject s_TestScene;
+
+        /// <summary>
+        /// A test scene in place of the game's: the scene file Scene/&lt;name&gt; if the data holds
+        /// one, else an object holding the class of that name, its serialized fields filled as a
+        /// prefab file's are.
+        /// </summary>
+        public static bool StartTestScene(string name)
+        {
+            Type script = typeof(global::Main).Assembly.GetType(name);
+            if (script == null || !typeof(MonoBehaviour).IsAssignableFrom(script))
+            {
+                Console.WriteLine("no scene class " + name + " (a MonoBehaviour of the game, e.g. TestChangeEffect)");
+                return false;
+            }
+            GameObject scene = Resources.Load<GameObject>("Scene/" + name);
+            if (scene != null && scene.GetComponent(script) != null)
+            {
+                s_TestScene = UnityEngine.Object.Instantiate(scene);
+                s_TestScene.name = scene.name;
+            }
+            else
+            {
+                s_TestScene = ScriptObject.Create(script);
+            }
+            return true;
+        }
+
+        /// <summary>The labels and buttons the last frame's OnGUI drew; a test scene's place.</summary>
+        private static void ShowGUI()
+        {
+            if (s_TestScene != null)
+            {
+                Console.WriteLine(s_TestScene.name + " at " + s_TestScene.transform.position);
+            }
+            foreach (string drawn in GUI.drawn)
+            {
+                Console.WriteLine("GUI " + drawn);
+            }
+        }
+
+        /// <summary>
+        /// drag [&lt;path&gt;] &lt;dx&gt; &lt;dy&gt;: the mouse's left button pressed at the screen's
+        /// centre, moved by (dx, dy) over ten frames and released (Input.mousePosition and
+        /// GetMouseButtonDown/GetMouseButton/GetMouseButtonUp); with a path, the object's handlers
+        /// get the pointer down, begin drag, drag, end drag and up as the event system sends them.
+        /// </summary>
+        private static void Drag(string line)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            float dx, dy;
+            if (words.Length < 3 || !float.TryParse(words[words.Length - 2], out dx) || !float.TryParse(words[words.Length - 1], out dy))
+            {
+                Console.WriteLine("drag: needs two numbers (drag [<path>] <dx> <dy>)");
+                return;
+            }
+            GameObject target = null;
+            if (words.Length > 3)
+            {
+                target = Find(words[1]);
+                if (target == null)
+                {
+                    Console.WriteLine("drag: no active object at " + words[1]);
+                    return;
+                }
+            }
+            Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            Input.DragMouse(from, new Vector2(dx, dy), 10);
+            if (target == null)
+            {
+                return;
+            }
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            data.position = from;
+            data.pressPosition = from;
+            Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+            Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
+            data.position += new Vector2(dx, dy);
+            Send<IDragHandler>(target, h => h.OnDrag(data));
+            Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
+            Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+        }
+
+        /// <summary>One event to the nearest object from the target upwards that handles it.</summary>
+        private static void Send<T>(GameObject target, Action<T> call) where T : class
+        {
+            foreach (T h in Handlers<T>(target))
+            {
+                call(h);
             }
         }
 

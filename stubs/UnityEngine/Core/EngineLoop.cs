@@ -24,12 +24,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs one frame of deltaTime seconds: Time, Start, FixedUpdate, Update, Invoke, coroutines,
-        /// LateUpdate, WaitForEndOfFrame, then the Destroy calls that are due.
+        /// Runs one frame of deltaTime seconds: Time (and the host's mouse), Start, FixedUpdate, Update,
+        /// Invoke, coroutines, LateUpdate, OnGUI, WaitForEndOfFrame, then the Destroy calls that are due.
         /// </summary>
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Input.NextMouseFrame();
             RunStarts();
             Send("FixedUpdate");
             Send("Update");
@@ -37,6 +38,9 @@ namespace UnityEngine
             StepCoroutines(CoroutinePhase.Update);
             RunStarts();
             Send("LateUpdate");
+            GUI.BeginFrame();
+            Send("OnGUI");
+            GUI.EndFrame();
             StepCoroutines(CoroutinePhase.EndOfFrame);
             RunDestroys();
         }

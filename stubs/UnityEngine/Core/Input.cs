@@ -1,11 +1,11 @@
 // Stand-in for the Unity engine: Input. No mouse, touch or keyboard is attached: nothing is pressed.
 namespace UnityEngine
 {
-    public static class Input
+    public static partial class Input
     {
         public static Vector3 mousePosition
         {
-            get { return Vector3.zero; }
+            get { return s_Mouse.Position; }
         }
 
         public static int touchCount
@@ -20,17 +20,17 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return false;
+            return button == 0 && s_Mouse.Held;
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && s_Mouse.Down;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return button == 0 && s_Mouse.Up;
         }
 
         public static bool GetKeyDown(KeyCode key)

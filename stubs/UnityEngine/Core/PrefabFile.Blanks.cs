@@ -272,7 +272,7 @@ namespace UnityEngine
             return (t.Attributes & TypeAttributes.Serializable) != 0;
         }
 
-        /// <summary>The game's serialized fields of a type: public or [SerializeField], not [NonSerialized], not readonly.</summary>
+        /// <summary>The game's serialized fields of a type: public or [SerializeField], not [NonSerialized], not readonly, no multi-dimensional array.</summary>
         private static FieldInfo[] SerializedFields(Type type)
         {
             FieldInfo[] fields;
@@ -285,7 +285,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+                        && !(f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1))
                     {
                         list.Add(f);
                     }

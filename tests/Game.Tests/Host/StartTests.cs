@@ -58,7 +58,7 @@ namespace Game.Tests.Host
         /// data and the screen manager are built again (the constructor also makes Main's next
         /// start a first one; Dispose puts that and the game state back).
         /// </summary>
-        private static void Fresh()
+        internal static void Fresh()
         {
             CoroutineMgr.StopAllCoroutineEx();
             RMSGlobal.ResetRMS();
