@@ -911,5 +911,12 @@ public partial class FriendsSys : Singleton<FriendsSys>
         {
             FriendsApplyAy = new List<Friend>();
         }
+        // The bond levels' thresholds have no table or answer in the first commit; these stand in
+        // for them so SetFriendFates and the gift limit have levels to compare with.
+        if (DecFriendFates == null)
+        {
+            DecFriendFates = new ushort[] { 100, 300, 600 };
+            OpenDearLv = (byte)DecFriendFates.Length;
+        }
     }
 }

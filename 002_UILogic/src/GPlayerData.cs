@@ -235,7 +235,7 @@ public class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
     }
 
     //好友格子
-    private uint mFriendsMaxNum;
+    private uint mFriendsMaxNum = FriendsAy.Max_Friend;
 
     public uint FriendsMaxNum{
         get { return mFriendsMaxNum; }

@@ -31,6 +31,14 @@ public partial class MailSys
     }
 
     /// <summary>
+    /// 8-10: the result of a letter sent (ConditionCheck's SendCheck values: 1 sent, 0 failed).
+    /// </summary>
+    public void RecMsg_SendMail(ref TNetMsg Msg)
+    {
+        ConditionCheck(EMailType.SendCheck, TPacket.GetBufToByte(ref Msg.Value));
+    }
+
+    /// <summary>
     /// Push 73-1: a letter (sMailData).
     /// </summary>
     public void RecMsg_NewMail(ref TNetMsg Msg)

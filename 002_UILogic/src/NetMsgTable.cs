@@ -100,6 +100,7 @@ public static class NetMsgTable
         procs[6, 6] = (ref TNetMsg m) => Singleton<WarReportSys>.Inst.RecMsg_LevelReport(ref m);
         procs[GrowItemSys.MSG_GROW_ITEM, GrowItemSys.SUB_GROW_ITEM] = (ref TNetMsg m) => Singleton<GrowItemSys>.Inst.RecMsg_GrowItem(ref m);
         procs[TeamMemberSys.TEAM_MSG, TeamMemberSys.TEAM_SUB] = (ref TNetMsg m) => Singleton<TeamMemberSys>.Inst.RecMsg_Team(ref m);
+        procs[8, 10] = (ref TNetMsg m) => Singleton<MailSys>.Inst.RecMsg_SendMail(ref m);
         procs[8, 11] = (ref TNetMsg m) => Singleton<MailSys>.Inst.RecMsg_MailItem(ref m);
         procs[8, 12] = (ref TNetMsg m) => Singleton<FriendsSys>.Inst.RecMsg_Friends(ref m);
         procs[8, 13] = (ref TNetMsg m) => Singleton<FriendsSys>.Inst.RecMsg_DelFriend(ref m);
