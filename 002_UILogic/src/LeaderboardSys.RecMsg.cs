@@ -1,6 +1,7 @@
 /// <summary>
 /// LeaderboardSys's answers: 15-101 the player's rank (word) and points (dword); 15-102 the
-/// board's special players and then its players (count byte, sLeaderPlayer each, for both).
+/// board's special players and then its players (count byte, sLeaderPlayer each, for both); the
+/// open board shows them.
 /// </summary>
 public partial class LeaderboardSys
 {
@@ -22,5 +23,6 @@ public partial class LeaderboardSys
         {
             AddLeaderPlayerList(playerAy[i]);
         }
+        ReflashLeaderboard();
     }
 }
