@@ -167,6 +167,7 @@ public static class NetMsgTable
         procs[(int)Proto.Protocol.CAMPAIGN, (int)Proto.CAMPAIGN.REQ_CAMPAIGN_BUYTIME_CHECK] = (ref TNetMsg m) => Singleton<BuyTimeSys>.Inst.RecMsg_BuyInfo(ref m);
         procs[(int)Proto.Protocol.DUNGEON, (int)Proto.DUNGEON.REQ_BUYDUNGEONMAX_CHECK] = (ref TNetMsg m) => Singleton<BuyTimeSys>.Inst.RecMsg_BuyInfo(ref m);
         procs[EBINGO.MAIN_ID, (int)EBingo.PLAY] = (ref TNetMsg m) => Singleton<BingoSys>.Inst.RecMsg_Play(ref m);
+        procs[(int)Proto_Code.Client_Map, (int)EClientReq.Opt_DailyGift] = (ref TNetMsg m) => Singleton<DailyEventSys>.Inst.RecMsg_DailyGift(ref m);
         procs[EUIConsume.MAIN_ID, EUIConsume.EtcCharge] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.RecMsg_UpdateMoney(ref m);
         procs[ENetCmd.C2M_STAGE, 1] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Stage(ref m);
         procs[eCRC.CM_FORMATION, (int)eCmd_Formation.LockFormation] = UI031_FormationExpress.RecMsg_Lock;
