@@ -826,6 +826,8 @@ public partial class UI002_Main : BaseUGUI, IWatcher<ESceneStatus>, IUIStandBy
 
     public void OpenDailySignIn()
     {
+        // The month's sign-in state (activity, counts, make-up price) is asked for as the page opens.
+        Singleton<DailySignInSys>.Inst.LoadSignInData();
         MonoSingleton<UGUIManager>.Inst.NextPage(EUINum.UI087);
     }
 
