@@ -1,6 +1,6 @@
 /// <summary>
 /// MeltingSys's answers: 4-2 and 3-16 (a melt) the returned items (count byte, sPrizeReward
-/// each); 3-34 the kind of the request, kind 0 (MeltingSys's exchange query) with no more fields.
+/// each); 3-34 the kind of the request, kind 0 (MeltingSys's exchange query) with no more fields; kinds 1 and 2 are StoreSys's.
 /// </summary>
 public partial class MeltingSys
 {
@@ -15,6 +15,10 @@ public partial class MeltingSys
         if (kind == 0)
         {
             GetExcangeDataSuccess();
+        }
+        else
+        {
+            Singleton<StoreSys>.Inst.RecMsg_Exchange(kind, ref Msg);
         }
     }
 }

@@ -53,6 +53,7 @@ public static class NetMsgTable
         procs[1, 86] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_BattleInfo(ref m);
         // 3
         procs[3, 3] = (ref TNetMsg m) => Singleton<SeekWarriorSys>.Inst.RecMsg_Seek(ref m);
+        procs[3, 10] = (ref TNetMsg m) => Singleton<StoreSys>.Inst.RecMsg_Buy(ref m);
         procs[3, 11] = (ref TNetMsg m) => Singleton<SeekWarriorSys>.Inst.RecMsg_Seek(ref m);
         procs[3, 16] = (ref TNetMsg m) => Singleton<MeltingSys>.Inst.RecMsg_Melt(ref m);
         procs[3, 21] = (ref TNetMsg m) => Singleton<PubSys>.Inst.RecMsg_Open(ref m);

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// Holds store listing, purchase, bulk-sell and exchange-refresh state. Clear resets it between
 /// sessions.
 /// </summary>
-public class StoreSys : Singleton<StoreSys>
+public partial class StoreSys : Singleton<StoreSys>
 {
     public eStoreUI StoreUIKind;
     public bool ExpandMoveFlag;

@@ -766,8 +766,8 @@ public class UI001_PublicInquiry : BaseUGUI
 		// m_strCheckValueShopInfo must contain {0}, which receives the slider value.
 		string strInfo = string.Format(m_strCheckValueShopInfo, m_sderCheckValueShopBar.value);
 		m_txtCheckValueShopInfo.text = strInfo;
-		// Each +/- step fires the Confirm callback, without closing the dialog, so the caller can
-		// update costs live through UpdateCheckValueShopNeedInfo.
+		// Each +/- step fires slot 2 (GMessage's update callback), without closing the dialog, so
+		// the caller can update costs live through UpdateCheckValueShopNeedInfo.
 		if(bUpdate) {
 			CheckValueShopUIClickEvent((int)eInquiryBtn.Confirm);
 		}
@@ -778,8 +778,8 @@ public class UI001_PublicInquiry : BaseUGUI
 	/// </summary>
 	/// <param name="iClickKey">點擊按鈕索引</param>
 	public void CheckValueShopUIClickEvent(int iClickKey) {
-		// Only keys below Confirm dismiss the dialog. Confirm is also fired for live quantity
-		// updates, so it keeps the panel open.
+		// Only keys below slot 2 (close and confirm) dismiss the dialog. Slot 2 is fired for live
+		// quantity updates, so it keeps the panel open.
 		if(iClickKey < (int)eInquiryBtn.Confirm) {
 			m_bClearAllReady = true;
 		}
