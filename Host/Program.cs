@@ -5,6 +5,7 @@
 //   type <path> <text>  the text into that InputField, then the end of the edit
 //   show                each active object under the open screens, with its text, input or toggle
 //   wait <seconds>      the next line waits that long
+//   drag <path> <dx> <dy> a pointer dragged by (dx, dy) from the object at that path
 // A path counts from a screen's root: the topmost object under a Canvas that holds a game script.
 using System;
 using System.Collections.Concurrent;
@@ -95,6 +96,9 @@ namespace Host
                     }
                     Console.WriteLine("--- end");
                     return 0;
+                case "drag":
+                    Drag(target, words);
+                    return 0;
                 case "wait":
                     double seconds;
                     return words.Length > 1 && double.TryParse(words[1], out seconds) ? seconds : 0;
@@ -124,6 +128,45 @@ namespace Host
             foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(target))
             {
                 h.OnPointerClick(data);
+            }
+        }
+
+        /// <summary>
+        /// A pointer drag as the event system sends it: down, begin drag, drag by (dx, dy), end
+        /// drag and up, each to the nearest object from the target upwards that handles it.
+        /// </summary>
+        private static void Drag(GameObject target, string[] words)
+        {
+            string[] delta = words.Length > 2 ? words[2].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0];
+            float dx, dy;
+            if (target == null || delta.Length < 2 || !float.TryParse(delta[0], out dx) || !float.TryParse(delta[1], out dy))
+            {
+                Console.WriteLine("drag: needs an active object and two numbers (drag <path> <dx> <dy>)");
+                return;
+            }
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            data.position = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            data.pressPosition = data.position;
+            foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(target))
+            {
+                h.OnPointerDown(data);
+            }
+            foreach (IBeginDragHandler h in Handlers<IBeginDragHandler>(target))
+            {
+                h.OnBeginDrag(data);
+            }
+            data.position += new Vector2(dx, dy);
+            foreach (IDragHandler h in Handlers<IDragHandler>(target))
+            {
+                h.OnDrag(data);
+            }
+            foreach (IEndDragHandler h in Handlers<IEndDragHandler>(target))
+            {
+                h.OnEndDrag(data);
+            }
+            foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(target))
+            {
+                h.OnPointerUp(data);
             }
         }
 

@@ -170,11 +170,12 @@ public class PlayerData
     }
 
     /// <summary>
-    /// Walking speed: the looks' move speed scaled by the speed percent (500 is the base).
+    /// Walking speed: the looks' move speed (a role's is GConst.Role_WalkSpeed) scaled by the
+    /// speed percent (500 is the base).
     /// </summary>
     public void UpdateSpeed()
     {
-        float baseSpeed = mAppearance != null ? mAppearance.moveSpeed : 0f;
+        float baseSpeed = mAppearance != null && mAppearance.moveSpeed > 0f ? mAppearance.moveSpeed : GConst.Role_WalkSpeed;
         mSpeed = baseSpeed * mSpeedPercent / BASE_SPEED_PERCENT;
     }
 
