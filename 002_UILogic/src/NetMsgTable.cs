@@ -189,6 +189,7 @@ public static class NetMsgTable
         procs[70, 6] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_FaceTo(ref m);
         procs[70, 7] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Title(ref m);
         procs[70, 8] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Appearance(ref m);
+        procs[(int)eNetCmdCType.CTYPE_SCENE, (int)eNetCmdSceneType.MOVE_TELEPORT] = (ref TNetMsg m) => MonoSingleton<SceneSys>.Inst.RecMsg_ChangeScene(ref m);
         procs[71, 1] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossList(ref m);
         procs[71, 2] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossGone(ref m);
         procs[71, 3] = (ref TNetMsg m) => Singleton<AreaBossListSys>.Inst.RecMsg_BossList(ref m);

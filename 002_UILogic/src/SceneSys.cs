@@ -5,7 +5,7 @@ using UnityEngine;
 /// The scene the player stands in: its table data and limits, branch, camera and light, and the
 /// change from one scene to another (loading progress, scene notifications, move packets).
 /// </summary>
-public class SceneSys : MonoSingleton<SceneSys>
+public partial class SceneSys : MonoSingleton<SceneSys>
 {
     /// <summary>
     /// Scene packets (main number 3): the player's move, a branch change and the branch list.
@@ -159,6 +159,11 @@ public class SceneSys : MonoSingleton<SceneSys>
         Singleton<NotifyManager>.Inst.Notify(ESceneStatus.FinishLoadingScene);
         Singleton<NotifyManager>.Inst.Notify(ESceneStatus.EnterScene);
         mFirstTimeEnterScene = false;
+        // A game scene entered shows its name (UI061).
+        if (mSceneInfo.ID != 0 && !isBattle)
+        {
+            MonoSingleton<UGUIManager>.Inst.OpenUI(61);
+        }
     }
 
     public void ResetFirstTimeEnterScene()

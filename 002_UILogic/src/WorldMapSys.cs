@@ -130,6 +130,7 @@ public class WorldMapSys : Singleton<WorldMapSys>, IWatcher<ESceneStatus>
         mSelectTownIndex = index;
         mNotify.index = index;
         mNotify.TownData = mTownDataAy[index];
+        mNotify.SceneData = Singleton<GData>.Inst.GetSceneData(mTownDataAy[index].SceneID);
         // Locate is divided by 1000 to get map units, and Y is raised by 20 so the marker sits
         // above the town. With integer Locate, X 125500 gives 125, and Y 80000 gives 80 + 20 =
         // 100.
