@@ -1,7 +1,7 @@
 /// <summary>
 /// BattleResultSys's answer to the battle's end (4-161, BattleSys.SendBattleEnd): the stars, the
 /// prizes (count byte, sPrizeReward each), then the values given (count byte, then kind byte and
-/// value dword each).
+/// value dword each). The result screen opens on it, with what the answer grants.
 /// </summary>
 public partial class BattleResultSys
 {
@@ -15,5 +15,7 @@ public partial class BattleResultSys
             byte kind = TPacket.GetBufToByte(ref Msg.Value);
             SetGetValue(kind, TPacket.GetBufToDWord(ref Msg.Value));
         }
+        OpenBattleResult();
+        ShowPrizeResultUI();
     }
 }

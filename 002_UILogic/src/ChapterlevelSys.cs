@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 章節關卡系統
 /// </summary>
-public class ChapterLevelSys : Singleton<ChapterLevelSys>, IWatcher<sFixPlayerNotify>
+public partial class ChapterLevelSys : Singleton<ChapterLevelSys>, IWatcher<sFixPlayerNotify>
 {
     #region 參數
 

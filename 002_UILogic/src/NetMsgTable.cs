@@ -96,6 +96,8 @@ public static class NetMsgTable
         procs[4, 153] = _UILogic.UI013_Formation.RecMsg_PartyPos;
         procs[BattleSys.MSG_BATTLE, BattleSys.SUB_BATTLE_START] = (ref TNetMsg m) => MonoSingleton<BattleSys>.Inst.RecMsg_BattleStart(ref m);
         procs[BattleSys.MSG_BATTLE, BattleSys.SUB_BATTLE_END] = (ref TNetMsg m) => Singleton<BattleResultSys>.Inst.RecMsg_BattleEnd(ref m);
+        procs[GNetCmd.C2M_REQ_CG_CHALLENGE, (int)eCg_Challenge.CG_CHALLENGE_DOUBLE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_Challenge(ref m);
+        procs[GNetCmd.C2M_REQ_CG_CHALLENGE, (int)eCg_Challenge.CG_CHALLENGE_CLEAR] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_Challenge(ref m);
         // 6, 7, 8, 10, 12, 15, 18, 19
         procs[6, 6] = (ref TNetMsg m) => Singleton<WarReportSys>.Inst.RecMsg_LevelReport(ref m);
         procs[GrowItemSys.MSG_GROW_ITEM, GrowItemSys.SUB_GROW_ITEM] = (ref TNetMsg m) => Singleton<GrowItemSys>.Inst.RecMsg_GrowItem(ref m);
@@ -211,6 +213,8 @@ public static class NetMsgTable
         procs[82, 1] = UI090_CelebrationEvent.RecMsg_EventData;
         procs[83, 1] = (ref TNetMsg m) => Singleton<GetWarriorSys>.Inst.RecMsg_Warriors(ref m);
         procs[84, 1] = _UILogic.UI013_Formation.RecMsg_SubWar;
+        procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ALL_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieve(ref m);
+        procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ONE_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieveFlag(ref m);
     }
 
     private static void OnMsgSent(int MsgNo, int SubNo, bool isImmediate, Action<byte> overTimeEvent)

@@ -400,11 +400,10 @@ public class UI042_ChapterSelect : BaseUGUI
 
     private void AddChapterItemList()
     {
-        for (int i = 0; i < ChapterArrangeDic.Count; i++)
+        for (int i = 0; i <= ChapterArrangeDic.Count; i++)
         {
-            // Keys in ChapterArrangeDic are rank * 10 + difficulty, as built in ChapterDataInit.
-            // The loop runs i up to the count of entries, so it only reaches ranks below that
-            // count.
+            // Keys in ChapterArrangeDic are rank * 10 + difficulty, as built in ChapterDataInit;
+            // ranks count from 1.
             uint tempdifficult = (uint)(i * StageItme + (byte)NowDifficult);
             if (ChapterArrangeDic.ContainsKey(tempdifficult))
             {

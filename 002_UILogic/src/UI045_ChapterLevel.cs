@@ -3,8 +3,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One chapter stage, opened by number with the stage ID as page 0 (UI042_ChapterSelect and the
-/// OpenStageUI link): its name, stamina cost, stars reached, and the challenge, sweep and
-/// ten-sweep buttons, whose checks and packets are ChapterLevelSys's.
+/// OpenStageUI link): its name, stamina cost, stars reached, and the challenge, sweep, ten-sweep
+/// and double-reward buttons, whose checks and packets are ChapterLevelSys's; the report button
+/// asks for the stage's war reports (UI050).
 /// </summary>
 public class UI045_ChapterLevel : BaseUGUI
 {
@@ -33,6 +34,10 @@ public class UI045_ChapterLevel : BaseUGUI
     private Button mManyCleanBtn;
     [SerializeField]
     private Button mCloseBtn;
+    [SerializeField]
+    private Button mDoubleBtn;
+    [SerializeField]
+    private Button mReportBtn;
 
     private sChapterStage mStage;
 
@@ -49,6 +54,10 @@ public class UI045_ChapterLevel : BaseUGUI
         mCleanBtn.onClick.AddListener(() => Singleton<ChapterLevelSys>.Inst.Button_CleanOnClick(mStage, SurplusTime()));
         mManyCleanBtn.onClick.RemoveAllListeners();
         mManyCleanBtn.onClick.AddListener(() => Singleton<ChapterLevelSys>.Inst.Button_ManyCleanOnClick(mStage, SurplusTime()));
+        mDoubleBtn.onClick.RemoveAllListeners();
+        mDoubleBtn.onClick.AddListener(() => Singleton<ChapterLevelSys>.Inst.DoubleRewardSocket(mStage, 1));
+        mReportBtn.onClick.RemoveAllListeners();
+        mReportBtn.onClick.AddListener(() => Singleton<WarReportSys>.Inst.LevelSendSocket(mStage.ID));
         mCloseBtn.onClick.RemoveAllListeners();
         mCloseBtn.onClick.AddListener(() => MonoSingleton<UGUIManager>.Inst.CloseUI(EUINum.ChapterLevel));
     }
@@ -89,6 +98,7 @@ public class UI045_ChapterLevel : BaseUGUI
         // Sweeping needs the stage passed; the checks behind the buttons prompt for the rest.
         mCleanBtn.interactable = pass;
         mManyCleanBtn.interactable = pass;
+        mDoubleBtn.interactable = pass;
     }
 
     /// <summary>
@@ -102,8 +112,8 @@ public class UI045_ChapterLevel : BaseUGUI
     }
 
     /// <summary>
-    /// After ChapterLevelSys's checks pass (stamina, attempts, bag), the stage start goes out as
-    /// a dungeon start does: the stage ID on the stage message.
+    /// After ChapterLevelSys's checks pass (stamina, attempts, bag), the battle of the stage starts:
+    /// BattleSys keeps the stage ID for the battle's end and for UI034's challenge again.
     /// </summary>
     private void OnChallenge()
     {
@@ -111,7 +121,6 @@ public class UI045_ChapterLevel : BaseUGUI
         {
             return;
         }
-        TPacket.PushDWord(mStage.ID);
-        GSocket.SendMsg(ENetCmd.C2M_STAGE, 1, true);
+        MonoSingleton<BattleSys>.Inst.SendBattleStart(mStage.ID);
     }
 }

@@ -1,6 +1,6 @@
 /// <summary>
 /// WarReportSys's answers: 6-6 a level's reports (count byte, sLevelWarReport each), 19-7 a
-/// dungeon's (count byte, sDungeonReprot each).
+/// dungeon's (count byte, sDungeonReprot each). Each opens the report screen UI050 on its kind.
 /// </summary>
 public partial class WarReportSys
 {
@@ -14,6 +14,7 @@ public partial class WarReportSys
             TPacket.GetBufToType(ref Msg.Value, ref data);
             SetLevelWarReport(i, data);
         }
+        MonoSingleton<UGUIManager>.Inst.NextPage(50, (int)UI050_WarReport.UI_ReportKind.Normal);
     }
 
     public void RecMsg_DungeonReport(ref TNetMsg Msg)
@@ -26,5 +27,6 @@ public partial class WarReportSys
             TPacket.GetBufToType(ref Msg.Value, ref data);
             SetDungeonWarReport(i, data);
         }
+        MonoSingleton<UGUIManager>.Inst.NextPage(50, (int)UI050_WarReport.UI_ReportKind.Dungeon);
     }
 }
