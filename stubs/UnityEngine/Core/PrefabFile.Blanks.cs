@@ -285,7 +285,9 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                    // The engine serializes no multi-dimensional array (BattlePositionControl.CharacterPointAy).
+                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+                        && !(f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1))
                     {
                         list.Add(f);
                     }
