@@ -70,6 +70,8 @@ namespace Game.Tests.Answers
         [Fact]
         public void BattleEndAnswerSetsTheValuesGiven()
         {
+            // The result screen reads the player's warriors' types.
+            Login.LoginFlowTests.LoadTable("Warrior_C", StructReader.ReadsWarriorTypeArray, "LoadWarriorTypeAy");
             TPacket.PushByte(3);          // stars
             TPacket.PushByte(0);          // no prizes
             TPacket.PushByte(1);

@@ -81,7 +81,7 @@ namespace Game.Tests.Login
         }
 
         /// <summary>A shipped table read the way GData reads it.</summary>
-        private static void LoadTable<T>(string name, Func<byte[], T[]> read, string loader)
+        internal static void LoadTable<T>(string name, Func<byte[], T[]> read, string loader)
         {
             string root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "002_UILogic")))

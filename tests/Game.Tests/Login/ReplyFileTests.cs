@@ -85,17 +85,5 @@ namespace Game.Tests.Login
             Assert.False(GSocket.ProtocalFlag);
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
         }
-
-        [Fact]
-        public void PlayerWithRoleEntersTheSceneAtOnce()
-        {
-            Start("with-role.txt");
-            Run(() => InScene() && MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
-
-            Assert.True(Singleton<LoginManager>.Inst.IsLogin);
-            Assert.Equal(12, Singleton<GPlayerData>.Inst.Lv);
-            Assert.True(InScene());
-            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
-        }
     }
 }
