@@ -73,8 +73,8 @@ namespace Game.Tests.Seams
     }
 
     /// <summary>
-    /// Screens the build once opened and closed under guessed numbers: the two-row picker (UI116)
-    /// and UI027's skill pop-up (UI039).
+    /// Screens the build once opened and closed under guessed numbers: the two-row picker (UI116),
+    /// the input lock (UI003) and UI027's skill pop-up (UI039).
     /// </summary>
     [Collection("EngineLoop")]
     public class GuessedScreenNumberTests : IDisposable
@@ -110,6 +110,23 @@ namespace Game.Tests.Seams
             PrefabRoot.Frames(1);
             Assert.False(ui.IsUIVisible(116));
             Assert.Equal(7, Singleton<GPlayerData>.Inst.LastServerID);
+        }
+
+        /// <summary>
+        /// A request's wait locks input with UI003's mask page: the overlay shows without its
+        /// spinner, and closing the wait closes it.
+        /// </summary>
+        [Fact]
+        public void RequestWaitShowsTheInputMask()
+        {
+            UGUIManager ui = MonoSingleton<UGUIManager>.Inst;
+            LoadingSys loading = Singleton<LoadingSys>.Inst;
+            loading.OpenBusyLoading(EBusyLoadingKind.SendSocket, 1, 2);
+            PrefabRoot.Frames(1);
+            Assert.True(ui.IsUIVisible(3));
+            Assert.False(((UI003_QuickLoading)ui.GetUIComponent(3)).m_Dynamic_OBJ.activeSelf);
+            loading.CloseBusyLoading(EBusyLoadingKind.SendSocket, 1, 2);
+            Assert.False(ui.IsUIVisible(3));
         }
 
         /// <summary>
