@@ -5,9 +5,12 @@
 //   type <path> <text>  the text into that InputField, then the end of the edit
 //   show                each active object under the open screens, with its text, input or toggle
 //   wait <seconds>      the next line waits that long
+//   key <KeyCode>       that key is down for the next frame (Input.GetKeyDown), e.g. key Escape
 //   press <label>       the next OnGUI's GUI.Button with that text answers true (the test scenes)
 //   drag [<path>] <dx> <dy>  the mouse dragged by (dx, dy) over frames, and the pointer and drag
 //                       handlers of the object at that path when a path is given
+// A handler that throws (tap, type) has its exception logged, as the engine's event system does,
+// and the program goes on.
 // A class named on the command line (dotnet run --project Host -- TestChangeEffect) is started in
 // place of Main and the SDK prefab: the scene file Scene/<class> if the data holds one, else an
 // object holding that class with its serialized fields filled as a prefab file's are.
@@ -91,7 +94,14 @@ namespace Host
             switch (verb)
             {
                 case "tap":
-                    Tap(target);
+                    try
+                    {
+                        Tap(target);
+                    }
+                    catch (Exception e)
+                    {
+                        UnityEngine.Debug.LogException(e);
+                    }
                     return 0;
                 case "type":
                     InputField field = target.GetComponent<InputField>();
@@ -100,8 +110,24 @@ namespace Host
                         Console.WriteLine("type: " + words[1] + " is no InputField");
                         return 0;
                     }
-                    field.text = words.Length > 2 ? words[2] : string.Empty;
-                    field.DeactivateInputField();
+                    try
+                    {
+                        field.text = words.Length > 2 ? words[2] : string.Empty;
+                        field.DeactivateInputField();
+                    }
+                    catch (Exception e)
+                    {
+                        UnityEngine.Debug.LogException(e);
+                    }
+                    return 0;
+                case "key":
+                    KeyCode key;
+                    if (words.Length < 2 || !Enum.TryParse(words[1], out key))
+                    {
+                        Console.WriteLine("key: no KeyCode " + (words.Length > 1 ? words[1] : "(none)"));
+                        return 0;
+                    }
+                    Input.PressKey(key);
                     return 0;
                 case "show":
                     Console.WriteLine("--- show");
@@ -124,7 +150,7 @@ namespace Host
                 case "":
                     return 0;
                 default:
-                    Console.WriteLine("unknown line: " + line + " (tap <path>, type <path> <text>, show, wait <seconds>)");
+                    Console.WriteLine("unknown line: " + line + " (tap <path>, type <path> <text>, show, wait <seconds>, key <KeyCode>)");
                     return 0;
             }
         }

@@ -43,6 +43,7 @@ namespace UnityEngine
             GUI.EndFrame();
             StepCoroutines(CoroutinePhase.EndOfFrame);
             RunDestroys();
+            Input.EndFrame();
         }
 
         private static void RunStarts()
