@@ -11,7 +11,8 @@ public partial class InfoSys
     public const byte ASK_FACTION_ACTIVITY = 138;
 
     /// <summary>
-    /// 1-5: asker byte, a count byte, then that many sSimpleInfo.
+    /// 1-5: asker byte, a count byte, then that many sSimpleInfo; the information asked for by
+    /// GetInfo opens UI108 with it.
     /// </summary>
     public void RecMsg_SimpleInfo(ref TNetMsg Msg)
     {
@@ -32,7 +33,10 @@ public partial class InfoSys
             {
                 case ASK_MAIL: Singleton<MailSys>.Inst.ReSendNameHandler(infoAy[i]); break;
                 case ASK_FRIENDS: Singleton<FriendsSys>.Inst.mHasGetOtherManSimpleInfoDic[infoAy[i].ManID] = infoAy[i]; break;
-                case ASK_INFO: SetRoleInfoFromIcon(EInfo_Source.FromIcon, infoAy[i]); break;
+                case ASK_INFO:
+                    SetRoleInfoFromIcon(EInfo_Source.FromIcon, infoAy[i]);
+                    MonoSingleton<UGUIManager>.Inst.OpenUI(108, (int)EInfo_Source.FromIcon, lastUI);
+                    break;
                 case ASK_FACTION: Singleton<FactionSys>.Inst.UpdateMemberSimpleInfo(infoAy[i]); break;
                 default: D.warn(string.Format("Simple info asker {0} unknown", asker)); break;
             }
