@@ -1,7 +1,7 @@
 // Stand-in for the account SDK's sign-in service: the pages Client_API (001_GameSDKQUARIZO/src/Client_API.cs)
 // posts to, answered with the JSON Init (002_UILogic/src/Init.cs) reads. A plain service that keeps its
-// accounts in memory; codes and messages are the SDK's own table (Client_API.Get_Message). A 9-card is only
-// recorded: no order is ever paid (the service never calls the card's callback address).
+// accounts in memory; codes and messages are the SDK's own table (Client_API.Get_Message). A 9-card payment is
+// refused (-98, the SDK's "Func is not Ready") and only logged: no order is ever paid.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -246,8 +246,8 @@ namespace Servers
                 return Result(-8, "Id Or Email is no exist");
             }
             sCards.Add(string.Join(" ", form["loginId"], form["serverNo"], form["flow"], form["cardNo"], form["callbackurl"], form["extraInfo"]));
-            Console.WriteLine("account: card recorded: " + sCards[sCards.Count - 1]);
-            return Result(1, "card recorded: order " + sCards.Count + ", unpaid");
+            Console.WriteLine("account: card refused: " + sCards[sCards.Count - 1]);
+            return Result(-98, "Func is not Ready");
         }
 
         private static bool IsKnown(string id)

@@ -166,11 +166,13 @@ namespace Game.Tests.Servers
         }
 
         [Fact]
-        public void SaveCardIsRecordedForAKnownAccountOnly()
+        public void SaveCardIsRefusedUnpaid()
         {
             string id = NewId();
             Run(cb => mApi.Apply(id, "secret1", "", cb));
-            Assert.Equal(1, Run(cb => mApi.Save_9Card(id, "1", "10", "card9", "pw9", "http://127.0.0.1/cb", "x", cb)).code);
+            SDK_Data.Result_Json card = Run(cb => mApi.Save_9Card(id, "1", "10", "card9", "pw9", "http://127.0.0.1/cb", "x", cb));
+            Assert.Equal(-98, card.code);
+            Assert.Equal("Func is not Ready", card.message);
             Assert.Equal(-8, Run(cb => mApi.Save_9Card(NewId(), "1", "10", "card9", "pw9", "", "", cb)).code);
         }
     }
