@@ -10,9 +10,10 @@ using System.Runtime.CompilerServices;
 public static class NetMsgTable
 {
     /// <summary>
-    /// MsgNo * 256 + SubNo of each request whose answer is awaited.
+    /// MsgNo * 256 + SubNo of each request whose answer is awaited, once a request: each opens its
+    /// own busy wait, so each answer closes one.
     /// </summary>
-    private static HashSet<int> mWaiting = new HashSet<int>();
+    private static List<int> mWaiting = new List<int>();
 
     [ModuleInitializer]
     internal static void Hook()
