@@ -101,7 +101,15 @@ public class ActiveEventUnit : UIBehaviour, IUnitSetup
         }
     }
 
+    /// <summary>
+    /// The screen fills the row of its list position (UI090_CelebrationEvent.OnUpdateEventItem).
+    /// </summary>
     public void UpdateUnit(int count)
     {
+        UI090_CelebrationEvent ui = MonoSingleton<UGUIManager>.Inst.GetUIComponent(90) as UI090_CelebrationEvent;
+        if (ui != null)
+        {
+            ui.OnUpdateEventItem(count, gameObject);
+        }
     }
 }
