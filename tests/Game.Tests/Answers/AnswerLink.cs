@@ -13,7 +13,7 @@ namespace Game.Tests.Answers
     {
         protected AnswerLink()
         {
-            foreach (string table in new[] { "mActDataAy", "mActPrizeAy", "mStoreAy", "mPrestigeExpTypeAy", "mDungeonAy", "mSceneTypeAy", "mSceneLimitAy" })
+            foreach (string table in new[] { "mActDataAy", "mActPrizeAy", "mStoreAy", "mPrestigeExpTypeAy", "mDungeonAy", "mSceneTypeAy", "mSceneLimitAy", "mWarriorTypeAy" })
             {
                 EmptyTable(table);
             }
