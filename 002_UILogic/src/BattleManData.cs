@@ -53,6 +53,8 @@ public class BattleManData
     {
         DataID = dataID;
         WarriorTemp = info;
+        // A fighter comes on at its full Hp.
+        WarriorTemp.BattleInfo.NowHp = info.ManAtrr.Atrr.Hp;
     }
 
     public byte CID { get { return WarriorTemp.CID; } }
