@@ -53,6 +53,7 @@ public static class NetMsgTable
         procs[1, 86] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_BattleInfo(ref m);
         // 3
         procs[3, 3] = (ref TNetMsg m) => Singleton<SeekWarriorSys>.Inst.RecMsg_Seek(ref m);
+        procs[3, 10] = (ref TNetMsg m) => Singleton<StoreSys>.Inst.RecMsg_Buy(ref m);
         procs[3, 11] = (ref TNetMsg m) => Singleton<SeekWarriorSys>.Inst.RecMsg_Seek(ref m);
         procs[3, 16] = (ref TNetMsg m) => Singleton<MeltingSys>.Inst.RecMsg_Melt(ref m);
         procs[3, 21] = (ref TNetMsg m) => Singleton<PubSys>.Inst.RecMsg_Open(ref m);
@@ -102,6 +103,7 @@ public static class NetMsgTable
         procs[6, 6] = (ref TNetMsg m) => Singleton<WarReportSys>.Inst.RecMsg_LevelReport(ref m);
         procs[GrowItemSys.MSG_GROW_ITEM, GrowItemSys.SUB_GROW_ITEM] = (ref TNetMsg m) => Singleton<GrowItemSys>.Inst.RecMsg_GrowItem(ref m);
         procs[TeamMemberSys.TEAM_MSG, TeamMemberSys.TEAM_SUB] = (ref TNetMsg m) => Singleton<TeamMemberSys>.Inst.RecMsg_Team(ref m);
+        procs[8, 10] = (ref TNetMsg m) => Singleton<MailSys>.Inst.RecMsg_SendMail(ref m);
         procs[8, 11] = (ref TNetMsg m) => Singleton<MailSys>.Inst.RecMsg_MailItem(ref m);
         procs[8, 12] = (ref TNetMsg m) => Singleton<FriendsSys>.Inst.RecMsg_Friends(ref m);
         procs[8, 13] = (ref TNetMsg m) => Singleton<FriendsSys>.Inst.RecMsg_DelFriend(ref m);
@@ -169,6 +171,7 @@ public static class NetMsgTable
         procs[(int)Proto.Protocol.CAMPAIGN, (int)Proto.CAMPAIGN.REQ_CAMPAIGN_BUYTIME_CHECK] = (ref TNetMsg m) => Singleton<BuyTimeSys>.Inst.RecMsg_BuyInfo(ref m);
         procs[(int)Proto.Protocol.DUNGEON, (int)Proto.DUNGEON.REQ_BUYDUNGEONMAX_CHECK] = (ref TNetMsg m) => Singleton<BuyTimeSys>.Inst.RecMsg_BuyInfo(ref m);
         procs[EBINGO.MAIN_ID, (int)EBingo.PLAY] = (ref TNetMsg m) => Singleton<BingoSys>.Inst.RecMsg_Play(ref m);
+        procs[(int)Proto_Code.Client_Map, (int)EClientReq.Opt_DailyGift] = (ref TNetMsg m) => Singleton<DailyEventSys>.Inst.RecMsg_DailyGift(ref m);
         procs[EUIConsume.MAIN_ID, EUIConsume.EtcCharge] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.RecMsg_UpdateMoney(ref m);
         procs[ENetCmd.C2M_STAGE, 1] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Stage(ref m);
         procs[eCRC.CM_FORMATION, (int)eCmd_Formation.LockFormation] = UI031_FormationExpress.RecMsg_Lock;
@@ -191,6 +194,7 @@ public static class NetMsgTable
         procs[70, 6] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_FaceTo(ref m);
         procs[70, 7] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Title(ref m);
         procs[70, 8] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Appearance(ref m);
+        procs[(int)eNetCmdCType.CTYPE_SCENE, (int)eNetCmdSceneType.MOVE_TELEPORT] = (ref TNetMsg m) => MonoSingleton<SceneSys>.Inst.RecMsg_ChangeScene(ref m);
         procs[71, 1] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossList(ref m);
         procs[71, 2] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossGone(ref m);
         procs[71, 3] = (ref TNetMsg m) => Singleton<AreaBossListSys>.Inst.RecMsg_BossList(ref m);
