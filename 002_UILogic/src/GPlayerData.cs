@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 //主人公資料紀錄
-public class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
+public partial class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus>,
     IWatcher<sUrltext>, IWatcher<EMainRoleAction>
 {
     // Account

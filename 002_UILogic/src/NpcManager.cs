@@ -13,6 +13,21 @@ public class NpcManager : SceneObjectManager<NpcManager, NpcDataEx>
         Add(npc.GrowData.SceneIndex, npc);
     }
 
+    /// <summary>
+    /// The scene's NPCs from its rows (GrowDat_{scene}_C), at their start points (thousandths).
+    /// </summary>
+    public void LoadSceneNpc(ushort sceneID)
+    {
+        foreach (sClientGrow grow in Singleton<GData>.Inst.GetSceneNpcGrowList())
+        {
+            NpcDataEx npc = new NpcDataEx();
+            npc.GrowData = grow;
+            npc.Visible = true;
+            npc.Position = new Vector3(grow.InitPos.X / 1000f, 0f, grow.InitPos.Y / 1000f);
+            AddNpc(npc);
+        }
+    }
+
     public void RemoveNpc(ushort sceneIndex)
     {
         mDataAy.Remove(sceneIndex);

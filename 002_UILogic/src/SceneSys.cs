@@ -137,6 +137,12 @@ public partial class SceneSys : MonoSingleton<SceneSys>
         mSceneKind = isBattle ? EScene.Battle : (mSceneInfo.CityNo != 0 ? EScene.Town : EScene.Outskirt);
 
         yield return null;
+        // The scene's own tables (its events, NPCs, floors, devices), then its NPCs.
+        if (mSceneInfo.ID != 0 && !isBattle)
+        {
+            yield return CoroutineMgr.StartCoroutineEx(Singleton<GData>.Inst.LoadStageData(mSceneID)).coroutine;
+            MonoSingleton<NpcManager>.Inst.LoadSceneNpc(mSceneID);
+        }
         mLoadProgress = 0.5f;
 
         // The block the player stands on and its neighbours.

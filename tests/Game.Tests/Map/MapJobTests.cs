@@ -149,5 +149,34 @@ namespace Game.Tests.Map
             Assert.Equal(50f, MonoSingleton<PlayerManager>.Inst.Self.Position.x);
             Assert.Equal(60f, MonoSingleton<PlayerManager>.Inst.Self.Position.z);
         }
+
+        [Fact]
+        public void NavigationWalksToTheMissionsNpcAndItsEventMovesTheMission()
+        {
+            GameServer.Push("61-1 word:500 byte:1 hex:0000f041 hex:00002042");
+            Run(() => InScene(500) && MonoSingleton<NpcManager>.Inst.GetNpc(500) != null);
+            MonoSingleton<UGUIManager>.Inst.NextPage(2);
+            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
+            UI051_MissionNavigation nav = Screen<UI051_MissionNavigation>(51);
+
+            // The country navigation before the bridge is crossed: the code's message, no request.
+            nav.Button_CountryNavigationOnClick();
+            Assert.Equal("Country missions open once the bridge is crossed.", Message());
+
+            // The server ends the boot's mission 9001 and hands the player main mission 9500 (step 0:
+            // the gatekeeper, NPC 500).
+            GameServer.Push("18-1 byte:0 word:9001 word:0");
+            GameServer.Push("18-1 byte:1 word:9500 word:0");
+            Run(() => nav.MissionExplain.Text_Explain.text == "Talk to the gatekeeper at the east gate.");
+            Assert.Equal("The gatekeeper", nav.MissionExplain.Text_Title.text);
+
+            nav.Button_MainNavigationOnClick();
+            Run(() => nav.MissionExplain.Text_Explain.text == "Report to the captain in Hillside.");
+
+            // The player walked to the gatekeeper and his event 500 went out; its answer moved the mission on.
+            Assert.Contains("<- 19-10 (10 bytes): f4 01 00 00 00 02 00 00 00 00", mServer.ToString());
+            Assert.True(Vector3.Distance(MonoSingleton<PlayerManager>.Inst.Self.Position, new Vector3(35f, 0f, 45f)) <= 2.6f);
+            Assert.False(Singleton<TSM_EventManager>.Inst.InEvent);
+        }
     }
 }

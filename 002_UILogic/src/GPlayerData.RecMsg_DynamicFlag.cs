@@ -1,0 +1,35 @@
+/// <summary>
+/// GPlayerData's dynamic-flag packet (18-1), sent by the server when a mission is taken, moves a
+/// step, ends or is given up: the operation byte (0 clears the flag, else sets it), the flag word
+/// and its status word (a mission's step).
+/// </summary>
+public partial class GPlayerData
+{
+    public const byte MSG_MISSION = 18;
+    public const byte SUB_DYNAMIC_FLAG = 1;
+
+    public void RecMsg_DynamicFlag(ref TNetMsg Msg)
+    {
+        byte operation = TPacket.GetBufToByte(ref Msg.Value);
+        ushort flag = TPacket.GetBufToWord(ref Msg.Value);
+        ushort status = TPacket.GetBufToWord(ref Msg.Value);
+        if (operation == (byte)EFlagOperation.Clear)
+        {
+            ClearDynamicFlagID(flag);
+            return;
+        }
+        int index = GetDynamicFlagIndex(flag);
+        if (index == -1)
+        {
+            index = GetFreeDynamicIndex();
+        }
+        if (index == -1)
+        {
+            return;
+        }
+        sDynamicFlag dyn;
+        dyn.ID = flag;
+        dyn.Status = status;
+        SetDynamicFlag((byte)index, dyn);
+    }
+}
