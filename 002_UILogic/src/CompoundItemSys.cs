@@ -181,7 +181,11 @@ public partial class CompoundItemSys : Singleton<CompoundItemSys>
     public enum eUIKind : int
     {
         Compound = 0,
-        Default,
+        /// <summary>
+        /// The screen's own name for the one way in: OpenUI opens it as Compound, and UI091's
+        /// InitUI lays it out as Default.
+        /// </summary>
+        Default = Compound,
     }
 
     //素材UIを表示するクラス
