@@ -135,6 +135,7 @@ public static class NetMsgTable
         procs[15, 102] = (ref TNetMsg m) => Singleton<LeaderboardSys>.Inst.RecMsg_LeaderPlayers(ref m);
         procs[15, 103] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_ShowInfoFormation(ref m);
         procs[GPlayerData.MSG_MISSION, GPlayerData.SUB_DYNAMIC_FLAG] = (ref TNetMsg m) => Singleton<GPlayerData>.Inst.RecMsg_DynamicFlag(ref m);
+        procs[GPlayerData.MSG_MISSION, GPlayerData.SUB_FLAG] = (ref TNetMsg m) => Singleton<GPlayerData>.Inst.RecMsg_Flag(ref m);
         procs[18, 34] = (ref TNetMsg m) => Singleton<MissionNavInfoSys>.Inst.RecMsg_GiveUp(ref m);
         procs[19, 7] = (ref TNetMsg m) => Singleton<WarReportSys>.Inst.RecMsg_DungeonReport(ref m);
         procs[TSM_EventManager.MSG_EVENT, TSM_EventManager.SUB_EVENT_START] = (ref TNetMsg m) => Singleton<TSM_EventManager>.Inst.RecMsg_EventEnd(ref m);

@@ -617,7 +617,7 @@ public class UI044_MissionDiary : BaseUGUI, IWatcher<MissionNotifyUIChange>
     {
         // Giving up is skipped when the country mission is still the default one, so no request is
         // sent for it.
-        if (Singleton<MissionNavInfoSys>.Inst.CountryMission == Singleton<MissionNavInfoSys>.Inst.CountryDefault())
+        if (Singleton<MissionNavInfoSys>.Inst.CountryMission.isDefault)
             return;
         // The flag ID is pushed before SendMsg, so the packet carries the mission to give up.
         TPacket.PushWord(Singleton<MissionNavInfoSys>.Inst.CountryMission.Mission.conditionData.FlagID);

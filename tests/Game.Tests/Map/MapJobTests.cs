@@ -178,5 +178,33 @@ namespace Game.Tests.Map
             Assert.True(Vector3.Distance(MonoSingleton<PlayerManager>.Inst.Self.Position, new Vector3(35f, 0f, 45f)) <= 2.6f);
             Assert.False(Singleton<TSM_EventManager>.Inst.InEvent);
         }
+
+        [Fact]
+        public void DiaryGivesUpTheCountryMission()
+        {
+            MonoSingleton<UGUIManager>.Inst.NextPage(2);
+            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
+            GameServer.Push("18-2 byte:1 word:251");
+            GameServer.Push("18-1 byte:1 word:12500 word:0");
+            Run(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.GetFlagID() == 12500);
+            ((UI002_Main)MonoSingleton<UGUIManager>.Inst.GetUIComponent(2)).OpenDiary();
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(44));
+            UI044_MissionDiary diary = MonoSingleton<UGUIManager>.Inst.GetUIComponent(44) as UI044_MissionDiary;
+
+            // With a country mission taken, the tab of missions not taken refuses: the code's message.
+            diary.Button_ChangeStage(1);
+            Assert.Equal("Finish or give up your country mission first.", Message());
+
+            diary.Button_ChangeStage(2);
+            Assert.Equal("Walk the east gate with the gatekeeper.", diary.Text_Content.text);
+            diary.Button_GiveUpOnClick();
+            UI001_PublicInquiry box = UnityEngine.Object.FindObjectOfType<UI001_PublicInquiry>();
+            box.m_btnInquiryConfirm.onClick.Invoke();
+            Run(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.isDefault);
+
+            // The mission went back to the server, which cleared its flag: the diary's default country mission.
+            Assert.Contains("<- 18-34 (2 bytes): d4 30", mServer.ToString());
+            Assert.False(Singleton<GPlayerData>.Inst.CheckDynamicFlag(12500));
+        }
     }
 }

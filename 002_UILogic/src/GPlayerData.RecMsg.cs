@@ -1,12 +1,28 @@
 /// <summary>
-/// GPlayerData's dynamic-flag packet (18-1), sent by the server when a mission is taken, moves a
-/// step, ends or is given up: the operation byte (0 clears the flag, else sets it), the flag word
-/// and its status word (a mission's step).
+/// GPlayerData's flag packets from the server: 18-1 a dynamic flag, sent when a mission is taken,
+/// moves a step, ends or is given up (the operation byte, 0 clears the flag, else sets it; the flag
+/// word and its status word, a mission's step); 18-2 a flag of the player set or cleared (the
+/// operation byte, the flag word), e.g. 251 when the bridge is crossed.
 /// </summary>
 public partial class GPlayerData
 {
     public const byte MSG_MISSION = 18;
     public const byte SUB_DYNAMIC_FLAG = 1;
+    public const byte SUB_FLAG = 2;
+
+    public void RecMsg_Flag(ref TNetMsg Msg)
+    {
+        byte operation = TPacket.GetBufToByte(ref Msg.Value);
+        ushort flag = TPacket.GetBufToWord(ref Msg.Value);
+        if (operation == (byte)EFlagOperation.Clear)
+        {
+            DelFlag(flag);
+        }
+        else
+        {
+            AddFlag(flag);
+        }
+    }
 
     public void RecMsg_DynamicFlag(ref TNetMsg Msg)
     {
