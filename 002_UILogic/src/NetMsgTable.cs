@@ -139,6 +139,7 @@ public static class NetMsgTable
         procs[GPlayerData.MSG_MISSION, GPlayerData.SUB_FLAG] = (ref TNetMsg m) => Singleton<GPlayerData>.Inst.RecMsg_Flag(ref m);
         procs[18, 34] = (ref TNetMsg m) => Singleton<MissionNavInfoSys>.Inst.RecMsg_GiveUp(ref m);
         procs[19, 7] = (ref TNetMsg m) => Singleton<WarReportSys>.Inst.RecMsg_DungeonReport(ref m);
+        procs[TSM_EventManager.MSG_EVENT, TSM_EventManager.SUB_EVENT_TALK] = (ref TNetMsg m) => Singleton<TSM_EventManager>.Inst.RecMsg_Talk(ref m);
         procs[TSM_EventManager.MSG_EVENT, TSM_EventManager.SUB_EVENT_START] = (ref TNetMsg m) => Singleton<TSM_EventManager>.Inst.RecMsg_EventEnd(ref m);
         // 25, 26
         procs[(int)ServerID.CMD_INTERNAL_AFFAIRS, (int)InternalAffairsServerID.CMD_AID] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_LandData(ref m);

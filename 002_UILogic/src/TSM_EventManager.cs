@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Scene events (sEvent): a trigger starts one, the server runs it, and while it runs the player
-/// is in an event; scene shows (EnterShow .. EndShow) are tween shows.
+/// Scene events (sEvent): a trigger starts one, the server runs it (its talks come as 19-11), and
+/// while it runs the player is in an event; scene shows (EnterShow .. EndShow) are tween shows.
 /// </summary>
 public class TSM_EventManager : Singleton<TSM_EventManager>, IWatcher<ESceneStatus>
 {
@@ -11,6 +11,7 @@ public class TSM_EventManager : Singleton<TSM_EventManager>, IWatcher<ESceneStat
     /// </summary>
     public const byte MSG_EVENT = 19;
     public const byte SUB_EVENT_START = 10;
+    public const byte SUB_EVENT_TALK = 11;
 
     private bool mInEvent;
     private bool mInTweenShow;
@@ -67,6 +68,14 @@ public class TSM_EventManager : Singleton<TSM_EventManager>, IWatcher<ESceneStat
         TPacket.PushByte(kind);
         TPacket.PushDWord((uint)value);
         GSocket.SendMsg(MSG_EVENT, SUB_EVENT_START, true, null);
+    }
+
+    /// <summary>
+    /// A talk step of the running event (19-11: the talk's id, TalkData): the talk screen shows it.
+    /// </summary>
+    public void RecMsg_Talk(ref TNetMsg Msg)
+    {
+        MonoSingleton<UGUIManager>.Inst.OpenUI(46, (int)TPacket.GetBufToDWord(ref Msg.Value));
     }
 
     /// <summary>

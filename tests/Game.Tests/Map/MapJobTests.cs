@@ -206,5 +206,31 @@ namespace Game.Tests.Map
             Assert.Contains("<- 18-34 (2 bytes): d4 30", mServer.ToString());
             Assert.False(Singleton<GPlayerData>.Inst.CheckDynamicFlag(12500));
         }
+
+        [Fact]
+        public void LocalMapWalksToAnNpcWhoseEventTalks()
+        {
+            GameServer.Push("61-1 word:500 byte:1 hex:0000f041 hex:00002042");
+            Run(() => InScene(500) && MonoSingleton<NpcManager>.Inst.GetNpc(501) != null);
+            MonoSingleton<UGUIManager>.Inst.NextPage(2);
+            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
+            ((UI002_Main)MonoSingleton<UGUIManager>.Inst.GetUIComponent(2)).OpenWorldMap();
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(41));
+            UI041_WordMap map = MonoSingleton<UGUIManager>.Inst.GetUIComponent(41) as UI041_WordMap;
+            Assert.Equal("Gatekeeper", map.transform.Find("NpcList/List/0").GetComponent<LocalMapNpcUnit>().NpcName.text);
+            Assert.Equal("Captain", map.transform.Find("NpcList/List/1").GetComponent<LocalMapNpcUnit>().NpcName.text);
+
+            // The gatekeeper tapped on the list: the player walks to him, his event starts and talks.
+            map.transform.Find("NpcList/List/0/NavBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+            Assert.Contains("<- 19-10 (10 bytes): f4 01 00 00 00 02 00 00 00 00", mServer.ToString());
+            UI046_Talk talk = MonoSingleton<UGUIManager>.Inst.GetUIComponent(46) as UI046_Talk;
+            Assert.Equal("Halt! The gate is closed after dark.", talk.TalkText.text);
+            talk.NextBtn.onClick.Invoke();
+            Assert.Equal("The captain sent me to help you.", talk.TalkText.text);
+            talk.NextBtn.onClick.Invoke();
+            Run(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+        }
     }
 }
