@@ -225,6 +225,14 @@ public class PlayerData
     public void MoveToTarget(ushort sceneID, Vector3 target, float trigDist, Action<bool> endEvent)
     {
         StartWalk(new Vector3(target.x, Position.y, target.z), trigDist, () => EndNavigation(true));
+        // A target already within trigDist is reached during StartWalk's first step, before the
+        // end is kept: it hears of the arrival at once.
+        if (!isMoving)
+        {
+            if (endEvent != null)
+                endEvent(true);
+            return;
+        }
         isNavigation = true;
         mNavEnd = endEvent;
     }

@@ -231,6 +231,11 @@ namespace Game.Tests.Map
             talk.NextBtn.onClick.Invoke();
             Run(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
             Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+
+            // Tapped again while the player stands by him, his event starts at once.
+            map.transform.Find("NpcList/List/0/NavBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(mServer.ToString(), "<- 19-10 ").Count);
         }
     }
 }
