@@ -185,11 +185,18 @@ namespace Game.Tests.Map
             MonoSingleton<UGUIManager>.Inst.NextPage(2);
             Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
             GameServer.Push("18-2 byte:1 word:251");
-            GameServer.Push("18-1 byte:1 word:12500 word:0");
-            Run(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.GetFlagID() == 12500);
+            Run(() => Singleton<GPlayerData>.Inst.CheckFlagAy(251));
             ((UI002_Main)MonoSingleton<UGUIManager>.Inst.GetUIComponent(2)).OpenDiary();
             Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(44));
             UI044_MissionDiary diary = MonoSingleton<UGUIManager>.Inst.GetUIComponent(44) as UI044_MissionDiary;
+
+            // No country mission yet (the default one): its tab refuses, and a give-up sends nothing.
+            diary.Button_ChangeStage(2);
+            Assert.Equal("You have no country mission yet.", Message());
+            diary.GiveupMsg(null, 0);
+            GameServer.Push("18-1 byte:1 word:12500 word:0");
+            Run(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.GetFlagID() == 12500);
+            Assert.DoesNotContain("<- 18-34", mServer.ToString());
 
             // With a country mission taken, the tab of missions not taken refuses: the code's message.
             diary.Button_ChangeStage(1);
