@@ -174,6 +174,10 @@ public class BattleSys : MonoSingleton<BattleSys>
             return;
         }
         BattleManData man = new BattleManData(GetDataID(info.CID, info.WID), info);
+        man.Body = new BatBody();
+        man.Body.SetBodyData(man.DataID, man.WarriorTemp);
+        man.Pet = new BattlePet();
+        man.Pet.SetData(man.DataID, man.WarriorTemp);
         mManDataAy[info.CID, info.WID] = man;
         mManDataDic[man.DataID] = man;
     }
