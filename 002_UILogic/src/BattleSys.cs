@@ -379,6 +379,21 @@ public class BattleSys : MonoSingleton<BattleSys>
             }
             BattleUI.OpenWaveMessageShow();
         }
+        StartCoroutine(StartWaveWhenJoined());
+    }
+
+    /// <summary>
+    /// The rounds start once every fighter's model has joined the field.
+    /// </summary>
+    private IEnumerator StartWaveWhenJoined()
+    {
+        foreach (BattleManData man in mManDataDic.Values)
+        {
+            while (man.Body != null && man.Body.Role == null && IsInBattle)
+            {
+                yield return null;
+            }
+        }
         MonoSingleton<BattleActShow>.Inst.StartWave();
     }
 
