@@ -387,6 +387,8 @@ public class LoginManager : Singleton<LoginManager>
         Singleton<SettingSys>.Inst.bindSuccess = false;
         SendLogout();
         CoroutineMgr.StopAllCoroutineEx();
+        // A body load the stop cut short would keep its model waiting for good after the next login.
+        Singleton<CombineBodySys>.Inst.UnloadAllCombineModel();
         MonoSingleton<UGUIManager>.Inst.ReturnToLogoin();
         MonoSingleton<MultimediaSys>.Inst.PlayAudio(1,
             MultimediaSys.PlayMode.PlayOneShot, 1);

@@ -109,12 +109,33 @@ namespace Game.Tests.ScreenPrefabs
                 typeof(Singleton<>).MakeGenericType(t).GetField("mInst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
             PrefabRoot.Frames(1);
+            // The game's static state that outlives its singletons: the page stack, the body parts'
+            // caches (a load the stopped coroutines left half done keeps its model waiting), the card
+            // tables' built flag, the requests whose answers were awaited, the main screen's kind.
+            Empty(typeof(UGUIManager), "mMyStack");
+            foreach (string f in new[] { "slotResources", "textureResources", "animatorResources", "completeResources", "combiningResources" })
+            {
+                Empty(typeof(CombineBodySys), f);
+            }
+            CardSys.isInit = false;
+            Array.Clear(CardSys.mCardExps, 0, CardSys.mCardExps.Length);
+            Empty(typeof(NetMsgTable), "mWaiting");
+            UI002_Main.isShowDownUI = false;
+            UI002_Main.NowKind = MainUIKind.Normal;
+            UI002_Main.hideByPlayer = false;
             RMSData rms = (RMSData)typeof(RMS).GetField("mRMSData", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             foreach (string f in new[] { "mLoadStarted", "mLoadFinished" })
             {
                 typeof(RMSData).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rms, false);
             }
             Start.BootTests.Serve(request => string.Empty);
+        }
+
+        /// <summary>Empties a static collection (list, set, stack, dictionary) of the game's.</summary>
+        private static void Empty(Type type, string field)
+        {
+            object value = type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            value.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(value, null);
         }
     }
 }
