@@ -85,5 +85,18 @@ namespace Game.Tests.Login
             Assert.False(GSocket.ProtocalFlag);
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
         }
+
+        /// <summary>With-role.txt from the boot through Main (the shared harness: the login's state needs the game's screens loaded).</summary>
+        [Fact]
+        public void PlayerWithRoleEntersTheSceneAtOnce()
+        {
+            Game.Tests.ScreenPrefabs.HostRun.Boot();
+
+            Assert.True(Singleton<LoginManager>.Inst.IsLogin);
+            Assert.Equal(12, Singleton<GPlayerData>.Inst.Lv);
+            Assert.True(InScene());
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+            Game.Tests.ScreenPrefabs.HostRun.Leave();
+        }
     }
 }
