@@ -119,6 +119,26 @@ namespace Game.Tests.Stores
         }
 
         [Fact]
+        public void ComplexStoreGivesTheFreeMeritItemRefusesTheUnaffordableAndTurnsToMilitant()
+        {
+            Main.OpenComplexStore();
+            Frames(() => Text("UI080/mScrollSysG01/List/1/mDragUnitG01_1.Price") == "50");
+
+            Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_1.Self");
+            Assert.Equal("You have too few activity coins.", Text("UI001/m_txtInquiryInfo"));
+            Tap("UI001/Inquiry/btnInquiryClose");
+            Assert.DoesNotContain("<- 3-10 (", mLog.ToString());
+
+            Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Self");
+            Tap("UI001/InquiryShop/btnInquiryConfirm");
+            Frames(() => mLog.ToString().Contains("-> 3-10"));
+            Assert.Contains("<- 3-10 (4 bytes): 01 9a 01 01", mLog.ToString());
+
+            Tap("UI080/MainPage/B02");
+            Assert.Equal("30", Text("UI080/mScrollSysG01/List/1/mDragUnitG01_1.Price"));
+        }
+
+        [Fact]
         public void MidasTouchSendsATouchAndRefusesMoreTouchesThanTheGoldPays()
         {
             Main.OpenAddMoney();
