@@ -174,6 +174,10 @@ public class BattleSys : MonoSingleton<BattleSys>
             return;
         }
         BattleManData man = new BattleManData(GetDataID(info.CID, info.WID), info);
+        man.Body = new BatBody();
+        man.Body.SetBodyData(man.DataID, man.WarriorTemp);
+        man.Pet = new BattlePet();
+        man.Pet.SetData(man.DataID, man.WarriorTemp);
         mManDataAy[info.CID, info.WID] = man;
         mManDataDic[man.DataID] = man;
     }
@@ -374,6 +378,21 @@ public class BattleSys : MonoSingleton<BattleSys>
                 }
             }
             BattleUI.OpenWaveMessageShow();
+        }
+        StartCoroutine(StartWaveWhenJoined());
+    }
+
+    /// <summary>
+    /// The rounds start once every fighter's model has joined the field.
+    /// </summary>
+    private IEnumerator StartWaveWhenJoined()
+    {
+        foreach (BattleManData man in mManDataDic.Values)
+        {
+            while (man.Body != null && man.Body.Role == null && IsInBattle)
+            {
+                yield return null;
+            }
         }
         MonoSingleton<BattleActShow>.Inst.StartWave();
     }
