@@ -203,5 +203,18 @@ namespace Game.Tests.People
             Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(35));
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(35));
         }
+
+        [Fact]
+        public void SwornSwitchesItsPanelsAndTheFactionTapLeadsToItsPortal()
+        {
+            Run("tap UI002/Buttons/OpenSworn");
+            Run("tap UI113/Buttons/ShowSwornUI_1");
+            UI113_Sworn sworn = MonoSingleton<UGUIManager>.Inst.GetUIComponent(113) as UI113_Sworn;
+            Assert.True(sworn.ESwornMainObj.activeSelf);
+            Assert.False(sworn.SSwornMainObj.activeSelf);
+            Run("tap UI113/Buttons/Button_CloseOnClick");
+
+            Run("tap UI002/Buttons/OnFactionClickEvent", "<- 61-1 (2 bytes): 19 27");
+        }
     }
 }
