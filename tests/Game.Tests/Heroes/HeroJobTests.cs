@@ -51,6 +51,12 @@ namespace Game.Tests.Heroes
 
         public void Dispose()
         {
+            // The page stack is the game's own static one: back to the login screen as a logout
+            // goes, so the next test class starts with none of these screens on it.
+            MonoSingleton<UGUIManager>.Inst.ReturnToLogoin();
+            // Loads the screens started (their resources, the next pages) finish before the reset.
+            DateTime settled = DateTime.Now.AddSeconds(3);
+            Frames(() => DateTime.Now > settled);
             GSocket.Finalization();
             Console.SetOut(mConsole);
             ScreenBoot.Reset();
@@ -141,6 +147,7 @@ namespace Game.Tests.Heroes
             Frames(() => GameObject.Find("UI127/Buttons/OpenCombineUI") != null);
             Tap("UI127/Buttons/OpenCombineUI");
             string row = "UI127/mCombineUI.mCombineScroll/List/{0}/mCardCombineUnit.";
+            Frames(() => Find(string.Format(row, 1) + "Title")?.GetComponent<Text>().text == "Sworn Brothers1/2");
             // Cards 101 and 102 are owned (flag 1996), 103 is not: set 101 is whole, 102 one card short.
             Assert.Equal("Five Tigers2/2", Find(string.Format(row, 0) + "Title").GetComponent<Text>().text);
             Assert.Equal("Sworn Brothers1/2", Find(string.Format(row, 1) + "Title").GetComponent<Text>().text);
