@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using Game.Tests.ScreenPrefabs;
+using Servers;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Battles
+{
+    /// <summary>
+    /// A chapter stage's battle from the with-role login over the game-server stand-in: UI002's
+    /// chapter button, UI042's stages (one not open yet), UI045's challenge, the battle on UI011,
+    /// its end and UI034, then the stage's reports on UI050.
+    /// </summary>
+    [Collection("GSocket")]
+    public class StageBattleTests : IDisposable
+    {
+        private readonly TextWriter mOld = Console.Out;
+        private readonly StringWriter mServer = new StringWriter();
+
+        public StageBattleTests()
+        {
+            ScreenBoot.Run();
+            // Main's boot readies the battle's effect table; the screens' boot does not run Main.
+            BattleCalculate.Initialization();
+            Singleton<LoginManager>.Inst.DoLogout(false);
+            string root = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs")))
+            {
+                root = Path.GetDirectoryName(root);
+            }
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Console.SetOut(mServer);
+            GameServer.Start(port, Path.Combine(root, "stubs", "Servers", "replies", "with-role.txt"));
+            GSocket.Initialization();
+            bool? connected = null;
+            GSocket.Connect("127.0.0.1", port, false, ok => connected = ok);
+            Run(() => connected.HasValue);
+            typeof(LoginManager).GetMethod("SendLogin", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Singleton<LoginManager>.Inst, new object[] { (byte)0, "player01", "token", false, "", "" });
+            Run(() => Singleton<LoginManager>.Inst.IsLogin && Singleton<GPlayerData>.Inst.CheckStageAchieve(1));
+        }
+
+        public void Dispose()
+        {
+            GSocket.Finalization();
+            Console.SetOut(mOld);
+            ScreenBoot.Reset();
+        }
+
+        /// <summary>Main's frame (link read, handlers, engine frame) until done or 15 seconds pass.</summary>
+        private static void Run(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(15);
+            while (!done() && DateTime.Now < end)
+            {
+                GSocket.OnSocketRead();
+                TPacket.Handle_Commands(ref GSocket.Cmds);
+                EngineLoop.RunFrame(0.05f);
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        private static Transform Screen(int id)
+        {
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(id));
+            return MonoSingleton<UGUIManager>.Inst.GetUIComponent(id).transform;
+        }
+
+        private static void Tap(Transform root, string path)
+        {
+            root.Find(path).GetComponent<Button>().OnPointerClick(new PointerEventData(null));
+        }
+
+        [Fact]
+        public void StageBattleRunsToItsResultAndReport()
+        {
+            MonoSingleton<UGUIManager>.Inst.NextPage(2);
+            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
+            (MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) as UI002_Main).OpenChapterSelect();
+            Transform chapter = Screen(42);
+            // The opened chapter lays out its stages over the next frames.
+            int frames = 0;
+            Run(() => chapter.Find("GridRoot/ChapterItem1/LevelBtn2") != null && ++frames > 20);
+
+            // The third stage is not open yet: no battle starts.
+            Tap(chapter, "GridRoot/ChapterItem1/LevelBtn2/mItem.Button_Level");
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(45));
+
+            Tap(chapter, "GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            Tap(Screen(45), "mChallengeBtn");
+            Run(() => mServer.ToString().Contains("<- 4-160 (4 bytes): 93 8a 01 00"));
+            Tap(Screen(11), "Buttons/ChangeAutoBattle");
+            Transform result = Screen(34);
+
+            // The fight's hits felled both soldiers: the end went out with the stage and a win (1);
+            // UI034 shows the answer's two prizes and extra experience.
+            Assert.Contains("<- 4-161 (11 bytes): 93 8a 01 00 01", mServer.ToString());
+            Assert.Equal("30", result.Find("mExtraExp").GetComponent<Text>().text);
+            Assert.Equal("2", result.Find("Prizes/List/0/mUnit.Num").GetComponent<Text>().text);
+            Assert.True(Singleton<GPlayerData>.Inst.CheckStageAchieve(4));
+
+            Tap(result, "mExitBtnRect");
+            Tap(Screen(42), "GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            Tap(Screen(45), "mReportBtn");
+            Transform report = Screen(50);
+            Assert.Equal("關羽", report.Find("Panel_one_0.NormalData.Text_Name").GetComponent<Text>().text);
+            Assert.Equal("張飛", report.Find("Panel_one_1.NormalData.Text_Name").GetComponent<Text>().text);
+        }
+    }
+}
