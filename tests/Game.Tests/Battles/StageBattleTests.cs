@@ -91,8 +91,9 @@ namespace Game.Tests.Battles
             int frames = 0;
             Run(() => chapter.Find("GridRoot/ChapterItem1/LevelBtn2") != null && ++frames > 20);
 
-            // The third stage is not open yet: no battle starts.
+            // The third stage is not open yet: the code's message, no stage screen.
             Tap(chapter, "GridRoot/ChapterItem1/LevelBtn2/mItem.Button_Level");
+            Assert.Equal("This stage is not open yet.", GameObject.Find("UI005/MessageText")?.GetComponent<Text>()?.text);
             Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(45));
 
             Tap(chapter, "GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
