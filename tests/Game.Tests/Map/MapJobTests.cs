@@ -178,5 +178,71 @@ namespace Game.Tests.Map
             Assert.True(Vector3.Distance(MonoSingleton<PlayerManager>.Inst.Self.Position, new Vector3(35f, 0f, 45f)) <= 2.6f);
             Assert.False(Singleton<TSM_EventManager>.Inst.InEvent);
         }
+
+        [Fact]
+        public void DiaryGivesUpTheCountryMission()
+        {
+            MonoSingleton<UGUIManager>.Inst.NextPage(2);
+            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
+            GameServer.Push("18-2 byte:1 word:251");
+            Run(() => Singleton<GPlayerData>.Inst.CheckFlagAy(251));
+            ((UI002_Main)MonoSingleton<UGUIManager>.Inst.GetUIComponent(2)).OpenDiary();
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(44));
+            UI044_MissionDiary diary = MonoSingleton<UGUIManager>.Inst.GetUIComponent(44) as UI044_MissionDiary;
+
+            // No country mission yet (the default one): its tab refuses, and a give-up sends nothing.
+            diary.Button_ChangeStage(2);
+            Assert.Equal("You have no country mission yet.", Message());
+            diary.GiveupMsg(null, 0);
+            GameServer.Push("18-1 byte:1 word:12500 word:0");
+            Run(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.GetFlagID() == 12500);
+            Assert.DoesNotContain("<- 18-34", mServer.ToString());
+
+            // With a country mission taken, the tab of missions not taken refuses: the code's message.
+            diary.Button_ChangeStage(1);
+            Assert.Equal("Finish or give up your country mission first.", Message());
+
+            diary.Button_ChangeStage(2);
+            Assert.Equal("Walk the east gate with the gatekeeper.", diary.Text_Content.text);
+            diary.Button_GiveUpOnClick();
+            UI001_PublicInquiry box = UnityEngine.Object.FindObjectOfType<UI001_PublicInquiry>();
+            box.m_btnInquiryConfirm.onClick.Invoke();
+            Run(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.isDefault);
+
+            // The mission went back to the server, which cleared its flag: the diary's default country mission.
+            Assert.Contains("<- 18-34 (2 bytes): d4 30", mServer.ToString());
+            Assert.False(Singleton<GPlayerData>.Inst.CheckDynamicFlag(12500));
+        }
+
+        [Fact]
+        public void LocalMapWalksToAnNpcWhoseEventTalks()
+        {
+            GameServer.Push("61-1 word:500 byte:1 hex:0000f041 hex:00002042");
+            Run(() => InScene(500) && MonoSingleton<NpcManager>.Inst.GetNpc(501) != null);
+            MonoSingleton<UGUIManager>.Inst.NextPage(2);
+            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
+            ((UI002_Main)MonoSingleton<UGUIManager>.Inst.GetUIComponent(2)).OpenWorldMap();
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(41));
+            UI041_WordMap map = MonoSingleton<UGUIManager>.Inst.GetUIComponent(41) as UI041_WordMap;
+            Assert.Equal("Gatekeeper", map.transform.Find("NpcList/List/0").GetComponent<LocalMapNpcUnit>().NpcName.text);
+            Assert.Equal("Captain", map.transform.Find("NpcList/List/1").GetComponent<LocalMapNpcUnit>().NpcName.text);
+
+            // The gatekeeper tapped on the list: the player walks to him, his event starts and talks.
+            map.transform.Find("NpcList/List/0/NavBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+            Assert.Contains("<- 19-10 (10 bytes): f4 01 00 00 00 02 00 00 00 00", mServer.ToString());
+            UI046_Talk talk = MonoSingleton<UGUIManager>.Inst.GetUIComponent(46) as UI046_Talk;
+            Assert.Equal("Halt! The gate is closed after dark.", talk.TalkText.text);
+            talk.NextBtn.onClick.Invoke();
+            Assert.Equal("The captain sent me to help you.", talk.TalkText.text);
+            talk.NextBtn.onClick.Invoke();
+            Run(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+
+            // Tapped again while the player stands by him, his event starts at once.
+            map.transform.Find("NpcList/List/0/NavBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(mServer.ToString(), "<- 19-10 ").Count);
+        }
     }
 }
