@@ -10,9 +10,10 @@ using System.Runtime.CompilerServices;
 public static class NetMsgTable
 {
     /// <summary>
-    /// MsgNo * 256 + SubNo of each request whose answer is awaited.
+    /// MsgNo * 256 + SubNo of each request whose answer is awaited, once per request sent (two
+    /// 3-40 asks wait for two answers).
     /// </summary>
-    private static HashSet<int> mWaiting = new HashSet<int>();
+    private static List<int> mWaiting = new List<int>();
 
     [ModuleInitializer]
     internal static void Hook()
@@ -53,6 +54,7 @@ public static class NetMsgTable
         procs[1, 86] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_BattleInfo(ref m);
         // 3
         procs[3, 3] = (ref TNetMsg m) => Singleton<SeekWarriorSys>.Inst.RecMsg_Seek(ref m);
+        procs[3, 10] = (ref TNetMsg m) => Singleton<StoreSys>.Inst.RecMsg_Buy(ref m);
         procs[3, 11] = (ref TNetMsg m) => Singleton<SeekWarriorSys>.Inst.RecMsg_Seek(ref m);
         procs[3, 16] = (ref TNetMsg m) => Singleton<MeltingSys>.Inst.RecMsg_Melt(ref m);
         procs[3, 21] = (ref TNetMsg m) => Singleton<PubSys>.Inst.RecMsg_Open(ref m);
@@ -96,10 +98,13 @@ public static class NetMsgTable
         procs[4, 153] = _UILogic.UI013_Formation.RecMsg_PartyPos;
         procs[BattleSys.MSG_BATTLE, BattleSys.SUB_BATTLE_START] = (ref TNetMsg m) => MonoSingleton<BattleSys>.Inst.RecMsg_BattleStart(ref m);
         procs[BattleSys.MSG_BATTLE, BattleSys.SUB_BATTLE_END] = (ref TNetMsg m) => Singleton<BattleResultSys>.Inst.RecMsg_BattleEnd(ref m);
+        procs[GNetCmd.C2M_REQ_CG_CHALLENGE, (int)eCg_Challenge.CG_CHALLENGE_DOUBLE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_Challenge(ref m);
+        procs[GNetCmd.C2M_REQ_CG_CHALLENGE, (int)eCg_Challenge.CG_CHALLENGE_CLEAR] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_Challenge(ref m);
         // 6, 7, 8, 10, 12, 15, 18, 19
         procs[6, 6] = (ref TNetMsg m) => Singleton<WarReportSys>.Inst.RecMsg_LevelReport(ref m);
         procs[GrowItemSys.MSG_GROW_ITEM, GrowItemSys.SUB_GROW_ITEM] = (ref TNetMsg m) => Singleton<GrowItemSys>.Inst.RecMsg_GrowItem(ref m);
         procs[TeamMemberSys.TEAM_MSG, TeamMemberSys.TEAM_SUB] = (ref TNetMsg m) => Singleton<TeamMemberSys>.Inst.RecMsg_Team(ref m);
+        procs[8, 10] = (ref TNetMsg m) => Singleton<MailSys>.Inst.RecMsg_SendMail(ref m);
         procs[8, 11] = (ref TNetMsg m) => Singleton<MailSys>.Inst.RecMsg_MailItem(ref m);
         procs[8, 12] = (ref TNetMsg m) => Singleton<FriendsSys>.Inst.RecMsg_Friends(ref m);
         procs[8, 13] = (ref TNetMsg m) => Singleton<FriendsSys>.Inst.RecMsg_DelFriend(ref m);
@@ -132,8 +137,11 @@ public static class NetMsgTable
         procs[15, 101] = (ref TNetMsg m) => Singleton<LeaderboardSys>.Inst.RecMsg_SelfData(ref m);
         procs[15, 102] = (ref TNetMsg m) => Singleton<LeaderboardSys>.Inst.RecMsg_LeaderPlayers(ref m);
         procs[15, 103] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_ShowInfoFormation(ref m);
+        procs[GPlayerData.MSG_MISSION, GPlayerData.SUB_DYNAMIC_FLAG] = (ref TNetMsg m) => Singleton<GPlayerData>.Inst.RecMsg_DynamicFlag(ref m);
+        procs[GPlayerData.MSG_MISSION, GPlayerData.SUB_FLAG] = (ref TNetMsg m) => Singleton<GPlayerData>.Inst.RecMsg_Flag(ref m);
         procs[18, 34] = (ref TNetMsg m) => Singleton<MissionNavInfoSys>.Inst.RecMsg_GiveUp(ref m);
         procs[19, 7] = (ref TNetMsg m) => Singleton<WarReportSys>.Inst.RecMsg_DungeonReport(ref m);
+        procs[TSM_EventManager.MSG_EVENT, TSM_EventManager.SUB_EVENT_TALK] = (ref TNetMsg m) => Singleton<TSM_EventManager>.Inst.RecMsg_Talk(ref m);
         procs[TSM_EventManager.MSG_EVENT, TSM_EventManager.SUB_EVENT_START] = (ref TNetMsg m) => Singleton<TSM_EventManager>.Inst.RecMsg_EventEnd(ref m);
         // 25, 26
         procs[(int)ServerID.CMD_INTERNAL_AFFAIRS, (int)InternalAffairsServerID.CMD_AID] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_LandData(ref m);
@@ -169,6 +177,7 @@ public static class NetMsgTable
         procs[(int)Proto.Protocol.CAMPAIGN, (int)Proto.CAMPAIGN.REQ_CAMPAIGN_BUYTIME_CHECK] = (ref TNetMsg m) => Singleton<BuyTimeSys>.Inst.RecMsg_BuyInfo(ref m);
         procs[(int)Proto.Protocol.DUNGEON, (int)Proto.DUNGEON.REQ_BUYDUNGEONMAX_CHECK] = (ref TNetMsg m) => Singleton<BuyTimeSys>.Inst.RecMsg_BuyInfo(ref m);
         procs[EBINGO.MAIN_ID, (int)EBingo.PLAY] = (ref TNetMsg m) => Singleton<BingoSys>.Inst.RecMsg_Play(ref m);
+        procs[(int)Proto_Code.Client_Map, (int)EClientReq.Opt_DailyGift] = (ref TNetMsg m) => Singleton<DailyEventSys>.Inst.RecMsg_DailyGift(ref m);
         procs[EUIConsume.MAIN_ID, EUIConsume.EtcCharge] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.RecMsg_UpdateMoney(ref m);
         procs[ENetCmd.C2M_STAGE, 1] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Stage(ref m);
         procs[eCRC.CM_FORMATION, (int)eCmd_Formation.LockFormation] = UI031_FormationExpress.RecMsg_Lock;
@@ -191,6 +200,7 @@ public static class NetMsgTable
         procs[70, 6] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_FaceTo(ref m);
         procs[70, 7] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Title(ref m);
         procs[70, 8] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Appearance(ref m);
+        procs[(int)eNetCmdCType.CTYPE_SCENE, (int)eNetCmdSceneType.MOVE_TELEPORT] = (ref TNetMsg m) => MonoSingleton<SceneSys>.Inst.RecMsg_ChangeScene(ref m);
         procs[71, 1] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossList(ref m);
         procs[71, 2] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossGone(ref m);
         procs[71, 3] = (ref TNetMsg m) => Singleton<AreaBossListSys>.Inst.RecMsg_BossList(ref m);
@@ -213,6 +223,8 @@ public static class NetMsgTable
         procs[82, 1] = UI090_CelebrationEvent.RecMsg_EventData;
         procs[83, 1] = (ref TNetMsg m) => Singleton<GetWarriorSys>.Inst.RecMsg_Warriors(ref m);
         procs[84, 1] = _UILogic.UI013_Formation.RecMsg_SubWar;
+        procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ALL_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieve(ref m);
+        procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ONE_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieveFlag(ref m);
     }
 
     private static void OnMsgSent(int MsgNo, int SubNo, bool isImmediate, Action<byte> overTimeEvent)

@@ -170,11 +170,12 @@ public class PlayerData
     }
 
     /// <summary>
-    /// Walking speed: the looks' move speed scaled by the speed percent (500 is the base).
+    /// Walking speed: the looks' move speed (a role's is GConst.Role_WalkSpeed) scaled by the
+    /// speed percent (500 is the base).
     /// </summary>
     public void UpdateSpeed()
     {
-        float baseSpeed = mAppearance != null ? mAppearance.moveSpeed : 0f;
+        float baseSpeed = mAppearance != null && mAppearance.moveSpeed > 0f ? mAppearance.moveSpeed : GConst.Role_WalkSpeed;
         mSpeed = baseSpeed * mSpeedPercent / BASE_SPEED_PERCENT;
     }
 
@@ -224,6 +225,14 @@ public class PlayerData
     public void MoveToTarget(ushort sceneID, Vector3 target, float trigDist, Action<bool> endEvent)
     {
         StartWalk(new Vector3(target.x, Position.y, target.z), trigDist, () => EndNavigation(true));
+        // A target already within trigDist is reached during StartWalk's first step, before the
+        // end is kept: it hears of the arrival at once.
+        if (!isMoving)
+        {
+            if (endEvent != null)
+                endEvent(true);
+            return;
+        }
         isNavigation = true;
         mNavEnd = endEvent;
     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public static class Input
+    public static partial class Input
     {
         private static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 
@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition
         {
-            get { return Vector3.zero; }
+            get { return s_Mouse.Position; }
         }
 
         public static int touchCount
@@ -37,17 +37,17 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return false;
+            return button == 0 && s_Mouse.Held;
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && s_Mouse.Down;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return button == 0 && s_Mouse.Up;
         }
 
         public static bool GetKeyDown(KeyCode key)

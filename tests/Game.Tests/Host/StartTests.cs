@@ -58,7 +58,7 @@ namespace Game.Tests.Host
         /// data and the screen manager are built again (the constructor also makes Main's next
         /// start a first one; Dispose puts that and the game state back).
         /// </summary>
-        private static void Fresh()
+        internal static void Fresh()
         {
             CoroutineMgr.StopAllCoroutineEx();
             RMSGlobal.ResetRMS();
@@ -67,6 +67,10 @@ namespace Game.Tests.Host
             Singleton<GData>.DestroyInst();
             RMSWebLoad.ClearAll();
             Singleton<RMSWebLoad>.DestroyInst();
+            // Loads whose coroutines were stopped leave their slots and the sprite count taken.
+            typeof(RMS).GetField("asyncLoadCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+            ((System.Collections.IList)typeof(RMS).GetField("asyncWaitingLoad", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            typeof(SpriteManager).GetField("loadedCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
             UGUIManager ui = UnityEngine.Object.FindObjectOfType<UGUIManager>();
             if (ui != null)
             {

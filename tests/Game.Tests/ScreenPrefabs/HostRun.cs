@@ -208,6 +208,12 @@ namespace Game.Tests.ScreenPrefabs
         {
             ScreenBoot.Reset();
             Fresh();
+            RestoreProxy();
+        }
+
+        /// <summary>The game's HTTP back on the proxy it had before the boot (a test's own proxy).</summary>
+        internal static void RestoreProxy()
+        {
             if (sOldProxy != null)
             {
                 ((WebProxy)HttpClient.DefaultProxy).Address = sOldProxy;
@@ -232,6 +238,8 @@ namespace Game.Tests.ScreenPrefabs
             typeof(RMS).GetField("asyncLoadCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
             ((System.Collections.IList)typeof(RMS).GetField("asyncWaitingLoad", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             typeof(SpriteManager).GetField("loadedCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+            // No saved login: the engine keeps one persistent folder a process, other tests save there.
+            typeof(PlayerPrefs).GetField("s_Values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Collections.Generic.Dictionary<string, string>());
             foreach (string name in new[] { "Main", "Init" })
             {
                 GameObject old;
