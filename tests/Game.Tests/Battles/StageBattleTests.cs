@@ -107,6 +107,8 @@ namespace Game.Tests.Battles
             Assert.Contains("<- 4-161 (11 bytes): 93 8a 01 00 01", mServer.ToString());
             Assert.Equal("30", result.Find("mExtraExp").GetComponent<Text>().text);
             Assert.Equal("2", result.Find("Prizes/List/0/mUnit.Num").GetComponent<Text>().text);
+            // The stage's flags come in the pushes after the end's answer.
+            Run(() => Singleton<GPlayerData>.Inst.CheckStageAchieve(4));
             Assert.True(Singleton<GPlayerData>.Inst.CheckStageAchieve(4));
 
             Tap(result, "mExitBtnRect");
