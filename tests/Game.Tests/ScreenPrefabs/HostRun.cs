@@ -105,6 +105,10 @@ namespace Game.Tests.ScreenPrefabs
             ((WebProxy)HttpClient.DefaultProxy).Address = new Uri("http://127.0.0.1:" + sHttpPort);
             Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", PrefabRoot.Folder);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "hostrun-" + Guid.NewGuid().ToString("N")));
+            // A new process reads its saved login from its own persistent folder; SDK_Data takes the
+            // folder once, so an earlier test's login (another account service's token) would stay.
+            SDK_Data.SDK_FOLDER = Application.persistentDataPath + "//QUARIZO";
+            SDK_Data.Init();
             sBoots++;
             global::Host.Program.Start();
             string id = "world" + sBoots + DateTime.Now.ToString("HHmmss");
@@ -144,6 +148,8 @@ namespace Game.Tests.ScreenPrefabs
             Frames(1);
             if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(2))
             {
+                // A fixture that throws is never disposed: the tests after it get the proxy back here.
+                RestoreProxy();
                 throw new InvalidOperationException("the with-role login did not reach UI002:\n" + Printed);
             }
         }
