@@ -1,6 +1,6 @@
 // The host example: does the engine's part for the game and no more. The scene holds "Main" (with
 // Main) and the account SDK's Init prefab; frames run at Application.targetFrameRate until standard
-// input ends. One input line a frame:
+// input ends or the game calls Application.Quit (RMS.CloseGame). One input line a frame:
 //   tap <path>          a pointer click on the object at that path (UI101/G01/Btn_Login)
 //   type <path> <text>  the text into that InputField, then the end of the edit
 //   show                each active object under the open screens, with its text, input or toggle
@@ -72,6 +72,10 @@ namespace Host
                 {
                     Thread.Sleep(TimeSpan.FromSeconds(next));
                 }
+            }
+            if (Application.isQuitting)
+            {
+                Console.WriteLine("Application.Quit: the game closed itself");
             }
         }
 
