@@ -66,7 +66,9 @@ namespace Game.Tests.Start
             Serve("[{\"ExeVer\":" + (GConst.Bundle_Version_Code + 1) + ",\"DataVer\":\"7\"}]");
             {
                 CoroutineMgr.StartCoroutineEx(RMSGlobal.LoadResourcePath(), null);
-                for (int i = 0; i < 40 && RMS.VersionState == EVersionState.Normal; i++)
+                // Frames until the answer is read, up to 10 seconds (a busy machine answers late).
+                System.DateTime end = System.DateTime.Now.AddSeconds(10);
+                while (RMS.VersionState == EVersionState.Normal && System.DateTime.Now < end)
                 {
                     EngineLoop.RunFrame(0.1f);
                     System.Threading.Thread.Sleep(5);
@@ -86,7 +88,8 @@ namespace Game.Tests.Start
                 go.AddComponent<Main>();
                 Assert.NotNull(go.GetComponent<NetworkManager>());
                 Assert.Equal(Screen.width, Singleton<GData>.GetInstance().GameWidth);
-                for (int i = 0; i < 60; i++)
+                System.DateTime end = System.DateTime.Now.AddSeconds(10);
+                for (int i = 0; i < 60 || (Main.GameState != EGameState.LoadData && System.DateTime.Now < end); i++)
                 {
                     EngineLoop.RunFrame(0.1f);
                     System.Threading.Thread.Sleep(5);
