@@ -18,6 +18,7 @@ namespace Game.Tests.People
         /// The letters' date, 2100-01-01 09:36 (OLE date): MailSys drops a letter eight days after
         /// its date by the device's clock, so a date ahead of today keeps it (UI104 shows 7 days).
         /// </summary>
+        private const string FACTION = "10-11 word:7 dword:1001 string:桃園 byte:3 dword:2 dword:2 dword:500 dword:120 string:明日午時城外集合。 byte:0 byte:0 byte:0 byte:0 dword:1000 byte:0 byte:1 byte:0 byte:1 byte:1 byte:20 byte:0 byte:0 byte:3 word:10 word:20 word:30 byte:3 byte:6 hex:010101010101010100000000000000000000 byte:3 byte:6 hex:020202020202020200000000000000000000";
         private const string DATE = "hex:66666666b6d5f140";
 
         public PeopleJobTests()
@@ -60,6 +61,35 @@ namespace Game.Tests.People
             HostRun.Run(line);
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(screen), 30);
             Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(screen));
+        }
+
+
+        /// <summary>
+        /// In a faction (the server's 10-11, typed on its input): the tap asks the faction's data,
+        /// UI137 lists its members online and on the members page; leaving (UI001's Leave button) sends
+        /// 10-8, and the answer leaves the player with none.
+        /// </summary>
+        [Fact]
+        public void FactionListsItsMembersAndTheLeaveIsSent()
+        {
+            Push(FACTION, "push 10-11");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 7, 30);
+            Run("tap UI002/Buttons/OnFactionClickEvent", "-> 10-12");
+            Shows("UI137/m_txtFactionNameAndID", "桃園 (ID: 7)");
+            Assert.Equal("明日午時城外集合。", Text("UI137/m_txtFactionBulletin"));
+            Shows("UI137/m_isOnlineMembersScrollSys/List/1/m_Item.txtMemberName", "張飛");
+            Assert.Equal("趙雲", Text("UI137/m_isOnlineMembersScrollSys/List/0/m_Item.txtMemberName"));
+            HostRun.Run("tap UI137/Buttons/OnTopTabPageClickEvent_2");
+            Shows("UI137/m_FactionMemberUI.m_MemberInfoMenuTab.isMemberInfoMenuScrollSys/List/1/m_Item.txtContributionWeek", "40");
+
+            HostRun.Run("tap UI137/Buttons/OnFactionMainClickEvent_999");
+            HostRun.Until(() => HostRun.Show().Contains("\"Leave your faction?\""), 30);
+            Assert.Equal("Leave", Text("UI001/m_txtInquiryCancel"));
+            Assert.DoesNotContain("<- 10-8", HostRun.Printed);
+            Run("tap UI001/Inquiry/btnInquiryCancel", "<- 10-8");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 0 && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(137), 30);
+            Assert.Equal(0, Singleton<GPlayerData>.Inst.FactionID);
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(137));
         }
 
         [Fact]

@@ -35,6 +35,11 @@ namespace UnityEngine.Events
                 {
                     return m;
                 }
+                // A dynamic call of an event with two or more values takes them all, as the engine's does.
+                if (!hasArgument && ps.Length > 1 && ps.Length == eventTypes.Length && Array.TrueForAll(ps, q => q.ParameterType == eventTypes[q.Position]))
+                {
+                    return m;
+                }
                 if (ps.Length == 1 && (one == null || (eventTypes.Length == 1 && ps[0].ParameterType == eventTypes[0])))
                 {
                     one = m;
@@ -55,7 +60,7 @@ namespace UnityEngine.Events
                 return;
             }
             ParameterInfo[] ps = m.GetParameters();
-            object[] args = null;
+            object[] args = ps.Length > 1 ? eventArgs : null;
             if (ps.Length == 1)
             {
                 Type p = ps[0].ParameterType;
