@@ -92,6 +92,39 @@ namespace Game.Tests.People
             Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(137));
         }
 
+        /// <summary>
+        /// The game guide (UI134, FunctionGuide_C's rows): the first page lists its two entries open
+        /// at the player's level (not the level-60 one), an entry shows its text, the second page
+        /// its own entry; the first entry's button starts its event (19-10 with 500) and the talk
+        /// that answers shows on UI046.
+        /// </summary>
+        [Fact]
+        public void GuideListsItsEntriesAndItsButtonStartsTheEvent()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenGuideUI");
+            Shows("UI134/mSubPageNameAy_1", "Training");
+            Assert.Equal("The gatekeeper", Text("UI134/mSubPageNameAy_0"));
+            Assert.Equal("Talk to the gatekeeper at the east gate.", Text("UI134/mInfoText"));
+            Assert.Null(global::Host.Program.Find("UI134/mSubPageBtnAy_2"));
+            HostRun.Run("tap UI134/mSubPageBtnAy_1");
+            Shows("UI134/mInfoText", "Train your warriors in the training hall.");
+            HostRun.Run("tap UI134/mMainPageBtnAy_1");
+            Shows("UI134/mSubPageNameAy_0", "Daily missions");
+            Assert.Null(global::Host.Program.Find("UI134/mSubPageBtnAy_1"));
+
+            HostRun.Run("tap UI134/mMainPageBtnAy_0");
+            Run("tap UI134/mActionBtn", "<- 19-10 (10 bytes): f4 01 00 00");
+            Shows("UI046/TalkText", "Halt! The gate is closed after dark.");
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(134));
+            for (int i = 0; i < 4 && MonoSingleton<UGUIManager>.Inst.IsUIVisible(46); i++)
+            {
+                HostRun.Run("tap UI046/NextBtn");
+                HostRun.Frames(0.5);
+            }
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+        }
+
         [Fact]
         public void MailTakesAnAttachmentReadsALetterRefusesNoRecipientAndSends()
         {
