@@ -125,6 +125,66 @@ namespace Game.Tests.People
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
         }
 
+        /// <summary>
+        /// The notice from within the game (UI053's notice button): UI058 shows the download
+        /// server's game notice (Notice.txt, kind 0); its OK closes it.
+        /// </summary>
+        [Fact]
+        public void SettingsNoticeShowsTheGameNotice()
+        {
+            // The login leaves its notice page on the page stack, so an earlier screen's close may
+            // have brought the notice back over UI002: its OK first.
+            if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(58))
+            {
+                Close("tap UI058/mBtnNoticeOK", 58);
+            }
+            HostRun.Run("tap UI002/Buttons/OpenSysSetting");
+            HostRun.Run("tap UI053/BtnObj/Btn_Announce");
+            Shows("UI058/Notice/List/0/noticeItem.Content", "Welcome. This game runs against the local stand-in servers on this machine.");
+            Close("tap UI058/mBtnNoticeOK", 58);
+            // The settings come back under it unless the login's notice page was the one below.
+            if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(53))
+            {
+                Close("tap UI053/BtnObj/Btn_Close", 53);
+            }
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+        }
+
+        /// <summary>
+        /// The branch list from the settings (UI053's branch button, 3-7): UI116 lists three
+        /// branches, the second busy; the branch the player is in closes it with no request, the
+        /// exit button too; the second sends 3-6 and UI002 shows it.
+        /// </summary>
+        [Fact]
+        public void SettingsBranchListSkipsTheCurrentBranchAndChangesToAnother()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenSysSetting");
+            Run("tap UI053/BtnObj/Btn_ChangeBranch", "<- 3-7");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(116), 30);
+            HostRun.Frames(0.5);
+            string shown = HostRun.Show();
+            Assert.Matches("UI116/Items/List/0/mItem_0.Name \"[^\"]*\\(1\\)\"", shown);
+            Assert.Matches("UI116/Items/List/1/mItem_0.Name \"[^\"]*\\(3\\)\"", shown);
+            Assert.Contains("UI116/Items/List/0/mItem_1.TypeImage", shown);
+            Assert.DoesNotContain("UI116/Items/List/0/mItem_0.TypeImage", shown);
+
+            Assert.Equal(1, MonoSingleton<SceneSys>.Inst.Branch);
+            Close("tap UI116/Items/List/0/mItem_0.Unit", 116);
+            HostRun.Frames(1);
+            Assert.DoesNotContain("<- 3-6", HostRun.Printed);
+            HostRun.Run("tap UI053/BtnObj/Btn_ChangeBranch");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(116), 30);
+            Close("tap UI116/Btn_Exit", 116);
+            Assert.DoesNotContain("<- 3-6", HostRun.Printed);
+
+            HostRun.Run("tap UI053/BtnObj/Btn_ChangeBranch");
+            Run("tap UI116/Items/List/0/mItem_1.Unit", "<- 3-6");
+            Close("tap UI053/BtnObj/Btn_Close", 53);
+            HostRun.Until(() => MonoSingleton<SceneSys>.Inst.Branch == 2 && MonoSingleton<SceneSys>.Inst.IsLoadingComplete, 30);
+            HostRun.Frames(1);
+            Assert.Matches("UI002/mChangeBranchText \"[^\"]*\\(2\\)\"", HostRun.Show());
+        }
+
         [Fact]
         public void MailTakesAnAttachmentReadsALetterRefusesNoRecipientAndSends()
         {
