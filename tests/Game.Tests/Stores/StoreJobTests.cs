@@ -93,5 +93,40 @@ namespace Game.Tests.Stores
             Tap("UI078/Buttons/Close");
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Purchase), 30);
         }
+        /// <summary>
+        /// The auction's tap: no answer sets the player's function flags (GPlayerData.FunctionLock has
+        /// no writer), so the game's not-open message shows, UI074 stays shut and nothing is sent.
+        /// </summary>
+        [Fact]
+        public void AuctionIsRefusedWhileItsFunctionIsLocked()
+        {
+            Tap("UI002/Buttons/OpenAuction", "UI005/MessageText", "This is not open to you yet.");
+            Assert.Equal("This is not open to you yet.", Text("UI005/MessageText"));
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Auction));
+            Assert.DoesNotContain("game: <- 42-", HostRun.Printed);
+        }
+
+        /// <summary>
+        /// A real-money product (UI077's first bundle) goes through CashFlowManager to the build's
+        /// Google channel, which the billing stand-in left unavailable: nothing is paid, sent or granted.
+        /// </summary>
+        [Fact]
+        public void FirstPurchaseProductEndsUnpaidAndGrantsNothing()
+        {
+            GPlayerData player = Singleton<GPlayerData>.Inst;
+            uint gold = player.GoldMoney;
+            uint fake = player.FakeMoney;
+            Tap("UI002/Buttons/OpenFirstPurchase");
+            Tap("UI077/mFirstPurchaseUI.PrizeUnitAy_0.Btn");
+            HostRun.Until(() => HostRun.Printed.Contains("[googleIAB] Is Not Init"), 30);
+
+            Assert.Contains("[CashFlow] BuyProduct ID", HostRun.Printed);
+            Assert.Contains("[googleIAB] Is Not Init", HostRun.Printed);
+            Assert.DoesNotContain("game: <- 10-30", HostRun.Printed);
+            Assert.Equal(gold, player.GoldMoney);
+            Assert.Equal(fake, player.FakeMoney);
+            Tap("UI077/Buttons/CloseUI");
+            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.FirstPurchase), 30);
+        }
     }
 }
