@@ -1,6 +1,6 @@
 /// <summary>
 /// BuyTimeSys's answer to the cost checks (47-1 a level, 48-1 a dungeon): money kind, cost,
-/// buys left and the most buys.
+/// the buy count and the most buys; then the cost box (or the VIP hint), whose confirm buys (47-2, 48-2).
 /// </summary>
 public partial class BuyTimeSys
 {
@@ -10,5 +10,6 @@ public partial class BuyTimeSys
         uint money = TPacket.GetBufToDWord(ref Msg.Value);
         byte buyTime = TPacket.GetBufToByte(ref Msg.Value);
         SetBuyInfo(kind, money, buyTime, TPacket.GetBufToByte(ref Msg.Value));
+        BuyProcess();
     }
 }

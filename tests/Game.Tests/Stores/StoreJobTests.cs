@@ -128,5 +128,28 @@ namespace Game.Tests.Stores
             Tap("UI077/Buttons/CloseUI");
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.FirstPurchase), 30);
         }
+
+        /// <summary>
+        /// The cost of more tries (47-1, as the stand-in answers a stage whose tries are spent) shows
+        /// the game's cost box, whose confirm buys (47-2); at the most buys the VIP hint shows instead
+        /// and nothing is sent.
+        /// </summary>
+        [Fact]
+        public void TriesCostShowsTheBoxThatBuysAndAtTheMostBuysTheVipHint()
+        {
+            HostRun.Push("47-1 byte:1 dword:20 byte:0 byte:3");
+            HostRun.Until(() => Text("UI001/m_txtInquiryInfo") == "Spend 20 gold on more tries?", 30);
+            Assert.Equal("Spend 20 gold on more tries?", Text("UI001/m_txtInquiryInfo"));
+            Tap("UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 47-2"), 30);
+            Assert.Contains("game: <- 47-2 (4 bytes): 00 00 00 00", HostRun.Printed);
+
+            HostRun.Mark();
+            HostRun.Push("47-1 byte:1 dword:20 byte:3 byte:3");
+            HostRun.Until(() => Text("UI001/m_txtInquiryInfo") == "Raise your VIP level to buy more tries. See VIP?", 30);
+            Assert.Equal("Raise your VIP level to buy more tries. See VIP?", Text("UI001/m_txtInquiryInfo"));
+            Tap("UI001/Inquiry/btnInquiryCancel");
+            Assert.DoesNotContain("game: <- 47-2", HostRun.Printed);
+        }
     }
 }
