@@ -791,6 +791,8 @@ public class UI041_WordMap : BaseUGUI, IWatcher<sNpcNotify>, IWatcher<ESceneStat
             sSceneType sceneDat = Singleton<GData>.Inst.GetSceneData(Singleton<GPlayerData>.Inst.LocalSceneID);
             mCurrentSceneKind = MonoSingleton<SceneSys>.Inst.SceneKind;
 
+            // UI002's minimap, still shown, filled the same lists: they are built afresh here.
+            ClearLocalMap();
             LoadTexture(ref sceneDat);
 
             // If the requested view is not available in this scene, the page goes back instead of

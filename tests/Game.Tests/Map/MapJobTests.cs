@@ -1,248 +1,277 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using Game.Tests.ScreenPrefabs;
-using Servers;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests.Map
 {
     /// <summary>
-    /// The map jobs from the with-role login over the game-server stand-in: the joystick's move, the
-    /// world map's refusal in a scene without a map, the server moving the player into a town, and
-    /// the world map's travel to another town through its portal.
+    /// The map jobs from the with-role login (HostRun), tapped as Host/examples/map.txt taps them: the
+    /// joystick's move, the world map's refusal in a scene without a map and its travel to another
+    /// town, the mission navigation, the diary's give-up and the local map's walk to an NPC. A test
+    /// that moves the player or hands him missions gives them back (the login's scene 1 at (45, 90),
+    /// main mission 9001), so UI002 stays as the boot left it.
     /// </summary>
-    [Collection("GSocket")]
-    public class MapJobTests : IDisposable
+    [Collection("EngineLoop")]
+    public class MapJobTests : IClassFixture<HostRunFixture>
     {
-        private readonly TextWriter mOld = Console.Out;
-        private readonly StringWriter mServer = new StringWriter();
+        /// <summary>The server's move back to the login's place: scene 1, branch 1, (45, 90).</summary>
+        private const string BackToLoginScene = "61-1 word:1 byte:1 hex:00003442 hex:0000b442";
+
+        /// <summary>The server's move into town 500 at (30, 40).</summary>
+        private const string IntoTown500 = "61-1 word:500 byte:1 hex:0000f041 hex:00002042";
 
         public MapJobTests()
         {
-            ScreenBoot.Run();
-            Singleton<LoginManager>.Inst.DoLogout(false);
-            string root = Root();
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Console.SetOut(mServer);
-            GameServer.Start(port, Path.Combine(root, "stubs", "Servers", "replies", "with-role.txt"));
-            GSocket.Initialization();
-            bool? connected = null;
-            GSocket.Connect("127.0.0.1", port, false, ok => connected = ok);
-            Run(() => connected.HasValue);
-            typeof(LoginManager).GetMethod("SendLogin", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Singleton<LoginManager>.Inst, new object[] { (byte)0, "player01", "token", false, "", "" });
-            Run(() => InScene(1) && MonoSingleton<PlayerManager>.Inst.Self.isAttachToModel);
-        }
-
-        public void Dispose()
-        {
-            GSocket.Finalization();
-            Console.SetOut(mOld);
-            ScreenBoot.Reset();
-        }
-
-        private static string Root()
-        {
-            string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "stubs")))
-            {
-                root = Path.GetDirectoryName(root);
-            }
-            return root;
-        }
-
-        /// <summary>Main's frame (link read, handlers, the player's move broadcast, engine frame) until done or 15 seconds pass.</summary>
-        private static void Run(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(15);
-            while (!done() && DateTime.Now < end)
-            {
-                GSocket.OnSocketRead();
-                TPacket.Handle_Commands(ref GSocket.Cmds);
-                Singleton<GPlayerData>.Inst.PlayerMove(true);
-                EngineLoop.RunFrame(0.05f);
-                System.Threading.Thread.Sleep(5);
-            }
+            HostRun.Boot();
+            HostRun.Mark();
         }
 
         private static bool InScene(ushort scene)
         {
-            return Singleton<LoginManager>.Inst.IsLogin && MonoSingleton<SceneSys>.Inst.IsLoadingComplete
-                && MonoSingleton<SceneSys>.Inst.SceneID == scene;
+            return MonoSingleton<SceneSys>.Inst.IsLoadingComplete && MonoSingleton<SceneSys>.Inst.SceneID == scene
+                && MonoSingleton<PlayerManager>.Inst.Self.isAttachToModel;
         }
 
-        private T Screen<T>(int id) where T : BaseUGUI
+        private static bool Visible(int id)
         {
-            MonoSingleton<UGUIManager>.Inst.OpenUI(id);
-            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(id) != null);
+            return MonoSingleton<UGUIManager>.Inst.IsUIVisible(id);
+        }
+
+        private static T Screen<T>(int id) where T : BaseUGUI
+        {
             return MonoSingleton<UGUIManager>.Inst.GetUIComponent(id) as T;
         }
 
-        private string Message()
+        private static string Message()
         {
             UnityEngine.UI.Text text = GameObject.Find("UI005/MessageText")?.GetComponent<UnityEngine.UI.Text>();
             return text != null ? text.text : null;
         }
 
+        /// <summary>The server moves the player into town 500 (typed on its input).</summary>
+        private static void EnterTown500()
+        {
+            HostRun.Push(IntoTown500);
+            HostRun.Until(() => InScene(500) && MonoSingleton<NpcManager>.Inst.GetNpc(501) != null && Visible(2), 30);
+            Assert.True(InScene(500));
+        }
+
+        /// <summary>The talk closed, the map closed, the player back in the login's scene.</summary>
+        private static void BackHome()
+        {
+            for (int i = 0; i < 3 && Visible(46); i++)
+            {
+                HostRun.Run("tap UI046/NextBtn");
+                HostRun.Frames(0.2);
+            }
+            HostRun.Push(BackToLoginScene);
+            HostRun.Until(() => InScene(1) && Visible(2) && !Visible(4), 30);
+            HostRun.Frames(0.5);
+        }
+
+        /// <summary>The 3-5 move that the game server prints for the player's place now.</summary>
+        private static string MoveNow()
+        {
+            Vector3 at = MonoSingleton<PlayerManager>.Inst.Self.Position;
+            byte[] body = new byte[6];
+            BitConverter.GetBytes(Singleton<GPlayerData>.Inst.LocalSceneID).CopyTo(body, 0);
+            BitConverter.GetBytes((ushort)(at.x * 10f)).CopyTo(body, 2);
+            BitConverter.GetBytes((ushort)(at.z * 10f)).CopyTo(body, 4);
+            return "game: <- 3-5 (6 bytes): " + BitConverter.ToString(body).Replace('-', ' ').ToLowerInvariant();
+        }
+
         [Fact]
         public void JoystickDragMovesThePlayerAndSendsTheMove()
         {
-            UI049_Joystick joystick = Screen<UI049_Joystick>(49);
-            Run(() => mServer.ToString().Contains("<- 3-5 (6 bytes): 01 00 c2 01 84 03"));
+            HostRun.Until(() => Visible(49), 10);
             Vector3 before = MonoSingleton<PlayerManager>.Inst.Self.Position;
 
-            PointerEventData data = new PointerEventData(EventSystem.current);
-            data.position = new Vector2(400f, 300f);
-            joystick.OnBeginDrag(data);
-            data.position = new Vector2(400f, 400f);
-            joystick.OnDrag(data);
-            joystick.OnEndDrag(data);
-            string moved = "<- 3-5 (6 bytes): 01 00 c2 01 " + ((ushort)(MonoSingleton<PlayerManager>.Inst.Self.Position.z * 10f)).ToString("x4").Substring(2) + " 03";
-            Run(() => mServer.ToString().Contains(moved));
+            HostRun.Run("drag UI049 0 100");
+            HostRun.Until(() => HostRun.Printed.Contains(MoveNow()), 10);
 
             // Dragged up, the player walks forward (the camera's forward: +z) and the move goes out.
             Assert.True(MonoSingleton<PlayerManager>.Inst.Self.Position.z > before.z);
-            Assert.Contains(moved, mServer.ToString());
+            Assert.Contains(MoveNow(), HostRun.Printed);
         }
 
         [Fact]
         public void WorldMapTravelsToAnotherTownThroughItsPortal()
         {
-            // The login scene shows no map: the code's message, no request.
-            MonoSingleton<UGUIManager>.Inst.NextPage(2);
-            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
-            UI002_Main main = MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) as UI002_Main;
-            main.OpenWorldMap();
-            Run(() => Message() == "This place has no map.");
-            Assert.Equal("This place has no map.", Message());
-            Assert.DoesNotContain("<- 3-21", mServer.ToString());
+            try
+            {
+                // The login scene shows no map: the code's message, no request.
+                HostRun.Run("tap UI002/Buttons/OpenWorldMap");
+                HostRun.Until(() => Message() == "This place has no map.", 5);
+                Assert.Equal("This place has no map.", Message());
+                Assert.DoesNotContain("game: <- 3-21", HostRun.Printed);
 
-            // The server moves the player into town 500: its name shows on UI061.
-            GameServer.Push("61-1 word:500 byte:1 hex:0000f041 hex:00002042");
-            Run(() => InScene(500) && MonoSingleton<UGUIManager>.Inst.IsUIVisible(61));
-            Assert.Equal("Eastgate", GameObject.Find("UI061/PeaceScenetxt").GetComponent<UnityEngine.UI.Text>().text);
+                // The server moves the player into town 500: its name shows on UI061.
+                EnterTown500();
+                HostRun.Until(() => Visible(61), 10);
+                Assert.Contains("UI061/PeaceScenetxt \"Eastgate\"", HostRun.Show());
 
-            main.OpenWorldMap();
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(41));
-            Assert.Contains("<- 3-21 (1 bytes): 01", mServer.ToString());
-            UI041_WordMap map = MonoSingleton<UGUIManager>.Inst.GetUIComponent(41) as UI041_WordMap;
-            Assert.Equal("Hillside", map.transform.Find("WorldMapTextureRoot/TownImage_501/townName").GetComponent<UnityEngine.UI.Text>().text);
+                // The map asks the server for its pub state (3-21) the first time it opens after the login.
+                bool asks = Singleton<PubSys>.Inst.isNeedRefresh;
+                string first = Singleton<PubSys>.Inst.firstOpen ? "01" : "00";
+                HostRun.Run("tap UI002/Buttons/OpenWorldMap");
+                HostRun.Until(() => Visible(41), 10);
+                if (asks)
+                {
+                    Assert.Contains("game: <- 3-21 (1 bytes): " + first, HostRun.Printed);
+                }
+                else
+                {
+                    Assert.DoesNotContain("game: <- 3-21", HostRun.Printed);
+                }
+                Assert.Contains("UI041/WorldMapTextureRoot/TownImage_501/townName \"Hillside\"", HostRun.Show());
 
-            // The closed town refuses with the code's message.
-            map.transform.Find("WorldMapBtnRoot/TownBtn_502").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Assert.Equal("That place is not open yet.", Message());
+                // The closed town refuses with the code's message.
+                HostRun.Run("tap UI041/WorldMapBtnRoot/TownBtn_502");
+                Assert.Equal("That place is not open yet.", Message());
 
-            map.transform.Find("WorldMapBtnRoot/TownBtn_501").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            map.TeleportScene();
-            Run(() => InScene(501));
+                HostRun.Run("tap UI041/WorldMapBtnRoot/TownBtn_501");
+                HostRun.Run("tap UI041/Buttons/TeleportScene");
+                HostRun.Until(() => InScene(501), 30);
 
-            Assert.Contains("<- 61-1 (2 bytes): f5 01", mServer.ToString());
-            Assert.Equal(501, Singleton<GPlayerData>.Inst.LocalSceneID);
-            Assert.Equal(50f, MonoSingleton<PlayerManager>.Inst.Self.Position.x);
-            Assert.Equal(60f, MonoSingleton<PlayerManager>.Inst.Self.Position.z);
+                Assert.Contains("game: <- 61-1 (2 bytes): f5 01", HostRun.Printed);
+                Assert.Equal(501, Singleton<GPlayerData>.Inst.LocalSceneID);
+                Assert.Equal(50f, MonoSingleton<PlayerManager>.Inst.Self.Position.x);
+                Assert.Equal(60f, MonoSingleton<PlayerManager>.Inst.Self.Position.z);
+            }
+            finally
+            {
+                BackHome();
+            }
         }
 
         [Fact]
         public void NavigationWalksToTheMissionsNpcAndItsEventMovesTheMission()
         {
-            GameServer.Push("61-1 word:500 byte:1 hex:0000f041 hex:00002042");
-            Run(() => InScene(500) && MonoSingleton<NpcManager>.Inst.GetNpc(500) != null);
-            MonoSingleton<UGUIManager>.Inst.NextPage(2);
-            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
-            UI051_MissionNavigation nav = Screen<UI051_MissionNavigation>(51);
+            try
+            {
+                EnterTown500();
+                HostRun.Until(() => Visible(51), 10);
+                UI051_MissionNavigation nav = Screen<UI051_MissionNavigation>(51);
 
-            // The country navigation before the bridge is crossed: the code's message, no request.
-            nav.Button_CountryNavigationOnClick();
-            Assert.Equal("Country missions open once the bridge is crossed.", Message());
+                // The country navigation before the bridge is crossed: the code's message, no request.
+                HostRun.Run("tap UI051/Buttons/Button_CountryNavigationOnClick");
+                Assert.Equal("Country missions open once the bridge is crossed.", Message());
 
-            // The server ends the boot's mission 9001 and hands the player main mission 9500 (step 0:
-            // the gatekeeper, NPC 500).
-            GameServer.Push("18-1 byte:0 word:9001 word:0");
-            GameServer.Push("18-1 byte:1 word:9500 word:0");
-            Run(() => nav.MissionExplain.Text_Explain.text == "Talk to the gatekeeper at the east gate.");
-            Assert.Equal("The gatekeeper", nav.MissionExplain.Text_Title.text);
+                // The server ends the boot's mission 9001 and hands the player main mission 9500 (step 0:
+                // the gatekeeper, NPC 500).
+                HostRun.Push("18-1 byte:0 word:9001 word:0");
+                HostRun.Push("18-1 byte:1 word:9500 word:0");
+                HostRun.Until(() => nav.MissionExplain.Text_Explain.text == "Talk to the gatekeeper at the east gate.", 10);
+                Assert.Equal("The gatekeeper", nav.MissionExplain.Text_Title.text);
 
-            nav.Button_MainNavigationOnClick();
-            Run(() => nav.MissionExplain.Text_Explain.text == "Report to the captain in Hillside.");
+                HostRun.Run("tap UI051/Buttons/Button_MainNavigationOnClick");
+                HostRun.Until(() => nav.MissionExplain.Text_Explain.text == "Report to the captain in Hillside.", 30);
 
-            // The player walked to the gatekeeper and his event 500 went out; its answer moved the mission on.
-            Assert.Contains("<- 19-10 (10 bytes): f4 01 00 00 00 02 00 00 00 00", mServer.ToString());
-            Assert.True(Vector3.Distance(MonoSingleton<PlayerManager>.Inst.Self.Position, new Vector3(35f, 0f, 45f)) <= 2.6f);
-            Assert.False(Singleton<TSM_EventManager>.Inst.InEvent);
+                // The player walked to the gatekeeper and his event 500 went out; its answer moved the mission on.
+                Assert.Equal("Report to the captain in Hillside.", nav.MissionExplain.Text_Explain.text);
+                Assert.Contains("game: <- 19-10 (10 bytes): f4 01 00 00 00 02 00 00 00 00", HostRun.Printed);
+                Assert.True(Vector3.Distance(MonoSingleton<PlayerManager>.Inst.Self.Position, new Vector3(35f, 0f, 45f)) <= 2.6f);
+                Assert.False(Singleton<TSM_EventManager>.Inst.InEvent);
+
+                // His talk shows; tapped through, it closes.
+                HostRun.Until(() => Visible(46), 10);
+                Assert.Equal("Halt! The gate is closed after dark.", Screen<UI046_Talk>(46).TalkText.text);
+                HostRun.Run("tap UI046/NextBtn");
+                HostRun.Run("tap UI046/NextBtn");
+                HostRun.Until(() => !Visible(46), 10);
+            }
+            finally
+            {
+                // The server gives the login's mission back.
+                HostRun.Push("18-1 byte:0 word:9500 word:0");
+                HostRun.Push("18-1 byte:1 word:9001 word:0");
+                BackHome();
+            }
         }
 
         [Fact]
         public void DiaryGivesUpTheCountryMission()
         {
-            MonoSingleton<UGUIManager>.Inst.NextPage(2);
-            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
-            GameServer.Push("18-2 byte:1 word:251");
-            Run(() => Singleton<GPlayerData>.Inst.CheckFlagAy(251));
-            ((UI002_Main)MonoSingleton<UGUIManager>.Inst.GetUIComponent(2)).OpenDiary();
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(44));
-            UI044_MissionDiary diary = MonoSingleton<UGUIManager>.Inst.GetUIComponent(44) as UI044_MissionDiary;
+            try
+            {
+                HostRun.Push("18-2 byte:1 word:251");
+                HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckFlagAy(251), 10);
+                HostRun.Run("tap UI002/Buttons/OpenDiary");
+                HostRun.Until(() => Visible(44), 10);
+                UI044_MissionDiary diary = Screen<UI044_MissionDiary>(44);
 
-            // No country mission yet (the default one): its tab refuses, and a give-up sends nothing.
-            diary.Button_ChangeStage(2);
-            Assert.Equal("You have no country mission yet.", Message());
-            diary.GiveupMsg(null, 0);
-            GameServer.Push("18-1 byte:1 word:12500 word:0");
-            Run(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.GetFlagID() == 12500);
-            Assert.DoesNotContain("<- 18-34", mServer.ToString());
+                // No country mission yet (the default one): its tab refuses, and a give-up sends nothing.
+                HostRun.Run("tap UI044/Buttons/Button_ChangeStage_2");
+                Assert.Equal("You have no country mission yet.", Message());
+                HostRun.Run("tap UI044/Buttons/Button_GiveUpOnClick");
+                HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+                HostRun.Push("18-1 byte:1 word:12500 word:0");
+                HostRun.Until(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.GetFlagID() == 12500, 10);
+                Assert.DoesNotContain("game: <- 18-34", HostRun.Printed);
 
-            // With a country mission taken, the tab of missions not taken refuses: the code's message.
-            diary.Button_ChangeStage(1);
-            Assert.Equal("Finish or give up your country mission first.", Message());
+                // With a country mission taken, the tab of missions not taken refuses: the code's message.
+                HostRun.Run("tap UI044/Buttons/Button_ChangeStage_1");
+                Assert.Equal("Finish or give up your country mission first.", Message());
 
-            diary.Button_ChangeStage(2);
-            Assert.Equal("Walk the east gate with the gatekeeper.", diary.Text_Content.text);
-            diary.Button_GiveUpOnClick();
-            UI001_PublicInquiry box = UnityEngine.Object.FindObjectOfType<UI001_PublicInquiry>();
-            box.m_btnInquiryConfirm.onClick.Invoke();
-            Run(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.isDefault);
+                HostRun.Run("tap UI044/Buttons/Button_ChangeStage_2");
+                Assert.Equal("Walk the east gate with the gatekeeper.", diary.Text_Content.text);
+                HostRun.Run("tap UI044/Buttons/Button_GiveUpOnClick");
+                HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+                HostRun.Until(() => Singleton<MissionNavInfoSys>.Inst.CountryMission.isDefault, 10);
 
-            // The mission went back to the server, which cleared its flag: the diary's default country mission.
-            Assert.Contains("<- 18-34 (2 bytes): d4 30", mServer.ToString());
-            Assert.False(Singleton<GPlayerData>.Inst.CheckDynamicFlag(12500));
+                // The mission went back to the server, which cleared its flag: the diary's default country mission.
+                Assert.Contains("game: <- 18-34 (2 bytes): d4 30", HostRun.Printed);
+                Assert.False(Singleton<GPlayerData>.Inst.CheckDynamicFlag(12500));
+            }
+            finally
+            {
+                if (Visible(44))
+                {
+                    HostRun.Run("tap UI044/Buttons/Button_Close");
+                }
+                // The server takes the bridge flag back.
+                HostRun.Push("18-2 byte:0 word:251");
+                HostRun.Until(() => !Singleton<GPlayerData>.Inst.CheckFlagAy(251) && Visible(2), 10);
+            }
         }
 
         [Fact]
         public void LocalMapWalksToAnNpcWhoseEventTalks()
         {
-            GameServer.Push("61-1 word:500 byte:1 hex:0000f041 hex:00002042");
-            Run(() => InScene(500) && MonoSingleton<NpcManager>.Inst.GetNpc(501) != null);
-            MonoSingleton<UGUIManager>.Inst.NextPage(2);
-            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
-            ((UI002_Main)MonoSingleton<UGUIManager>.Inst.GetUIComponent(2)).OpenWorldMap();
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(41));
-            UI041_WordMap map = MonoSingleton<UGUIManager>.Inst.GetUIComponent(41) as UI041_WordMap;
-            Assert.Equal("Gatekeeper", map.transform.Find("NpcList/List/0").GetComponent<LocalMapNpcUnit>().NpcName.text);
-            Assert.Equal("Captain", map.transform.Find("NpcList/List/1").GetComponent<LocalMapNpcUnit>().NpcName.text);
+            try
+            {
+                EnterTown500();
+                HostRun.Run("tap UI002/Buttons/OpenWorldMap");
+                HostRun.Until(() => Visible(41), 10);
+                string shown = HostRun.Show();
+                Assert.Contains("UI041/NpcList/List/0/NpcName \"Gatekeeper\"", shown);
+                Assert.Contains("UI041/NpcList/List/1/NpcName \"Captain\"", shown);
+                Assert.DoesNotContain("UI041/NpcList/List/2/", shown);
 
-            // The gatekeeper tapped on the list: the player walks to him, his event starts and talks.
-            map.transform.Find("NpcList/List/0/NavBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
-            Assert.Contains("<- 19-10 (10 bytes): f4 01 00 00 00 02 00 00 00 00", mServer.ToString());
-            UI046_Talk talk = MonoSingleton<UGUIManager>.Inst.GetUIComponent(46) as UI046_Talk;
-            Assert.Equal("Halt! The gate is closed after dark.", talk.TalkText.text);
-            talk.NextBtn.onClick.Invoke();
-            Assert.Equal("The captain sent me to help you.", talk.TalkText.text);
-            talk.NextBtn.onClick.Invoke();
-            Run(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
-            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
+                // The gatekeeper tapped on the list: the player walks to him, his event starts and talks.
+                HostRun.Run("tap UI041/NpcList/List/0/NavBtn");
+                HostRun.Until(() => Visible(46), 30);
+                Assert.Contains("game: <- 19-10 (10 bytes): f4 01 00 00 00 02 00 00 00 00", HostRun.Printed);
+                UI046_Talk talk = Screen<UI046_Talk>(46);
+                Assert.Equal("Halt! The gate is closed after dark.", talk.TalkText.text);
+                HostRun.Run("tap UI046/NextBtn");
+                Assert.Equal("The captain sent me to help you.", talk.TalkText.text);
+                HostRun.Run("tap UI046/NextBtn");
+                HostRun.Until(() => !Visible(46), 10);
+                Assert.False(Visible(46));
 
-            // Tapped again while the player stands by him, his event starts at once.
-            map.transform.Find("NpcList/List/0/NavBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
-            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(mServer.ToString(), "<- 19-10 ").Count);
+                // Tapped again while the player stands by him, his event starts at once.
+                HostRun.Run("tap UI041/NpcList/List/0/NavBtn");
+                HostRun.Until(() => Visible(46), 10);
+                Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(HostRun.Printed, "game: <- 19-10 ").Count);
+            }
+            finally
+            {
+                // The event's answer moved mission 9500 on: the server takes it back.
+                HostRun.Push("18-1 byte:0 word:9500 word:0");
+                BackHome();
+            }
         }
     }
 }
