@@ -85,6 +85,7 @@ public static class NetMsgTable
         procs[4, 51] = UI028_FormationLvUp.RecMsg_Finish;
         procs[4, 52] = UI028_FormationLvUp.RecMsg_Information;
         procs[4, 53] = UI031_FormationExpress.RecMsg_Express;
+        procs[4, 55] = (ref TNetMsg m) => Singleton<TeachSys>.Inst.RecMsg_TeachFlag(ref m);
         procs[4, 60] = (ref TNetMsg m) => Singleton<WarriorSys>.Inst.RecMsg_GetSP(ref m);
         procs[4, 65] = _UILogic.UI013_Formation.RecMsg_SelectWarrior;
         procs[4, 67] = _UILogic.UI013_Formation.RecMsg_ChangeSup;

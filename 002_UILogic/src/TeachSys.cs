@@ -9,7 +9,7 @@ using UnityEngine.Events;
 /// Drives tutorials: queues steps, waits on UI, dynamic-flag and scene events, and reports finished
 /// steps to the server.
 /// </summary>
-public class TeachSys : Singleton<TeachSys>, IWatcher<sUIEvent>, IWatcher<sDynamicNotify>, IWatcher<ESceneStatus>
+public partial class TeachSys : Singleton<TeachSys>, IWatcher<sUIEvent>, IWatcher<sDynamicNotify>, IWatcher<ESceneStatus>
 {
     /// <summary>
     /// Only flags from 751 to 850 inclusive are ever sent to the server or added on the client;

@@ -273,5 +273,47 @@ namespace Game.Tests.Map
                 BackHome();
             }
         }
+        [Fact]
+        public void NewHandTeachingStepOpensTheMapAndAsksForItsFlag()
+        {
+            try
+            {
+                // The server takes the new-hand end flag and moves the player into town 500: the
+                // new-hand teaching 500 opens on its intro.
+                HostRun.Push("18-2 byte:0 word:800");
+                HostRun.Push("18-2 byte:0 word:1996");
+                HostRun.Until(() => !Singleton<GPlayerData>.Inst.CheckFlagAy(1996), 10);
+                HostRun.Push(IntoTown500);
+                HostRun.Until(() => Visible(56), 30);
+                string shown = HostRun.Show();
+                Assert.Contains("UI056/TeachUI_Title \"Finding your way\"", shown);
+                Assert.Contains("UI056/Model_Talk \"Welcome, traveller! Let me show you around.\"", shown);
+
+                // Its first step waits for the world map, which the player opens.
+                HostRun.Run("tap UI056/TeachUIGroup/OnClick_Next");
+                HostRun.Frames(0.5);
+                Assert.Contains("UI056/Model_Talk \"Open the map to see where you are.\"", HostRun.Show());
+                HostRun.Run("tap UI002/Buttons/OpenWorldMap");
+                HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-55"), 10);
+
+                // The map open, the step asks the server for the teaching's flag 800; the answer gives
+                // it and the last step shows, which a tap ends.
+                Assert.Contains("game: <- 4-55 (2 bytes): 20 03", HostRun.Printed);
+                HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckFlagAy(800), 10);
+                HostRun.Frames(0.5);
+                Assert.Contains("UI056/Model_Talk \"Well done. Tap anywhere to go on.\"", HostRun.Show());
+                HostRun.Run("tap UI056/ArrowGroup/Arrow_NextButton");
+                HostRun.Until(() => !Visible(56), 10);
+                Assert.False(Visible(56));
+            }
+            finally
+            {
+                // The server gives the end flag back and takes the teaching's flag (so it can run again).
+                HostRun.Push("18-2 byte:1 word:1996");
+                HostRun.Push("18-2 byte:0 word:800");
+                HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckFlagAy(1996), 10);
+                BackHome();
+            }
+        }
     }
 }
