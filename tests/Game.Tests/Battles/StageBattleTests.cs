@@ -56,10 +56,10 @@ namespace Game.Tests.Battles
             ScreenBoot.Reset();
         }
 
-        /// <summary>Main's frame (link read, handlers, engine frame) until done or 15 seconds pass.</summary>
-        private static void Run(Func<bool> done)
+        /// <summary>Main's frame (link read, handlers, engine frame) until done or the seconds pass.</summary>
+        private static void Run(Func<bool> done, int seconds = 15)
         {
-            DateTime end = DateTime.Now.AddSeconds(15);
+            DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!done() && DateTime.Now < end)
             {
                 GSocket.OnSocketRead();
@@ -80,16 +80,25 @@ namespace Game.Tests.Battles
             root.Find(path).GetComponent<Button>().OnPointerClick(new PointerEventData(null));
         }
 
-        [Fact]
-        public void StageBattleRunsToItsResultAndReport()
+        /// <summary>
+        /// UI002's chapter button: UI042 opens on rank 1's chapter, which lays out its three stages
+        /// over the next frames.
+        /// </summary>
+        private static Transform OpenChapter()
         {
             MonoSingleton<UGUIManager>.Inst.NextPage(2);
             Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
             (MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) as UI002_Main).OpenChapterSelect();
             Transform chapter = Screen(42);
-            // The opened chapter lays out its stages over the next frames.
             int frames = 0;
             Run(() => chapter.Find("GridRoot/ChapterItem1/LevelBtn2") != null && ++frames > 20);
+            return chapter;
+        }
+
+        [Fact]
+        public void StageBattleRunsToItsResultAndReport()
+        {
+            Transform chapter = OpenChapter();
 
             // The third stage is not open yet: the code's message, no stage screen.
             Tap(chapter, "GridRoot/ChapterItem1/LevelBtn2/mItem.Button_Level");
@@ -99,7 +108,14 @@ namespace Game.Tests.Battles
             Tap(chapter, "GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
             Tap(Screen(45), "mChallengeBtn");
             Run(() => mServer.ToString().Contains("<- 4-160 (4 bytes): 93 8a 01 00"));
-            Tap(Screen(11), "Buttons/ChangeAutoBattle");
+            // Auto on (the setting is kept from an earlier battle, when there was one).
+            Transform battle = Screen(11);
+            if (!MonoSingleton<BattleActShow>.Inst.IsAuto)
+            {
+                Tap(battle, "Buttons/ChangeAutoBattle");
+            }
+            // The fight plays round by round: on a busy machine it may take longer than a screen.
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(34), 60);
             Transform result = Screen(34);
 
             // The fight's hits felled both soldiers: the end went out with the stage and a win (1);
@@ -115,6 +131,32 @@ namespace Game.Tests.Battles
             Transform report = Screen(50);
             Assert.Equal("關羽", report.Find("Panel_one_0.NormalData.Text_Name").GetComponent<Text>().text);
             Assert.Equal("張飛", report.Find("Panel_one_1.NormalData.Text_Name").GetComponent<Text>().text);
+        }
+        [Fact]
+        public void PassedStageIsSweptAndItsRewardDoubled()
+        {
+            Transform chapter = OpenChapter();
+
+            // The second stage has no three stars: the code's message, no sweep request.
+            Tap(chapter, "GridRoot/ChapterItem1/LevelBtn1/mItem.Button_Level");
+            Transform stage = Screen(45);
+            stage.Find("mCleanBtn").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("Win the stage with three stars first.", GameObject.Find("UI005/MessageText")?.GetComponent<Text>()?.text);
+            Assert.DoesNotContain("<- 52-2", mServer.ToString());
+            MonoSingleton<UGUIManager>.Inst.LastPage();
+            Screen(42);
+
+            // The first stage has its three stars: the sweep and the double reward go out, their prizes show.
+            Tap(chapter, "GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            Tap(Screen(45), "mCleanBtn");
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(6));
+            Assert.Contains("<- 52-2 (5 bytes): 93 8a 01 00 01", mServer.ToString());
+            MonoSingleton<UGUIManager>.Inst.CloseUI(6);
+            Tap(Screen(45), "mDoubleBtn");
+            Run(() => mServer.ToString().Contains("-> 52-1"));
+            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(6));
+            Assert.Contains("<- 52-1 (5 bytes): 93 8a 01 00 01", mServer.ToString());
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(6));
         }
     }
 }
