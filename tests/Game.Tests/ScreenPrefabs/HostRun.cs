@@ -105,6 +105,10 @@ namespace Game.Tests.ScreenPrefabs
             ((WebProxy)HttpClient.DefaultProxy).Address = new Uri("http://127.0.0.1:" + sHttpPort);
             Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", PrefabRoot.Folder);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "hostrun-" + Guid.NewGuid().ToString("N")));
+            // A new process reads its saved login from its own persistent folder; SDK_Data takes the
+            // folder once, so an earlier test's login (another account service's token) would stay.
+            SDK_Data.SDK_FOLDER = Application.persistentDataPath + "//QUARIZO";
+            SDK_Data.Init();
             sBoots++;
             global::Host.Program.Start();
             string id = "world" + sBoots + DateTime.Now.ToString("HHmmss");
@@ -144,6 +148,8 @@ namespace Game.Tests.ScreenPrefabs
             Frames(1);
             if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(2))
             {
+                // A fixture that throws is never disposed: the tests after it get the proxy back here.
+                RestoreProxy();
                 throw new InvalidOperationException("the with-role login did not reach UI002:\n" + Printed);
             }
         }
@@ -206,8 +212,7 @@ namespace Game.Tests.ScreenPrefabs
         /// <summary>Leaves no boot behind: the singletons and the scene go, the link closes.</summary>
         internal static void Leave()
         {
-            CoroutineMgr.StopAllCoroutineEx();
-            Singleton<LoginManager>.Inst.IsLogin = false;
+            ScreenBoot.Reset();
             Fresh();
             RestoreProxy();
         }
@@ -239,6 +244,8 @@ namespace Game.Tests.ScreenPrefabs
             typeof(RMS).GetField("asyncLoadCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
             ((System.Collections.IList)typeof(RMS).GetField("asyncWaitingLoad", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             typeof(SpriteManager).GetField("loadedCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+            // No saved login: the engine keeps one persistent folder a process, other tests save there.
+            typeof(PlayerPrefs).GetField("s_Values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Collections.Generic.Dictionary<string, string>());
             foreach (string name in new[] { "Main", "Init" })
             {
                 GameObject old;
