@@ -1,164 +1,128 @@
-using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using Game.Tests.ScreenPrefabs;
-using Servers;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Battles
 {
     /// <summary>
-    /// A chapter stage's battle from the with-role login over the game-server stand-in: UI002's
-    /// chapter button, UI042's stages (one not open yet), UI045's challenge, the battle on UI011,
-    /// its end and UI034, then the stage's reports on UI050.
+    /// A chapter stage's battle from the with-role login (HostRun): UI002's chapter button, UI042's
+    /// stages (one not open yet), UI045's challenge, the battle on UI011, its end and UI034, then the
+    /// stage's reports on UI050; the sweep and the double reward of a passed stage.
     /// </summary>
-    [Collection("GSocket")]
-    public class StageBattleTests : IDisposable
+    [Collection("EngineLoop")]
+    public class StageBattleTests : IClassFixture<HostRunFixture>
     {
-        private readonly TextWriter mOld = Console.Out;
-        private readonly StringWriter mServer = new StringWriter();
+        /// <summary>The login's stage flags (with-role.txt's 91-1 after 1-71): stage 101011 with three stars, no other.</summary>
+        private const string LoginStageFlags = "91-1 hex:07";
 
         public StageBattleTests()
         {
-            ScreenBoot.Run();
-            // Main's boot readies the battle's effect table; the screens' boot does not run Main.
-            BattleCalculate.Initialization();
-            Singleton<LoginManager>.Inst.DoLogout(false);
-            string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "stubs")))
-            {
-                root = Path.GetDirectoryName(root);
-            }
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Console.SetOut(mServer);
-            GameServer.Start(port, Path.Combine(root, "stubs", "Servers", "replies", "with-role.txt"));
-            GSocket.Initialization();
-            bool? connected = null;
-            GSocket.Connect("127.0.0.1", port, false, ok => connected = ok);
-            Run(() => connected.HasValue);
-            typeof(LoginManager).GetMethod("SendLogin", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Singleton<LoginManager>.Inst, new object[] { (byte)0, "player01", "token", false, "", "" });
-            Run(() => Singleton<LoginManager>.Inst.IsLogin && Singleton<GPlayerData>.Inst.CheckStageAchieve(1));
+            HostRun.Boot();
+            // An earlier battle of this boot set more flags (4-161's pushes): the server sends the
+            // login's flags again, so each test starts from them.
+            HostRun.Push(LoginStageFlags + new string('0', 2 * (GConst.Max_StageAchieve - 1)));
+            HostRun.Until(() => !Singleton<GPlayerData>.Inst.CheckStageAchieve(4), 30);
+            HostRun.Mark();
         }
 
-        public void Dispose()
+        private static bool Visible(int id)
         {
-            GSocket.Finalization();
-            Console.SetOut(mOld);
-            ScreenBoot.Reset();
+            return MonoSingleton<UGUIManager>.Inst.IsUIVisible(id);
         }
 
-        /// <summary>Main's frame (link read, handlers, engine frame) until done or the seconds pass.</summary>
-        private static void Run(Func<bool> done, int seconds = 15)
+        private static string Text(string path)
         {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!done() && DateTime.Now < end)
-            {
-                GSocket.OnSocketRead();
-                TPacket.Handle_Commands(ref GSocket.Cmds);
-                EngineLoop.RunFrame(0.05f);
-                System.Threading.Thread.Sleep(5);
-            }
+            return global::Host.Program.Find(path)?.GetComponent<Text>()?.text;
         }
 
-        private static Transform Screen(int id)
+        /// <summary>UI002's chapter button: UI042 opens on rank 1's chapter, which lays out its three stages over the next frames.</summary>
+        private static void OpenChapter()
         {
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(id));
-            return MonoSingleton<UGUIManager>.Inst.GetUIComponent(id).transform;
+            HostRun.Run("tap UI002/Button_ChapterSelect");
+            HostRun.Until(() => global::Host.Program.Find("UI042/GridRoot/ChapterItem1/LevelBtn2") != null, 30);
+            HostRun.Frames(1);
         }
 
-        private static void Tap(Transform root, string path)
+        /// <summary>UI045's close button: back on UI002.</summary>
+        private static void BackToMain()
         {
-            root.Find(path).GetComponent<Button>().OnPointerClick(new PointerEventData(null));
-        }
-
-        /// <summary>
-        /// UI002's chapter button: UI042 opens on rank 1's chapter, which lays out its three stages
-        /// over the next frames.
-        /// </summary>
-        private static Transform OpenChapter()
-        {
-            MonoSingleton<UGUIManager>.Inst.NextPage(2);
-            Run(() => MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) != null);
-            (MonoSingleton<UGUIManager>.Inst.GetUIComponent(2) as UI002_Main).OpenChapterSelect();
-            Transform chapter = Screen(42);
-            int frames = 0;
-            Run(() => chapter.Find("GridRoot/ChapterItem1/LevelBtn2") != null && ++frames > 20);
-            return chapter;
+            HostRun.Run("tap UI045/mCloseBtn");
+            HostRun.Until(() => Visible(2) && !Visible(45), 30);
+            Assert.True(Visible(2));
         }
 
         [Fact]
         public void StageBattleRunsToItsResultAndReport()
         {
-            Transform chapter = OpenChapter();
+            OpenChapter();
 
             // The third stage is not open yet: the code's message, no stage screen.
-            Tap(chapter, "GridRoot/ChapterItem1/LevelBtn2/mItem.Button_Level");
-            Assert.Equal("This stage is not open yet.", GameObject.Find("UI005/MessageText")?.GetComponent<Text>()?.text);
-            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(45));
+            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn2/mItem.Button_Level");
+            Assert.Equal("This stage is not open yet.", Text("UI005/MessageText"));
+            Assert.False(Visible(45));
 
-            Tap(chapter, "GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
-            Tap(Screen(45), "mChallengeBtn");
-            Run(() => mServer.ToString().Contains("<- 4-160 (4 bytes): 93 8a 01 00"));
+            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            HostRun.Run("tap UI045/mChallengeBtn");
+            HostRun.Until(() => HostRun.Printed.Contains("<- 4-160 (4 bytes): 93 8a 01 00") && Visible(11), 30);
             // Auto on (the setting is kept from an earlier battle, when there was one).
-            Transform battle = Screen(11);
             if (!MonoSingleton<BattleActShow>.Inst.IsAuto)
             {
-                Tap(battle, "Buttons/ChangeAutoBattle");
+                HostRun.Run("tap UI011/Buttons/ChangeAutoBattle");
             }
             // The fight plays round by round: on a busy machine it may take longer than a screen.
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(34), 60);
-            Transform result = Screen(34);
+            HostRun.Until(() => Visible(34) && Text("UI034/mExtraExp") == "30", 60);
 
             // The fight's hits felled both soldiers: the end went out with the stage and a win (1);
             // UI034 shows the answer's two prizes and extra experience.
-            Assert.Contains("<- 4-161 (11 bytes): 93 8a 01 00 01", mServer.ToString());
-            Assert.Equal("30", result.Find("mExtraExp").GetComponent<Text>().text);
-            Assert.Equal("2", result.Find("Prizes/List/0/mUnit.Num").GetComponent<Text>().text);
+            Assert.Contains("<- 4-161 (11 bytes): 93 8a 01 00 01", HostRun.Printed);
+            Assert.Equal("30", Text("UI034/mExtraExp"));
+            Assert.Equal("2", Text("UI034/Prizes/List/0/mUnit.Num"));
             // The stage's flags come in the pushes after the end's answer.
-            Run(() => Singleton<GPlayerData>.Inst.CheckStageAchieve(4));
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckStageAchieve(4), 30);
             Assert.True(Singleton<GPlayerData>.Inst.CheckStageAchieve(4));
 
-            Tap(result, "mExitBtnRect");
-            Tap(Screen(42), "GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
-            Tap(Screen(45), "mReportBtn");
-            Transform report = Screen(50);
-            Assert.Equal("關羽", report.Find("Panel_one_0.NormalData.Text_Name").GetComponent<Text>().text);
-            Assert.Equal("張飛", report.Find("Panel_one_1.NormalData.Text_Name").GetComponent<Text>().text);
+            HostRun.Run("tap UI034/mExitBtnRect");
+            HostRun.Until(() => Visible(42), 30);
+            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            HostRun.Run("tap UI045/mReportBtn");
+            HostRun.Until(() => Text("UI050/Panel_one_1.NormalData.Text_Name") != null, 30);
+            Assert.Equal("關羽", Text("UI050/Panel_one_0.NormalData.Text_Name"));
+            Assert.Equal("張飛", Text("UI050/Panel_one_1.NormalData.Text_Name"));
+
+            HostRun.Run("tap UI050/Buttons/Button_Close");
+            BackToMain();
         }
+
         [Fact]
         public void PassedStageIsSweptAndItsRewardDoubled()
         {
-            Transform chapter = OpenChapter();
+            OpenChapter();
 
             // The second stage has no three stars: the code's message, no sweep request.
-            Tap(chapter, "GridRoot/ChapterItem1/LevelBtn1/mItem.Button_Level");
-            Transform stage = Screen(45);
-            stage.Find("mCleanBtn").GetComponent<Button>().onClick.Invoke();
-            Assert.Equal("Win the stage with three stars first.", GameObject.Find("UI005/MessageText")?.GetComponent<Text>()?.text);
-            Assert.DoesNotContain("<- 52-2", mServer.ToString());
-            MonoSingleton<UGUIManager>.Inst.LastPage();
-            Screen(42);
+            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn1/mItem.Button_Level");
+            HostRun.Until(() => Visible(45), 30);
+            global::Host.Program.Find("UI045/mCleanBtn").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("Win the stage with three stars first.", Text("UI005/MessageText"));
+            Assert.DoesNotContain("<- 52-2", HostRun.Printed);
+            BackToMain();
+            OpenChapter();
 
             // The first stage has its three stars: the sweep and the double reward go out, their prizes show.
-            Tap(chapter, "GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
-            Tap(Screen(45), "mCleanBtn");
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(6));
-            Assert.Contains("<- 52-2 (5 bytes): 93 8a 01 00 01", mServer.ToString());
-            MonoSingleton<UGUIManager>.Inst.CloseUI(6);
-            Tap(Screen(45), "mDoubleBtn");
-            Run(() => mServer.ToString().Contains("-> 52-1"));
-            Run(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(6));
-            Assert.Contains("<- 52-1 (5 bytes): 93 8a 01 00 01", mServer.ToString());
-            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(6));
+            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            HostRun.Run("tap UI045/mCleanBtn");
+            HostRun.Until(() => Visible(6), 30);
+            Assert.Contains("<- 52-2 (5 bytes): 93 8a 01 00 01", HostRun.Printed);
+            HostRun.Run("tap UI006/mCloseBtn");
+            HostRun.Until(() => !Visible(6), 30);
+            HostRun.Run("tap UI045/mDoubleBtn");
+            HostRun.Until(() => HostRun.Printed.Contains("-> 52-1") && Visible(6), 30);
+            Assert.Contains("<- 52-1 (5 bytes): 93 8a 01 00 01", HostRun.Printed);
+            Assert.True(Visible(6));
+
+            HostRun.Run("tap UI006/mCloseBtn");
+            HostRun.Until(() => !Visible(6), 30);
+            BackToMain();
         }
     }
 }
