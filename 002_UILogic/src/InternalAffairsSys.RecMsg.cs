@@ -90,11 +90,12 @@ public partial class InternalAffairsSys
 
     /// <summary>
     /// 25-4 (ask friends for help) and 25-31 (the help list): the friends, as
-    /// ProcotolBack_25_4_1_SaveAssist reads them.
+    /// ProcotolBack_25_4_1_SaveAssist reads them; the assist page (UI141) shows them.
     /// </summary>
     public void RecMsg_Assist(ref TNetMsg Msg)
     {
         ProcotolBack_25_4_1_SaveAssist(ref Msg.Value);
+        Open_UI141();
     }
 
     /// <summary>

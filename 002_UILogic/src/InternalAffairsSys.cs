@@ -142,7 +142,7 @@ public partial class InternalAffairsSys : Singleton<InternalAffairsSys>
     /// </summary>
     public short[,] m_Jiugongge = new short[,] { { 0, 1 }, { 1, 1 }, { 2, 1 }, { 0, 0 }, { 1, 0 }, { 2, 0 }, { 0, -1 }, { 1, -1 }, { 2, -1 } };//記錄9空格~
 
-    public sInternalAffairs m_InternalAffairsData = new sInternalAffairs();//內政資料統整
+    public sInternalAffairs m_InternalAffairsData = new sInternalAffairs(true);//內政資料統整
     //儲存界面上使用
     /// <summary>"TBL_Building.bin"第一欄 兵營 庶民區 官舍 鍜造 私塾 </summary>
     public string[] m_CityTextureName = new string[]{

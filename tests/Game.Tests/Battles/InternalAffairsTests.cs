@@ -1,0 +1,54 @@
+using Game.Tests.ScreenPrefabs;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Battles
+{
+    /// <summary>
+    /// Internal affairs from the with-role login (HostRun): UI002's button opens the fortress map
+    /// (UI140) with the plots of FortressMap_C, a plot of the locked fortress shows the code's
+    /// message and sends nothing, the help button asks the server (25-4) and UI141 lists the two
+    /// friends of its answer.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class InternalAffairsTests : IClassFixture<HostRunFixture>
+    {
+        public InternalAffairsTests()
+        {
+            HostRun.Boot();
+            HostRun.Mark();
+        }
+
+        private static string Text(string path)
+        {
+            return global::Host.Program.Find(path)?.GetComponent<Text>()?.text;
+        }
+
+        [Fact]
+        public void MapShowsTheFortressesAndHelpListsTheFriends()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenInternalAffairs");
+            HostRun.Until(() => global::Host.Program.Find("UI140/Map/Btn_2_3") != null, 30);
+            Assert.NotNull(global::Host.Program.Find("UI140/Map/Btn_1_1"));
+            Assert.Equal("Open the pass of Hillside to rule this fortress.", Text("UI140/Map/Text_Limit_2"));
+            Assert.Equal("", Text("UI140/Map/Text_Limit_1"));
+
+            // The second fortress waits for its flag: the code's message, no request.
+            HostRun.Run("tap UI140/Map/Btn_2_1/Image_Edifice");
+            Assert.Equal("This land is not open yet.", Text("UI005/MessageText"));
+            Assert.DoesNotContain("<- 25-", HostRun.Printed);
+
+            HostRun.Run("tap UI140/Buttons/Click_Help");
+            HostRun.Until(() => Text("UI141/m_ScrollSys/List/1/m_ObjData.m_PlayerName") != null, 30);
+            Assert.Contains("game: <- 25-4 (0 bytes)", HostRun.Printed);
+            Assert.Equal("張飛", Text("UI141/m_ScrollSys/List/0/m_ObjData.m_PlayerName"));
+            Assert.Equal("Barracks Lv.1", Text("UI141/m_ScrollSys/List/0/m_ObjData.m_PlayerCity"));
+            Assert.Equal("劉備", Text("UI141/m_ScrollSys/List/1/m_ObjData.m_PlayerName"));
+
+            HostRun.Run("tap UI141/Buttons/Click_Close");
+            HostRun.Run("tap UI140/Buttons/Click_CloseUI");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(2) && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(140), 30);
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+        }
+    }
+}
