@@ -700,8 +700,9 @@ public class LoginManager : Singleton<LoginManager>
         data.LocalSceneID = sceneID;
         data.Position = new Vector3(posX, 0f, posZ);
         // With the warriors and the bag in: the formation screen's team, the warriors' derived
-        // stats (InitAllManTemp waits for SetInitFlag), the warrior list the screens read, and
-        // the online prize's data.
+        // stats (InitAllManTemp waits for SetInitFlag), the warrior list the screens read, the
+        // bag's items the screens count (ItemSys) and the online prize's data.
+        Singleton<ItemSys>.Inst.InitData();
         Singleton<FormationSys>.Inst.InitTeam();
         data.SetInitFlag(true);
         data.InitAllManTemp();

@@ -1,0 +1,134 @@
+using Game.Tests.ScreenPrefabs;
+using Xunit;
+
+namespace Game.Tests.Events
+{
+    /// <summary>
+    /// The events screens' jobs, each run from UI002 after the with-role login as a user taps it
+    /// (Host/examples/events.txt): the request the game server prints, what the answer shows, and
+    /// the mistake the code refuses without a request. Each test closes what it opened.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class EventJobTests : IClassFixture<HostRunFixture>
+    {
+        public EventJobTests()
+        {
+            HostRun.Boot();
+            HostRun.Mark();
+        }
+
+        /// <summary>Taps, runs frames for that long and gives what was printed meanwhile.</summary>
+        private static string Tap(string path, double seconds = 1)
+        {
+            HostRun.Mark();
+            HostRun.Run("tap " + path);
+            HostRun.Frames(seconds);
+            return HostRun.Printed;
+        }
+
+        private static bool Open(int ui)
+        {
+            return MonoSingleton<UGUIManager>.Inst.IsUIVisible(ui);
+        }
+
+        [Fact]
+        public void DailyEventBoxReachedIsTakenAndShowsItsPrize()
+        {
+            Tap("UI002/Buttons/OpenDailyEventUI", 3);
+            Assert.Contains("mFinishCount \"1/1\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 62-1", Tap("UI109/Buttons/ClickBox_2"));
+            Assert.Contains("UI089", HostRun.Show());
+            Tap("UI089/Buttons/CloseBox");
+
+            Assert.Contains("game: <- 62-1 (1 bytes): 00", Tap("UI109/Buttons/ClickBox_0", 3));
+            Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"2\"", HostRun.Show());
+            Tap("UI006/mCloseBtn");
+            Tap("UI109/Buttons/CloseUI");
+            Assert.False(Open(109));
+        }
+
+        [Fact]
+        public void DailySignInShowsTheMonthAndSignsToday()
+        {
+            Tap("UI002/Buttons/OpenDailySignIn", 4);
+            Assert.Contains("UI087/MonthAlreadySignCount \"3/13\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 15-3", Tap("UI087/mScroll/List/0/SignInUnit_5"));
+
+            string printed = Tap("UI087/mScroll/List/0/SignInUnit_3", 3);
+            Assert.Contains("game: <- 15-3 (2 bytes): 01 00", printed);
+            Assert.Contains("game: <- 15-2 (2 bytes): 01 00", printed);
+            Tap("UI087/CloseBtn");
+        }
+
+        [Fact]
+        public void MagicBoxGainsAddUpEveryTenSeconds()
+        {
+            Tap("UI002/Buttons/OpenMagicBox", 4);
+            Assert.Contains("UI019/ShowMagic \"120\"", HostRun.Show());
+            Assert.Contains("game: <- 4-40 (2 bytes): 01 00", Tap("UI019/Buttons/Click_Switch", 2));
+            Assert.Contains("UI019/mScrollSys/List/1/mItem.Item.Num", HostRun.Show());
+            Tap("UI019/Buttons/Click_CloseUI");
+            Assert.False(Open(19));
+        }
+
+        [Fact]
+        public void ActiveDoorOpensItsScreenOrRefusesTheLevel()
+        {
+            Tap("UI002/Buttons/OpenActiveDoor", 3);
+            Tap("UI114/mScrollSys/List/2/mItem_0.Click");
+            Assert.False(Open(19));
+            Assert.Contains("UI005/MessageText \"This opens at level 60.\"", HostRun.Show());
+            Tap("UI114/mScrollSys/List/1/mItem_0.Click", 4);
+            Assert.True(Open(19));
+            Tap("UI019/Buttons/Click_CloseUI");
+            Tap("UI114/Buttons/OnClick_CloseUI");
+        }
+
+        [Fact]
+        public void HeroAssemblyDrawsOrRefusesTooLittleGold()
+        {
+            Tap("UI002/Buttons/OpenHeroAssembly", 3);
+            Tap("UI096/Buttons/SetIten_Next");
+            Assert.Contains("UI096/Text_PriceGold \"50\"", HostRun.Show());
+            Assert.Contains("game: <- 3-31 (3 bytes): b6 00 00", Tap("UI096/Buttons/Button_TenOnclick", 3));
+            Tap("UI096/Buttons/SetIten_Next");
+            Assert.DoesNotContain("game: <- 3-31", Tap("UI096/Buttons/Button_TenOnclick", 2));
+            Assert.Contains("UI001/m_txtInquiryTitle \"Not enough gold\"", HostRun.Show());
+            Tap("UI001/Inquiry/btnInquiryClose");
+            Tap("UI096/Buttons/Button_Close");
+        }
+
+        [Fact]
+        public void CelebrationStepReachedIsTaken()
+        {
+            Tap("UI002/Buttons/OpenCelebrationActiveEvents", 4);
+            string shown = HostRun.Show();
+            Assert.Contains("List/0/txtProgressRate \"1/1\"", shown);
+            Assert.Contains("List/1/txtProgressRate \"0/1\"", shown);
+            Assert.DoesNotContain("game: <- 15-4", Tap("UI090/m_isActiveEventsScrollSys/List/1/OnClicEvent"));
+            Assert.Contains("game: <- 15-4 (3 bytes): 42 00 00", Tap("UI090/m_isActiveEventsScrollSys/List/0/OnClicEvent", 3));
+            Tap("UI090/m_btnUIClose");
+        }
+
+        [Fact]
+        public void OnlinePrizeCardDueIsDrawn()
+        {
+            Tap("UI002/Buttons/OpenOnlinePrize", 3);
+            Assert.Contains("UI112/mRewardBoard_0.Time \"00:00\"", HostRun.Show());
+            Assert.Contains("game: <- 15-4 (3 bytes): 14 00 00", Tap("UI112/mRewardBoard_0.Btn", 3));
+            Tap("UI112/B01");
+        }
+
+        [Fact]
+        public void CompoundIsMadeOrRefusedForTooFewMaterials()
+        {
+            Tap("UI002/Buttons/OpenCompound", 3);
+            Tap("UI091/mScrollSys/List/0/mItem_2.mItem.Button");
+            Assert.DoesNotContain("game: <- 3-26", Tap("UI091/Buttons/SendCompound"));
+            Assert.Contains("UI005/MessageText \"You have too few materials for this.\"", HostRun.Show());
+            Tap("UI091/mScrollSys/List/0/mItem_0.mItem.Button");
+            Assert.Contains("game: <- 3-26", Tap("UI091/Buttons/SendCompound", 2));
+            Tap("UI091/Buttons/CloseUI");
+        }
+    }
+}
