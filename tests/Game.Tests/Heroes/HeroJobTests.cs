@@ -1,0 +1,122 @@
+using Game.Tests.ScreenPrefabs;
+using Xunit;
+
+namespace Game.Tests.Heroes
+{
+    /// <summary>
+    /// The heroes jobs after the with-role login, tapped from UI002 as Host/examples/heroes.txt
+    /// taps them (HostRun): each test starts on UI002 and closes what it opened.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class HeroJobTests : IClassFixture<HostRunFixture>
+    {
+        public HeroJobTests()
+        {
+            HostRun.Boot();
+            HostRun.Mark();
+        }
+
+        [Fact]
+        public void AchievementPrizeIsClaimedAndATitleNotOwnedIsNotWorn()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenArchUI");
+            HostRun.Until(() => HostRun.Show().Contains("UI036/ArchSCRsys/List/1/archItem.LockObj"), 20);
+            // Achievement 101 is reached (flag 1996 from the login), 102 is not.
+            string shown = HostRun.Show();
+            Assert.DoesNotContain("UI036/ArchSCRsys/List/0/archItem.LockObj", shown);
+            Assert.Contains("UI036/mCountText \"1\"", shown);
+
+            HostRun.Run("tap UI036/ArchSCRsys/List/0/archItem.Button_Reward");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-15"), 20);
+            Assert.Contains("game: <- 4-15 (2 bytes): 65 00", HostRun.Printed);
+
+            HostRun.Run("tap UI036/Buttons/B02");
+            HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
+            HostRun.Frames(1);
+            Assert.Contains("UI005/MessageText \"You do not own that title.\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 4-118", HostRun.Printed);
+            HostRun.Run("tap UI036/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void SeekWithoutASeekItemIsRefused()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenSeekWrriorUI");
+            HostRun.Until(() => HostRun.Show().Contains("UI073/lblItemNum \"0\""), 20);
+
+            HostRun.Run("tap UI073/btnSeek_One");
+            HostRun.Frames(1);
+            Assert.Contains("UI005/MessageText \"You have no seek token.\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 3-11", HostRun.Printed);
+            HostRun.Run("tap UI073/btnBack");
+        }
+
+        [Fact]
+        public void PracticeAsksForItsSquads()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenTrainPage");
+            HostRun.Until(() => HostRun.Show().Contains("UI021/mScrollSys/List/1/mTrainUnit.mName \"Practice\""), 20);
+            Assert.Contains("UI021/mScrollSys/List/0/mTrainUnit.mName \"Level up\"", HostRun.Show());
+
+            HostRun.Run("tap UI021/mScrollSys/List/1/mTrainUnit.mBtn");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-31"), 20);
+            HostRun.Run("tap UI025/Buttons/Last_UI");
+            HostRun.Run("tap UI021/Buttons/Last_UI");
+        }
+
+        [Fact]
+        public void PetGrowthLevelUpIsAsked()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenPetInfo");
+            HostRun.Until(() => HostRun.Show().Contains("UI021/mScrollSys/List/1/mTrainUnit.mName \"Incubator\""), 20);
+            HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
+            HostRun.Run("tap UI148/mMind.mBtnGrowLv");
+            HostRun.Frames(1);
+            string shown = HostRun.Show();
+            Assert.Contains("UI148/mNextLevel.mTxtMoney \"500\"", shown);
+            Assert.Contains("UI148/mNextLevel.mNextNextGrowLv \"+2\"", shown);
+
+            HostRun.Run("tap UI148/mNextLevel.mBtnLvUp");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 26-7"), 20);
+            Assert.Contains("game: <- 26-7 (5 bytes): 01 00 00 02 00", HostRun.Printed);
+            HostRun.Run("tap UI148/mTop.mBtnBack");
+            HostRun.Run("tap UI021/Buttons/Last_UI");
+        }
+
+        [Fact]
+        public void FormationRefusesAWarriorInTheTeamAndSendsTheNewLayout()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenFormationUI");
+            HostRun.Run("tap UI013/WarriorIcon/G03");
+            HostRun.Run("tap UI016/mScrollSys/List/0/mItem_1.WarriorObj");
+            HostRun.Frames(1);
+            Assert.Contains("UI005/MessageText \"That warrior is already in the team.\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 41-1 ", HostRun.Printed);
+            HostRun.Run("tap UI016/Buttons/CloseUI");
+
+            HostRun.Run("tap UI013/WarriorIcon/G02");
+            HostRun.Run("tap UI013/Buttons/DoClickChangeNowMan");
+            HostRun.Run("tap UI016/mScrollSys/List/0/mItem_0.WarriorObj");
+            HostRun.Frames(1);
+            HostRun.Run("tap UI013/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-1 "), 20);
+            Assert.Contains("game: <- 41-1 (17 bytes): 00 00 00 00 00 00 01 01 00 ff", HostRun.Printed);
+        }
+
+        [Fact]
+        public void CardSetOfOwnedCardsGoesInASlot()
+        {
+            string row = "UI127/mCombineUI.mCombineScroll/List/{0}/mCardCombineUnit.";
+            HostRun.Run("tap UI002/Buttons/OpenCardUI");
+            HostRun.Run("tap UI127/Buttons/OpenCombineUI");
+            HostRun.Until(() => HostRun.Show().Contains(string.Format(row, 1) + "Title \"Sworn Brothers1/2\""), 20);
+            // Cards 101 and 102 are owned (flag 1996), 103 is not: set 101 is whole, 102 one card short.
+            Assert.Contains(string.Format(row, 0) + "Title \"Five Tigers2/2\"", HostRun.Show());
+
+            HostRun.Run("tap " + string.Format(row, 0) + "EBtn");
+            HostRun.Until(() => HostRun.Show().Contains(string.Format(row, 0) + "ETxt \"In use\""), 20);
+            Assert.Contains("game: <- 3-70 (3 bytes): 03 65 01", HostRun.Printed);
+            HostRun.Run("tap UI127/Buttons/CloseUI");
+        }
+    }
+}
