@@ -65,6 +65,29 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
+        public void WarriorLevelUpAsksItsPriceAndSendsTheLevels()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenTrainPage");
+            HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
+            // Warrior 3 (level 5) can level: 500 exp of the login's pool of 2000.
+            HostRun.Until(() => HostRun.Show().Contains("UI022/mWarriorUpgradeUI.mNeedExp \"500\""), 20);
+            Assert.Contains("UI022/mWarriorUpgradeUI.mPlayerCoin \"2000\"", HostRun.Show());
+
+            HostRun.Run("tap UI022/mWarriorUpgradeUI.UpdateBtn_1");
+            // The price comes from the 3-30 answer (Page22_Lv_Update_Midas_1, 205: 50 money).
+            HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryInfo"), 20);
+            Assert.Contains("UI001/m_txtInquiryInfo \"Level the warrior up to Lv.12 for 500 exp and 50 money?\"", HostRun.Show());
+
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
+            Assert.Contains("game: <- 3-31 (6 bytes): cd 01 00 01 01 07", HostRun.Printed);
+            // The answer's success reaches the level-up's callback (the stand-in's one 3-31 answer
+            // names UI096's draw; no answer in the code carries a warrior's new level).
+            HostRun.Until(() => HostRun.Printed.Contains("介面消費成功"), 20);
+            HostRun.Run("tap UI022/Buttons/close_UI");
+        }
+
+        [Fact]
         public void PetGrowthLevelUpIsAsked()
         {
             HostRun.Run("tap UI002/Buttons/OpenPetInfo");
