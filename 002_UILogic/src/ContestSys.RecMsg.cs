@@ -11,6 +11,7 @@ public partial class ContestSys
         {
             SetRivalPlayer(rivalAy[i]);
         }
+        CoroutineMgr.StartCoroutineEx(ReflashAllRival());
     }
 
     public void RecMsg_RivalUpdate(ref TNetMsg Msg)
