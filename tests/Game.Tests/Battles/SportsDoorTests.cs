@@ -1,0 +1,96 @@
+using Game.Tests.ScreenPrefabs;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Battles
+{
+    /// <summary>
+    /// The sports doors from the with-role login (HostRun): UI002's active doors (UI114), on the
+    /// sports tab, hold the tourney's door (ActData_C 245, to UI130) and the contest's (246, to
+    /// UI125). Each screen's fight is a battle the server starts, run to its end on UI011 and UI034.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class SportsDoorTests : IClassFixture<HostRunFixture>
+    {
+        public SportsDoorTests()
+        {
+            HostRun.Boot();
+            HostRun.Mark();
+        }
+
+        private static bool Visible(int id)
+        {
+            return MonoSingleton<UGUIManager>.Inst.IsUIVisible(id);
+        }
+
+        private static string Text(string path)
+        {
+            return global::Host.Program.Find(path)?.GetComponent<Text>()?.text;
+        }
+
+        /// <summary>UI002's active doors on the sports tab, then the door at that place of the list.</summary>
+        private static void OpenDoor(string item)
+        {
+            HostRun.Run("tap UI002/Buttons/OpenActiveDoor");
+            HostRun.Run("tap UI114/Buttons/OnClick_Tag_3");
+            HostRun.Run("tap UI114/mScrollSys/List/" + item + ".Click");
+        }
+
+        /// <summary>The server's battle up on UI011, run (automatic) to UI034; its exit leads back to UI114, closed to UI002.</summary>
+        private static void FightAndLeave(string request)
+        {
+            HostRun.Until(() => Visible(11), 30);
+            Assert.Contains(request, HostRun.Printed);
+            if (!MonoSingleton<BattleActShow>.Inst.IsAuto)
+            {
+                HostRun.Run("tap UI011/Buttons/ChangeAutoBattle");
+            }
+            HostRun.Until(() => Visible(34), 60);
+            Assert.Contains("<- 4-161", HostRun.Printed);
+
+            HostRun.Run("tap UI034/mExitBtnRect");
+            HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
+            HostRun.Until(() => Visible(2) && !Visible(114), 30);
+            Assert.True(Visible(2));
+        }
+
+        /// <summary>UI130 asks its reports (26-11); the report page lists two; a replay sends 26-12 with the report's id.</summary>
+        [Fact]
+        public void TourneyReportsAreListedAndOneIsReplayed()
+        {
+            OpenDoor("0/mItem_0");
+            HostRun.Until(() => Visible(130) && Singleton<TourneySys>.Inst.GetReportNum() == 2, 30);
+            Assert.Contains("<- 26-11 (0 bytes)", HostRun.Printed);
+
+            HostRun.Run("tap UI130/Buttons/OpenReport");
+            Assert.Equal("趙雲", Text("UI130/ReportObj/ReportScroll/List/0/mUnit.Name1"));
+            Assert.Equal("張飛", Text("UI130/ReportObj/ReportScroll/List/0/mUnit.Name2"));
+            Assert.Equal("Score +12", Text("UI130/ReportObj/ReportScroll/List/0/mUnit.Score"));
+            Assert.Equal("劉備", Text("UI130/ReportObj/ReportScroll/List/1/mUnit.Name1"));
+
+            HostRun.Run("tap UI130/ReportObj/ReportScroll/List/0/mUnit.ReplayBtn");
+            FightAndLeave("<- 26-12 (4 bytes): 59 1b 00 00");
+        }
+
+        /// <summary>UI125 asks its rivals (43-2) and shows three; the first one's challenge sends his index and points (43-3).</summary>
+        [Fact]
+        public void ContestRivalsShowAndTheChallengeFightsTheChosenOne()
+        {
+            OpenDoor("1/mItem_0");
+            // The rivals' answer, then the attacks left (the role counters' answer): until then the
+            // attack would offer to buy one.
+            HostRun.Until(() => Text("UI125/RivaUIAy_2.Name") == "黃忠" && !string.IsNullOrEmpty(Text("UI125/AtkCount")), 30);
+            Assert.Equal("Attacks left 10/10", Text("UI125/AtkCount"));
+            Assert.Contains("<- 43-2 (0 bytes)", HostRun.Printed);
+            Assert.Equal("張飛", Text("UI125/RivaUIAy_0.Name"));
+            Assert.Equal("Power 1520", Text("UI125/RivaUIAy_0.Fight"));
+            Assert.Equal("關羽", Text("UI125/RivaUIAy_1.Name"));
+
+            // The screen takes taps once the rivals' models are loaded (absent here: each load ends at once).
+            HostRun.Until(() => Singleton<ContestSys>.Inst.LoadModelEnd, 30);
+            HostRun.Run("tap UI125/RivaUIAy_0.Btn");
+            HostRun.Run("tap UI125/Buttons/Attack");
+            FightAndLeave("<- 43-3 (3 bytes): 00 12 00");
+        }
+    }
+}
