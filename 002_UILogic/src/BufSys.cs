@@ -1,6 +1,6 @@
 using Proto;
 using System.Collections.Generic;
-public class BufSys : Singleton<BufSys>
+public partial class BufSys : Singleton<BufSys>
 {
     /// <summary>
     /// Fixed slot count; buffInfoAy and Clear both use this bound, so it caps how many effects are

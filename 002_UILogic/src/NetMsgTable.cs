@@ -202,6 +202,8 @@ public static class NetMsgTable
         procs[70, 7] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Title(ref m);
         procs[70, 8] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Appearance(ref m);
         procs[(int)eNetCmdCType.CTYPE_SCENE, (int)eNetCmdSceneType.MOVE_TELEPORT] = (ref TNetMsg m) => MonoSingleton<SceneSys>.Inst.RecMsg_ChangeScene(ref m);
+        procs[(int)Proto.Protocol.ACTOR, (int)Proto.ACTOR.REQ_RES_ACTORBUF_TIMEOUT] = (ref TNetMsg m) => Singleton<BufSys>.Inst.RecMsg_Buff(ref m);
+        procs[(int)Proto.Protocol.ACTOR, (int)Proto.ACTOR.REQ_CANCEL_ACTORBUF] = (ref TNetMsg m) => Singleton<BufSys>.Inst.RecMsg_Buff(ref m);
         procs[71, 1] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossList(ref m);
         procs[71, 2] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossGone(ref m);
         procs[71, 3] = (ref TNetMsg m) => Singleton<AreaBossListSys>.Inst.RecMsg_BossList(ref m);

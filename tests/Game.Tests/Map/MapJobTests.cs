@@ -261,7 +261,8 @@ namespace Game.Tests.Map
                 HostRun.Until(() => !Visible(46), 10);
                 Assert.False(Visible(46));
 
-                // Tapped again while the player stands by him, his event starts at once.
+                // Once the event has ended, tapped again while the player stands by him, his event starts at once.
+                HostRun.Until(() => !Singleton<TSM_EventManager>.Inst.InEvent, 10);
                 HostRun.Run("tap UI041/NpcList/List/0/NavBtn");
                 HostRun.Until(() => Visible(46), 10);
                 Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(HostRun.Printed, "game: <- 19-10 ").Count);
@@ -313,6 +314,42 @@ namespace Game.Tests.Map
                 HostRun.Push("18-2 byte:0 word:800");
                 HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckFlagAy(1996), 10);
                 BackHome();
+            }
+        }
+
+        [Fact]
+        public void BuffsShowOnUI007AndOneIsCancelled()
+        {
+            try
+            {
+                // The server gives two buffs: UI002's buff button shows; it opens UI007's list.
+                HostRun.Push("46-1 byte:2 word:500 hex:0000000070f1f040 dword:10 dword:0 word:501 hex:0000000070f1f040 dword:0 dword:5");
+                HostRun.Until(() => Singleton<BufSys>.Inst.buffInfoAy[1].Buff.ID == 501, 10);
+                HostRun.Run("tap UI002/btnBuf");
+                HostRun.Until(() => Visible(7), 10);
+                HostRun.Frames(0.5);
+                string shown = HostRun.Show();
+                Assert.Contains("UI007/BufSCRsys/List/0/bufItem.LblName \"Swift step\"", shown);
+                Assert.Contains("UI007/BufSCRsys/List/1/bufItem.LblName \"Well fed\"", shown);
+                // Only the first can be cancelled.
+                Assert.Contains("UI007/BufSCRsys/List/0/bufItem.BtnCancel button", shown);
+                Assert.DoesNotContain("UI007/BufSCRsys/List/1/bufItem.BtnCancel button", shown);
+
+                // Its cancel goes to the server (slot 0, buff 500); the answer leaves the other one.
+                HostRun.Run("tap UI007/BufSCRsys/List/0/bufItem.BtnCancel");
+                HostRun.Until(() => Singleton<BufSys>.Inst.buffInfoAy[0].Buff.ID == 501, 10);
+                Assert.Contains("game: <- 46-2 (3 bytes): 00 f4 01", HostRun.Printed);
+                HostRun.Frames(0.5);
+                shown = HostRun.Show();
+                Assert.Contains("UI007/BufSCRsys/List/0/bufItem.LblName \"Well fed\"", shown);
+                Assert.DoesNotContain("UI007/BufSCRsys/List/1/bufItem.LblName", shown);
+                Assert.DoesNotContain("Exception", HostRun.Printed);
+            }
+            finally
+            {
+                // The server ends the buffs: the list, empty, closes itself.
+                HostRun.Push("46-1 byte:0");
+                HostRun.Until(() => Singleton<BufSys>.Inst.buffInfoAy[0].Buff.ID == 0 && !Visible(7), 10);
             }
         }
     }
