@@ -352,5 +352,39 @@ namespace Game.Tests.Map
                 HostRun.Until(() => Singleton<BufSys>.Inst.buffInfoAy[0].Buff.ID == 0 && !Visible(7), 10);
             }
         }
+
+        [Fact]
+        public void WorldMapShowsTheTownPubsHeroes()
+        {
+            try
+            {
+                // The pubs' heroes came with 3-21's answer (the map's first opening after the login):
+                // town 500's pub 101 holds warriors 1 and 3, shown when the town is picked.
+                EnterTown500();
+                HostRun.Run("tap UI002/Buttons/OpenWorldMap");
+                HostRun.Until(() => Visible(41), 10);
+                HostRun.Run("tap UI041/WorldMapBtnRoot/TownBtn_500");
+                HostRun.Frames(0.5);
+                string shown = HostRun.Show();
+                Assert.Contains("UI041/mTownWarriorBtnImgAy_0\n", shown);
+                Assert.Contains("UI041/mTownWarriorBtnImgAy_1\n", shown);
+                Assert.DoesNotContain("UI041/mTownWarriorBtnImgAy_2", shown);
+                Assert.Equal(new ushort[] { 1, 3 }, Singleton<WorldMapSys>.Inst.GetPubNoWarriorList(101).ToArray());
+
+                Assert.Contains("UI041/TownWarriorBtnContainer\n", shown);
+
+                // A town without a pub shows its no-heroes text instead.
+                HostRun.Run("tap UI041/WorldMapBtnRoot/TownBtn_501");
+                HostRun.Frames(0.5);
+                shown = HostRun.Show();
+                Assert.Contains("UI041/NoTownWarriorText", shown);
+                Assert.DoesNotContain("UI041/TownWarriorBtnContainer\n", shown);
+            }
+            finally
+            {
+                HostRun.Run("tap UI041/Buttons/CloseUI");
+                BackHome();
+            }
+        }
     }
 }
