@@ -124,6 +124,7 @@ namespace Game.Tests.Answers
         {
             bool called = false;
             Singleton<PubSys>.Inst.rcv_0321callBack = () => called = true;
+            TPacket.PushByte(0);          // no pub heroes
             Answer(3, 21);
 
             Assert.True(called);
