@@ -39,13 +39,14 @@ namespace Game.Tests.Battles
         /// <summary>The server's battle up on UI011, run (automatic) to UI034; its exit leads back to UI114, closed to UI002.</summary>
         private static void FightAndLeave(string request)
         {
-            HostRun.Until(() => Visible(11), 30);
+            // A battle fought before in the shared boot may leave UI011 and UI034 up: wait for this one's requests.
+            HostRun.Until(() => Visible(11) && HostRun.Printed.Contains(request), 30);
             Assert.Contains(request, HostRun.Printed);
             if (!MonoSingleton<BattleActShow>.Inst.IsAuto)
             {
                 HostRun.Run("tap UI011/Buttons/ChangeAutoBattle");
             }
-            HostRun.Until(() => Visible(34), 60);
+            HostRun.Until(() => Visible(34) && HostRun.Printed.Contains("<- 4-161"), 60);
             Assert.Contains("<- 4-161", HostRun.Printed);
 
             HostRun.Run("tap UI034/mExitBtnRect");

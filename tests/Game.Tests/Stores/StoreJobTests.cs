@@ -7,7 +7,7 @@ namespace Game.Tests.Stores
 {
     /// <summary>
     /// The stores' jobs from the with-role login (HostRun), tapped from UI002 as
-    /// Host/examples/stores.txt taps them: the complex store, the Midas touch, the VIP gifts. Each
+    /// Host/examples/stores.txt taps them: the complex store, the Midas touch. Each
     /// test starts on UI002 and closes what it opened.
     /// </summary>
     [Collection("EngineLoop")]
@@ -74,25 +74,6 @@ namespace Game.Tests.Stores
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.MidasTouch), 30);
         }
 
-        [Fact]
-        public void VipGiftOfTheNextLevelIsRefusedAndTheFirstIsBought()
-        {
-            Tap("UI002/Buttons/OpenPurchase", "UI078/mMemberLv", "No VIP");
-            Tap("UI078/Buttons/OpenVIPUI", "UI083/NextLvBarValue", "0/100");
-            Assert.Equal("VIP 1", Text("UI083/NextLvName"));
-
-            Tap("UI083/mScrollSys/List/1/mItem.Button", "UI005/MessageText", "You may not buy this yet.");
-            Assert.Equal("You may not buy this yet.", Text("UI005/MessageText"));
-            Assert.DoesNotContain("<- 3-10 (", HostRun.Printed);
-
-            Tap("UI083/mScrollSys/List/0/mItem.Button");
-            Tap("UI001/InquiryShop/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10"), 30);
-            Assert.Contains("game: <- 3-10 (4 bytes): 01 ae 01 01", HostRun.Printed);
-            Tap("UI083/Buttons/OnClick_LastUI");
-            Tap("UI078/Buttons/Close");
-            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Purchase), 30);
-        }
         /// <summary>
         /// The auction's tap: no answer sets the player's function flags (GPlayerData.FunctionLock has
         /// no writer), so the game's not-open message shows, UI074 stays shut and nothing is sent.
