@@ -184,6 +184,8 @@ public static class NetMsgTable
         procs[(int)MsgKind.UI, (int)MsgType.PetRankUp] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Reinforce(ref m);
         procs[(int)EGameSvr.PetService, (int)EMsgPetService.PetIncubatorCommand] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Incubator(ref m);
         procs[(int)eMSG.MSG_REQ_ACT_FLAG_AY, (int)eActKind.ACT_CONSUMER_RANK] = (ref TNetMsg m) => Singleton<ConsumerRankSys>.Inst.RecMsg_StageReward(ref m);
+        procs[15, 41] = (ref TNetMsg m) => Singleton<ConsumerRankSys>.Inst.RecMsg_Open(ref m);
+        procs[15, 45] = (ref TNetMsg m) => Singleton<ConsumerRankSys>.Inst.RecMsg_RankList(ref m);
     }
 
     /// <summary>

@@ -130,5 +130,23 @@ namespace Game.Tests.Events
             Assert.Contains("game: <- 3-26", Tap("UI091/Buttons/SendCompound", 2));
             Tap("UI091/Buttons/CloseUI");
         }
+
+        [Fact]
+        public void SpendingRankListsThePlayersAndSellsABox()
+        {
+            Assert.Contains("game: <- 15-41", Tap("UI002/Buttons/OpenConsumerRank", 4));
+            string shown = HostRun.Show();
+            Assert.Contains("game: <- 15-45", HostRun.Printed);
+            Assert.Contains("m_PlayerName \"張飛\"", shown);
+            Assert.Contains("m_PlayerName \"劉備\"", shown);
+            Assert.Contains("UI095/m_MyRank \"My rank: 3\"", shown);
+
+            Assert.DoesNotContain("game: <- 43-1", Tap("UI095/Buttons/Click_BuyTen", 2));
+            Assert.Contains("UI005/MessageText \"You have too little gold for this.\"", HostRun.Show());
+            Assert.Contains("game: <- 43-1 (2 bytes): ae 00", Tap("UI095/Buttons/Click_BuyOne", 3));
+            Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"2\"", HostRun.Show());
+            Tap("UI006/mCloseBtn");
+            Tap("UI095/Buttons/Click_Close");
+        }
     }
 }
