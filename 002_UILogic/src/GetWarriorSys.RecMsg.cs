@@ -1,5 +1,6 @@
 /// <summary>
-/// GetWarriorSys: the 83-1 push of warriors gained (count byte, then id word and rank byte each).
+/// GetWarriorSys: the 83-1 push of warriors gained (count byte, then id word and rank byte each),
+/// shown one after another on UI086.
 /// </summary>
 public partial class GetWarriorSys
 {
@@ -11,5 +12,6 @@ public partial class GetWarriorSys
             ushort id = TPacket.GetBufToWord(ref Msg.Value);
             AddWarrior(id, TPacket.GetBufToByte(ref Msg.Value));
         }
+        ShowAll();
     }
 }

@@ -21,15 +21,18 @@ namespace Game.Tests.Answers
         }
 
         [Fact]
-        public void WarriorsGainedPushQueuesThem()
+        public void WarriorsGainedPushShowsThemOneByOne()
         {
             GetWarriorSys got = Singleton<GetWarriorSys>.Inst;
             got.Clear();
-            TPacket.PushByte(1);
+            TPacket.PushByte(2);
             TPacket.PushWord(8);
             TPacket.PushByte(2);
+            TPacket.PushWord(9);
+            TPacket.PushByte(1);
             Answer(83, 1);
 
+            // The first goes to UI086 at once, the second waits for it to close.
             Assert.Single(Field<System.Collections.IList>(got, "mWarriorList"));
         }
 

@@ -39,15 +39,22 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
-        public void SeekWithoutASeekItemIsRefused()
+        public void TenSeeksWithOneTokenAreRefusedAndOneSeekBringsItsPrizeAndWarrior()
         {
             HostRun.Run("tap UI002/Buttons/OpenSeekWrriorUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI073/lblItemNum \"0\""), 20);
-
-            HostRun.Run("tap UI073/btnSeek_One");
+            HostRun.Run("tap UI073/btnSeek_Ten");
             HostRun.Frames(1);
+            // The login's bag holds one seek token (item 6451): ten seeks need ten.
             Assert.Contains("UI005/MessageText \"You have no seek token.\"", HostRun.Show());
             Assert.DoesNotContain("game: <- 3-11", HostRun.Printed);
+
+            HostRun.Run("tap UI073/btnSeek_One");
+            HostRun.Until(() => HostRun.Show().Contains("UI086/WarriorPos"), 20);
+            Assert.Contains("game: <- 3-11 (2 bytes): 01 00", HostRun.Printed);
+            // The answer's prizes on UI006 (item 15 x1; the fame, item 17, is told apart), the
+            // warrior gained (83-1) on UI086.
+            Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"1\"", HostRun.Show());
+            HostRun.Run("tap UI006/mCloseBtn");
             HostRun.Run("tap UI073/btnBack");
         }
 
