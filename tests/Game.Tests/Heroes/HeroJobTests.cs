@@ -95,6 +95,34 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
+        public void BagRefusesAChestAboveThePlayersLevelAndUsesTheOtherOne()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            // The login's bag: the formation item and the chests 2101 (level 1) and 2102 (level 60).
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"3/20\""), 20);
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Frames(1);
+            string shown = HostRun.Show();
+            Assert.Contains("UI071/mMainInfo.Name \"Marshal's chest\"", shown);
+            Assert.Contains("UI005/MessageText \"Your level is too low to use this.\"", shown);
+            Assert.DoesNotContain("game: <- 40-1", HostRun.Printed);
+
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_1.Button");
+            Assert.Contains("UI071/mMainInfo.Name \"Small chest\"", HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
+            Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
+            // The answer empties the chest's slot: the bag opened again holds two items.
+            HostRun.Frames(1);
+            HostRun.Run("tap UI071/Buttons/CloseUI");
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"2/20\""), 20);
+            Assert.Contains("UI071/mBagNum \"2/20\"", HostRun.Show());
+            HostRun.Run("tap UI071/Buttons/CloseUI");
+        }
+
+        [Fact]
         public void PetGrowthLevelUpIsAsked()
         {
             HostRun.Run("tap UI002/Buttons/OpenPetInfo");
