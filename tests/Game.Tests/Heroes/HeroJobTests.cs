@@ -39,15 +39,22 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
-        public void SeekWithoutASeekItemIsRefused()
+        public void TenSeeksWithOneTokenAreRefusedAndOneSeekBringsItsPrizeAndWarrior()
         {
             HostRun.Run("tap UI002/Buttons/OpenSeekWrriorUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI073/lblItemNum \"0\""), 20);
-
-            HostRun.Run("tap UI073/btnSeek_One");
+            HostRun.Run("tap UI073/btnSeek_Ten");
             HostRun.Frames(1);
+            // The login's bag holds one seek token (item 6451): ten seeks need ten.
             Assert.Contains("UI005/MessageText \"You have no seek token.\"", HostRun.Show());
             Assert.DoesNotContain("game: <- 3-11", HostRun.Printed);
+
+            HostRun.Run("tap UI073/btnSeek_One");
+            HostRun.Until(() => HostRun.Show().Contains("UI086/WarriorPos"), 20);
+            Assert.Contains("game: <- 3-11 (2 bytes): 01 00", HostRun.Printed);
+            // The answer's prizes on UI006 (item 15 x1; the fame, item 17, is told apart), the
+            // warrior gained (83-1) on UI086.
+            Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"1\"", HostRun.Show());
+            HostRun.Run("tap UI006/mCloseBtn");
             HostRun.Run("tap UI073/btnBack");
         }
 
@@ -85,6 +92,34 @@ namespace Game.Tests.Heroes
             // names UI096's draw; no answer in the code carries a warrior's new level).
             HostRun.Until(() => HostRun.Printed.Contains("介面消費成功"), 20);
             HostRun.Run("tap UI022/Buttons/close_UI");
+        }
+
+        [Fact]
+        public void BagRefusesAChestAboveThePlayersLevelAndUsesTheOtherOne()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            // The login's bag: the formation item and the chests 2101 (level 1) and 2102 (level 60).
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"3/20\""), 20);
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Frames(1);
+            string shown = HostRun.Show();
+            Assert.Contains("UI071/mMainInfo.Name \"Marshal's chest\"", shown);
+            Assert.Contains("UI005/MessageText \"Your level is too low to use this.\"", shown);
+            Assert.DoesNotContain("game: <- 40-1", HostRun.Printed);
+
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_1.Button");
+            Assert.Contains("UI071/mMainInfo.Name \"Small chest\"", HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
+            Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
+            // The answer empties the chest's slot: the bag opened again holds two items.
+            HostRun.Frames(1);
+            HostRun.Run("tap UI071/Buttons/CloseUI");
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"2/20\""), 20);
+            Assert.Contains("UI071/mBagNum \"2/20\"", HostRun.Show());
+            HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
         [Fact]
