@@ -185,6 +185,30 @@ namespace Game.Tests.People
             Assert.Matches("UI002/mChangeBranchText \"[^\"]*\\(2\\)\"", HostRun.Show());
         }
 
+        /// <summary>
+        /// UI005's central message: a letter over 100 characters shows "The letter is too long."
+        /// (and the text is cleared), the next send's "Write the letter first." replaces it, and
+        /// the message goes after its three seconds; no letter goes out.
+        /// </summary>
+        [Fact]
+        public void MessageIsReplacedByTheNextAndGoesAfterItsTime()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenMail");
+            HostRun.Run("tap UI104/Buttons/ShowSendHandler_1");
+            HostRun.Run("type UI104/SendName 張飛");
+            HostRun.Run("type UI104/SendText " + new string('長', 101));
+            HostRun.Run("tap UI104/Buttons/Send008_010Handler");
+            Shows("UI005/MessageText", "The letter is too long.");
+            HostRun.Run("tap UI104/Buttons/Send008_010Handler");
+            Shows("UI005/MessageText", "Write the letter first.");
+            HostRun.Until(() => global::Host.Program.Find("UI005/MessageObj") == null, 10);
+            Assert.Null(global::Host.Program.Find("UI005/MessageObj"));
+            Assert.DoesNotContain("<- 8-10", HostRun.Printed);
+
+            HostRun.Run("tap UI104/Buttons/CloseSendHandler_1");
+            Close("tap UI104/Buttons/Button_CloseOnClick", 104);
+        }
+
         [Fact]
         public void MailTakesAnAttachmentReadsALetterRefusesNoRecipientAndSends()
         {
