@@ -95,7 +95,7 @@ namespace Game.Tests.People
         /// <summary>
         /// The game guide (UI134, FunctionGuide_C's rows): the first page lists its two entries open
         /// at the player's level (not the level-60 one), an entry shows its text, the second page
-        /// its own entry; the first entry's button starts its event (19-10 with 500) and the talk
+        /// its own entry; the first entry's button starts its event (19-10 with 9221) and the talk
         /// that answers shows on UI046.
         /// </summary>
         [Fact]
@@ -113,7 +113,7 @@ namespace Game.Tests.People
             Assert.Null(global::Host.Program.Find("UI134/mSubPageBtnAy_1"));
 
             HostRun.Run("tap UI134/mMainPageBtnAy_0");
-            Run("tap UI134/mActionBtn", "<- 19-10 (10 bytes): f4 01 00 00");
+            Run("tap UI134/mActionBtn", "<- 19-10 (10 bytes): 05 24 00 00");
             Shows("UI046/TalkText", "Halt! The gate is closed after dark.");
             Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(134));
             for (int i = 0; i < 4 && MonoSingleton<UGUIManager>.Inst.IsUIVisible(46); i++)
@@ -123,6 +123,8 @@ namespace Game.Tests.People
             }
             Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(46));
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+            // The event's answer moved main mission 9500 on: the server takes it back.
+            Push("18-1 byte:0 word:9500 word:0", "push 18-1");
         }
 
         /// <summary>
@@ -153,10 +155,10 @@ namespace Game.Tests.People
         /// <summary>
         /// The branch list from the settings (UI053's branch button, 3-7): UI116 lists three
         /// branches, the second busy; the branch the player is in closes it with no request, the
-        /// exit button too; the second sends 3-6 and UI002 shows it.
+        /// exit button too. (The change itself, 3-6, is the world part's test from UI002.)
         /// </summary>
         [Fact]
-        public void SettingsBranchListSkipsTheCurrentBranchAndChangesToAnother()
+        public void SettingsBranchListSkipsTheCurrentBranch()
         {
             HostRun.Run("tap UI002/Buttons/OpenSysSetting");
             Run("tap UI053/BtnObj/Btn_ChangeBranch", "<- 3-7");
@@ -177,12 +179,7 @@ namespace Game.Tests.People
             Close("tap UI116/Btn_Exit", 116);
             Assert.DoesNotContain("<- 3-6", HostRun.Printed);
 
-            HostRun.Run("tap UI053/BtnObj/Btn_ChangeBranch");
-            Run("tap UI116/Items/List/0/mItem_1.Unit", "<- 3-6");
             Close("tap UI053/BtnObj/Btn_Close", 53);
-            HostRun.Until(() => MonoSingleton<SceneSys>.Inst.Branch == 2 && MonoSingleton<SceneSys>.Inst.IsLoadingComplete, 30);
-            HostRun.Frames(1);
-            Assert.Matches("UI002/mChangeBranchText \"[^\"]*\\(2\\)\"", HostRun.Show());
         }
 
         /// <summary>
