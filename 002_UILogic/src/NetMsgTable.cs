@@ -185,6 +185,8 @@ public static class NetMsgTable
         procs[(int)MsgKind.UI, (int)MsgType.PetRankUp] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Reinforce(ref m);
         procs[(int)EGameSvr.PetService, (int)EMsgPetService.PetIncubatorCommand] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Incubator(ref m);
         procs[(int)eMSG.MSG_REQ_ACT_FLAG_AY, (int)eActKind.ACT_CONSUMER_RANK] = (ref TNetMsg m) => Singleton<ConsumerRankSys>.Inst.RecMsg_StageReward(ref m);
+        procs[15, 41] = (ref TNetMsg m) => Singleton<ConsumerRankSys>.Inst.RecMsg_Open(ref m);
+        procs[15, 45] = (ref TNetMsg m) => Singleton<ConsumerRankSys>.Inst.RecMsg_RankList(ref m);
     }
 
     /// <summary>
@@ -202,6 +204,8 @@ public static class NetMsgTable
         procs[70, 7] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Title(ref m);
         procs[70, 8] = (ref TNetMsg m) => MonoSingleton<PlayerManager>.Inst.RecMsg_Appearance(ref m);
         procs[(int)eNetCmdCType.CTYPE_SCENE, (int)eNetCmdSceneType.MOVE_TELEPORT] = (ref TNetMsg m) => MonoSingleton<SceneSys>.Inst.RecMsg_ChangeScene(ref m);
+        procs[(int)Proto.Protocol.ACTOR, (int)Proto.ACTOR.REQ_RES_ACTORBUF_TIMEOUT] = (ref TNetMsg m) => Singleton<BufSys>.Inst.RecMsg_Buff(ref m);
+        procs[(int)Proto.Protocol.ACTOR, (int)Proto.ACTOR.REQ_CANCEL_ACTORBUF] = (ref TNetMsg m) => Singleton<BufSys>.Inst.RecMsg_Buff(ref m);
         procs[71, 1] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossList(ref m);
         procs[71, 2] = (ref TNetMsg m) => Singleton<WorldBossListSys>.Inst.RecMsg_BossGone(ref m);
         procs[71, 3] = (ref TNetMsg m) => Singleton<AreaBossListSys>.Inst.RecMsg_BossList(ref m);
