@@ -17,36 +17,26 @@ namespace Game.Tests.Stores
             HostRun.Mark();
         }
 
-        private static string Text(string path)
-        {
-            return StoreJobTests.Text(path);
-        }
-
-        private static void Tap(string path, string shownAt = null, string shown = null)
-        {
-            StoreJobTests.Tap(path, shownAt, shown);
-        }
-
         [Fact]
         public void GoldIngotStoreSellsTheSwordAndRefusesTheDearAndTheSoldOut()
         {
-            Tap("UI002/Buttons/OpenGoldIngotStore", "UI080/mScrollSysG01/List/1/mDragUnitG01_0.Price", "60");
+            StoreJobTests.Tap("UI002/Buttons/OpenGoldIngotStore", "UI080/mScrollSysG01/List/1/mDragUnitG01_0.Price", "60");
 
-            Tap("UI080/mScrollSysG01/List/2/mDragUnitG01_0.Self", "UI001/m_txtInquiryInfo", "You have too little gold. Add gold?");
-            Assert.Equal("You have too little gold. Add gold?", Text("UI001/m_txtInquiryInfo"));
-            Tap("UI001/Inquiry/btnInquiryClose");
-            Tap("UI080/mScrollSysG01/List/2/mDragUnitG01_1.Self", "UI005/MessageText", "Sold out.");
-            Assert.Equal("Sold out.", Text("UI005/MessageText"));
+            StoreJobTests.Tap("UI080/mScrollSysG01/List/2/mDragUnitG01_0.Self", "UI001/m_txtInquiryInfo", "You have too little gold. Add gold?");
+            Assert.Equal("You have too little gold. Add gold?", StoreJobTests.Text("UI001/m_txtInquiryInfo"));
+            StoreJobTests.Tap("UI001/Inquiry/btnInquiryClose");
+            StoreJobTests.Tap("UI080/mScrollSysG01/List/2/mDragUnitG01_1.Self", "UI005/MessageText", "Sold out.");
+            Assert.Equal("Sold out.", StoreJobTests.Text("UI005/MessageText"));
             Assert.DoesNotContain("<- 3-10 (", HostRun.Printed);
 
-            Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Self");
-            Tap("UI001/InquiryShop/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10") && Text("UI080/mTopType01.Info_2.Value") == "40", 30);
+            StoreJobTests.Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Self");
+            StoreJobTests.Tap("UI001/InquiryShop/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10") && StoreJobTests.Text("UI080/mTopType01.Info_2.Value") == "40", 30);
 
             Assert.Contains("game: <- 3-10 (4 bytes): 01 90 01 01", HostRun.Printed);
-            Assert.Equal("40", Text("UI080/mTopType01.Info_2.Value"));
+            Assert.Equal("40", StoreJobTests.Text("UI080/mTopType01.Info_2.Value"));
             Assert.Equal(400, Singleton<ItemSys>.Inst.GetBagItemInfoData(2).ID);
-            Tap("UI080/Buttons/CloseUI");
+            StoreJobTests.Tap("UI080/Buttons/CloseUI");
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Store), 30);
         }
     }

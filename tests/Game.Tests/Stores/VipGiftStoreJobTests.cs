@@ -17,33 +17,23 @@ namespace Game.Tests.Stores
             HostRun.Mark();
         }
 
-        private static string Text(string path)
-        {
-            return StoreJobTests.Text(path);
-        }
-
-        private static void Tap(string path, string shownAt = null, string shown = null)
-        {
-            StoreJobTests.Tap(path, shownAt, shown);
-        }
-
         [Fact]
         public void VipGiftOfTheNextLevelIsRefusedAndTheFirstIsBought()
         {
-            Tap("UI002/Buttons/OpenPurchase", "UI078/mMemberLv", "No VIP");
-            Tap("UI078/Buttons/OpenVIPUI", "UI083/NextLvBarValue", "0/100");
-            Assert.Equal("VIP 1", Text("UI083/NextLvName"));
+            StoreJobTests.Tap("UI002/Buttons/OpenPurchase", "UI078/mMemberLv", "No VIP");
+            StoreJobTests.Tap("UI078/Buttons/OpenVIPUI", "UI083/NextLvBarValue", "0/100");
+            Assert.Equal("VIP 1", StoreJobTests.Text("UI083/NextLvName"));
 
-            Tap("UI083/mScrollSys/List/1/mItem.Button", "UI005/MessageText", "You may not buy this yet.");
-            Assert.Equal("You may not buy this yet.", Text("UI005/MessageText"));
+            StoreJobTests.Tap("UI083/mScrollSys/List/1/mItem.Button", "UI005/MessageText", "You may not buy this yet.");
+            Assert.Equal("You may not buy this yet.", StoreJobTests.Text("UI005/MessageText"));
             Assert.DoesNotContain("<- 3-10 (", HostRun.Printed);
 
-            Tap("UI083/mScrollSys/List/0/mItem.Button");
-            Tap("UI001/InquiryShop/btnInquiryConfirm");
+            StoreJobTests.Tap("UI083/mScrollSys/List/0/mItem.Button");
+            StoreJobTests.Tap("UI001/InquiryShop/btnInquiryConfirm");
             HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10"), 30);
             Assert.Contains("game: <- 3-10 (4 bytes): 01 ae 01 01", HostRun.Printed);
-            Tap("UI083/Buttons/OnClick_LastUI");
-            Tap("UI078/Buttons/Close");
+            StoreJobTests.Tap("UI083/Buttons/OnClick_LastUI");
+            StoreJobTests.Tap("UI078/Buttons/Close");
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Purchase), 30);
         }
     }
