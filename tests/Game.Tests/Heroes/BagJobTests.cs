@@ -24,24 +24,46 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI021/mScrollSys/List/" + row + "/mTrainUnit.mBtn");
         }
 
+        /// <summary>The tap shows that text (the game's message) and sends no such request.</summary>
+        private static void Refused(string path, string shown, string request)
+        {
+            HostRun.Run("tap " + path);
+            HostRun.Frames(1);
+            Assert.Contains(shown, HostRun.Show());
+            Assert.DoesNotContain("game: <- " + request, HostRun.Printed);
+        }
+
+        [Fact]
+        public void SellButtonAsksThePortableShopsPriceAndRefusesToPayWithTooLittleMoney()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Run("tap UI071/Buttons/SellBtn");
+            HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryShopNeedValue_0 \"2000\""), 20);
+            // The price of the shop's portal 10005 (3-30, id 136): 2000 money of the player's 1000.
+            Assert.Contains("game: <- 3-30 (4 bytes): 01 88 15 27", HostRun.Printed);
+            Assert.Contains("UI001/m_txtInquiryShopTitle \"Portable shop\"", HostRun.Show());
+
+            Refused("UI001/InquiryShop/btnInquiryConfirm", "UI001/m_txtInquiryInfo \"You have too little money. Turn gold into money?\"", "3-31");
+            HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
+            HostRun.Run("tap UI071/Buttons/CloseUI");
+        }
+
         [Fact]
         public void IncubatorRefusesAnEmptyCellWithoutEggsAndHatchesTheReadyEgg()
         {
             OpenPetPage(1);
             // The login's eggs: incubator 0 hatching till 2100, 1 ready, 2 empty (three open: 3-40).
-            HostRun.Until(() => HostRun.Show().Contains("UI149/mMind.mCell_1.mTxtTag \"Ready\""), 20);
-            Assert.Contains("UI149/mMind.mCell_0.mTxtTag \"Hatching\"", HostRun.Show());
+            HostRun.Until(() => HostRun.Show().Contains("UI149/Cell1/Tag/Text \"Ready\""), 20);
+            Assert.Contains("UI149/Cell0/Tag/Text \"Hatching\"", HostRun.Show());
 
             // The bag holds no egg for the empty incubator.
-            HostRun.Run("tap UI149/mMind.mCell_2.mBtnOpenBag");
-            HostRun.Frames(1);
-            Assert.Contains("UI005/MessageText \"You have no pet egg.\"", HostRun.Show());
-            Assert.DoesNotContain("game: <- 40-", HostRun.Printed);
+            Refused("UI149/mMind.mCell_2.mBtnOpenBag", "UI005/MessageText \"You have no pet egg.\"", "40-");
 
             HostRun.Run("tap UI149/mMind.mCell_1.mBtnLeft");
             HostRun.Until(() => HostRun.Show().Contains("UI005/MessageText \"The Fire fox has hatched!\""), 20);
             Assert.Contains("game: <- 59-1 (2 bytes): 01 01", HostRun.Printed);
             Assert.Contains("UI149/mMind.mCell_1.mTxtTitle \"Empty\"", HostRun.Show());
+            Assert.DoesNotContain("UI149/Cell1/Tag", HostRun.Show());
             HostRun.Run("tap UI149/mTop.mBtnBack");
             HostRun.Run("tap UI021/Buttons/Last_UI");
         }
@@ -52,10 +74,7 @@ namespace Game.Tests.Heroes
             OpenPetPage(2);
             HostRun.Until(() => HostRun.Show().Contains("UI150/mScroll/List/1/mItem.mPetIcon.mBtnIcon"), 20);
             // The first fox (evolution 2) needs 20 of item 11, the bag holds 5: the button is grey.
-            Assert.Contains("5</color>/20\"", HostRun.Show());
-            HostRun.Run("tap UI150/mRightRankUp.mBtnRankUp");
-            HostRun.Frames(1);
-            Assert.DoesNotContain("game: <- 58-1", HostRun.Printed);
+            Refused("UI150/mRightRankUp.mBtnRankUp", "5</color>/20\"", "58-1");
 
             HostRun.Run("tap UI150/mScroll/List/1/mItem.mPetIcon.mBtnIcon");
             Assert.Contains("5</color>/2\"", HostRun.Show());
