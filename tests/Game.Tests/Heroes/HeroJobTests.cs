@@ -1,3 +1,5 @@
+using System;
+using System.Text.RegularExpressions;
 using Game.Tests.ScreenPrefabs;
 using Xunit;
 
@@ -175,6 +177,34 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Show().Contains(string.Format(row, 0) + "ETxt \"In use\""), 20);
             Assert.Contains("game: <- 3-70 (3 bytes): 03 65 01", HostRun.Printed);
             HostRun.Run("tap UI127/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void ASkillLevelsWhileItsButtonIsHeldAndACostlyOneIsRefused()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
+            HostRun.Run("tap UI014/Buttons/GoRoleInfoUI");
+            HostRun.Run("tap UI015/Pages/B02");
+            HostRun.Until(() => HostRun.Show().Contains("UI015/mSkillIconInfo_1.NameText \"War cry\""), 20);
+            // The login's five skill points; War cry's next level costs fifty.
+            HostRun.Run("tap UI015/SkillPage/S02");
+            HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryInfo"), 20);
+            Assert.Contains("UI001/m_txtInquiryInfo \"You have too few skill points for this.\"", HostRun.Show());
+            HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
+            Assert.DoesNotContain("game: <- 4-22", HostRun.Printed);
+
+            // Thrust's button held (a point a level): one level at the press, more while it is
+            // held, all sent at the release.
+            HostRun.Run("drag UI015/SkillPage/S01 0 0");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-22"), 20);
+            Match sent = Regex.Match(HostRun.Printed, "game: <- 4-22 \\(4 bytes\\): 00 00 ([0-9a-f]{2}) 00");
+            Assert.True(sent.Success);
+            int levels = Convert.ToInt32(sent.Groups[1].Value, 16);
+            HostRun.Frames(1);
+            string shown = HostRun.Show();
+            Assert.Contains("UI015/mSkillIconInfo_0.LvText \"" + (1 + levels) + "\"", shown);
+            Assert.Contains("UI015/mPlayerMoney \"" + (5 - levels) + "\"", shown);
+            HostRun.Run("tap UI015/Buttons/CloseUI");
         }
     }
 }
