@@ -74,7 +74,7 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
-        public void WarriorLevelUpAsksItsPriceAndSendsTheLevels()
+        public void WarriorLevelUpAsksItsPriceSendsTheLevelsAndShowsTheNewLevel()
         {
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
             HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
@@ -91,8 +91,11 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
             Assert.Contains("game: <- 3-31 (6 bytes): cd 01 00 01 01 07", HostRun.Printed);
             // The answer's success reaches the level-up's callback (the stand-in's one 3-31 answer
-            // names UI096's draw; no answer in the code carries a warrior's new level).
+            // names UI096's draw); the server then pushes the warrior's new level (85-1).
             HostRun.Until(() => HostRun.Printed.Contains("介面消費成功"), 20);
+            HostRun.Push("85-1 word:1 word:12 dword:0");
+            HostRun.Until(() => HostRun.Show().Contains("UI022/mLevelText \"12\""), 20);
+            Assert.Contains("UI022/mWarriorUpgradeUI.mNeedExp \"1200\"", HostRun.Show());
             HostRun.Run("tap UI022/Buttons/close_UI");
         }
 
