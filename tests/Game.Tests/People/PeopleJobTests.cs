@@ -332,6 +332,32 @@ namespace Game.Tests.People
             Close("tap UI113/Buttons/Button_CloseOnClick", 113);
         }
 
+        /// <summary>
+        /// UI126 Options from a lost battle: the server's battle (4-160, typed) given up on UI011
+        /// sends its end (4-161); UI034's first shortcut opens UI126 with the forge and the
+        /// equipment rooms; a room opens UI032, whose return brings UI126 back, and its close UI002.
+        /// </summary>
+        [Fact]
+        public void OptionsFromALostBattleListTheRoomsAndOpenOne()
+        {
+            Push("4-160 byte:0 byte:0 word:600 byte:1 word:601", "push 4-160");
+            HostRun.Until(() => MonoSingleton<BattleSys>.Inst.IsInBattle && MonoSingleton<UGUIManager>.Inst.IsUIVisible(11), 30);
+            Run("tap UI011/Buttons/BattleGiveUP", "<- 4-161");
+            Shows("UI034/OtherTrain/List/0/mUnit.Name", "Grow your equipment");
+            HostRun.Run("tap UI034/OtherTrain/List/0/mUnit.Hint");
+            Shows("UI126/mScrollSys/List/1/mOptions.Name", "Grow: Weapon");
+            Assert.Equal("Forge", Text("UI126/mScrollSys/List/0/mOptions.Name"));
+            Assert.Equal("Equipment", Text("UI126/mTitle"));
+
+            HostRun.Run("tap UI126/mScrollSys/List/1/mOptions.Button");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(32), 30);
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(126));
+            HostRun.Run("tap UI032/mReturnBtn");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(126), 30);
+            Close("tap UI126/Buttons/CloseUI", 126);
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+        }
+
         /// <summary>With no faction the tap leads to the faction's portal (TP_C 10009); its answer moves the player, and UI002 comes back.</summary>
         [Fact]
         public void FactionTapWithNoFactionLeadsToItsPortal()
