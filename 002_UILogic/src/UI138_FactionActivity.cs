@@ -220,7 +220,7 @@ public partial class UI138_FactionActivity : BaseUGUI {
         if (success) {
             // After a successful donation the faction data is requested again, which leads back to
             // ServerUpdateUI to refresh the counts.
-            Singleton<FactionSys>.Inst.ObtainFactionData();
+            Singleton<FactionSys>.Inst.ObtainFactionData(false);
         }
     }
 
@@ -467,7 +467,9 @@ public partial class UI138_FactionActivity : BaseUGUI {
                 actdata = GetActivitiesAndService(ActID);
                 actprize = Singleton<GData>.Inst.GetActPrize(actdata.PrizeID);
                 mTitle.text = GText.Get(210174);
-                Singleton<FactionSys>.Inst.ObtainFactionData();
+                // The faction's data is asked again for this page alone: asked with its screen, the
+                // members' answer opens UI137, the page below, which goes back to it and closes this.
+                Singleton<FactionSys>.Inst.ObtainFactionData(false);
                 break;
             case UIKind.FactionPunchIn:
                 ActID = 7;
@@ -492,7 +494,7 @@ public partial class UI138_FactionActivity : BaseUGUI {
 
                 mWelfareInfo.RewardTitle.text = GText.Get(210362);
                 mWelfareInfo.mBtnText.text = GText.Get(210361);
-                Singleton<FactionSys>.Inst.ObtainFactionData();
+                Singleton<FactionSys>.Inst.ObtainFactionData(false);
                 break;
             case UIKind.Salaries:
                 ActID = 32;
@@ -506,7 +508,7 @@ public partial class UI138_FactionActivity : BaseUGUI {
 
                 mWelfareInfo.RewardTitle.text = GText.Get(210362);
                 mWelfareInfo.mBtnText.text = GText.Get(210361);
-                Singleton<FactionSys>.Inst.ObtainFactionData();
+                Singleton<FactionSys>.Inst.ObtainFactionData(false);
                 break;
             case UIKind.Celebrity:
                 ActID = 34;
@@ -520,7 +522,7 @@ public partial class UI138_FactionActivity : BaseUGUI {
 
                 mWelfareInfo.RewardTitle.text = GText.Get(210367);
                 mWelfareInfo.mBtnText.text = GText.Get(210361);
-                Singleton<FactionSys>.Inst.ObtainFactionData();
+                Singleton<FactionSys>.Inst.ObtainFactionData(false);
                 break;
             case UIKind.Donate:
                 ActID = 31;
@@ -536,7 +538,7 @@ public partial class UI138_FactionActivity : BaseUGUI {
                     mDonateInfo.mShowInfo[idx].text = string.Format(GText.Get(210353), prizeType.Reward[0].Num, prizeType.Reward[1].Num);
                 }
                 Singleton<UIConsumeSys>.Inst.Send_UIQuery(DAILYEVENT_CONSUME_ID, UIQueryResult);
-                Singleton<FactionSys>.Inst.ObtainFactionData();
+                Singleton<FactionSys>.Inst.ObtainFactionData(false);
                 break;
             case UIKind.Fight:
                 ActID = 38;

@@ -358,6 +358,49 @@ namespace Game.Tests.People
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
         }
 
+        /// <summary>
+        /// The faction's activities (UI137's activity page, ActData_C 34 and 35) open UI138: the
+        /// celebrities the faction's 25-50 answer names, titled, with their names asked (1-5, asker
+        /// 138) and pushed; the reward boxes' page lists the members, and a box sent with none left
+        /// shows the game's message and sends nothing.
+        /// </summary>
+        [Fact]
+        public void FactionActivitiesShowTheCelebritiesAndRefuseABoxNotThere()
+        {
+            const string ACTS = "UI137/m_sFactionActivityUI.isActivityMenuScrollSys/List/";
+            Push(FACTION, "push 10-11");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 7, 30);
+            Run("tap UI002/Buttons/OnFactionClickEvent", "<- 25-50 (4 bytes): 07 00 00 00");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(137), 30);
+            HostRun.Run("tap UI137/Buttons/OnTopTabPageClickEvent_3");
+            Shows(ACTS + "1/m_Item.txtActivityKind", "Reward boxes");
+            Assert.Equal("Famous members", Text(ACTS + "0/m_Item.txtActivityKind"));
+
+            Run("tap " + ACTS + "0/m_Item.btnActivityImplement", "<- 1-5 (10 bytes): 8a 02 d1 07 00 00 e9 03 00 00");
+            Push("1-5 byte:138 byte:2 " + ZHANG_FEI + " " + ZHANG_FEI.Replace("dword:2001 hex:e5bcb5e9a39b", "dword:1001 hex:e8b699e99bb2"), "push 1-5");
+            Shows("UI138/mWelfareInfo.mScrollSys/List/1/mItem.mConditionInfo", "趙雲");
+            Assert.Equal("Best giver No.1", Text("UI138/mWelfareInfo.mScrollSys/List/1/mItem.mTitle"));
+            Assert.Equal("Best fighter No.1", Text("UI138/mWelfareInfo.mScrollSys/List/0/mItem.mTitle"));
+            Assert.Equal("張飛", Text("UI138/mWelfareInfo.mScrollSys/List/0/mItem.mConditionInfo"));
+            Close("tap UI138/Buttons/CloseUI", 138);
+
+            HostRun.Run("tap UI002/Buttons/OnFactionClickEvent");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(137), 30);
+            HostRun.Run("tap UI137/Buttons/OnTopTabPageClickEvent_3");
+            HostRun.Run("tap " + ACTS + "1/m_Item.btnActivityImplement");
+            Shows("UI138/mFactionBoxInfo.mScrollSys/List/1/mItem.txtMemberName", "張飛");
+            Assert.Equal("Boxes left: 0", Text("UI138/mFactionBoxInfo.HasRewardBox"));
+            HostRun.Run("tap UI138/mFactionBoxInfo.mScrollSys/List/1/mItem.btnSend");
+            Shows("UI005/MessageText", "The faction has no boxes left.");
+            Assert.DoesNotContain("<- 15-4", HostRun.Printed);
+
+            Close("tap UI138/Buttons/CloseUI", 138);
+            // The server takes the faction back (10-11 with none), for the tests after this one.
+            Push("10-11 word:0 dword:0 string: byte:0 dword:0 dword:0 dword:0 dword:0 string: byte:0 byte:0 byte:0 byte:0 dword:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0", "push 10-11");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 0, 30);
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+        }
+
         /// <summary>With no faction the tap leads to the faction's portal (TP_C 10009); its answer moves the player, and UI002 comes back.</summary>
         [Fact]
         public void FactionTapWithNoFactionLeadsToItsPortal()
