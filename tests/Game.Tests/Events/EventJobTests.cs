@@ -148,5 +148,22 @@ namespace Game.Tests.Events
             Tap("UI006/mCloseBtn");
             Tap("UI095/Buttons/Click_Close");
         }
+
+        [Fact]
+        public void StepPrizeListsTheBoardsStepsAndThePlayersRank()
+        {
+            Assert.Contains("game: <- 15-101", Tap("UI002/Buttons/OpenLeaderBoard", 5));
+            Assert.DoesNotContain("UI106/Buttons/ShowPrize", HostRun.Show());
+            Assert.Contains("game: <- 15-101 (3 bytes): 03 01 00", Tap("UI106/TitleScroll/List/3/mUnit.Click", 3));
+            Tap("UI106/Buttons/ShowPrize", 2);
+            string shown = HostRun.Show();
+            Assert.Contains("UI107/StepScroll/List/0/mItems_0.Num \"30\"", shown);
+            Assert.Contains("UI107/StepScroll/List/2/mUnit.Rank \"Rank 10 or better\"", shown);
+            Assert.Contains("UI107/SelfUnit/mUnit.Rank \"Rank 3 or better\"", shown);
+            Assert.Contains("UI107/SelfInfoText \"Rank: 3\"", shown);
+            Tap("UI107/Buttons/CloseUI");
+            Tap("UI106/Buttons/LastPage", 2);
+            Assert.False(Open(106));
+        }
     }
 }
