@@ -165,5 +165,33 @@ namespace Game.Tests.Events
             Tap("UI106/Buttons/LastPage", 2);
             Assert.False(Open(106));
         }
+
+        [Fact]
+        public void TreasureHuntOpensFromItsDoorWithItsSixTiles()
+        {
+            Tap("UI002/Buttons/OpenActiveDoor", 3);
+            Assert.Contains("UI114/mScrollSys/List/0/mItem_1.Title \"Treasure hunt\"", HostRun.Show());
+            Tap("UI114/mScrollSys/List/0/mItem_1.Click", 2);
+            string shown = HostRun.Show();
+            Assert.Contains("UI111/Board/0/Image", shown);
+            Assert.Contains("UI111/Board/5/Image", shown);
+            Tap("UI111/Buttons/ClickExit");
+            Assert.False(Open(111));
+            Tap("UI114/Buttons/OnClick_CloseUI");
+        }
+
+        [Fact]
+        public void FeedingShowsItsTimesAndBestReward()
+        {
+            Tap("UI002/Buttons/OpenActiveDoor", 3);
+            Tap("UI114/mScrollSys/List/1/mItem_1.Click", 3);
+            string shown = HostRun.Show();
+            Assert.Contains("UI110/mActTimes_0 \"00:00~23:59\"", shown);
+            Assert.Contains("UI110/mContent_4 \"Best reward: 10 energy\"", shown);
+            Assert.Contains("UI110/mEnterButton button", shown);
+            Tap("UI110/mExitButton");
+            Assert.False(Open(110));
+            Tap("UI114/Buttons/OnClick_CloseUI");
+        }
     }
 }
