@@ -67,6 +67,7 @@ public class NpcManager : SceneObjectManager<NpcManager, NpcDataEx>
         {
             return;
         }
+        Singleton<StoreSys>.Inst.OpenNpcStore(npc.GrowData.NpcMode);
         Singleton<TSM_EventManager>.Inst.EventIDTrigEvent(null, npc.GrowData.EventID, 0, (byte)TSMTriggerType.tr_InPut, 0);
     }
 
