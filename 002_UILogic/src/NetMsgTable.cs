@@ -61,6 +61,7 @@ public static class NetMsgTable
         procs[3, 22] = (ref TNetMsg m) => Singleton<PubSys>.Inst.RecMsg_Gift(ref m);
         procs[3, 26] = (ref TNetMsg m) => Singleton<CompoundItemSys>.Inst.RecMsg_Compound(ref m);
         procs[3, 34] = (ref TNetMsg m) => Singleton<MeltingSys>.Inst.RecMsg_Exchange(ref m);
+        procs[3, 35] = (ref TNetMsg m) => Singleton<BagSys>.Inst.ProcessPortable((BagSys.ePorableItemKind)TPacket.GetBufToByte(ref m.Value));
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_WORD_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleWordCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_DWORD_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleDWordCount(ref m);
