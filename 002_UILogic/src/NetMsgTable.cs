@@ -181,6 +181,7 @@ public static class NetMsgTable
         procs[(int)Proto_Code.Client_Map, (int)EClientReq.Opt_DailyGift] = (ref TNetMsg m) => Singleton<DailyEventSys>.Inst.RecMsg_DailyGift(ref m);
         procs[EUIConsume.MAIN_ID, EUIConsume.EtcCharge] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.RecMsg_UpdateMoney(ref m);
         procs[ENetCmd.C2M_STAGE, 1] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Stage(ref m);
+        procs[ENetCmd.C2M_STAGE, 2] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Exit(ref m);
         procs[eCRC.CM_FORMATION, (int)eCmd_Formation.LockFormation] = UI031_FormationExpress.RecMsg_Lock;
         procs[(int)MsgKind.UI, (int)MsgType.PetRankUp] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Reinforce(ref m);
         procs[(int)EGameSvr.PetService, (int)EMsgPetService.PetIncubatorCommand] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Incubator(ref m);

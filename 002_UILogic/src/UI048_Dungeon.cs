@@ -101,7 +101,7 @@ public class UI048_Dungeon : BaseUGUI
     private void ShowSelect()
     {
         bool has = mSelect >= 0 && mSelect < MonoSingleton<DungeonSys>.Inst.DungeonDate.Count;
-        mStartBtn.interactable = false;
+        mStartBtn.interactable = has;
         if (!has)
         {
             mContents.text = string.Empty;
@@ -113,12 +113,21 @@ public class UI048_Dungeon : BaseUGUI
         sDungeon data = Singleton<GData>.Inst.GetDungeon(id);
         mContents.text = GText.Get(data.Contents);
         mTimes.text = string.Format("{0}/{1}", Mathf.Max(0, TimesLeft(data)), data.LimitTimes);
-        mStartBtn.interactable = CanHit(data);
         MonoSingleton<DungeonSys>.Inst.SetDungeonID(id);
     }
 
+    /// <summary>
+    /// A dungeon above the player's level, or with no tries left today, is refused with the
+    /// message UI060's dungeons give (230194, 230195) and nothing is sent.
+    /// </summary>
     private void OnStart()
     {
+        sDungeon data = Singleton<GData>.Inst.GetDungeon(MonoSingleton<DungeonSys>.Inst.DungeonDate[mSelect]);
+        if (data.Level > Singleton<GPlayerData>.Inst.Lv || TimesLeft(data) <= 0)
+        {
+            Singleton<GMessage>.Inst.ShowMessage(EMessageType.Locale, GText.Get(data.Level > Singleton<GPlayerData>.Inst.Lv ? 230194u : 230195u));
+            return;
+        }
         MonoSingleton<DungeonSys>.Inst.SendDungeonSocket();
         CloseUI();
     }

@@ -5,9 +5,10 @@ using Xunit;
 namespace Game.Tests.Battles
 {
     /// <summary>
-    /// The sports doors from the with-role login (HostRun): UI002's active doors (UI114), on the
-    /// sports tab, hold the tourney's door (ActData_C 245, to UI130) and the contest's (246, to
-    /// UI125). Each screen's fight is a battle the server starts, run to its end on UI011 and UI034.
+    /// The active doors' battles from the with-role login (HostRun): UI002's active doors (UI114), on
+    /// the sports tab, hold the tourney's door (ActData_C 245, to UI130) and the contest's (246, to
+    /// UI125); on the adventure tab the dungeons' (247, to UI048). Each sports screen's fight is a
+    /// battle the server starts, run to its end on UI011 and UI034.
     /// </summary>
     [Collection("EngineLoop")]
     public class SportsDoorTests : IClassFixture<HostRunFixture>
@@ -28,11 +29,11 @@ namespace Game.Tests.Battles
             return global::Host.Program.Find(path)?.GetComponent<Text>()?.text;
         }
 
-        /// <summary>UI002's active doors on the sports tab, then the door at that place of the list.</summary>
-        private static void OpenDoor(string item)
+        /// <summary>UI002's active doors on the sports tab (or another), then the door at that place of the list.</summary>
+        private static void OpenDoor(string item, string tab = "3")
         {
             HostRun.Run("tap UI002/Buttons/OpenActiveDoor");
-            HostRun.Run("tap UI114/Buttons/OnClick_Tag_3");
+            HostRun.Run("tap UI114/Buttons/OnClick_Tag_" + tab);
             HostRun.Run("tap UI114/mScrollSys/List/" + item + ".Click");
         }
 
@@ -92,6 +93,39 @@ namespace Game.Tests.Battles
             HostRun.Run("tap UI125/RivaUIAy_0.Btn");
             HostRun.Run("tap UI125/Buttons/Attack");
             FightAndLeave("<- 43-3 (3 bytes): 00 12 00");
+        }
+    
+
+        /// <summary>
+        /// UI048 lists the two dungeons: Hulao Pass (level 60) is refused with the code's message and
+        /// nothing is sent; the camp's start sends 51-1 and its answer puts the player in it (UI002's
+        /// goals and leave button); the leave button asks, and its Leave sends 51-2.
+        /// </summary>
+        [Fact]
+        public void DungeonIsEnteredAndLeftByTheLeaveButton()
+        {
+            OpenDoor("0/mItem_0", "2");
+            HostRun.Until(() => Text("UI048/mDungeonScrollSys/List/1/Item.Text_Name") == "Hulao Pass", 30);
+            Assert.Equal("Yellow Turban camp", Text("UI048/mDungeonScrollSys/List/0/Item.Text_Name"));
+            Assert.Equal("1/1", Text("UI048/mTimes"));
+
+            HostRun.Run("tap UI048/mDungeonScrollSys/List/1/Item.Button_Dungeon");
+            HostRun.Run("tap UI048/mStartBtn");
+            Assert.Equal("Your level is too low for this.", Text("UI005/MessageText"));
+            Assert.DoesNotContain("<- 51-1", HostRun.Printed);
+
+            HostRun.Run("tap UI048/mDungeonScrollSys/List/0/Item.Button_Dungeon");
+            HostRun.Run("tap UI048/mStartBtn");
+            HostRun.Until(() => MonoSingleton<DungeonSys>.Inst.InDungeon, 30);
+            Assert.Contains("<- 51-1 (4 bytes): 03 00 00 00", HostRun.Printed);
+            Assert.Equal("Win within ten minutes", Text("UI002/Text_Achieve1"));
+
+            HostRun.Run("tap UI002/btnExitDungeon");
+            Assert.Equal("Leave the dungeon?", Text("UI001/m_txtInquiryInfo"));
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => !MonoSingleton<DungeonSys>.Inst.InDungeon, 30);
+            Assert.Contains("<- 51-2 (0 bytes)", HostRun.Printed);
+            Assert.Null(global::Host.Program.Find("UI002/btnExitDungeon"));
         }
     }
 }
