@@ -7,7 +7,7 @@ namespace Game.Tests.Battles
     /// <summary>
     /// The active doors' battles from the with-role login (HostRun): UI002's active doors (UI114), on
     /// the sports tab, hold the tourney's door (ActData_C 245, to UI130) and the contest's (246, to
-    /// UI125); on the adventure tab the dungeons' (247, to UI048). Each sports screen's fight is a
+    /// UI125) and the city attack's (58, to UI118); on the adventure tab the dungeons' (247, to UI048). Each sports screen's fight is a
     /// battle the server starts, run to its end on UI011 and UI034.
     /// </summary>
     [Collection("EngineLoop")]
@@ -18,6 +18,9 @@ namespace Game.Tests.Battles
             HostRun.Boot();
             HostRun.Mark();
         }
+
+        /// <summary>The player's faction taken back (10-11 with none, as people's 10-8 answer gives it).</summary>
+        private const string NoFaction = "10-11 word:0 dword:0 string: byte:0 dword:0 dword:0 dword:0 dword:0 string: byte:0 byte:0 byte:0 byte:0 dword:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0";
 
         private static bool Visible(int id)
         {
@@ -126,6 +129,41 @@ namespace Game.Tests.Battles
             HostRun.Until(() => !MonoSingleton<DungeonSys>.Inst.InDungeon, 30);
             Assert.Contains("<- 51-2 (0 bytes)", HostRun.Printed);
             Assert.Null(global::Host.Program.Find("UI002/btnExitDungeon"));
+        }
+    
+
+        /// <summary>
+        /// UI118 asks the city attacked (44-2: Eastgate, with the player's faction); its attack button
+        /// shows the code's message and sends nothing; Hillside's asks the change (UI001), whose
+        /// confirm sends 44-1 with the city, and its answer's two camps are listed.
+        /// </summary>
+        [Fact]
+        public void CityAttackTurnsToAnotherCityAndListsItsCamps()
+        {
+            OpenDoor("2/mItem_0");
+            HostRun.Until(() => Text("UI118/Title") == "Eastgate" && Singleton<GPlayerData>.Inst.FactionID == 7, 30);
+            Assert.Contains("<- 44-2 (0 bytes)", HostRun.Printed);
+            Assert.Equal("Hillside", Text("UI118/mScrollSys/List/1/mItem.Name"));
+            HostRun.Run("tap UI118/Buttons/OnClick_RightBtn");
+            Assert.Equal("Your faction is attacking this city already.", Text("UI005/MessageText"));
+            Assert.DoesNotContain("<- 44-1", HostRun.Printed);
+
+            HostRun.Run("tap UI118/mScrollSys/List/1/mItem.Button");
+            Assert.Equal("Attack", Text("UI118/RightBtnText"));
+            HostRun.Run("tap UI118/Buttons/OnClick_RightBtn");
+            Assert.Equal("Attack Hillside and give up the attack on Eastgate?", Text("UI001/m_txtInquiryInfo"));
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => Text("UI118/CampList/CampShowCount") == "2 camps", 30);
+            Assert.Contains("<- 44-1 (2 bytes): f9 00", HostRun.Printed);
+            Assert.Equal("桃園", Text("UI118/CampList/mCampScrollSys/List/0/mItem.Name"));
+            Assert.Equal("7", Text("UI118/CampList/mCampScrollSys/List/1/mItem.Number"));
+
+            HostRun.Push(NoFaction);
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 0, 30);
+            HostRun.Run("tap UI118/Buttons/OnClick_CloseUI");
+            HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
+            HostRun.Until(() => Visible(2) && !Visible(114), 30);
+            Assert.True(Visible(2));
         }
     }
 }
