@@ -34,14 +34,14 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
-        public void SellButtonAsksThePortableShopsPriceAndRefusesToPayWithTooLittleMoney()
+        public void SellButtonAsksTheWalkToThePortableStoreAndRefusesItWithTooLittleMoney()
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             HostRun.Run("tap UI071/Buttons/SellBtn");
             HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryShopNeedValue_0 \"2000\""), 20);
-            // The price of the shop's portal 10005 (3-30, id 136): 2000 money of the player's 1000.
+            // The price of the portable store's portal 10005 (3-30, id 136): 2000 money of the player's 1000.
             Assert.Contains("game: <- 3-30 (4 bytes): 01 88 15 27", HostRun.Printed);
-            Assert.Contains("UI001/m_txtInquiryShopTitle \"Portable shop\"", HostRun.Show());
+            Assert.Contains("UI001/m_txtInquiryShopTitle \"Portable store\"", HostRun.Show());
 
             Refused("UI001/InquiryShop/btnInquiryConfirm", "UI001/m_txtInquiryInfo \"You have too little money. Turn gold into money?\"", "3-31");
             HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
