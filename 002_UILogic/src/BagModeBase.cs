@@ -207,7 +207,7 @@ public class BagCompound : IBagUI
 /*
  *	庫存背包
  */
-public class BagStore : IBagUI
+public class BagStore : IBagUI, IItemUnit, IBagItemInfoDisPlay
 {
     //---兜底左右切換旗標
     private bool mLeftPageFlag;

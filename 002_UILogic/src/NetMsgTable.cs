@@ -54,6 +54,7 @@ public static class NetMsgTable
         procs[1, 86] = (ref TNetMsg m) => Singleton<LoginManager>.Inst.RecMsg_BattleInfo(ref m);
         // 3
         procs[3, 3] = (ref TNetMsg m) => Singleton<SeekWarriorSys>.Inst.RecMsg_Seek(ref m);
+        procs[3, 4] = (ref TNetMsg m) => Singleton<StoreSys>.Inst.RecMsg_Sold(ref m);
         procs[3, 10] = (ref TNetMsg m) => Singleton<StoreSys>.Inst.RecMsg_Buy(ref m);
         procs[3, 11] = (ref TNetMsg m) => Singleton<SeekWarriorSys>.Inst.RecMsg_Seek(ref m);
         procs[3, 16] = (ref TNetMsg m) => Singleton<MeltingSys>.Inst.RecMsg_Melt(ref m);

@@ -33,19 +33,48 @@ namespace Game.Tests.Heroes
             Assert.DoesNotContain("game: <- " + request, HostRun.Printed);
         }
 
-        [Fact]
-        public void SellButtonAsksTheWalkToThePortableStoreAndRefusesItWithTooLittleMoney()
+        /// <summary>The tap sends that request (as the server prints it) and its answer shows that text.</summary>
+        private static void Answered(string path, string shown, string request)
         {
+            HostRun.Run("tap " + path);
+            HostRun.Until(() => HostRun.Show().Contains(shown), 20);
+            Assert.Contains("game: <- " + request, HostRun.Printed);
+        }
+
+        [Fact]
+        public void PortableStoreSellsFromTheBagAndRefusesTheWalkWithTooLittleMoney()
+        {
+            // No token: the store opens for gold (3-31), and the server opens it (3-35, typed).
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             HostRun.Run("tap UI071/Buttons/SellBtn");
-            HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryShopNeedValue_0 \"2000\""), 20);
-            // The price of the portable store's portal 10005 (3-30, id 136): 2000 money of the player's 1000.
-            Assert.Contains("game: <- 3-30 (4 bytes): 01 88 15 27", HostRun.Printed);
-            Assert.Contains("UI001/m_txtInquiryShopTitle \"Portable store\"", HostRun.Show());
+            HostRun.Run("tap UI001/InquiryShop/btnInquiryCancel");
+            HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryShopInfo \"You have no token."), 20);
+            HostRun.Run("tap UI001/InquiryShop/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
+            HostRun.Push("3-35 byte:1");
+            // Its sell page lists the bag's goods with a price: item 11, five of them.
+            HostRun.Run("tap UI080/SecondaryPage/B02");
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/0/mItem_0.Num \"5\""), 20);
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
+            HostRun.Run("tap UI001/CheckValue/btnCheckValueAdd");
+            HostRun.Run("tap UI001/CheckValue/btnCheckValueAdd");
+            HostRun.Run("tap UI001/CheckValue/btnCheckValueConfirm");
+            Assert.Contains("UI080/mMid04.CoinGroup_0.ValueText \"20 money\"", HostRun.Show());
 
-            Refused("UI001/InquiryShop/btnInquiryConfirm", "UI001/m_txtInquiryInfo \"You have too little money. Turn gold into money?\"", "3-31");
+            // Two of item 11 (slot 1): the answer leaves three and 1020 money.
+            Answered("UI080/mMid04.BtnGroup_4.Btn", "UI005/MessageText \"Sold for 20 money\"", "3-4 (6 bytes): 01 01 00 0b 00 02");
+            Assert.Contains("UI071/mScrollSys/List/0/mItem_0.Num \"3\"", HostRun.Show());
+            Assert.Contains("UI080/mTopType01.Info_1.Value \"1020\"", HostRun.Show());
+            HostRun.Run("tap UI080/Buttons/CloseUI");
+
+            // The walk to the store (portal 10005, 3-30's id 136) costs 2000 money.
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Run("tap UI071/Buttons/SellBtn");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-30"), 20);
+            Assert.Contains("game: <- 3-30 (4 bytes): 01 88 15 27", HostRun.Printed);
+            Refused("UI001/InquiryShop/btnInquiryConfirm", "UI001/m_txtInquiryInfo \"You have too little money. Turn gold into money?\"", "3-31 (3 bytes): 88");
+            // Closing the box leaves UI002 (the bag closed with the store's way back).
             HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
-            HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
         [Fact]
@@ -59,9 +88,7 @@ namespace Game.Tests.Heroes
             // The bag holds no egg for the empty incubator.
             Refused("UI149/mMind.mCell_2.mBtnOpenBag", "UI005/MessageText \"You have no pet egg.\"", "40-");
 
-            HostRun.Run("tap UI149/mMind.mCell_1.mBtnLeft");
-            HostRun.Until(() => HostRun.Show().Contains("UI005/MessageText \"The Fire fox has hatched!\""), 20);
-            Assert.Contains("game: <- 59-1 (2 bytes): 01 01", HostRun.Printed);
+            Answered("UI149/mMind.mCell_1.mBtnLeft", "UI005/MessageText \"The Fire fox has hatched!\"", "59-1 (2 bytes): 01 01");
             Assert.Contains("UI149/mMind.mCell_1.mTxtTitle \"Empty\"", HostRun.Show());
             Assert.DoesNotContain("UI149/Cell1/Tag", HostRun.Show());
             HostRun.Run("tap UI149/mTop.mBtnBack");
@@ -73,15 +100,14 @@ namespace Game.Tests.Heroes
         {
             OpenPetPage(2);
             HostRun.Until(() => HostRun.Show().Contains("UI150/mScroll/List/1/mItem.mPetIcon.mBtnIcon"), 20);
-            // The first fox (evolution 2) needs 20 of item 11, the bag holds 5: the button is grey.
-            Refused("UI150/mRightRankUp.mBtnRankUp", "5</color>/20\"", "58-1");
+            // The first fox (evolution 2) needs 20 of item 11, the bag holds 5 (3 after a sale): the
+            // button is grey.
+            Refused("UI150/mRightRankUp.mBtnRankUp", "</color>/20\"", "58-1");
 
             HostRun.Run("tap UI150/mScroll/List/1/mItem.mPetIcon.mBtnIcon");
-            Assert.Contains("5</color>/2\"", HostRun.Show());
-            HostRun.Run("tap UI150/mRightRankUp.mBtnRankUp");
-            HostRun.Until(() => HostRun.Show().Contains("UI150/mSussesShow.mSelf"), 20);
+            Assert.Contains("</color>/2\"", HostRun.Show());
             // Rank up (0), the pet in slot 2, reinforce row 111.
-            Assert.Contains("game: <- 58-1 (5 bytes): 00 02 00 6f 00", HostRun.Printed);
+            Answered("UI150/mRightRankUp.mBtnRankUp", "UI150/mSussesShow.mSelf", "58-1 (5 bytes): 00 02 00 6f 00");
             HostRun.Run("tap UI150/mSussesShow.mBtnClose");
             HostRun.Run("tap UI150/mTop.mBtnGoBack");
             HostRun.Run("tap UI021/Buttons/Last_UI");
