@@ -61,7 +61,7 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
-        public void PracticeAsksForItsSquads()
+        public void PracticeRefusesNoSquadAndPractisesWithTheFirst()
         {
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
             HostRun.Until(() => HostRun.Show().Contains("UI021/mScrollSys/List/1/mTrainUnit.mName \"Practice\""), 20);
@@ -69,6 +69,19 @@ namespace Game.Tests.Heroes
 
             HostRun.Run("tap UI021/mScrollSys/List/1/mTrainUnit.mBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-31"), 20);
+            // The squads (4-31) and the day's practices (3-40: 0 of 10) and price (3-30: 100 money).
+            HostRun.Until(() => HostRun.Show().Contains("UI025/RightCost \"100\"") && HostRun.Show().Contains("UI025/mTrainBtn/L01 \"Practise (10/10)\""), 20);
+            HostRun.Run("tap UI025/mTrainBtn");
+            HostRun.Frames(1);
+            Assert.Contains("UI005/MessageText \"Choose a squad to practise with first.\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 3-31", HostRun.Printed);
+
+            HostRun.Run("tap UI025/Train/B01");
+            HostRun.Run("tap UI025/mTrainBtn");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
+            // Warrior 3 (slot 1) practises with the first squad.
+            Assert.Contains("game: <- 3-31 (5 bytes): 1c 00 00 01 01", HostRun.Printed);
+            HostRun.Until(() => HostRun.Show().Contains("UI005/MessageText \"Practice done. \""), 20);
             HostRun.Run("tap UI025/Buttons/Last_UI");
             HostRun.Run("tap UI021/Buttons/Last_UI");
         }
