@@ -61,6 +61,7 @@ public static class NetMsgTable
         procs[3, 22] = (ref TNetMsg m) => Singleton<PubSys>.Inst.RecMsg_Gift(ref m);
         procs[3, 26] = (ref TNetMsg m) => Singleton<CompoundItemSys>.Inst.RecMsg_Compound(ref m);
         procs[3, 34] = (ref TNetMsg m) => Singleton<MeltingSys>.Inst.RecMsg_Exchange(ref m);
+        procs[3, 35] = (ref TNetMsg m) => Singleton<BagSys>.Inst.ProcessPortable((BagSys.ePorableItemKind)TPacket.GetBufToByte(ref m.Value));
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_WORD_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleWordCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_DWORD_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleDWordCount(ref m);
@@ -181,6 +182,7 @@ public static class NetMsgTable
         procs[(int)Proto_Code.Client_Map, (int)EClientReq.Opt_DailyGift] = (ref TNetMsg m) => Singleton<DailyEventSys>.Inst.RecMsg_DailyGift(ref m);
         procs[EUIConsume.MAIN_ID, EUIConsume.EtcCharge] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.RecMsg_UpdateMoney(ref m);
         procs[ENetCmd.C2M_STAGE, 1] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Stage(ref m);
+        procs[ENetCmd.C2M_STAGE, 2] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Exit(ref m);
         procs[eCRC.CM_FORMATION, (int)eCmd_Formation.LockFormation] = UI031_FormationExpress.RecMsg_Lock;
         procs[(int)MsgKind.UI, (int)MsgType.PetRankUp] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Reinforce(ref m);
         procs[(int)EGameSvr.PetService, (int)EMsgPetService.PetIncubatorCommand] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Incubator(ref m);
