@@ -116,8 +116,9 @@ namespace Game.Tests.Heroes
         public void BagRefusesAChestAboveThePlayersLevelAndUsesTheOtherOne()
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            // The login's bag: the formation item and the chests 2101 (level 1) and 2102 (level 60).
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"3/20\""), 20);
+            // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
+            // the card items (UI127's level up).
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"4/20\""), 20);
             HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Frames(1);
@@ -126,17 +127,17 @@ namespace Game.Tests.Heroes
             Assert.Contains("UI005/MessageText \"Your level is too low to use this.\"", shown);
             Assert.DoesNotContain("game: <- 40-1", HostRun.Printed);
 
-            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_1.Button");
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_2.Button");
             Assert.Contains("UI071/mMainInfo.Name \"Small chest\"", HostRun.Show());
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
             Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
-            // The answer empties the chest's slot: the bag opened again holds two items.
+            // The answer empties the chest's slot: the bag opened again holds three items.
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"2/20\""), 20);
-            Assert.Contains("UI071/mBagNum \"2/20\"", HostRun.Show());
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"3/20\""), 20);
+            Assert.Contains("UI071/mBagNum \"3/20\"", HostRun.Show());
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
@@ -221,6 +222,30 @@ namespace Game.Tests.Heroes
             Assert.Contains("UI015/mSkillIconInfo_0.LvText \"" + (1 + levels) + "\"", shown);
             Assert.Contains("UI015/mPlayerMoney \"" + (5 - levels) + "\"", shown);
             HostRun.Run("tap UI015/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void ACardLevelsUpOnlyWithACardEaten()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenCardUI");
+            // Card 104 (warrior 5) levels with experience; the bag holds three of its card item.
+            HostRun.Run("tap UI127/mWarriorUI.mRoleScroll/List/0/mCardRoleUnitAy_2.Btn");
+            HostRun.Until(() => HostRun.Show().Contains("UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.Num \"0/3\""), 20);
+            // Nothing eaten: the level up sends nothing.
+            HostRun.Run("tap UI127/Buttons/CardLvUp");
+            HostRun.Frames(1);
+            Assert.DoesNotContain("game: <- 3-70", HostRun.Printed);
+
+            HostRun.Run("tap UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.BtnAdd");
+            Assert.Contains("UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.Num \"1/3\"", HostRun.Show());
+            HostRun.Run("tap UI127/Buttons/CardLvUp");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-70"), 20);
+            // Kind 2, one card item eaten for card 104: bag slot 10, item 9714, one of it.
+            Assert.Contains("game: <- 3-70 (9 bytes): 02 01 68 00 0a 00 f2 25 01", HostRun.Printed);
+            // The answer's 10 experience: level 1, the next level needs 20.
+            HostRun.Until(() => HostRun.Show().Contains("UI127/mLvUpUI.mBarLv \"Lv1\""), 20);
+            Assert.Contains("UI127/mLvUpUI.mBarText \"0/20\"", HostRun.Show());
+            HostRun.Run("tap UI127/Buttons/CloseUI");
         }
     }
 }
