@@ -710,6 +710,8 @@ public class LoginManager : Singleton<LoginManager>
         data.CountAllManTemp();
         Singleton<WarriorSys>.Inst.UpdateWarriorList(WarriorSys.ShowAptKind.All, WarriorSys.ShowKind.All, WarriorSys.OutListKind.Normal);
         Singleton<OnLinePrizzeSys>.Inst.OnLoginInLoadData();
+        // The login's placards (a player past the teaching, pages not turned off by their flags).
+        Singleton<PlacardSys>.Inst.ShowPage();
         MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.Login, true);
         MonoSingleton<UGUIManager>.Inst.CloseUI((int)EUIID.CreateRole, true);
         MonoSingleton<LoginSceneSys>.Inst.Clear();

@@ -401,6 +401,43 @@ namespace Game.Tests.People
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
         }
 
+        /// <summary>
+        /// UI117 Placard at the login of a player past the teaching: the server logs the player in
+        /// again (with-role.txt's 1-71, typed, with the teaching's end flag 806); the placards come
+        /// from the download server, page by page; "don't show again" ticked sends the page's flag
+        /// (4-55), and after the last page found the screen closes.
+        /// </summary>
+        [Fact]
+        public void PlacardPagesShowAtALoginPastTheTeaching()
+        {
+            string replies = System.IO.Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt");
+            string role = System.Linq.Enumerable.First(System.IO.File.ReadAllLines(replies), l => l.StartsWith("1-71 => 1-71 ")).Substring(8);
+            Push(role.Replace(" word:1 word:1996 ", " word:2 word:1996 word:806 "), "T_LoginPic_001.png 200");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(117) && Picture() != null, 30);
+            Assert.NotNull(Picture());
+
+            HostRun.Run("tap UI117/ClickToggle");
+            Run("tap UI117/Buttons/Btn_CloseUI", "<- 4-55 (2 bytes): a7 1b");
+            HostRun.Until(() => HostRun.Printed.Contains("T_LoginPic_002.png 200") && Picture() != null, 30);
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(117));
+            Assert.False(global::Host.Program.Find("UI117/ClickToggle").GetComponent<UnityEngine.UI.Toggle>().isOn);
+            Run("tap UI117/Buttons/Btn_CloseUI", "T_LoginPic_003.png 404");
+            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(117), 30);
+            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(117));
+
+            // The server takes back the teaching's end flag and the flag 4-55's answer gave.
+            Push("18-2 byte:0 word:806", "push 18-2");
+            Push("18-2 byte:0 word:800", "push 18-2");
+            HostRun.Until(() => !Singleton<GPlayerData>.Inst.CheckFlagAy(806) && !Singleton<GPlayerData>.Inst.CheckFlagAy(800) && MonoSingleton<UGUIManager>.Inst.IsUIVisible(2), 30);
+            Assert.False(Singleton<TeachSys>.Inst.HaveTeachFlag);
+        }
+
+        private static Texture Picture()
+        {
+            GameObject go = global::Host.Program.Find("UI117/ShowImage");
+            return go != null ? go.GetComponent<UnityEngine.UI.RawImage>().texture : null;
+        }
+
         /// <summary>With no faction the tap leads to the faction's portal (TP_C 10009); its answer moves the player, and UI002 comes back.</summary>
         [Fact]
         public void FactionTapWithNoFactionLeadsToItsPortal()
