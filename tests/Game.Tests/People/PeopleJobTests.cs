@@ -328,6 +328,10 @@ namespace Game.Tests.People
             UI113_Sworn sworn = MonoSingleton<UGUIManager>.Inst.GetUIComponent(113) as UI113_Sworn;
             Assert.True(sworn.ESwornMainObj.activeSelf);
             Assert.False(sworn.SSwornMainObj.activeSelf);
+            Assert.Equal("Sworn brothers", Text("UI113/mPageButton_1.TopObj/L01"));
+            HostRun.Run("tap UI113/Buttons/ShowSwornUI_0");
+            Assert.True(sworn.SSwornMainObj.activeSelf);
+            Assert.Equal("Special sworn brothers", Text("UI113/mPageButton_1.TopObj/L01"));
             HostRun.Run("tap UI113/Buttons/onBackPage");
             Close("tap UI113/Buttons/Button_CloseOnClick", 113);
         }
