@@ -6,8 +6,11 @@ public partial class ActiveSys
 {
     /// <summary>
     /// 15-1: the activities (count byte, sActInfo rows); the month-card ones (UIKind
-    /// CelID.MonthCard) start MonthCardSys. A count of 0 followed by an activity id is the failed
-    /// update of that activity (15-2 is answered through 15-1).
+    /// CelID.MonthCard) start MonthCardSys. After the rows, the limited products' slots (count
+    /// byte, then slot index byte and sAddItemAy each), read before the asker's callback
+    /// (LimitedProductSys.OpenUI empties them and reads them in its callback). A count of 0
+    /// followed by an activity id is the failed update of that activity (15-2 is answered through
+    /// 15-1).
     /// </summary>
     public void RecMsg_Query(ref TNetMsg Msg)
     {
@@ -18,7 +21,6 @@ public partial class ActiveSys
             Protocol_RecQueryFail(TPacket.GetBufToWord(ref rows));
             return;
         }
-        Protocol_RecQueryActive(ref Msg.Value);
         sActInfo info = new sActInfo();
         for (int i = 0; i < count && TPacket.GetBufToType(ref rows, ref info); i++)
         {
@@ -28,6 +30,11 @@ public partial class ActiveSys
                 Singleton<MonthCardSys>.Inst.InitActiveData(data);
             }
         }
+        if (rows.Size > rows.Index)
+        {
+            ReadLimitedProductSlots(ref rows);
+        }
+        Protocol_RecQueryActive(ref Msg.Value);
     }
 
     /// <summary>
@@ -41,16 +48,21 @@ public partial class ActiveSys
         ushort actId = TPacket.GetBufToWord(ref rest);
         if (kind == 0x01 && actId == Singleton<LimitedProductSys>.Inst.ActID)
         {
-            byte count = TPacket.GetBufToByte(ref rest);
-            for (int i = 0; i < count; i++)
-            {
-                byte idx = TPacket.GetBufToByte(ref rest);
-                sAddItemAy data = new sAddItemAy();
-                TPacket.GetBufToType(ref rest, ref data);
-                Singleton<LimitedProductSys>.Inst.SetAddItemData(idx, data);
-            }
+            ReadLimitedProductSlots(ref rest);
         }
         Protocol_RecPlayActive(ref Msg.Value);
+    }
+
+    private void ReadLimitedProductSlots(ref ByteArray rest)
+    {
+        byte count = TPacket.GetBufToByte(ref rest);
+        for (int i = 0; i < count; i++)
+        {
+            byte idx = TPacket.GetBufToByte(ref rest);
+            sAddItemAy data = new sAddItemAy();
+            TPacket.GetBufToType(ref rest, ref data);
+            Singleton<LimitedProductSys>.Inst.SetAddItemData(idx, data);
+        }
     }
 
     /// <summary>
