@@ -6,7 +6,7 @@ public partial class StoreSys
     /// <summary>
     /// The store of the NPC's mode: the blacksmith's smithy and the merchant's grocery, each with the
     /// goods of the town it stands in (Store_C Kind: the scene's city, as the portable store takes
-    /// it), and the legion NPC's legion store. Other NPCs keep none.
+    /// it). Other NPCs keep none.
     /// </summary>
     public void OpenNpcStore(ENpcMode npcMode)
     {
@@ -18,9 +18,6 @@ public partial class StoreSys
                 break;
             case ENpcMode.Merchant_Npc:
                 OpenStoreUI(eStoreUI.Grocery, eGroceryNum.Buy, city);
-                break;
-            case ENpcMode.ArmyGroup_Npc:
-                OpenStoreUI(eStoreUI.Legion, eLegionNum.Product);
                 break;
         }
     }

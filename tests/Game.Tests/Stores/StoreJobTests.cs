@@ -88,8 +88,10 @@ namespace Game.Tests.Stores
         }
 
         /// <summary>
-        /// A real-money product (UI077's first bundle) goes through CashFlowManager to the build's
-        /// Google channel, which the billing stand-in left unavailable: nothing is paid, sent or granted.
+        /// The purchase page (UI078) lists no product: its prices come from the build's Google
+        /// channel, which the billing stand-in left unavailable. A real-money product (UI077's first
+        /// bundle, from UI078's first-purchase button) goes through CashFlowManager to that channel:
+        /// nothing is paid, sent or granted.
         /// </summary>
         [Fact]
         public void FirstPurchaseProductEndsUnpaidAndGrantsNothing()
@@ -97,7 +99,9 @@ namespace Game.Tests.Stores
             GPlayerData player = Singleton<GPlayerData>.Inst;
             uint gold = player.GoldMoney;
             uint fake = player.FakeMoney;
-            Tap("UI002/Buttons/OpenFirstPurchase");
+            Tap("UI002/Buttons/OpenPurchase", "UI078/mMemberLv", "No VIP");
+            Assert.Equal(0, Singleton<PurchaseSys>.Inst.DataCount);
+            Tap("UI078/Buttons/OpenFristPurchaseUI");
             Tap("UI077/mFirstPurchaseUI.PrizeUnitAy_0.Btn");
             HostRun.Until(() => HostRun.Printed.Contains("[googleIAB] Is Not Init"), 30);
 
@@ -107,7 +111,8 @@ namespace Game.Tests.Stores
             Assert.Equal(gold, player.GoldMoney);
             Assert.Equal(fake, player.FakeMoney);
             Tap("UI077/Buttons/CloseUI");
-            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.FirstPurchase), 30);
+            Tap("UI078/Buttons/Close");
+            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Purchase), 30);
         }
 
         /// <summary>
