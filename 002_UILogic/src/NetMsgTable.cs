@@ -182,6 +182,7 @@ public static class NetMsgTable
         procs[(int)Proto_Code.Client_Map, (int)EClientReq.Opt_DailyGift] = (ref TNetMsg m) => Singleton<DailyEventSys>.Inst.RecMsg_DailyGift(ref m);
         procs[EUIConsume.MAIN_ID, EUIConsume.EtcCharge] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.RecMsg_UpdateMoney(ref m);
         procs[ENetCmd.C2M_STAGE, 1] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Stage(ref m);
+        procs[ENetCmd.C2M_STAGE, 2] = (ref TNetMsg m) => MonoSingleton<DungeonSys>.Inst.RecMsg_Exit(ref m);
         procs[eCRC.CM_FORMATION, (int)eCmd_Formation.LockFormation] = UI031_FormationExpress.RecMsg_Lock;
         procs[(int)MsgKind.UI, (int)MsgType.PetRankUp] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Reinforce(ref m);
         procs[(int)EGameSvr.PetService, (int)EMsgPetService.PetIncubatorCommand] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Incubator(ref m);
@@ -229,6 +230,7 @@ public static class NetMsgTable
         procs[82, 1] = UI090_CelebrationEvent.RecMsg_EventData;
         procs[83, 1] = (ref TNetMsg m) => Singleton<GetWarriorSys>.Inst.RecMsg_Warriors(ref m);
         procs[84, 1] = _UILogic.UI013_Formation.RecMsg_SubWar;
+        procs[GPlayerData.MSG_WARRIOR, GPlayerData.SUB_WARRIOR_EXP] = (ref TNetMsg m) => Singleton<GPlayerData>.Inst.RecMsg_WarriorExp(ref m);
         procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ALL_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieve(ref m);
         procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ONE_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieveFlag(ref m);
     }
