@@ -5,8 +5,8 @@ namespace Game.Tests.Stores
 {
     /// <summary>
     /// The bag's portable store from the with-role login (HostRun), a boot of its own (its purchase
-    /// spends the gold the other store tests count on): the bag's sell button offers a token (none in
-    /// the bag) or a walk; with no token the store is opened for gold (3-30's price, 3-31), and the
+    /// spends the gold the other store tests count on): the bag's sell button offers a pass (none in
+    /// the bag) or to pay; with no pass the store is opened for gold (3-30's price, 3-31), and the
     /// server opens it (3-35 kind 1, typed on its input) with the goods of the player's city.
     /// </summary>
     [Collection("EngineLoop")]
@@ -22,9 +22,9 @@ namespace Game.Tests.Stores
         public void BagsPortableStoreOpensForGoldSellsTheSwordAndRefusesTheDear()
         {
             StoreJobTests.Tap("UI002/Buttons/OpenBagUI");
-            StoreJobTests.Tap("UI071/Buttons/SellBtn", "UI001/m_txtInquiryShopInfo", "Portable store tokens: <color=#ED9121FF>0</color>");
+            StoreJobTests.Tap("UI071/Buttons/SellBtn", "UI001/m_txtInquiryShopInfo", "Open the shop here to sell your goods? Shop passes: <color=#ED9121FF>0</color>");
             StoreJobTests.Tap("UI001/InquiryShop/btnInquiryCancel", "UI001/m_txtInquiryShopNeedValue_0", "20");
-            Assert.Equal("You have no token. Open the portable store for gold?", StoreJobTests.Text("UI001/m_txtInquiryShopInfo"));
+            Assert.Equal("You have no shop pass. Open the shop for gold?", StoreJobTests.Text("UI001/m_txtInquiryShopInfo"));
             StoreJobTests.Tap("UI001/InquiryShop/btnInquiryConfirm");
             HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-31"), 30);
             Assert.Contains("game: <- 3-31 (3 bytes): 8a 00 00", HostRun.Printed);
