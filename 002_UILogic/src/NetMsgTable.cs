@@ -65,6 +65,7 @@ public static class NetMsgTable
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_WORD_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleWordCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_DWORD_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleDWordCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_TIME_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleTimeCount(ref m);
+        procs[3, 50] = (ref TNetMsg m) => Singleton<JailSys>.Inst.RecMsg_Open(ref m);
         procs[3, 52] = (ref TNetMsg m) => Singleton<JailSys>.Inst.RecMsg_Decide(ref m);
         procs[3, 53] = (ref TNetMsg m) => Singleton<JailSys>.Inst.RecMsg_Decide(ref m);
         procs[3, 60] = (ref TNetMsg m) => Singleton<CollectionSys>.Inst.RecMsg_Prize(ref m);

@@ -12,6 +12,11 @@ public class UI012_PubAndJail : BaseUGUI
     /// </summary>
     public static sSeekWarrior chooseSeekData;
 
+    /// <summary>
+    /// The seek-warrior row of the chosen hero himself (his kind and warrior): the gift's.
+    /// </summary>
+    public static sSeekWarrior chooseWarriorData;
+
     public EPub_And_Jail_UIStatus cur_UIStatus = EPub_And_Jail_UIStatus.NoOpen;
 
     public GameObject G_ENTER;
@@ -50,19 +55,33 @@ public class UI012_PubAndJail : BaseUGUI
         });
     }
 
+    /// <summary>
+    /// Page 2 the jail: its rooms are asked of the server (3-50, JailSys.OpenJailUI), whose answer
+    /// refreshes this page (JailSys.JailUI: with none it opens the page again, page 2, 9999, which
+    /// asks nothing). Any
+    /// other page the pub of that kind (101 on, PubSys.nowKind).
+    /// </summary>
     protected override void OnShow(params int[] pageAy)
     {
         if (pageAy != null && pageAy.Length > 0 && pageAy[0] == 2)
         {
             cur_UIStatus = EPub_And_Jail_UIStatus.OpenJail;
+            Singleton<JailSys>.Inst.JailUI = this;
             Singleton<JailSys>.Inst.hasRefreshed = false;
-            Singleton<JailSys>.Inst.RefreshJailData(false);
+            if (pageAy.Length > 1 && pageAy[1] == 9999)
+            {
+                Singleton<JailSys>.Inst.RefreshJailData(false);
+            }
+            else
+            {
+                Singleton<JailSys>.Inst.OpenJailUI();
+            }
         }
         else
         {
             cur_UIStatus = EPub_And_Jail_UIStatus.OpenPub;
             Singleton<PubSys>.Inst.isOpened = true;
-            Singleton<PubSys>.Inst.RefreshPubData();
+            OnPubKind(pageAy != null && pageAy.Length > 0 && pageAy[0] > 100 ? pageAy[0] : Singleton<PubSys>.Inst.nowKind);
         }
     }
 
@@ -72,7 +91,48 @@ public class UI012_PubAndJail : BaseUGUI
         {
             return;
         }
-        OnShow(cur_UIStatus == EPub_And_Jail_UIStatus.OpenJail ? 2 : 1);
+        OnShow(cur_UIStatus == EPub_And_Jail_UIStatus.OpenJail ? new int[] { 2, 9999 } : new int[] { Singleton<PubSys>.Inst.nowKind });
+    }
+
+    /// <summary>
+    /// The pub of that kind: one not open yet shows its tip (PubSys.GetPubWarriorTip); an open one
+    /// lists its heroes, once the pubs have come (3-21, PubSys.Send003_021).
+    /// </summary>
+    public void OnPubKind(int kind)
+    {
+        if (!Singleton<PubSys>.Inst.CheckPubFlag(kind))
+        {
+            Singleton<GMessage>.Inst.ShowMessage(EMessageType.Remind, Singleton<PubSys>.Inst.GetPubWarriorTip((byte)kind));
+            return;
+        }
+        Singleton<PubSys>.Inst.nowKind = (byte)kind;
+        Singleton<PubSys>.Inst.Send003_021(Singleton<PubSys>.Inst.RefreshPubData);
+    }
+
+    /// <summary>
+    /// The chosen hero's favourite gift from the bag (PubSys.GetFavoritItemData) goes to him (3-22).
+    /// </summary>
+    public void OnGift()
+    {
+        System.Collections.Generic.List<sSaveItem> gifts = Singleton<PubSys>.Inst.GetFavoritItemData(chooseWarriorData);
+        if (PubSys.NowSelect < 0 || gifts.Count == 0)
+        {
+            return;
+        }
+        Singleton<PubSys>.Inst.Send003_022(chooseWarriorData, gifts[0].ID, PubSys.giftCount);
+    }
+
+    /// <summary>
+    /// The chosen prisoner hired (JailSys.HireByCoin) or set free (JailSys.ReleasePrisonMan).
+    /// </summary>
+    public void OnHire()
+    {
+        Singleton<JailSys>.Inst.HireByCoin(JailSys.NowSelect);
+    }
+
+    public void OnRelease()
+    {
+        Singleton<JailSys>.Inst.ReleasePrisonMan(JailSys.NowSelect);
     }
 
     /// <summary>
@@ -137,6 +197,13 @@ public class UI012_PubAndJail : BaseUGUI
         {
             PubSys.NowSelect = count;
             chooseSeekData = Singleton<GData>.Inst.GetSeekWarriorSetData(info.kind);
+            foreach (sSeekWarrior row in Singleton<GData>.Inst.GetAllSeekWarriorData().Values)
+            {
+                if (row.Kind == info.kind && row.WarriorID == info.WarriorID)
+                {
+                    chooseWarriorData = row;
+                }
+            }
             SetFellingAmount(info.Feeling, chooseSeekData.LimitValue);
             PubSCRsys.RefreshData();
         });

@@ -81,6 +81,31 @@ namespace Game.Tests.Map
             return "game: <- 3-5 (6 bytes): " + BitConverter.ToString(body).Replace('-', ' ').ToLowerInvariant();
         }
 
+        /// <summary>The door of that title on UI114's adventure tab (UI002's active doors), tapped.</summary>
+        private static void OpenAdventureDoor(string title)
+        {
+            HostRun.Run("tap UI002/Buttons/OpenActiveDoor");
+            HostRun.Until(() => Visible(114), 10);
+            HostRun.Run("tap UI114/Buttons/OnClick_Tag_2");
+            string line = Array.Find(HostRun.Show().Split('\n'), l => l.EndsWith(".Title \"" + title + "\""));
+            HostRun.Run("tap " + line.Substring(0, line.IndexOf(".Title")) + ".Click");
+        }
+
+        /// <summary>UI012 closed by its close button, then UI114 by its own.</summary>
+        private static void CloseDoors()
+        {
+            if (Visible(12))
+            {
+                HostRun.Run("tap UI012/CloseBtn");
+            }
+            HostRun.Until(() => !Visible(12), 10);
+            if (Visible(114))
+            {
+                HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
+            }
+            HostRun.Until(() => Visible(2) && !Visible(114), 10);
+        }
+
         [Fact]
         public void JoystickDragMovesThePlayerAndSendsTheMove()
         {
@@ -384,6 +409,90 @@ namespace Game.Tests.Map
             {
                 HostRun.Run("tap UI041/Buttons/CloseUI");
                 BackHome();
+            }
+        }
+        [Fact]
+        public void PubListsItsHeroesAndAShutPubShowsItsTip()
+        {
+            try
+            {
+                // The adventure door opens UI012's pub of kind 101: the pubs' heroes come with 3-21
+                // (asked once a login; the world map may have asked it already).
+                bool asks = Singleton<PubSys>.Inst.isNeedRefresh;
+                OpenAdventureDoor("The pub");
+                HostRun.Until(() => HostRun.Show().Contains("UI012/G_top_Lbl_Title \"Pub\""), 10);
+                Assert.Equal(asks, HostRun.Printed.Contains("game: <- 3-21"));
+                string shown = HostRun.Show();
+                Assert.Contains("UI012/G_top_Lbl_Title \"Pub\"", shown);
+                Assert.Contains("UI012/G_left_G02/PubSCRsys/List/1/pubItem.PubObj", shown);
+                Assert.DoesNotContain("UI012/G_left_G02/PubSCRsys/List/2/pubItem.PubObj", shown);
+
+                // Warrior 1 chosen: his feeling of the pub's 100.
+                HostRun.Run("tap UI012/G_left_G02/PubSCRsys/List/0/pubItem.Btn");
+                Assert.Contains("UI012/FeelingText \"10/100\"", HostRun.Show());
+
+                // Pub 102, not open yet (its flag): its tip, no request. The login's bag holds no gift
+                // the hero wants: the gift sends nothing.
+                HostRun.Mark();
+                HostRun.Run("tap UI012/G_left_G02/Buttons/Pub_102");
+                Assert.Equal("The Hillside pub opens once you have been to Hillside.", Message());
+                HostRun.Run("tap UI012/G_left_G02/Buttons/OnGift");
+                HostRun.Frames(0.5);
+                Assert.DoesNotContain("game: <- 3-21", HostRun.Printed);
+                Assert.DoesNotContain("game: <- 3-22", HostRun.Printed);
+            }
+            finally
+            {
+                CloseDoors();
+            }
+        }
+
+        [Fact]
+        public void JailAsksItsRoomsAndHiresAndReleasesItsPrisoners()
+        {
+            try
+            {
+                // The adventure door opens UI012's jail: its rooms come with 3-50, two prisoners, a
+                // room to buy and seven locked.
+                OpenAdventureDoor("The jail");
+                HostRun.Until(() => HostRun.Show().Contains("UI012/G_top_Lbl_Title \"Jail\""), 10);
+                Assert.Contains("game: <- 3-50 (0 bytes)", HostRun.Printed);
+                string rooms = HostRun.Show().Replace("UI012/G_left_G01/JailSCRsys/List/", "");
+                Assert.Contains("0/jailItem.WarriorStar", rooms);
+                Assert.DoesNotContain("1/jailItem.LockIcon", rooms);
+                Assert.Contains("2/jailItem.AddIcon", rooms);
+                Assert.Contains("3/jailItem.LockIcon", rooms);
+
+                // No prisoner chosen: the hire asks nothing.
+                HostRun.Run("tap UI012/G_left_G01/Buttons/OnHire");
+                Assert.False(Visible(1));
+
+                // The first hired: the box, then 3-52 with his room, whose prize (the warrior) shows on UI006.
+                HostRun.Run("tap UI012/G_left_G01/JailSCRsys/List/0/jailItem.Btn");
+                HostRun.Run("tap UI012/G_left_G01/Buttons/OnHire");
+                HostRun.Until(() => Visible(1), 10);
+                Assert.Contains("UI001/m_txtInquiryTitle \"Hire\"", HostRun.Show());
+                HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+                HostRun.Until(() => Visible(6), 10);
+                Assert.Contains("game: <- 3-52 (1 bytes): 00", HostRun.Printed);
+                HostRun.Run("tap UI006/mCloseBtn");
+
+                // The second set free: 3-53 with his room; what he leaves shows in the message.
+                HostRun.Run("tap UI012/G_left_G01/JailSCRsys/List/1/jailItem.Btn");
+                HostRun.Run("tap UI012/G_left_G01/Buttons/OnRelease");
+                HostRun.Until(() => Visible(1), 10);
+                HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+                HostRun.Until(() => Message() != null && Message().EndsWith(" left you Plum wine."), 10);
+                Assert.Contains("game: <- 3-53 (1 bytes): 01", HostRun.Printed);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(HostRun.Printed, "game: <- 3-50 "));
+            }
+            finally
+            {
+                if (Visible(6))
+                {
+                    HostRun.Run("tap UI006/mCloseBtn");
+                }
+                CloseDoors();
             }
         }
     }
