@@ -108,7 +108,7 @@ public class UI154_Flagship : BaseUGUI
         ResetUI();
     }
 
-    private void CloseUI()
+    public void CloseUI()
     {              
         // Persists the toggle state before returning to the store, so a choice made with
         // ClickToggle takes effect.
