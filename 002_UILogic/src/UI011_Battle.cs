@@ -1621,6 +1621,11 @@ public class UI011_Battle : BaseUGUI, IUIStandBy
             ShowBattleView();
             // UI 8 opens with the battle screen. The chat room (103) is skipped in editor battles.
             MonoSingleton<UGUIManager>.Inst.OpenUI(8);
+            // The new-hand battle offers its skip (UI062, whose skip closes it).
+            if (NewHandBattle.isNewHand)
+            {
+                MonoSingleton<UGUIManager>.Inst.OpenUI(62);
+            }
             // 工作室戰不需要顯示聊天室UI
             if (MonoSingleton<BattleSys>.Inst.IsBattleEditor == false)
             {
@@ -1630,6 +1635,7 @@ public class UI011_Battle : BaseUGUI, IUIStandBy
         else
         {
             MonoSingleton<UGUIManager>.Inst.CloseUI(8, true);
+            MonoSingleton<UGUIManager>.Inst.CloseUI(62, true);
             MonoSingleton<UGUIManager>.Inst.CloseUI(103, true);
             ClosePauseUI();
             ClearSequence(AiSeq);

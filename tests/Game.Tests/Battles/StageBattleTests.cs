@@ -8,7 +8,8 @@ namespace Game.Tests.Battles
     /// <summary>
     /// A chapter stage's battle from the with-role login (HostRun): UI002's chapter button, UI042's
     /// stages (one not open yet), UI045's challenge, the battle on UI011, its end and UI034, then the
-    /// stage's reports on UI050; the sweep and the double reward of a passed stage.
+    /// stage's reports on UI050; the sweep and the double reward of a passed stage; a battle given up
+    /// (UI034's loss) and the new-hand battle's skip (UI062).
     /// </summary>
     [Collection("EngineLoop")]
     public class StageBattleTests : IClassFixture<HostRunFixture>
@@ -123,6 +124,66 @@ namespace Game.Tests.Battles
             HostRun.Run("tap UI006/mCloseBtn");
             HostRun.Until(() => !Visible(6), 30);
             BackToMain();
+        }
+    
+
+        /// <summary>A stage's battle given up: the code's message, the end goes out as a loss (2) and UI034 shows it.</summary>
+        [Fact]
+        public void GivenUpBattleEndsInALoss()
+        {
+            OpenChapter();
+            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            HostRun.Run("tap UI045/mChallengeBtn");
+            // The fight under way (an earlier battle of the boot leaves its end state until this one starts).
+            HostRun.Until(() => HostRun.Printed.Contains("<- 4-160 (4 bytes): 93 8a 01 00") && Visible(11)
+                && MonoSingleton<BattleActShow>.Inst.BattleStatus != EBattleStatus.End, 30);
+
+            HostRun.Run("tap UI011/Buttons/BattleGiveUP");
+            Assert.Equal("You gave up the battle.", Text("UI005/MessageText"));
+            HostRun.Until(() => Visible(34) && HostRun.Printed.Contains("<- 4-161"), 60);
+            Assert.Contains("<- 4-161 (11 bytes): 93 8a 01 00 02", HostRun.Printed);
+            Assert.NotNull(global::Host.Program.Find("UI034/mLoseObj"));
+
+            HostRun.Run("tap UI034/mExitBtnRect");
+            HostRun.Until(() => Visible(42), 30);
+            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            BackToMain();
+        }
+
+        /// <summary>
+        /// A battle the server starts for a new hand (flag 1996 taken) brings UI062 with UI011: its
+        /// skip asks on UI001, Stay keeps it, Skip closes it (nothing is sent); the battle is then given up.
+        /// </summary>
+        [Fact]
+        public void NewHandBattleOffersItsSkip()
+        {
+            try
+            {
+                HostRun.Push("18-2 byte:0 word:1996");
+                HostRun.Until(() => !Singleton<GPlayerData>.Inst.CheckFlagAy(1996), 10);
+                HostRun.Push("4-160 byte:0 byte:0 word:600 byte:1 word:602");
+                HostRun.Until(() => Visible(11) && Visible(62) && MonoSingleton<BattleActShow>.Inst.BattleStatus != EBattleStatus.End, 30);
+
+                HostRun.Run("tap UI062/Buttons/OnClick_Next");
+                Assert.Equal("Skip the beginners' battle and go on?", Text("UI001/m_txtInquiryInfo"));
+                HostRun.Run("tap UI001/Inquiry/btnInquiryCancel");
+                Assert.True(Visible(62));
+                HostRun.Run("tap UI062/Buttons/OnClick_Next");
+                HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+                HostRun.Until(() => !Visible(62), 10);
+                Assert.False(Visible(62));
+                Assert.DoesNotContain("<- 4-161", HostRun.Printed);
+
+                HostRun.Run("tap UI011/Buttons/BattleGiveUP");
+                HostRun.Until(() => Visible(34), 60);
+                HostRun.Run("tap UI034/mExitBtnRect");
+                HostRun.Until(() => Visible(2) && !Visible(34), 30);
+            }
+            finally
+            {
+                HostRun.Push("18-2 byte:1 word:1996");
+                HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckFlagAy(1996), 10);
+            }
         }
     }
 }
