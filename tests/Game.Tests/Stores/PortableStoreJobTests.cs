@@ -5,8 +5,8 @@ namespace Game.Tests.Stores
 {
     /// <summary>
     /// The bag's portable store from the with-role login (HostRun), a boot of its own (its purchase
-    /// spends the gold the other store tests count on): the bag's sell button offers a token (none in
-    /// the bag) or a walk; with no token the store is opened for gold (3-30's price, 3-31), and the
+    /// spends the gold the other store tests count on): the bag's sell button offers a pass (none in
+    /// the bag) or to pay; with no pass the store is opened for gold (3-30's price, 3-31), and the
     /// server opens it (3-35 kind 1, typed on its input) with the goods of the player's city.
     /// </summary>
     [Collection("EngineLoop")]
