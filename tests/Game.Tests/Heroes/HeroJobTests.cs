@@ -243,8 +243,8 @@ namespace Game.Tests.Heroes
             // Kind 2, one card item eaten for card 104: bag slot 10, item 9714, one of it.
             Assert.Contains("game: <- 3-70 (9 bytes): 02 01 68 00 0a 00 f2 25 01", HostRun.Printed);
             // The answer's 10 experience: level 1, the next level needs 20.
-            HostRun.Until(() => HostRun.Show().Contains("UI127/mLvUpUI.mBarLv \"Lv1\""), 20);
-            Assert.Contains("UI127/mLvUpUI.mBarText \"0/20\"", HostRun.Show());
+            HostRun.Until(() => HostRun.Show().Contains("UI127/mLvUpUI.mBarText \"0/20\""), 20);
+            Assert.Contains("UI127/mLvUpUI.mBarLv \"Lv1\"", HostRun.Show());
             HostRun.Run("tap UI127/Buttons/CloseUI");
         }
     }
