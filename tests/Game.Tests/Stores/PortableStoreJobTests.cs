@@ -22,9 +22,10 @@ namespace Game.Tests.Stores
         public void BagsPortableStoreOpensForGoldSellsTheSwordAndRefusesTheDear()
         {
             StoreJobTests.Tap("UI002/Buttons/OpenBagUI");
-            StoreJobTests.Tap("UI071/Buttons/SellBtn", "UI001/m_txtInquiryShopInfo", "Open the shop here to sell your goods? Shop passes: <color=#ED9121FF>0</color>");
+            StoreJobTests.Tap("UI071/Buttons/SellBtn", "UI001/m_txtInquiryShopTitle", GText.Get(38172));
+            Assert.Equal(string.Format(GText.Get(38168), "<color=#ED9121FF>0</color>"), StoreJobTests.Text("UI001/m_txtInquiryShopInfo"));
             StoreJobTests.Tap("UI001/InquiryShop/btnInquiryCancel", "UI001/m_txtInquiryShopNeedValue_0", "20");
-            Assert.Equal("You have no shop pass. Open the shop for gold?", StoreJobTests.Text("UI001/m_txtInquiryShopInfo"));
+            Assert.Equal(GText.Get(38174), StoreJobTests.Text("UI001/m_txtInquiryShopInfo"));
             StoreJobTests.Tap("UI001/InquiryShop/btnInquiryConfirm");
             HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-31"), 30);
             Assert.Contains("game: <- 3-31 (3 bytes): 8a 00 00", HostRun.Printed);
