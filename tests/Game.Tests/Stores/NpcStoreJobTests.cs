@@ -36,7 +36,7 @@ namespace Game.Tests.Stores
 
                 StoreJobTests.Tap("UI041/NpcList/List/0/NavBtn", "UI080/mScrollSysG01/List/1/mDragUnitG01_1.Price", "500");
                 Assert.Equal(StoreSys.eStoreUI.Smithy, Singleton<StoreSys>.Inst.StoreUIKind);
-                Assert.Equal("60", StoreJobTests.Text("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Price"));
+                Assert.Equal("30", StoreJobTests.Text("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Price"));
                 StoreJobTests.Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_1.Self", "UI001/m_txtInquiryInfo", "You have too little gold. Add gold?");
                 Assert.Equal("You have too little gold. Add gold?", StoreJobTests.Text("UI001/m_txtInquiryInfo"));
                 StoreJobTests.Tap("UI001/Inquiry/btnInquiryClose");
