@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The normal dungeons (DungeonSys.DungeonDate) as a list of DungeonUnit rows: a row shows the
 /// dungeon's name, a red dot while it has attempts left at the player's level, and the selection.
-/// Picking a row keeps it in DungeonSys; the start button sends it.
+/// Picking a row keeps it in DungeonSys; the start button sends it and returns to UI002.
 /// </summary>
 public class UI048_Dungeon : BaseUGUI
 {
@@ -129,11 +129,14 @@ public class UI048_Dungeon : BaseUGUI
             return;
         }
         MonoSingleton<DungeonSys>.Inst.SendDungeonSocket();
-        CloseUI();
+        MonoSingleton<UGUIManager>.Inst.ReturnToMainUI();
     }
 
+    /// <summary>
+    /// Back to the page that opened the list (its page stack, as UI114's doors push it).
+    /// </summary>
     public void CloseUI()
     {
-        MonoSingleton<UGUIManager>.Inst.CloseUI(EUINum.UI048_Dungeon);
+        MonoSingleton<UGUIManager>.Inst.LastPage();
     }
 }
