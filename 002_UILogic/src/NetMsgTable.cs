@@ -61,10 +61,12 @@ public static class NetMsgTable
         procs[3, 22] = (ref TNetMsg m) => Singleton<PubSys>.Inst.RecMsg_Gift(ref m);
         procs[3, 26] = (ref TNetMsg m) => Singleton<CompoundItemSys>.Inst.RecMsg_Compound(ref m);
         procs[3, 34] = (ref TNetMsg m) => Singleton<MeltingSys>.Inst.RecMsg_Exchange(ref m);
+        procs[3, 35] = (ref TNetMsg m) => Singleton<BagSys>.Inst.ProcessPortable((BagSys.ePorableItemKind)TPacket.GetBufToByte(ref m.Value));
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_WORD_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleWordCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_DWORD_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleDWordCount(ref m);
         procs[RoleCountSys.MSG_ROLE_COUNT, RoleCountSys.SUB_TIME_COUNT] = (ref TNetMsg m) => Singleton<RoleCountSys>.Inst.RecMsg_RoleTimeCount(ref m);
+        procs[3, 50] = (ref TNetMsg m) => Singleton<JailSys>.Inst.RecMsg_Open(ref m);
         procs[3, 52] = (ref TNetMsg m) => Singleton<JailSys>.Inst.RecMsg_Decide(ref m);
         procs[3, 53] = (ref TNetMsg m) => Singleton<JailSys>.Inst.RecMsg_Decide(ref m);
         procs[3, 60] = (ref TNetMsg m) => Singleton<CollectionSys>.Inst.RecMsg_Prize(ref m);
@@ -229,6 +231,7 @@ public static class NetMsgTable
         procs[82, 1] = UI090_CelebrationEvent.RecMsg_EventData;
         procs[83, 1] = (ref TNetMsg m) => Singleton<GetWarriorSys>.Inst.RecMsg_Warriors(ref m);
         procs[84, 1] = _UILogic.UI013_Formation.RecMsg_SubWar;
+        procs[GPlayerData.MSG_WARRIOR, GPlayerData.SUB_WARRIOR_EXP] = (ref TNetMsg m) => Singleton<GPlayerData>.Inst.RecMsg_WarriorExp(ref m);
         procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ALL_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieve(ref m);
         procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ONE_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieveFlag(ref m);
     }
