@@ -31,6 +31,31 @@ namespace Game.Tests.Events
             return MonoSingleton<UGUIManager>.Inst.IsUIVisible(ui);
         }
 
+        /// <summary>
+        /// UI114's welfare tab. Once a screen has gone back to UI002 (ReturnToMainUI: UI002 is no
+        /// page, so UGUIManager keeps mIsReturn and a back button no longer reopens the page under
+        /// it), a door screen's back can leave UI114 shut on the page stack, and the next tap then
+        /// counts as going back to it: the user taps again.
+        /// </summary>
+        private static void OpenDoors()
+        {
+            Tap("UI002/Buttons/OpenActiveDoor", 3);
+            if (!Open(114))
+            {
+                Tap("UI002/Buttons/OpenActiveDoor", 3);
+            }
+            Tap("UI114/Buttons/OnClick_Tag_1");
+        }
+
+        /// <summary>UI114 closed, when a door screen's back has brought it back.</summary>
+        private static void CloseDoors()
+        {
+            if (Open(114))
+            {
+                Tap("UI114/Buttons/OnClick_CloseUI");
+            }
+        }
+
         [Fact]
         public void DailyEventBoxReachedIsTakenAndShowsItsPrize()
         {
@@ -38,6 +63,11 @@ namespace Game.Tests.Events
             Assert.Contains("mFinishCount \"1/1\"", HostRun.Show());
             Assert.DoesNotContain("game: <- 62-1", Tap("UI109/Buttons/ClickBox_2"));
             Assert.Contains("UI089", HostRun.Show());
+            Tap("UI089/mRateButton.ShowRateButton");
+            string rates = HostRun.Show();
+            Assert.Contains("UI099/mRatesScrollSys/List/0/mRates_0.ItemNameAndAmount \"x4\"", rates);
+            Assert.Contains("UI099/mRatesScrollSys/List/1/mRates_0.Rate \"100%\"", rates);
+            Tap("UI099/Buttons/CloseRates");
             Tap("UI089/Buttons/CloseBox");
 
             Assert.Contains("game: <- 62-1 (1 bytes): 00", Tap("UI109/Buttons/ClickBox_0", 3));
@@ -74,14 +104,14 @@ namespace Game.Tests.Events
         [Fact]
         public void ActiveDoorOpensItsScreenOrRefusesTheLevel()
         {
-            Tap("UI002/Buttons/OpenActiveDoor", 3);
+            OpenDoors();
             Tap("UI114/mScrollSys/List/2/mItem_0.Click");
             Assert.False(Open(19));
             Assert.Contains("UI005/MessageText \"This opens at level 60.\"", HostRun.Show());
             Tap("UI114/mScrollSys/List/1/mItem_0.Click", 4);
             Assert.True(Open(19));
             Tap("UI019/Buttons/Click_CloseUI");
-            Tap("UI114/Buttons/OnClick_CloseUI");
+            CloseDoors();
         }
 
         [Fact]
@@ -169,7 +199,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TreasureHuntOpensFromItsDoorWithItsSixTiles()
         {
-            Tap("UI002/Buttons/OpenActiveDoor", 3);
+            OpenDoors();
             Assert.Contains("UI114/mScrollSys/List/0/mItem_1.Title \"Treasure hunt\"", HostRun.Show());
             Tap("UI114/mScrollSys/List/0/mItem_1.Click", 2);
             string shown = HostRun.Show();
@@ -177,13 +207,13 @@ namespace Game.Tests.Events
             Assert.Contains("UI111/Board/5/Image", shown);
             Tap("UI111/Buttons/ClickExit");
             Assert.False(Open(111));
-            Tap("UI114/Buttons/OnClick_CloseUI");
+            CloseDoors();
         }
 
         [Fact]
         public void FeedingShowsItsTimesAndBestReward()
         {
-            Tap("UI002/Buttons/OpenActiveDoor", 3);
+            OpenDoors();
             Tap("UI114/mScrollSys/List/1/mItem_1.Click", 3);
             string shown = HostRun.Show();
             Assert.Contains("UI110/mActTimes_0 \"00:00~23:59\"", shown);
@@ -191,7 +221,7 @@ namespace Game.Tests.Events
             Assert.Contains("UI110/mEnterButton button", shown);
             Tap("UI110/mExitButton");
             Assert.False(Open(110));
-            Tap("UI114/Buttons/OnClick_CloseUI");
+            CloseDoors();
         }
     }
 }
