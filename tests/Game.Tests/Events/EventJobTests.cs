@@ -223,5 +223,27 @@ namespace Game.Tests.Events
             Assert.False(Open(110));
             CloseDoors();
         }
+
+        [Fact]
+        public void BingoShowsItsRatesAndSellsCoinsOrRefusesTooLittleGold()
+        {
+            Tap("UI002/Buttons/OpenBingoUI", 3);
+            Tap("UI094/Buttons/OnClickEvent_6", 2);
+            Assert.Contains("UI089/mBoxTitle \"Grand prizes\"", HostRun.Show());
+            Tap("UI089/mRateButton.ShowRateButton", 2);
+            string rates = HostRun.Show();
+            Assert.Contains("UI098/mScrollSys/List/0/mUnit.item_2 \"25%\"", rates);
+            Assert.Contains("UI098/mScrollSys/List/3/mUnit.item_0 \"Prize\"", rates);
+            Tap("UI098/Buttons/CloseUI");
+            Tap("UI089/Buttons/CloseBox");
+
+            Tap("UI094/Buttons/OnClickEvent_3", 2);
+            Assert.Contains("game: <- 50-1 (4 bytes): 01 00 00 00", Tap("UI001/CheckValueShop/btnCheckValueShopConfirm", 3));
+            Assert.DoesNotContain("game: <- 50-1", Tap("UI094/Buttons/OnClickEvent_3", 2));
+            Assert.Contains("UI001/m_txtInquiryInfo \"You have too little gold. Add gold?\"", HostRun.Show());
+            Tap("UI001/Inquiry/btnInquiryClose");
+            Tap("UI094/Buttons/OnClickEvent_0");
+            Assert.False(Open(94));
+        }
     }
 }
