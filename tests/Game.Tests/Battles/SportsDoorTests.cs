@@ -161,6 +161,8 @@ namespace Game.Tests.Battles
             HostRun.Push(NoFaction);
             HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 0, 30);
             HostRun.Run("tap UI118/Buttons/OnClick_CloseUI");
+            HostRun.Until(() => Visible(114) && !Visible(118), 30);
+            HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
             HostRun.Until(() => Visible(2) && !Visible(114), 30);
             Assert.True(Visible(2));
         }
