@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The normal dungeons (DungeonSys.DungeonDate) as a list of DungeonUnit rows: a row shows the
 /// dungeon's name, a red dot while it has attempts left at the player's level, and the selection.
-/// Picking a row keeps it in DungeonSys; the start button sends it.
+/// Picking a row keeps it in DungeonSys; the start button sends it and returns to UI002.
 /// </summary>
 public class UI048_Dungeon : BaseUGUI
 {
@@ -101,7 +101,7 @@ public class UI048_Dungeon : BaseUGUI
     private void ShowSelect()
     {
         bool has = mSelect >= 0 && mSelect < MonoSingleton<DungeonSys>.Inst.DungeonDate.Count;
-        mStartBtn.interactable = false;
+        mStartBtn.interactable = has;
         if (!has)
         {
             mContents.text = string.Empty;
@@ -113,18 +113,30 @@ public class UI048_Dungeon : BaseUGUI
         sDungeon data = Singleton<GData>.Inst.GetDungeon(id);
         mContents.text = GText.Get(data.Contents);
         mTimes.text = string.Format("{0}/{1}", Mathf.Max(0, TimesLeft(data)), data.LimitTimes);
-        mStartBtn.interactable = CanHit(data);
         MonoSingleton<DungeonSys>.Inst.SetDungeonID(id);
     }
 
+    /// <summary>
+    /// A dungeon above the player's level, or with no tries left today, is refused with the
+    /// message UI060's dungeons give (230194, 230195) and nothing is sent.
+    /// </summary>
     private void OnStart()
     {
+        sDungeon data = Singleton<GData>.Inst.GetDungeon(MonoSingleton<DungeonSys>.Inst.DungeonDate[mSelect]);
+        if (data.Level > Singleton<GPlayerData>.Inst.Lv || TimesLeft(data) <= 0)
+        {
+            Singleton<GMessage>.Inst.ShowMessage(EMessageType.Locale, GText.Get(data.Level > Singleton<GPlayerData>.Inst.Lv ? 230194u : 230195u));
+            return;
+        }
         MonoSingleton<DungeonSys>.Inst.SendDungeonSocket();
-        CloseUI();
+        MonoSingleton<UGUIManager>.Inst.ReturnToMainUI();
     }
 
+    /// <summary>
+    /// Back to the page that opened the list (its page stack, as UI114's doors push it).
+    /// </summary>
     public void CloseUI()
     {
-        MonoSingleton<UGUIManager>.Inst.CloseUI(EUINum.UI048_Dungeon);
+        MonoSingleton<UGUIManager>.Inst.LastPage();
     }
 }

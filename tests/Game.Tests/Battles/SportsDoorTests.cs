@@ -5,9 +5,10 @@ using Xunit;
 namespace Game.Tests.Battles
 {
     /// <summary>
-    /// The sports doors from the with-role login (HostRun): UI002's active doors (UI114), on the
-    /// sports tab, hold the tourney's door (ActData_C 245, to UI130) and the contest's (246, to
-    /// UI125). Each screen's fight is a battle the server starts, run to its end on UI011 and UI034.
+    /// The active doors' battles from the with-role login (HostRun): UI002's active doors (UI114), on
+    /// the sports tab, hold the tourney's door (ActData_C 245, to UI130) and the contest's (246, to
+    /// UI125) and the city attack's (58, to UI118); on the adventure tab the dungeons' (247, to UI048). Each sports screen's fight is a
+    /// battle the server starts, run to its end on UI011 and UI034.
     /// </summary>
     [Collection("EngineLoop")]
     public class SportsDoorTests : IClassFixture<HostRunFixture>
@@ -17,6 +18,9 @@ namespace Game.Tests.Battles
             HostRun.Boot();
             HostRun.Mark();
         }
+
+        /// <summary>The player's faction taken back (10-11 with none, as people's 10-8 answer gives it).</summary>
+        private const string NoFaction = "10-11 word:0 dword:0 string: byte:0 dword:0 dword:0 dword:0 dword:0 string: byte:0 byte:0 byte:0 byte:0 dword:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0 byte:0";
 
         private static bool Visible(int id)
         {
@@ -28,11 +32,11 @@ namespace Game.Tests.Battles
             return global::Host.Program.Find(path)?.GetComponent<Text>()?.text;
         }
 
-        /// <summary>UI002's active doors on the sports tab, then the door at that place of the list.</summary>
-        private static void OpenDoor(string item)
+        /// <summary>UI002's active doors on the sports tab (or another), then the door at that place of the list.</summary>
+        private static void OpenDoor(string item, string tab = "3")
         {
             HostRun.Run("tap UI002/Buttons/OpenActiveDoor");
-            HostRun.Run("tap UI114/Buttons/OnClick_Tag_3");
+            HostRun.Run("tap UI114/Buttons/OnClick_Tag_" + tab);
             HostRun.Run("tap UI114/mScrollSys/List/" + item + ".Click");
         }
 
@@ -92,6 +96,73 @@ namespace Game.Tests.Battles
             HostRun.Run("tap UI125/RivaUIAy_0.Btn");
             HostRun.Run("tap UI125/Buttons/Attack");
             FightAndLeave("<- 43-3 (3 bytes): 00 12 00");
+        }
+    
+
+        /// <summary>
+        /// UI048 lists the two dungeons: Hulao Pass (level 60) is refused with the code's message and
+        /// nothing is sent; the camp's start sends 51-1 and its answer puts the player in it (UI002's
+        /// goals and leave button); the leave button asks, and its Leave sends 51-2.
+        /// </summary>
+        [Fact]
+        public void DungeonIsEnteredAndLeftByTheLeaveButton()
+        {
+            OpenDoor("0/mItem_0", "2");
+            HostRun.Until(() => Text("UI048/mDungeonScrollSys/List/1/Item.Text_Name") == "Hulao Pass", 30);
+            Assert.Equal("Yellow Turban camp", Text("UI048/mDungeonScrollSys/List/0/Item.Text_Name"));
+            Assert.Equal("1/1", Text("UI048/mTimes"));
+
+            HostRun.Run("tap UI048/mDungeonScrollSys/List/1/Item.Button_Dungeon");
+            HostRun.Run("tap UI048/mStartBtn");
+            Assert.Equal("Your level is too low for this.", Text("UI005/MessageText"));
+            Assert.DoesNotContain("<- 51-1", HostRun.Printed);
+
+            HostRun.Run("tap UI048/mDungeonScrollSys/List/0/Item.Button_Dungeon");
+            HostRun.Run("tap UI048/mStartBtn");
+            HostRun.Until(() => MonoSingleton<DungeonSys>.Inst.InDungeon, 30);
+            Assert.Contains("<- 51-1 (4 bytes): 03 00 00 00", HostRun.Printed);
+            Assert.Equal("Win within ten minutes", Text("UI002/Text_Achieve1"));
+
+            HostRun.Run("tap UI002/btnExitDungeon");
+            Assert.Equal("Leave the dungeon?", Text("UI001/m_txtInquiryInfo"));
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => !MonoSingleton<DungeonSys>.Inst.InDungeon, 30);
+            Assert.Contains("<- 51-2 (0 bytes)", HostRun.Printed);
+            Assert.Null(global::Host.Program.Find("UI002/btnExitDungeon"));
+        }
+    
+
+        /// <summary>
+        /// UI118 asks the city attacked (44-2: Eastgate, with the player's faction); its attack button
+        /// shows the code's message and sends nothing; Hillside's asks the change (UI001), whose
+        /// confirm sends 44-1 with the city, and its answer's two camps are listed.
+        /// </summary>
+        [Fact]
+        public void CityAttackTurnsToAnotherCityAndListsItsCamps()
+        {
+            OpenDoor("2/mItem_0");
+            HostRun.Until(() => Text("UI118/Title") == "Eastgate" && Singleton<GPlayerData>.Inst.FactionID == 7, 30);
+            Assert.Contains("<- 44-2 (0 bytes)", HostRun.Printed);
+            Assert.Equal("Hillside", Text("UI118/mScrollSys/List/1/mItem.Name"));
+            HostRun.Run("tap UI118/Buttons/OnClick_RightBtn");
+            Assert.Equal("Your faction is attacking this city already.", Text("UI005/MessageText"));
+            Assert.DoesNotContain("<- 44-1", HostRun.Printed);
+
+            HostRun.Run("tap UI118/mScrollSys/List/1/mItem.Button");
+            Assert.Equal("Attack", Text("UI118/RightBtnText"));
+            HostRun.Run("tap UI118/Buttons/OnClick_RightBtn");
+            Assert.Equal("Attack Hillside and give up the attack on Eastgate?", Text("UI001/m_txtInquiryInfo"));
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => Text("UI118/CampList/CampShowCount") == "2 camps", 30);
+            Assert.Contains("<- 44-1 (2 bytes): f9 00", HostRun.Printed);
+            Assert.Equal("桃園", Text("UI118/CampList/mCampScrollSys/List/0/mItem.Name"));
+            Assert.Equal("7", Text("UI118/CampList/mCampScrollSys/List/1/mItem.Number"));
+
+            HostRun.Push(NoFaction);
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 0, 30);
+            HostRun.Run("tap UI118/Buttons/OnClick_CloseUI");
+            HostRun.Until(() => Visible(2) && !Visible(114), 30);
+            Assert.True(Visible(2));
         }
     }
 }

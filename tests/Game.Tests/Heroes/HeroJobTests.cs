@@ -1,3 +1,5 @@
+using System;
+using System.Text.RegularExpressions;
 using Game.Tests.ScreenPrefabs;
 using Xunit;
 
@@ -59,7 +61,7 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
-        public void PracticeAsksForItsSquads()
+        public void PracticeRefusesNoSquadAndPractisesWithTheFirst()
         {
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
             HostRun.Until(() => HostRun.Show().Contains("UI021/mScrollSys/List/1/mTrainUnit.mName \"Practice\""), 20);
@@ -67,12 +69,25 @@ namespace Game.Tests.Heroes
 
             HostRun.Run("tap UI021/mScrollSys/List/1/mTrainUnit.mBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-31"), 20);
+            // The squads (4-31) and the day's practices (3-40: 0 of 10) and price (3-30: 100 money).
+            HostRun.Until(() => HostRun.Show().Contains("UI025/RightCost \"100\"") && HostRun.Show().Contains("UI025/mTrainBtn/L01 \"Practise (10/10)\""), 20);
+            HostRun.Run("tap UI025/mTrainBtn");
+            HostRun.Frames(1);
+            Assert.Contains("UI005/MessageText \"Choose a squad to practise with first.\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 3-31", HostRun.Printed);
+
+            HostRun.Run("tap UI025/Train/B01");
+            HostRun.Run("tap UI025/mTrainBtn");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
+            // Warrior 3 (slot 1) practises with the first squad.
+            Assert.Contains("game: <- 3-31 (5 bytes): 1c 00 00 01 01", HostRun.Printed);
+            HostRun.Until(() => HostRun.Show().Contains("UI005/MessageText \"Practice done. \""), 20);
             HostRun.Run("tap UI025/Buttons/Last_UI");
             HostRun.Run("tap UI021/Buttons/Last_UI");
         }
 
         [Fact]
-        public void WarriorLevelUpAsksItsPriceAndSendsTheLevels()
+        public void WarriorLevelUpAsksItsPriceSendsTheLevelsAndShowsTheNewLevel()
         {
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
             HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
@@ -89,8 +104,11 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
             Assert.Contains("game: <- 3-31 (6 bytes): cd 01 00 01 01 07", HostRun.Printed);
             // The answer's success reaches the level-up's callback (the stand-in's one 3-31 answer
-            // names UI096's draw; no answer in the code carries a warrior's new level).
+            // names UI096's draw); the server then pushes the warrior's new level (85-1).
             HostRun.Until(() => HostRun.Printed.Contains("介面消費成功"), 20);
+            HostRun.Push("85-1 word:1 word:12 dword:0");
+            HostRun.Until(() => HostRun.Show().Contains("UI022/mLevelText \"12\""), 20);
+            Assert.Contains("UI022/mWarriorUpgradeUI.mNeedExp \"1200\"", HostRun.Show());
             HostRun.Run("tap UI022/Buttons/close_UI");
         }
 
@@ -98,8 +116,9 @@ namespace Game.Tests.Heroes
         public void BagRefusesAChestAboveThePlayersLevelAndUsesTheOtherOne()
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            // The login's bag: the formation item and the chests 2101 (level 1) and 2102 (level 60).
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"3/20\""), 20);
+            // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
+            // the card items (UI127's level up).
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"4/20\""), 20);
             HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Frames(1);
@@ -108,17 +127,17 @@ namespace Game.Tests.Heroes
             Assert.Contains("UI005/MessageText \"Your level is too low to use this.\"", shown);
             Assert.DoesNotContain("game: <- 40-1", HostRun.Printed);
 
-            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_1.Button");
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_2.Button");
             Assert.Contains("UI071/mMainInfo.Name \"Small chest\"", HostRun.Show());
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
             Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
-            // The answer empties the chest's slot: the bag opened again holds two items.
+            // The answer empties the chest's slot: the bag opened again holds three items.
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"2/20\""), 20);
-            Assert.Contains("UI071/mBagNum \"2/20\"", HostRun.Show());
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"3/20\""), 20);
+            Assert.Contains("UI071/mBagNum \"3/20\"", HostRun.Show());
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
@@ -174,6 +193,58 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap " + string.Format(row, 0) + "EBtn");
             HostRun.Until(() => HostRun.Show().Contains(string.Format(row, 0) + "ETxt \"In use\""), 20);
             Assert.Contains("game: <- 3-70 (3 bytes): 03 65 01", HostRun.Printed);
+            HostRun.Run("tap UI127/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void ASkillLevelsWhileItsButtonIsHeldAndACostlyOneIsRefused()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
+            HostRun.Run("tap UI014/Buttons/GoRoleInfoUI");
+            HostRun.Run("tap UI015/Pages/B02");
+            HostRun.Until(() => HostRun.Show().Contains("UI015/mSkillIconInfo_1.NameText \"War cry\""), 20);
+            // The login's five skill points; War cry's next level costs fifty.
+            HostRun.Run("tap UI015/SkillPage/S02");
+            HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryInfo"), 20);
+            Assert.Contains("UI001/m_txtInquiryInfo \"You have too few skill points for this.\"", HostRun.Show());
+            HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
+            Assert.DoesNotContain("game: <- 4-22", HostRun.Printed);
+
+            // Thrust's button held (a point a level): one level at the press, more while it is
+            // held, all sent at the release.
+            HostRun.Run("drag UI015/SkillPage/S01 0 0");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-22"), 20);
+            Match sent = Regex.Match(HostRun.Printed, "game: <- 4-22 \\(4 bytes\\): 00 00 ([0-9a-f]{2}) 00");
+            Assert.True(sent.Success);
+            int levels = Convert.ToInt32(sent.Groups[1].Value, 16);
+            HostRun.Frames(1);
+            string shown = HostRun.Show();
+            Assert.Contains("UI015/mSkillIconInfo_0.LvText \"" + (1 + levels) + "\"", shown);
+            Assert.Contains("UI015/mPlayerMoney \"" + (5 - levels) + "\"", shown);
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void ACardLevelsUpOnlyWithACardEaten()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenCardUI");
+            // Card 104 (warrior 5) levels with experience; the bag holds three of its card item.
+            HostRun.Run("tap UI127/mWarriorUI.mRoleScroll/List/0/mCardRoleUnitAy_2.Btn");
+            HostRun.Until(() => HostRun.Show().Contains("UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.Num \"0/3\""), 20);
+            // Nothing eaten: the level up sends nothing.
+            HostRun.Run("tap UI127/Buttons/CardLvUp");
+            HostRun.Frames(1);
+            Assert.DoesNotContain("game: <- 3-70", HostRun.Printed);
+
+            HostRun.Run("tap UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.BtnAdd");
+            Assert.Contains("UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.Num \"1/3\"", HostRun.Show());
+            HostRun.Run("tap UI127/Buttons/CardLvUp");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-70"), 20);
+            // Kind 2, one card item eaten for card 104: bag slot 10, item 9714, one of it.
+            Assert.Contains("game: <- 3-70 (9 bytes): 02 01 68 00 0a 00 f2 25 01", HostRun.Printed);
+            // The answer's 10 experience: level 1, the next level needs 20.
+            HostRun.Until(() => HostRun.Show().Contains("UI127/mLvUpUI.mBarText \"0/20\""), 20);
+            Assert.Contains("UI127/mLvUpUI.mBarLv \"Lv1\"", HostRun.Show());
             HostRun.Run("tap UI127/Buttons/CloseUI");
         }
     }
