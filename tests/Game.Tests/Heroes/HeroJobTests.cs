@@ -117,8 +117,8 @@ namespace Game.Tests.Heroes
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
-            // the card items (UI127's level up).
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"4/20\""), 20);
+            // the card items (UI127's level up) and the plum wine (UI012's gift).
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"5/20\""), 20);
             HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Frames(1);
@@ -127,17 +127,17 @@ namespace Game.Tests.Heroes
             Assert.Contains("UI005/MessageText \"Your level is too low to use this.\"", shown);
             Assert.DoesNotContain("game: <- 40-1", HostRun.Printed);
 
-            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_2.Button");
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_3.Button");
             Assert.Contains("UI071/mMainInfo.Name \"Small chest\"", HostRun.Show());
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
             Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
-            // The answer empties the chest's slot: the bag opened again holds three items.
+            // The answer empties the chest's slot: the bag opened again holds four items.
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"3/20\""), 20);
-            Assert.Contains("UI071/mBagNum \"3/20\"", HostRun.Show());
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"4/20\""), 20);
+            Assert.Contains("UI071/mBagNum \"4/20\"", HostRun.Show());
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 

@@ -8,7 +8,7 @@ namespace Game.Tests.Map
     /// <summary>
     /// The map jobs from the with-role login (HostRun), tapped as Host/examples/map.txt taps them: the
     /// joystick's move, the world map's refusal in a scene without a map and its travel to another
-    /// town, the mission navigation, the diary's give-up and the local map's walk to an NPC. A test
+    /// town, the mission navigation, the diary's give-up, the local map's walk to an NPC and the pub's gift. A test
     /// that moves the player or hands him missions gives them back (the login's scene 1 at (45, 90),
     /// main mission 9001), so UI002 stays as the boot left it.
     /// </summary>
@@ -443,6 +443,36 @@ namespace Game.Tests.Map
             }
             finally
             {
+                CloseDoors();
+            }
+        }
+
+        [Fact]
+        public void PubGiftGoesToTheHeroWhoWantsItAndRaisesHisFeeling()
+        {
+            try
+            {
+                // Warrior 3 wants the login's plum wine (bag slot 11): the gift sends 3-22 (his row 501,
+                // item 9760, one), whose answer thanks him (UI005, UI006) and refreshes his feeling.
+                OpenAdventureDoor("The pub");
+                HostRun.Until(() => HostRun.Show().Contains("UI012/G_top_Lbl_Title \"Pub\""), 10);
+                HostRun.Run("tap UI012/G_left_G02/PubSCRsys/List/1/pubItem.Btn");
+                Assert.Contains("UI012/FeelingText \"0/100\"", HostRun.Show());
+                HostRun.Run("tap UI012/G_left_G02/Buttons/OnGift");
+                HostRun.Until(() => Message() == "趙雲 liked your Plum wine x1." && Visible(6), 10);
+                Assert.Contains("game: <- 3-22 (6 bytes): f5 01 20 26 01 00", HostRun.Printed);
+                Assert.Contains("UI006/mTitle \"Gift\"", HostRun.Show());
+                HostRun.Run("tap UI006/mCloseBtn");
+                HostRun.Run("tap UI012/G_left_G02/Buttons/Pub_101");
+                HostRun.Run("tap UI012/G_left_G02/PubSCRsys/List/1/pubItem.Btn");
+                Assert.Contains("UI012/FeelingText \"10/100\"", HostRun.Show());
+            }
+            finally
+            {
+                if (Visible(6))
+                {
+                    HostRun.Run("tap UI006/mCloseBtn");
+                }
                 CloseDoors();
             }
         }
