@@ -112,5 +112,27 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI150/mTop.mBtnGoBack");
             HostRun.Run("tap UI021/Buttons/Last_UI");
         }
+
+        [Fact]
+        public void GrowScreenRefusesTheTopLevelSwordAndGrowsTheOther()
+        {
+            // The bag's bronze sword (slot 3, +0): its grow button opens UI032 with both swords.
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/1/mItem_0.StrengthenLv \"+10\""), 20);
+            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_1.Button");
+            HostRun.Run("tap UI071/mMainInfo.RightBtn");
+            HostRun.Run("tap UI071/mEquipGrowGroup.mBtn");
+            HostRun.Until(() => HostRun.Show().Contains("UI032/mItemScrollSys/List/1/mGrowItemUnit.GrowLv \"+10\""), 20);
+            Assert.Contains("UI032/mSelectName \"Bronze sword\"", HostRun.Show());
+
+            // The iron sword (+10) is at the grow table's top: the code's message, no 6-20.
+            HostRun.Run("tap UI032/mItemScrollSys/List/1/mGrowItemUnit.Btn");
+            Refused("UI032/mRightBtn", "UI005/MessageText \"This item has reached its top grow level.\"", "6-20");
+
+            // The bronze sword grows (6-20: slot 3, no ticket): the answer shows it at +1.
+            HostRun.Run("tap UI032/mItemScrollSys/List/0/mGrowItemUnit.Btn");
+            Answered("UI032/mRightBtn", "UI032/mSelectGrowLv \"+1\"", "6-20 (5 bytes): 03 00 00 00 00");
+            HostRun.Run("tap UI032/mCloseBtn");
+        }
     }
 }

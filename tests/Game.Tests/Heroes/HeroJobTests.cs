@@ -118,7 +118,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
             // the card items (UI127's level up) and the plum wine (UI012's gift).
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"5/20\""), 20);
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"7/20\""), 20);
             HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Frames(1);
@@ -136,8 +136,8 @@ namespace Game.Tests.Heroes
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"4/20\""), 20);
-            Assert.Contains("UI071/mBagNum \"4/20\"", HostRun.Show());
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"6/20\""), 20);
+            Assert.Contains("UI071/mBagNum \"6/20\"", HostRun.Show());
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
