@@ -31,7 +31,7 @@ namespace Game.Tests.Stores
 
             StoreJobTests.Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Self");
             StoreJobTests.Tap("UI001/InquiryShop/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10") && StoreJobTests.Text("UI080/mTopType01.Info_2.Value") == "40", 30);
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10 (") && StoreJobTests.Text("UI080/mTopType01.Info_2.Value") == "40", 30);
 
             Assert.Contains("game: <- 3-10 (4 bytes): 01 90 01 01", HostRun.Printed);
             Assert.Equal("40", StoreJobTests.Text("UI080/mTopType01.Info_2.Value"));

@@ -38,7 +38,7 @@ namespace Game.Tests.Stores
 
             StoreJobTests.Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Self");
             StoreJobTests.Tap("UI001/InquiryShop/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10") && Singleton<GPlayerData>.Inst.FakeMoney == 40, 30);
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10 (") && Singleton<GPlayerData>.Inst.FakeMoney == 40, 30);
             Assert.Contains("game: <- 3-10 (4 bytes): 01 c6 01 01", HostRun.Printed);
             Assert.Equal(400, Singleton<ItemSys>.Inst.GetBagItemInfoData(2).ID);
             StoreJobTests.Tap("UI080/Buttons/CloseUI");

@@ -45,7 +45,7 @@ namespace Game.Tests.Stores
 
             Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Self");
             Tap("UI001/InquiryShop/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10"), 30);
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10 ("), 30);
             Assert.Contains("game: <- 3-10 (4 bytes): 01 9a 01 01", HostRun.Printed);
 
             Tap("UI080/MainPage/B02", "UI080/mScrollSysG01/List/1/mDragUnitG01_1.Price", "30");

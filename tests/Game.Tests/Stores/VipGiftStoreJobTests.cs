@@ -30,7 +30,7 @@ namespace Game.Tests.Stores
 
             StoreJobTests.Tap("UI083/mScrollSys/List/0/mItem.Button");
             StoreJobTests.Tap("UI001/InquiryShop/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10"), 30);
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10 ("), 30);
             Assert.Contains("game: <- 3-10 (4 bytes): 01 ae 01 01", HostRun.Printed);
             StoreJobTests.Tap("UI083/Buttons/OnClick_LastUI");
             StoreJobTests.Tap("UI078/Buttons/Close");
