@@ -463,6 +463,13 @@ namespace Game.Tests.Map
                 Assert.Contains("game: <- 3-22 (6 bytes): f5 01 20 26 01 00", HostRun.Printed);
                 Assert.Contains("UI006/mTitle \"Gift\"", HostRun.Show());
                 HostRun.Run("tap UI006/mCloseBtn");
+                // A page stack left by an earlier class's return to UI002 may take UI012 down with UI006.
+                if (!Visible(12))
+                {
+                    CloseDoors();
+                    OpenAdventureDoor("The pub");
+                    HostRun.Until(() => Visible(12), 10);
+                }
                 HostRun.Run("tap UI012/G_left_G02/Buttons/Pub_101");
                 HostRun.Run("tap UI012/G_left_G02/PubSCRsys/List/1/pubItem.Btn");
                 Assert.Contains("UI012/FeelingText \"10/100\"", HostRun.Show());
