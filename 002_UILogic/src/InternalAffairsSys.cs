@@ -715,7 +715,7 @@ public partial class InternalAffairsSys : Singleton<InternalAffairsSys>
     {
         // Index from the server is 1-based, so city 1 is stored at FortressAy[0].
         this.m_InternalAffairsData.FortressAy[iLandData.Index - 1] = iLandData;
-        Get_UI143.ReSetCityInfo();
+        Get_UI143?.ReSetCityInfo();
     }
     //25_3
     /// <summary>
@@ -724,7 +724,7 @@ public partial class InternalAffairsSys : Singleton<InternalAffairsSys>
     public void ProtocolBack_25_12(sFortressInfo iLandData)
     {
         this.m_InternalAffairsData.FortressAy[iLandData.Index - 1] = iLandData;
-        Get_UI143.ReSetCityInfo();
+        Get_UI143?.ReSetCityInfo();
     }
 
     /// <summary>

@@ -8,7 +8,8 @@ namespace Game.Tests.Battles
     /// Internal affairs from the with-role login (HostRun): UI002's button opens the fortress map
     /// (UI140) with the plots of FortressMap_C, a plot of the locked fortress shows the code's
     /// message and sends nothing, the help button asks the server (25-4) and UI141 lists the two
-    /// friends of its answer.
+    /// friends of its answer; a plot of the first fortress (25-12 pushed at login) opens UI143, whose
+    /// build sends 25-21 and the map then names the plot's building.
     /// </summary>
     [Collection("EngineLoop")]
     public class InternalAffairsTests : IClassFixture<HostRunFixture>
@@ -49,6 +50,27 @@ namespace Game.Tests.Battles
             HostRun.Run("tap UI140/Buttons/Click_CloseUI");
             HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(2) && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(140), 30);
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(2));
+        }
+
+        [Fact]
+        public void APlotOfTheFirstFortressBuildsTheBarracks()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenInternalAffairs");
+            HostRun.Until(() => global::Host.Program.Find("UI140/Map/Btn_1_1") != null, 30);
+            HostRun.Run("tap UI140/Map/Btn_1_1/Image_Edifice");
+            HostRun.Until(() => Text("UI143/m_TextMaxSpace") == "3", 30);
+            Assert.Equal("200", Text("UI143/m_TextCityUpNeed"));
+
+            HostRun.Run("tap UI143/Buttons/Click_Build");
+            HostRun.Until(() => global::Host.Program.Find("UI001/Inquiry/btnInquiryConfirm")?.activeInHierarchy == true, 30);
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 25-21"), 30);
+            Assert.Contains("game: <- 25-21 (3 bytes): 01 00 01", HostRun.Printed);
+
+            HostRun.Run("tap UI143/Buttons/Click_Close");
+            HostRun.Until(() => Text("UI140/Map/Btn_1_1/Text_Name") == "Barracks", 30);
+            HostRun.Run("tap UI140/Buttons/Click_CloseUI");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(2) && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(140), 30);
         }
     }
 }
