@@ -472,6 +472,7 @@ namespace Game.Tests.Map
                 }
                 HostRun.Run("tap UI012/G_left_G02/Buttons/Pub_101");
                 HostRun.Run("tap UI012/G_left_G02/PubSCRsys/List/1/pubItem.Btn");
+                HostRun.Until(() => HostRun.Show().Contains("UI012/FeelingText \"10/100\""), 10);
                 Assert.Contains("UI012/FeelingText \"10/100\"", HostRun.Show());
             }
             finally
