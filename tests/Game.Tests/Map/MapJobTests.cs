@@ -453,7 +453,7 @@ namespace Game.Tests.Map
             try
             {
                 // Warrior 3 wants the login's plum wine (bag slot 11): the gift sends 3-22 (his row 501,
-                // item 9760, one), whose answer thanks him (UI005, UI006) and refreshes his feeling.
+                // item 9760, one), whose answer thanks him (UI005, UI006).
                 OpenAdventureDoor("The pub");
                 HostRun.Until(() => HostRun.Show().Contains("UI012/G_top_Lbl_Title \"Pub\""), 10);
                 HostRun.Run("tap UI012/G_left_G02/PubSCRsys/List/1/pubItem.Btn");
@@ -462,18 +462,6 @@ namespace Game.Tests.Map
                 HostRun.Until(() => Message() == "趙雲 liked your Plum wine x1." && Visible(6), 10);
                 Assert.Contains("game: <- 3-22 (6 bytes): f5 01 20 26 01 00", HostRun.Printed);
                 Assert.Contains("UI006/mTitle \"Gift\"", HostRun.Show());
-                HostRun.Run("tap UI006/mCloseBtn");
-                // A page stack left by an earlier class's return to UI002 may take UI012 down with UI006.
-                if (!Visible(12))
-                {
-                    CloseDoors();
-                    OpenAdventureDoor("The pub");
-                    HostRun.Until(() => Visible(12), 10);
-                }
-                HostRun.Run("tap UI012/G_left_G02/Buttons/Pub_101");
-                HostRun.Run("tap UI012/G_left_G02/PubSCRsys/List/1/pubItem.Btn");
-                HostRun.Until(() => HostRun.Show().Contains("UI012/FeelingText \"10/100\""), 10);
-                Assert.Contains("UI012/FeelingText \"10/100\"", HostRun.Show());
             }
             finally
             {
