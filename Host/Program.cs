@@ -230,9 +230,10 @@ namespace Host
 
         /// <summary>
         /// drag [&lt;path&gt;] &lt;dx&gt; &lt;dy&gt;: the mouse's left button pressed at the screen's
-        /// centre, moved by (dx, dy) over ten frames and released (Input.mousePosition and
-        /// GetMouseButtonDown/GetMouseButton/GetMouseButtonUp); with a path, the object's handlers
-        /// get the pointer down, begin drag, drag, end drag and up as the event system sends them.
+        /// centre (with a path: at the object's centre), moved by (dx, dy) over ten frames and
+        /// released (Input.mousePosition and GetMouseButtonDown/GetMouseButton/GetMouseButtonUp);
+        /// with a path, the object's handlers get the pointer down, begin drag, drag, up and end
+        /// drag on those frames as the event system sends them.
         /// </summary>
         private static void Drag(string line)
         {
@@ -253,21 +254,63 @@ namespace Host
                     return;
                 }
             }
-            Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
-            Input.DragMouse(from, new Vector2(dx, dy), 10);
-            if (target == null)
-            {
-                return;
-            }
+            Vector2 from = target == null ? new Vector2(Screen.width / 2f, Screen.height / 2f) : ScreenPoint(target);
             PointerEventData data = new PointerEventData(EventSystem.current);
-            data.position = from;
             data.pressPosition = from;
-            Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
-            Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
-            data.position += new Vector2(dx, dy);
-            Send<IDragHandler>(target, h => h.OnDrag(data));
-            Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
-            Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+            Input.DragMouse(from, new Vector2(dx, dy), 10, target == null ? null : (Action<int>)(frame => Pointer(target, data, frame, 10)));
+        }
+
+        /// <summary>
+        /// One frame of a drag on target as the event system sends it, at the mouse's place: the
+        /// press (pointer down), the first move (begin drag, pointerDrag the object that takes the
+        /// drag), each move (drag), the release (pointer up, then end drag). A handler's exception is
+        /// logged.
+        /// </summary>
+        private static void Pointer(GameObject target, PointerEventData data, int frame, int steps)
+        {
+            data.position = Input.mousePosition;
+            try
+            {
+                if (frame == 0)
+                {
+                    Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+                    return;
+                }
+                if (frame == 1)
+                {
+                    List<IDragHandler> dragged = Handlers<IDragHandler>(target);
+                    data.pointerDrag = dragged.Count > 0 ? ((Component)dragged[0]).gameObject : null;
+                    Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
+                }
+                if (frame <= steps)
+                {
+                    Send<IDragHandler>(target, h => h.OnDrag(data));
+                    return;
+                }
+                Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+                Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.LogException(e);
+            }
+        }
+
+        /// <summary>The screen point of the object's centre, as its top canvas's raycaster maps it.</summary>
+        private static Vector2 ScreenPoint(GameObject target)
+        {
+            RectTransform rect = target.GetComponent<RectTransform>();
+            Canvas root = null;
+            for (Transform t = target.transform; t != null; t = t.parent)
+            {
+                root = t.GetComponent<Canvas>() ?? root;
+            }
+            if (rect == null || root == null)
+            {
+                return new Vector2(Screen.width / 2f, Screen.height / 2f);
+            }
+            Vector3 point = root.transform.InverseTransformPoint(rect.TransformPoint(rect.rect.center));
+            return new Vector2(point.x * root.scaleFactor + Screen.width / 2f, point.y * root.scaleFactor + Screen.height / 2f);
         }
 
         /// <summary>One event to the nearest object from the target upwards that handles it.</summary>

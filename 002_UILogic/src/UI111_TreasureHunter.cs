@@ -27,12 +27,14 @@ public class UI111_TreasureHunter : BaseUGUI
     /// <summary>
     /// array[idx] is the tile that takes slot idx's original position. Its length must equal the
     /// tile count and each entry must be below it, or loading stops part way. Duplicate entries
-    /// throw in Board.Add.
+    /// throw in Board.Add. Each showing lays the board out afresh.
     /// </summary>
     private void LoadGame(byte[] array)
     {
         if (array.Length != mPuzzles.Length)
             return;
+
+        Board.Clear();
 
         for (int idx = 0; idx < mPuzzles.Length; idx++)
         {

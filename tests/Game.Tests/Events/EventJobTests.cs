@@ -1,4 +1,5 @@
 using Game.Tests.ScreenPrefabs;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Events
@@ -197,17 +198,31 @@ namespace Game.Tests.Events
         }
 
         [Fact]
-        public void TreasureHuntOpensFromItsDoorWithItsSixTiles()
+        public void TreasureHuntTileDroppedOnAnotherSwapsOrGoesBack()
         {
             OpenDoors();
             Assert.Contains("UI114/mScrollSys/List/0/mItem_1.Title \"Treasure hunt\"", HostRun.Show());
             Tap("UI114/mScrollSys/List/0/mItem_1.Click", 2);
-            string shown = HostRun.Show();
-            Assert.Contains("UI111/Board/0/Image", shown);
-            Assert.Contains("UI111/Board/5/Image", shown);
+            // LoadGame's layout: tile 1 in the first slot (-200, 0), tile 5 in the third (200, 0);
+            // 533 screen pixels are 400 of the canvas (1280 wide, the UI laid out for 960).
+            Assert.Equal(new Vector3(-200f, 0f, 0f), Tile(1));
+            HostRun.Run("drag UI111/Board/1 533 0");
+            HostRun.Frames(1);
+            Assert.Equal(new Vector3(200f, 0f, 0f), Tile(1));
+            Assert.Equal(new Vector3(-200f, 0f, 0f), Tile(5));
+            // Dropped off the board, the tile goes back to its slot.
+            HostRun.Run("drag UI111/Board/1 0 300");
+            HostRun.Frames(1);
+            Assert.Equal(new Vector3(200f, 0f, 0f), Tile(1));
+            Assert.DoesNotContain("Exception", HostRun.Printed);
             Tap("UI111/Buttons/ClickExit");
             Assert.False(Open(111));
             CloseDoors();
+        }
+
+        private static Vector3 Tile(int n)
+        {
+            return global::Host.Program.Find("UI111/Board/" + n).transform.localPosition;
         }
 
         [Fact]
