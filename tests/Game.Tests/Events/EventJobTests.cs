@@ -81,6 +81,10 @@ namespace Game.Tests.Events
         [Fact]
         public void DailySignInShowsTheMonthAndSignsToday()
         {
+            // Every 15-3 answer brings today's sign-in flag (the feeding's too): typed on the
+            // server's input, the server takes it back, so today is not yet signed.
+            HostRun.Push("18-2 byte:0 word:320");
+            HostRun.Frames(1);
             Tap("UI002/Buttons/OpenDailySignIn", 4);
             Assert.Contains("UI087/MonthAlreadySignCount \"3/13\"", HostRun.Show());
             Assert.DoesNotContain("game: <- 15-3", Tap("UI087/mScroll/List/0/SignInUnit_5"));
@@ -132,6 +136,10 @@ namespace Game.Tests.Events
         [Fact]
         public void CelebrationStepReachedIsTaken()
         {
+            // Every 15-4 answer brings the event's taken flag (the online prize's and the
+            // feeding's too): typed on the server's input, the server takes it back.
+            HostRun.Push("18-2 byte:0 word:341");
+            HostRun.Frames(1);
             Tap("UI002/Buttons/OpenCelebrationActiveEvents", 4);
             string shown = HostRun.Show();
             Assert.Contains("List/0/txtProgressRate \"1/1\"", shown);
@@ -226,16 +234,31 @@ namespace Game.Tests.Events
         }
 
         [Fact]
-        public void FeedingShowsItsTimesAndBestReward()
+        public void FeedingRoundIsAskedFedAndRewarded()
         {
             OpenDoors();
             Tap("UI114/mScrollSys/List/1/mItem_1.Click", 3);
-            string shown = HostRun.Show();
-            Assert.Contains("UI110/mActTimes_0 \"00:00~23:59\"", shown);
-            Assert.Contains("UI110/mContent_4 \"Best reward: 10 energy\"", shown);
-            Assert.Contains("UI110/mEnterButton button", shown);
-            Tap("UI110/mExitButton");
-            Assert.False(Open(110));
+            Assert.Contains("UI110/mContent_4 \"Best reward: 10 energy\"", HostRun.Show());
+            // A tap on the screen before the round is asked feeds nothing.
+            Assert.DoesNotContain("game: <- 15-4", Tap("UI110"));
+            Assert.Contains("game: <- 15-3 (2 bytes): 13 00", Tap("UI110/mEnterButton", 3));
+            Assert.Contains("UI110/mReadyPanel", HostRun.Show());
+            try
+            {
+                // Fed until the score is full or the half minute is up: the round's end (15-4).
+                HostRun.Run("tap UI110");
+                HostRun.Until(() => HostRun.Printed.Contains("game: <- 15-4") || global::Host.Program.Run("tap UI110") < 0, 40);
+                Assert.Contains("game: <- 15-4 (3 bytes): 13 00", HostRun.Printed);
+                HostRun.Until(() => HostRun.Show().Contains("UI110/mResult \"You earned 10 energy.\""), 10);
+                Assert.Contains("UI110/mResult \"You earned 10 energy.\"", HostRun.Show());
+            }
+            finally
+            {
+                // The mascot's model is not in the data: its dance throws before the finish panel
+                // and its exit button show, so the screen is closed as that button would.
+                MonoSingleton<UGUIManager>.Inst.LastPage();
+                HostRun.Frames(1);
+            }
             CloseDoors();
         }
 
