@@ -58,7 +58,8 @@ public class NpcManager : SceneObjectManager<NpcManager, NpcDataEx>
     }
 
     /// <summary>
-    /// The player has reached the NPC: its event starts.
+    /// The player has reached the NPC: its store (a store keeper) or its collection (UI059, the
+    /// collector) opens and its event starts.
     /// </summary>
     public void NpcTrigInputEvent(ushort sceneIndex)
     {
@@ -68,6 +69,10 @@ public class NpcManager : SceneObjectManager<NpcManager, NpcDataEx>
             return;
         }
         Singleton<StoreSys>.Inst.OpenNpcStore(npc.GrowData.NpcMode);
+        if (npc.GrowData.NpcMode == ENpcMode.Collection_Npc)
+        {
+            MonoSingleton<UGUIManager>.Inst.NextPage((int)UINameConst.UI059_Collection);
+        }
         Singleton<TSM_EventManager>.Inst.EventIDTrigEvent(null, npc.GrowData.EventID, 0, (byte)TSMTriggerType.tr_InPut, 0);
     }
 

@@ -263,6 +263,44 @@ namespace Game.Tests.Events
         }
 
         [Fact]
+        public void CollectorsPrizeIsTakenOrRefusedForTooFewItems()
+        {
+            try
+            {
+                // The server puts the player in town 501, where the collector stands.
+                HostRun.Push("61-1 word:501 byte:1 hex:00004842 hex:00007042");
+                HostRun.Until(() => InScene(501) && MonoSingleton<NpcManager>.Inst.GetNpc(9740) != null, 30);
+                Tap("UI002/Buttons/OpenWorldMap", 3);
+                Assert.Contains("UI041/NpcList/List/2/NpcName \"Collector\"", HostRun.Show());
+                Tap("UI041/NpcList/List/2/NavBtn");
+                HostRun.Until(() => HostRun.Show().Contains("UI059/mScrollSys/List/1/mMsg"), 20);
+                string shown = HostRun.Show();
+                Assert.Contains("UI059/mLocalName \"Hillside herbs\"", shown);
+                Assert.Contains("UI059/mScrollSys/List/0/mMsg \"Three herbs for a prize\"", shown);
+                Assert.Contains("UI059/mResetCountMsg \"Resets today: 0/3\"", shown);
+
+                Assert.DoesNotContain("game: <- 3-60", Tap("UI059/mScrollSys/List/1/Click_GetPrize"));
+                Assert.Contains("UI005/MessageText \"You have too few items for this.\"", HostRun.Show());
+                Assert.Contains("game: <- 3-60 (2 bytes): 0c 26", Tap("UI059/mScrollSys/List/0/Click_GetPrize", 3));
+                // Taken (its flag), the entry is listed last.
+                Assert.Contains("UI059/mScrollSys/List/1/mMsg \"Three herbs for a prize\"", HostRun.Show());
+                Tap("UI059/Buttons/Click_CloseUI");
+                Tap("UI041/Buttons/CloseUI");
+            }
+            finally
+            {
+                HostRun.Push("61-1 word:1 byte:1 hex:00003442 hex:0000b442");
+                HostRun.Until(() => InScene(1) && !Open(59) && !Open(41), 30);
+            }
+        }
+
+        private static bool InScene(ushort scene)
+        {
+            return MonoSingleton<SceneSys>.Inst.IsLoadingComplete && MonoSingleton<SceneSys>.Inst.SceneID == scene
+                && MonoSingleton<PlayerManager>.Inst.Self.isAttachToModel && Open(2);
+        }
+
+        [Fact]
         public void BingoShowsItsRatesAndSellsCoinsOrRefusesTooLittleGold()
         {
             Tap("UI002/Buttons/OpenBingoUI", 3);
