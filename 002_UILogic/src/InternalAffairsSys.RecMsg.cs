@@ -99,6 +99,22 @@ public partial class InternalAffairsSys
     }
 
     /// <summary>
+    /// 25-32 (assist one friend, InternalAffairs_Assist.Click_Help) and 25-6 (assist them all,
+    /// UI141.Click_OneKeyAssist): result byte (ErrorCodeInfo: 28 no assists left, 40 the friend
+    /// needs none now), then the help list as 25-4's; the assist page, still open, shows it again.
+    /// </summary>
+    public void RecMsg_AssistFriend(ref TNetMsg Msg)
+    {
+        byte result = TPacket.GetBufToByte(ref Msg.Value);
+        if (result != RESULT_OK)
+        {
+            ErrorCodeInfo(result);
+            return;
+        }
+        RecMsg_Assist(ref Msg);
+    }
+
+    /// <summary>
     /// 25-41: the robbable players (count byte, sRobbableInfo rows), then the plunders of the
     /// player's lands (count byte, sRobLogInfo rows); the plunder page opens on them.
     /// </summary>

@@ -160,6 +160,8 @@ public static class NetMsgTable
         procs[25, 26] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_SetWarrior(ref m);
         procs[25, 29] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_ClearLand(ref m);
         procs[25, 31] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_Assist(ref m);
+        procs[25, 32] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_AssistFriend(ref m);
+        procs[(int)ServerID.CMD_INTERNAL_AFFAIRS, (int)InternalAffairsServerID.CMD_ONEKEY_ASSIST_FRIEND] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_AssistFriend(ref m);
         procs[25, 41] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_Robbable(ref m);
         procs[FactionActivitySys.MSG_FACTION_ACTIVITY, FactionActivitySys.SUB_CELEBRITY] = (ref TNetMsg m) => Singleton<FactionActivitySys>.Inst.RecMsg_Celebrity(ref m);
         procs[26, 6] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Refine(ref m);

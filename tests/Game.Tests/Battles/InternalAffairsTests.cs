@@ -53,6 +53,24 @@ namespace Game.Tests.Battles
         }
 
         [Fact]
+        public void AssistingAFriendShowsTheListTheAnswerBrings()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenInternalAffairs");
+            HostRun.Until(() => global::Host.Program.Find("UI140/Buttons/Click_Help") != null, 30);
+            HostRun.Run("tap UI140/Buttons/Click_Help");
+            HostRun.Until(() => Text("UI141/m_ScrollSys/List/0/m_ObjData.m_PlayerName") == "張飛", 30);
+
+            HostRun.Run("tap UI141/m_ScrollSys/List/0/Click_Help");
+            HostRun.Until(() => Text("UI141/m_ScrollSys/List/1/m_ObjData.m_PlayerName") == "關羽", 30);
+            Assert.Contains("game: <- 25-32 (4 bytes): d1 07 00 00", HostRun.Printed);
+            Assert.Equal("劉備", Text("UI141/m_ScrollSys/List/0/m_ObjData.m_PlayerName"));
+
+            HostRun.Run("tap UI141/Buttons/Click_Close");
+            HostRun.Run("tap UI140/Buttons/Click_CloseUI");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(2) && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(140), 30);
+        }
+
+        [Fact]
         public void APlotOfTheFirstFortressBuildsTheBarracks()
         {
             HostRun.Run("tap UI002/Buttons/OpenInternalAffairs");
