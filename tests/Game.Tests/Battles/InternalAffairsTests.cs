@@ -7,9 +7,12 @@ namespace Game.Tests.Battles
     /// <summary>
     /// Internal affairs from the with-role login (HostRun): UI002's button opens the fortress map
     /// (UI140) with the plots of FortressMap_C, a plot of the locked fortress shows the code's
-    /// message and sends nothing, the help button asks the server (25-4) and UI141 lists the two
-    /// friends of its answer; a plot of the first fortress (25-12 pushed at login) opens UI143, whose
-    /// build sends 25-21 and the map then names the plot's building.
+    /// message and sends nothing, so does the raven button (the code's "not open"), the help
+    /// button asks the server (25-4) and UI141 lists the two friends of its answer, whose assist
+    /// (25-32) lists the answer's friends; a plot of the first fortress (25-12 pushed at login)
+    /// opens UI143, whose plot tab lists the buildings: the mansion, beyond the player's coins, is
+    /// refused with no request, the barracks' build sends 25-21 and the plot's tab, then the map,
+    /// names it.
     /// </summary>
     [Collection("EngineLoop")]
     public class InternalAffairsTests : IClassFixture<HostRunFixture>
@@ -37,6 +40,9 @@ namespace Game.Tests.Battles
             // The second fortress waits for its flag: the code's message, no request.
             HostRun.Run("tap UI140/Map/Btn_2_1/Image_Edifice");
             Assert.Equal("This land is not open yet.", Text("UI005/MessageText"));
+            // The raven (the plunder page UI142) is closed by the code: its message, no request.
+            HostRun.Run("tap UI140/Buttons/Click_Raven");
+            Assert.Equal("Not open yet.", Text("UI005/MessageText"));
             Assert.DoesNotContain("<- 25-", HostRun.Printed);
 
             HostRun.Run("tap UI140/Buttons/Click_Help");
@@ -71,7 +77,7 @@ namespace Game.Tests.Battles
         }
 
         [Fact]
-        public void APlotOfTheFirstFortressBuildsTheBarracks()
+        public void APlotOfTheFirstFortressBuildsTheBarracksNotTheMansionItsCoinsDoNotReach()
         {
             HostRun.Run("tap UI002/Buttons/OpenInternalAffairs");
             HostRun.Until(() => global::Host.Program.Find("UI140/Map/Btn_1_1") != null, 30);
@@ -79,11 +85,22 @@ namespace Game.Tests.Battles
             HostRun.Until(() => Text("UI143/m_TextMaxSpace") == "3", 30);
             Assert.Equal("200", Text("UI143/m_TextCityUpNeed"));
 
+            HostRun.Run("tap UI143/Buttons/Click_Page_1");
+            HostRun.Until(() => Text("UI143/m_ScrollBuildSys/List/0/BTN2/TextName") == "Mansion", 30);
+            HostRun.Run("tap UI143/m_ScrollBuildSys/List/0/BTN2");
+            Assert.Equal("Cost 5000000 coins", Text("UI143/m_BuildSpent"));
             HostRun.Run("tap UI143/Buttons/Click_Build");
             HostRun.Until(() => global::Host.Program.Find("UI001/Inquiry/btnInquiryConfirm")?.activeInHierarchy == true, 30);
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: -> 25-21"), 30);
-            Assert.Contains("game: <- 25-21 (3 bytes): 01 00 01", HostRun.Printed);
+            HostRun.Until(() => Text("UI005/MessageText") == "Not enough money", 30);
+            Assert.DoesNotContain("<- 25-21", HostRun.Printed);
+
+            HostRun.Run("tap UI143/m_ScrollBuildSys/List/0/BTN0");
+            HostRun.Run("tap UI143/Buttons/Click_Build");
+            HostRun.Until(() => global::Host.Program.Find("UI001/Inquiry/btnInquiryConfirm")?.activeInHierarchy == true, 30);
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => Text("UI143/Buttons/Click_Page_1/Name") == "Barracks", 30);
+            Assert.Contains("game: <- 25-21 (3 bytes): 01 01 01", HostRun.Printed);
 
             HostRun.Run("tap UI143/Buttons/Click_Close");
             HostRun.Until(() => Text("UI140/Map/Btn_1_1/Text_Name") == "Barracks", 30);
