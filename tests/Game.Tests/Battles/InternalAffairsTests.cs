@@ -12,7 +12,7 @@ namespace Game.Tests.Battles
     /// (25-32) lists the answer's friends; a plot of the first fortress (25-12 pushed at login)
     /// opens UI143, whose plot tab lists the buildings: the mansion, beyond the player's coins, is
     /// refused with no request, the barracks' build sends 25-21 and the plot's tab, then the map,
-    /// names it.
+    /// names it; its upgrade (25-23) makes it the great barracks.
     /// </summary>
     [Collection("EngineLoop")]
     public class InternalAffairsTests : IClassFixture<HostRunFixture>
@@ -77,7 +77,7 @@ namespace Game.Tests.Battles
         }
 
         [Fact]
-        public void APlotOfTheFirstFortressBuildsTheBarracksNotTheMansionItsCoinsDoNotReach()
+        public void APlotOfTheFirstFortressBuildsAndUpgradesTheBarracksNotTheMansionItsCoinsDoNotReach()
         {
             HostRun.Run("tap UI002/Buttons/OpenInternalAffairs");
             HostRun.Until(() => global::Host.Program.Find("UI140/Map/Btn_1_1") != null, 30);
@@ -101,6 +101,12 @@ namespace Game.Tests.Battles
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             HostRun.Until(() => Text("UI143/Buttons/Click_Page_1/Name") == "Barracks", 30);
             Assert.Contains("game: <- 25-21 (3 bytes): 01 01 01", HostRun.Printed);
+
+            HostRun.Run("tap UI143/Buttons/Click_StageUp");
+            HostRun.Until(() => global::Host.Program.Find("UI001/Inquiry/btnInquiryConfirm")?.activeInHierarchy == true, 30);
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => Text("UI143/Buttons/Click_Page_1/Name") == "Great barracks", 30);
+            Assert.Contains("game: <- 25-23 (2 bytes): 01 01", HostRun.Printed);
 
             HostRun.Run("tap UI143/Buttons/Click_Close");
             HostRun.Until(() => Text("UI140/Map/Btn_1_1/Text_Name") == "Barracks", 30);
