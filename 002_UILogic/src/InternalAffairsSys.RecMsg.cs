@@ -116,7 +116,8 @@ public partial class InternalAffairsSys
 
     /// <summary>
     /// 25-41: the robbable players (count byte, sRobbableInfo rows), then the plunders of the
-    /// player's lands (count byte, sRobLogInfo rows); the plunder page opens on them.
+    /// player's lands (count byte, sRobLogInfo rows); the plunder page opens on them, or, open
+    /// already (its refresh), shows them again.
     /// </summary>
     public void RecMsg_Robbable(ref TNetMsg Msg)
     {
@@ -135,6 +136,11 @@ public partial class InternalAffairsSys
         if (!UGUIManager.Inst.IsUIVisible(142))
         {
             Open_UI142();
+        }
+        else
+        {
+            Get_UI142.RefreshUI();
+            Get_UI142.RefreshRobLog();
         }
     }
 

@@ -12,7 +12,8 @@ namespace Game.Tests.Battles
     /// (25-32) lists the answer's friends; a plot of the first fortress (25-12 pushed at login)
     /// opens UI143, whose plot tab lists the buildings: the mansion, beyond the player's coins, is
     /// refused with no request, the barracks' build sends 25-21 and the plot's tab, then the map,
-    /// names it; its upgrade (25-23) makes it the great barracks.
+    /// names it; its upgrade (25-23) makes it the great barracks. The plunder page (UI142) opens on
+    /// a list the server sends (25-41 typed on its input); its refresh asks for it (25-41).
     /// </summary>
     [Collection("EngineLoop")]
     public class InternalAffairsTests : IClassFixture<HostRunFixture>
@@ -74,6 +75,23 @@ namespace Game.Tests.Battles
             HostRun.Run("tap UI141/Buttons/Click_Close");
             HostRun.Run("tap UI140/Buttons/Click_CloseUI");
             HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(2) && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(140), 30);
+        }
+
+        [Fact]
+        public void ThePlunderPageOpensOnTheServersListAndItsRefreshShowsTheAnswers()
+        {
+            HostRun.Push("25-41 byte:2 dword:3001 word:1 string:張遼 byte:1 byte:1 byte:2 dword:1800 dword:3002 word:3 string:許褚 byte:1 byte:2 byte:1 dword:1500 byte:0");
+            HostRun.Until(() => Text("UI142/Model1/Text/PlayerName") == "許褚", 30);
+            Assert.Equal("張遼", Text("UI142/Model0/Text/PlayerName"));
+            Assert.Equal("1800", Text("UI142/Model0/Text/txtPower"));
+
+            HostRun.Run("tap UI142/Buttons/Click_ReFresh");
+            HostRun.Until(() => Text("UI142/Model1/Text/PlayerName") == "徐晃", 30);
+            Assert.Contains("game: <- 25-41 (1 bytes): 01", HostRun.Printed);
+            Assert.Equal("2100", Text("UI142/Model1/Text/txtPower"));
+
+            HostRun.Run("tap UI142/Buttons/Click_Close");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(2) && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(142), 30);
         }
 
         [Fact]
