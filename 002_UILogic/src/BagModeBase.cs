@@ -6,7 +6,7 @@ using static Bag;
 /*
  *  合成用的背包
  */
-public class BagCompound : IBagUI
+public class BagCompound : IBagUI, IItemUnit, IBagItemInfoDisPlay
 {
     /// <summary>
     /// This is scratch storage reused by UpdateUnit on every slot; it does not hold the selection.
@@ -357,7 +357,7 @@ public class BagStore : IBagUI, IItemUnit, IBagItemInfoDisPlay
 /*
  *  穿戴用的背包
  */
-public class BagWearEquite : IBagUI
+public class BagWearEquite : IBagUI, IItemUnit, IBagItemInfoDisPlay
 {
     private ItemInfo mItemInfo;
 

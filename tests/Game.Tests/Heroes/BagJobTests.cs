@@ -134,5 +134,46 @@ namespace Game.Tests.Heroes
             Answered("UI032/mRightBtn", "UI032/mSelectGrowLv \"+1\"", "6-20 (5 bytes): 03 00 00 00 00");
             HostRun.Run("tap UI032/mCloseBtn");
         }
+
+        [Fact]
+        public void DetailRefusesASwordOfNoSetShowsTheOtherAndItsWeaponSlotWearsIt()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/1/mItem_0.StrengthenLv \"+10\""), 20);
+            // The iron sword belongs to no equipment set: DetailInfoSys's message, no UI072.
+            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_0.Button");
+            Refused("UI071/mMainInfo.DetailedBtn", "UI005/MessageText \"This item has no details.\"", "40-");
+            Assert.DoesNotContain("UI072/", HostRun.Show());
+
+            // The bronze sword's detail (UI072) names its set.
+            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_1.Button");
+            HostRun.Run("tap UI071/mMainInfo.DetailedBtn");
+            HostRun.Until(() => HostRun.Show().Contains("UI072/mSetName \"Bronze set\""), 20);
+            Assert.Contains("UI072/mName \"Bronze sword\"", HostRun.Show());
+            HostRun.Run("tap UI072/mCloseBtn");
+
+            // Its equip button: UI015, whose weapon slot opens the bag's wear mode; the sword worn, the
+            // close sends it (40-3: warrior 0, slot 0, bag slot 3) and the bag marks it worn.
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/EquipPage/S01");
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_1.Button");
+            Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 40-3"), 20);
+            Assert.Contains("game: <- 40-3 (5 bytes): 01 00 00 03 00", HostRun.Printed);
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_2.Button");
+            Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
+            Assert.Contains("UI071/mScrollSys/List/1/mItem_2.Wearing", HostRun.Show());
+
+            // Taken off again (the slot empty: ffff), as the other tests find the bag.
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/EquipPage/S01");
+            Assert.Contains("UI071/mMainInfo.LeftBtnText \"Take off\"", HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-3 (5 bytes): 01 00 00 ff ff"), 20);
+        }
     }
 }
