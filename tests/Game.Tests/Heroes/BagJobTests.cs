@@ -41,6 +41,26 @@ namespace Game.Tests.Heroes
             Assert.Contains("game: <- " + request, HostRun.Printed);
         }
 
+        /// <summary>
+        /// The bag's chosen sword's equip button: UI015's weapon slot opens the bag's wear mode, the
+        /// entry tapped there (or the first) shows that text, its button and UI015's close send 40-3
+        /// for warrior 0's slot 0 with that bag slot, and the answer (the count-th) comes.
+        /// </summary>
+        private static void WearFromWeaponSlot(string entry, string shown, string slot, int count)
+        {
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/EquipPage/S01");
+            if (entry != null)
+            {
+                HostRun.Run("tap " + entry);
+            }
+            Assert.Contains(shown, HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Split("game: -> 40-3").Length > count, 20);
+            Assert.Contains("game: <- 40-3 (5 bytes): 01 00 00 " + slot, HostRun.Printed);
+        }
+
         [Fact]
         public void PortableStoreSellsFromTheBagAndRefusesTheWalkWithTooLittleMoney()
         {
@@ -154,26 +174,14 @@ namespace Game.Tests.Heroes
 
             // Its equip button: UI015, whose weapon slot opens the bag's wear mode; the sword worn, the
             // close sends it (40-3: warrior 0, slot 0, bag slot 3) and the bag marks it worn.
-            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
-            HostRun.Run("tap UI015/EquipPage/S01");
-            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_1.Button");
-            Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
-            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
-            HostRun.Run("tap UI015/Buttons/CloseUI");
-            HostRun.Until(() => HostRun.Printed.Contains("game: -> 40-3"), 20);
-            Assert.Contains("game: <- 40-3 (5 bytes): 01 00 00 03 00", HostRun.Printed);
+            WearFromWeaponSlot("UI071/mScrollSys/List/0/mItem_1.Button", "UI071/mMainInfo.Name \"Bronze sword\"", "03 00", 1);
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             HostRun.Run("tap UI071/mScrollSys/List/1/mItem_2.Button");
             Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
             Assert.Contains("UI071/mScrollSys/List/1/mItem_2.Wearing", HostRun.Show());
 
             // Taken off again (the slot empty: ffff), as the other tests find the bag.
-            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
-            HostRun.Run("tap UI015/EquipPage/S01");
-            Assert.Contains("UI071/mMainInfo.LeftBtnText \"Take off\"", HostRun.Show());
-            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
-            HostRun.Run("tap UI015/Buttons/CloseUI");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-3 (5 bytes): 01 00 00 ff ff"), 20);
+            WearFromWeaponSlot(null, "UI071/mMainInfo.LeftBtnText \"Take off\"", "ff ff", 2);
         }
     }
 }
