@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The equipment grow screen: the item to enhance (page 0) or evolve (page 1), chosen from the
-/// bag; for evolving, the bag in evolution mode gives the item back through SetSelectEquipRealIdx.
+/// bag; for evolving, its material (another piece of the same item) is chosen in the bag's
+/// evolution mode (BagSys.OpenSelectEquip), which gives it back through SetSelectEquipRealIdx.
 /// </summary>
 public class UI145_EquipGrow : BaseUGUI
 {
@@ -17,8 +18,13 @@ public class UI145_EquipGrow : BaseUGUI
     private Text mName;
     [SerializeField]
     private Button mCloseBtn;
+    [SerializeField]
+    private Button mMaterialBtn;
+    [SerializeField]
+    private Text mMaterialName;
 
     private EquipGrowSys.eUIKind mKind;
+    private int mRealIdx = -1;
     private int mSelectRealIdx = -1;
 
     public override string ResName
@@ -30,6 +36,12 @@ public class UI145_EquipGrow : BaseUGUI
     {
         mCloseBtn.onClick.RemoveAllListeners();
         mCloseBtn.onClick.AddListener(() => { MonoSingleton<UGUIManager>.Inst.LastPage(); });
+        mMaterialBtn.onClick.RemoveAllListeners();
+        mMaterialBtn.onClick.AddListener(() =>
+        {
+            ItemInfo info = Singleton<ItemSys>.Inst.GetBagItemInfoData((ushort)mRealIdx);
+            Singleton<BagSys>.Inst.OpenSelectEquip(info.ID, (ushort)mRealIdx, mSelectRealIdx);
+        });
     }
 
     /// <summary>
@@ -42,23 +54,22 @@ public class UI145_EquipGrow : BaseUGUI
             return;
         }
         mKind = (EquipGrowSys.eUIKind)pageAy[0];
-        SetSelectEquipRealIdx(pageAy[1]);
-    }
-
-    public void SetSelectEquipRealIdx(int realIdx)
-    {
-        mSelectRealIdx = realIdx;
-        if (realIdx < 0)
-        {
-            mIcon.gameObject.SetActive(false);
-            mName.text = string.Empty;
-            return;
-        }
-        ItemInfo info = Singleton<ItemSys>.Inst.GetBagItemInfoData((ushort)realIdx);
+        mRealIdx = pageAy[1];
+        ItemInfo info = Singleton<ItemSys>.Inst.GetBagItemInfoData((ushort)mRealIdx);
         sItemType itemType = Singleton<GData>.Inst.GetItemType(info.ID);
-        mIcon.gameObject.SetActive(true);
         mIcon.overrideSprite = GFunction.GetItemIcon(info.ID);
         mColorLv.overrideSprite = GFunction.GetColorLvIcon(itemType.ColorLv);
         mName.text = GText.Get(itemType.Name);
+        mMaterialBtn.gameObject.SetActive(mKind == EquipGrowSys.eUIKind.Evolution);
+        SetSelectEquipRealIdx(-1);
+    }
+
+    /// <summary>
+    /// The evolution's material, another piece of the item (-1 none yet).
+    /// </summary>
+    public void SetSelectEquipRealIdx(int realIdx)
+    {
+        mSelectRealIdx = realIdx;
+        mMaterialName.text = realIdx < 0 ? string.Empty : GText.Get(Singleton<GData>.Inst.GetItemType(Singleton<ItemSys>.Inst.GetBagItemInfoData((ushort)realIdx).ID).Name);
     }
 }
