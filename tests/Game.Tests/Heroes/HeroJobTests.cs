@@ -18,11 +18,25 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
+        /// <summary>Waits until the open screens show the text.</summary>
+        private static void Shows(string text)
+        {
+            HostRun.Until(() => HostRun.Show().Contains(text), 20);
+        }
+
+        /// <summary>The game's own message shows and the request has not gone out.</summary>
+        private static void Refused(string message, string request)
+        {
+            HostRun.Frames(1);
+            Assert.Contains("UI005/MessageText \"" + message + "\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- " + request, HostRun.Printed);
+        }
+
         [Fact]
         public void AchievementPrizeIsClaimedAndATitleNotOwnedIsNotWorn()
         {
             HostRun.Run("tap UI002/Buttons/OpenArchUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI036/ArchSCRsys/List/1/archItem.LockObj"), 20);
+            Shows("UI036/ArchSCRsys/List/1/archItem.LockObj");
             // Achievement 101 is reached (flag 1996 from the login), 102 is not.
             string shown = HostRun.Show();
             Assert.DoesNotContain("UI036/ArchSCRsys/List/0/archItem.LockObj", shown);
@@ -34,9 +48,7 @@ namespace Game.Tests.Heroes
 
             HostRun.Run("tap UI036/Buttons/B02");
             HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
-            HostRun.Frames(1);
-            Assert.Contains("UI005/MessageText \"You do not own that title.\"", HostRun.Show());
-            Assert.DoesNotContain("game: <- 4-118", HostRun.Printed);
+            Refused("You do not own that title.", "4-118");
             HostRun.Run("tap UI036/Buttons/CloseUI");
         }
 
@@ -45,13 +57,11 @@ namespace Game.Tests.Heroes
         {
             HostRun.Run("tap UI002/Buttons/OpenSeekWrriorUI");
             HostRun.Run("tap UI073/btnSeek_Ten");
-            HostRun.Frames(1);
             // The login's bag holds one seek token (item 6451): ten seeks need ten.
-            Assert.Contains("UI005/MessageText \"You have no seek token.\"", HostRun.Show());
-            Assert.DoesNotContain("game: <- 3-11", HostRun.Printed);
+            Refused("You have no seek token.", "3-11");
 
             HostRun.Run("tap UI073/btnSeek_One");
-            HostRun.Until(() => HostRun.Show().Contains("UI086/WarriorPos"), 20);
+            Shows("UI086/WarriorPos");
             Assert.Contains("game: <- 3-11 (2 bytes): 01 00", HostRun.Printed);
             // The answer's prizes on UI006 (item 15 x1; the fame, item 17, is told apart), the
             // warrior gained (83-1) on UI086.
@@ -64,24 +74,22 @@ namespace Game.Tests.Heroes
         public void PracticeRefusesNoSquadAndPractisesWithTheFirst()
         {
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
-            HostRun.Until(() => HostRun.Show().Contains("UI021/mScrollSys/List/1/mTrainUnit.mName \"Practice\""), 20);
+            Shows("UI021/mScrollSys/List/1/mTrainUnit.mName \"Practice\"");
             Assert.Contains("UI021/mScrollSys/List/0/mTrainUnit.mName \"Level up\"", HostRun.Show());
 
             HostRun.Run("tap UI021/mScrollSys/List/1/mTrainUnit.mBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-31"), 20);
             // The squads (4-31) and the day's practices (3-40: 0 of 10) and price (3-30: 100 money).
-            HostRun.Until(() => HostRun.Show().Contains("UI025/RightCost \"100\"") && HostRun.Show().Contains("UI025/mTrainBtn/L01 \"Practise (10/10)\""), 20);
+            Shows("UI025/RightCost \"100\"") && HostRun.Show().Contains("UI025/mTrainBtn/L01 \"Practise (10/10)\"");
             HostRun.Run("tap UI025/mTrainBtn");
-            HostRun.Frames(1);
-            Assert.Contains("UI005/MessageText \"Choose a squad to practise with first.\"", HostRun.Show());
-            Assert.DoesNotContain("game: <- 3-31", HostRun.Printed);
+            Refused("Choose a squad to practise with first.", "3-31");
 
             HostRun.Run("tap UI025/Train/B01");
             HostRun.Run("tap UI025/mTrainBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
             // Warrior 3 (slot 1) practises with the first squad.
             Assert.Contains("game: <- 3-31 (5 bytes): 1c 00 00 01 01", HostRun.Printed);
-            HostRun.Until(() => HostRun.Show().Contains("UI005/MessageText \"Practice done. \""), 20);
+            Shows("UI005/MessageText \"Practice done. \"");
             HostRun.Run("tap UI025/Buttons/Last_UI");
             HostRun.Run("tap UI021/Buttons/Last_UI");
         }
@@ -92,12 +100,12 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
             HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
             // Warrior 3 (level 5) can level: 500 exp of the login's pool of 2000.
-            HostRun.Until(() => HostRun.Show().Contains("UI022/mWarriorUpgradeUI.mNeedExp \"500\""), 20);
+            Shows("UI022/mWarriorUpgradeUI.mNeedExp \"500\"");
             Assert.Contains("UI022/mWarriorUpgradeUI.mPlayerCoin \"2000\"", HostRun.Show());
 
             HostRun.Run("tap UI022/mWarriorUpgradeUI.UpdateBtn_1");
             // The price comes from the 3-30 answer (Page22_Lv_Update_Midas_1, 205: 50 money).
-            HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryInfo"), 20);
+            Shows("UI001/m_txtInquiryInfo");
             Assert.Contains("UI001/m_txtInquiryInfo \"Level the warrior up to Lv.12 for 500 exp and 50 money?\"", HostRun.Show());
 
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
@@ -107,8 +115,38 @@ namespace Game.Tests.Heroes
             // names UI096's draw); the server then pushes the warrior's new level (85-1).
             HostRun.Until(() => HostRun.Printed.Contains("介面消費成功"), 20);
             HostRun.Push("85-1 word:1 word:12 dword:0");
-            HostRun.Until(() => HostRun.Show().Contains("UI022/mLevelText \"12\""), 20);
+            Shows("UI022/mLevelText \"12\"");
             Assert.Contains("UI022/mWarriorUpgradeUI.mNeedExp \"1200\"", HostRun.Show());
+            HostRun.Run("tap UI022/Buttons/close_UI");
+        }
+
+        [Fact]
+        public void APartnerIsNotAppointedAboveThePlayerAndThePlayerIsAppointed()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenTrainPage");
+            Shows("UI021/mScrollSys/List/3/mTrainUnit.mName \"Rank up\"");
+            HostRun.Run("tap UI021/mScrollSys/List/3/mTrainUnit.mBtn");
+            // The main warrior (level 12) first: the role-change flag (9710) is not set. Warrior 3
+            // (level 5) on his right; each is asked to the first office through UI001's box.
+            Shows("UI022/mLevelText \"12\"");
+            Action appoint = () =>
+            {
+                Assert.Contains("UI022/mWarriorOffice.OfficeName_Right \"Captain\"", HostRun.Show());
+                HostRun.Run("tap UI022/mWarriorOffice.mUpdateBtn");
+                HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            };
+            HostRun.Run("tap UI022/Buttons/onChangeRight");
+            Shows("UI022/mLevelText \"5\"");
+            appoint();
+            Refused("The player must hold Rank 1 first.", "4-26");
+
+            HostRun.Run("tap UI022/Buttons/onChangeLeft");
+            Shows("UI022/mLevelText \"12\"");
+            appoint();
+            Shows("UI022/PnlGetText \"Appointed Captain!\"");
+            Assert.Contains("game: <- 4-26 (5 bytes): 00 ff ff ff ff", HostRun.Printed);
+            Assert.Contains("UI022/mWarriorOffice.OfficeName_Right \"Colonel\"", HostRun.Show());
+            HostRun.Run("tap UI022/Buttons/CloseSuccess");
             HostRun.Run("tap UI022/Buttons/close_UI");
         }
 
@@ -118,7 +156,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
             // the card items (UI127's level up) and the plum wine (UI012's gift).
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"7/20\""), 20);
+            Shows("UI071/mBagNum \"7/20\"");
             HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Frames(1);
@@ -136,7 +174,7 @@ namespace Game.Tests.Heroes
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mBagNum \"6/20\""), 20);
+            Shows("UI071/mBagNum \"6/20\"");
             Assert.Contains("UI071/mBagNum \"6/20\"", HostRun.Show());
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
@@ -145,7 +183,7 @@ namespace Game.Tests.Heroes
         public void PetGrowthLevelUpIsAsked()
         {
             HostRun.Run("tap UI002/Buttons/OpenPetInfo");
-            HostRun.Until(() => HostRun.Show().Contains("UI021/mScrollSys/List/1/mTrainUnit.mName \"Incubator\""), 20);
+            Shows("UI021/mScrollSys/List/1/mTrainUnit.mName \"Incubator\"");
             HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
             HostRun.Run("tap UI148/mMind.mBtnGrowLv");
             HostRun.Frames(1);
@@ -166,9 +204,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenFormationUI");
             HostRun.Run("tap UI013/WarriorIcon/G03");
             HostRun.Run("tap UI016/mScrollSys/List/0/mItem_1.WarriorObj");
-            HostRun.Frames(1);
-            Assert.Contains("UI005/MessageText \"That warrior is already in the team.\"", HostRun.Show());
-            Assert.DoesNotContain("game: <- 41-1 ", HostRun.Printed);
+            Refused("That warrior is already in the team.", "41-1 ");
             HostRun.Run("tap UI016/Buttons/CloseUI");
 
             HostRun.Run("tap UI013/WarriorIcon/G02");
@@ -186,12 +222,12 @@ namespace Game.Tests.Heroes
             string row = "UI127/mCombineUI.mCombineScroll/List/{0}/mCardCombineUnit.";
             HostRun.Run("tap UI002/Buttons/OpenCardUI");
             HostRun.Run("tap UI127/Buttons/OpenCombineUI");
-            HostRun.Until(() => HostRun.Show().Contains(string.Format(row, 1) + "Title \"Sworn Brothers1/2\""), 20);
+            Shows(string.Format(row, 1) + "Title \"Sworn Brothers1/2\"");
             // Cards 101 and 102 are owned (flag 1996), 103 is not: set 101 is whole, 102 one card short.
             Assert.Contains(string.Format(row, 0) + "Title \"Five Tigers2/2\"", HostRun.Show());
 
             HostRun.Run("tap " + string.Format(row, 0) + "EBtn");
-            HostRun.Until(() => HostRun.Show().Contains(string.Format(row, 0) + "ETxt \"In use\""), 20);
+            Shows(string.Format(row, 0) + "ETxt \"In use\"");
             Assert.Contains("game: <- 3-70 (3 bytes): 03 65 01", HostRun.Printed);
             HostRun.Run("tap UI127/Buttons/CloseUI");
         }
@@ -202,10 +238,10 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
             HostRun.Run("tap UI014/Buttons/GoRoleInfoUI");
             HostRun.Run("tap UI015/Pages/B02");
-            HostRun.Until(() => HostRun.Show().Contains("UI015/mSkillIconInfo_1.NameText \"War cry\""), 20);
+            Shows("UI015/mSkillIconInfo_1.NameText \"War cry\"");
             // The login's five skill points; War cry's next level costs fifty.
             HostRun.Run("tap UI015/SkillPage/S02");
-            HostRun.Until(() => HostRun.Show().Contains("UI001/m_txtInquiryInfo"), 20);
+            Shows("UI001/m_txtInquiryInfo");
             Assert.Contains("UI001/m_txtInquiryInfo \"You have too few skill points for this.\"", HostRun.Show());
             HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
             Assert.DoesNotContain("game: <- 4-22", HostRun.Printed);
@@ -230,7 +266,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenCardUI");
             // Card 104 (warrior 5) levels with experience; the bag holds three of its card item.
             HostRun.Run("tap UI127/mWarriorUI.mRoleScroll/List/0/mCardRoleUnitAy_2.Btn");
-            HostRun.Until(() => HostRun.Show().Contains("UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.Num \"0/3\""), 20);
+            Shows("UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.Num \"0/3\"");
             // Nothing eaten: the level up sends nothing.
             HostRun.Run("tap UI127/Buttons/CardLvUp");
             HostRun.Frames(1);
@@ -243,7 +279,7 @@ namespace Game.Tests.Heroes
             // Kind 2, one card item eaten for card 104: bag slot 10, item 9714, one of it.
             Assert.Contains("game: <- 3-70 (9 bytes): 02 01 68 00 0a 00 f2 25 01", HostRun.Printed);
             // The answer's 10 experience: level 1, the next level needs 20.
-            HostRun.Until(() => HostRun.Show().Contains("UI127/mLvUpUI.mBarText \"0/20\""), 20);
+            Shows("UI127/mLvUpUI.mBarText \"0/20\"");
             Assert.Contains("UI127/mLvUpUI.mBarLv \"Lv1\"", HostRun.Show());
             HostRun.Run("tap UI127/Buttons/CloseUI");
         }
