@@ -80,7 +80,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI021/mScrollSys/List/1/mTrainUnit.mBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-31"), 20);
             // The squads (4-31) and the day's practices (3-40: 0 of 10) and price (3-30: 100 money).
-            Shows("UI025/RightCost \"100\"") && HostRun.Show().Contains("UI025/mTrainBtn/L01 \"Practise (10/10)\"");
+            HostRun.Until(() => HostRun.Show().Contains("UI025/RightCost \"100\"") && HostRun.Show().Contains("UI025/mTrainBtn/L01 \"Practise (10/10)\""), 20);
             HostRun.Run("tap UI025/mTrainBtn");
             Refused("Choose a squad to practise with first.", "3-31");
 
