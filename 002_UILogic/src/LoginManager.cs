@@ -538,7 +538,9 @@ public class LoginManager : Singleton<LoginManager>
     //                   declared order), u16 pet slots + u8 pet count + that many (u16 slot,
     //                   sSavePet in its declared order), u16 mail slots + u8 mail count + that
     //                   many (u16 slot, sMailData in its declared order, its text 100 bytes),
-    //                   u8 job skill page count (at most 5) + that many sJobSkillPage (48 u8).
+    //                   u8 job skill page count (at most 5) + that many sJobSkillPage (48 u8),
+    //                   GConst.Max_GameFunctionNumber u8 of function flags (GPlayerData.
+    //                   FunctionLock: bit EFunctionNum set, that function open).
 
     public void RecMsg_Login(ref TNetMsg Msg)
     {
@@ -694,6 +696,12 @@ public class LoginManager : Singleton<LoginManager>
             TPacket.GetBufToType(ref buf, ref page);
             data.SetJobSkillPage(i, page);
         }
+        byte[] functionLock = new byte[GConst.Max_GameFunctionNumber];
+        for (int i = 0; i < functionLock.Length; i++)
+        {
+            functionLock[i] = TPacket.GetBufToByte(ref buf);
+        }
+        data.FunctionLock = functionLock;
 
         LoginSuccess(role);
         data.Level = level;

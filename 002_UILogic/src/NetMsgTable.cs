@@ -173,6 +173,9 @@ public static class NetMsgTable
         procs[(int)OpCode.Player, (int)PlayerOp.Formation] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_Formation(ref m);
         procs[(int)OpCode.Player, (int)PlayerOp.SetFormationUse] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_FormationUse(ref m);
         procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_40] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Inquire(ref m);
+        procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_10] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Trade(ref m);
+        procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_20] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Trade(ref m);
+        procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_30] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Trade(ref m);
         procs[(int)PROTOCOL.CSMG.MODULE, (int)CSPG.CONSUMER_RAND_INFO] = (ref TNetMsg m) => Singleton<ConsumerRankSys>.Inst.RecMsg_BuyBox(ref m);
         procs[(int)PROTOCOL.CSMG.MODULE, (int)CSPG.LADDER_CONTEST_QUERY_RIVAL] = (ref TNetMsg m) => Singleton<ContestSys>.Inst.RecMsg_Rivals(ref m);
         procs[(int)ClientMain.EMsgSC_Big.AttackCity, (int)ClientMain.EMsgSC_AttackCity.AttackCity] = (ref TNetMsg m) => Singleton<AttackCitySys>.Inst.RecMsg_AttackCity(ref m);

@@ -82,7 +82,7 @@ public partial class StoreSys
     /// <summary>
     /// The balance of one value kind, as SetCostKind reads it.
     /// </summary>
-    private void SetItemValue(byte valueKind, uint value)
+    public void SetItemValue(byte valueKind, uint value)
     {
         switch (EnumUtil.ToEnum<ItemSys.eItemValueKind>(valueKind))
         {

@@ -20,6 +20,27 @@ public partial class StoreSys
             UI.ShowGetSoldOutText();
         }
 
+        SetBagSlots(ref Msg);
+
+        ClearSoldOut();
+        Singleton<BagSys>.Inst.ClearMultiSelect();
+        if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
+        {
+            Singleton<BagSys>.Inst.BagUI.RefreshScrollExtend();
+        }
+        if (storeOpen)
+        {
+            UI.RefreshCurrencyInfo();
+            UI.SetSoldOutText();
+        }
+    }
+
+    /// <summary>
+    /// The bag slots an answer changed: count byte, then real index word and sSaveItem each; ID 0
+    /// empties the slot.
+    /// </summary>
+    public void SetBagSlots(ref TNetMsg Msg)
+    {
         byte count = TPacket.GetBufToByte(ref Msg.Value);
         for (int i = 0; i < count; i++)
         {
@@ -36,18 +57,6 @@ public partial class StoreSys
                 Singleton<GPlayerData>.Inst.SetBagItem(realIdx, saveItem);
                 Singleton<ItemSys>.Inst.UpdateItemData(saveItem, realIdx);
             }
-        }
-
-        ClearSoldOut();
-        Singleton<BagSys>.Inst.ClearMultiSelect();
-        if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
-        {
-            Singleton<BagSys>.Inst.BagUI.RefreshScrollExtend();
-        }
-        if (storeOpen)
-        {
-            UI.RefreshCurrencyInfo();
-            UI.SetSoldOutText();
         }
     }
 }

@@ -161,6 +161,7 @@ namespace Game.Tests.Login
             Encoding.UTF8.GetBytes("hello").CopyTo(text, 0);
             w.Write(text);
             w.Write((byte)0);
+            w.Write(new byte[GConst.Max_GameFunctionNumber]);
         }
 
         private void Answer(byte msgNo, byte subNo, Action<BinaryWriter> body)

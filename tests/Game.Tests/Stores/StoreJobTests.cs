@@ -7,7 +7,7 @@ namespace Game.Tests.Stores
 {
     /// <summary>
     /// The stores' jobs from the with-role login (HostRun), tapped from UI002 as
-    /// Host/examples/stores.txt taps them: the complex store, the Midas touch. Each
+    /// Host/examples/stores.txt taps them: the complex store, the Midas touch, the auction. Each
     /// test starts on UI002 and closes what it opened.
     /// </summary>
     [Collection("EngineLoop")]
@@ -75,16 +75,50 @@ namespace Game.Tests.Stores
         }
 
         /// <summary>
-        /// The auction's tap: no answer sets the player's function flags (GPlayerData.FunctionLock has
-        /// no writer), so the game's not-open message shows, UI074 stays shut and nothing is sent.
+        /// The auction (UI074), open by the login's function flags: its first page asks the weapons
+        /// (42-40) and lists two lots; the halberd, dearer than the player's gold, shows the
+        /// not-enough box and sends nothing; the jade sword is bought (42-30: 20 gold left), put up
+        /// for 60 from the launch page (42-10: the fee paid, the player's own lot) and taken back
+        /// (42-20). The trade right rides on the VIP information UI085 asks (3-101).
         /// </summary>
         [Fact]
-        public void AuctionIsRefusedWhileItsFunctionIsLocked()
+        public void AuctionListsTwoLotsRefusesTheDearBuysPutsUpAndTakesBack()
         {
-            Tap("UI002/Buttons/OpenAuction", "UI005/MessageText", "This is not open to you yet.");
-            Assert.Equal("This is not open to you yet.", Text("UI005/MessageText"));
-            Assert.False(MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Auction));
-            Assert.DoesNotContain("game: <- 42-", HostRun.Printed);
+            const string row0 = "UI074/mMidScroll/List/0/";
+            Tap("UI002/Buttons/OpenAddMoney", "UI085/GoldMoney", "10");
+            Tap("UI085/Buttons/Close");
+            Tap("UI002/Buttons/OpenAuction", "UI074/mMidScroll/List/1/AuctionGroup/Name", "Golden halberd");
+            Assert.Contains("game: <- 42-40 (3 bytes): 65 6d 00", HostRun.Printed);
+            Assert.Equal("Jade sword", Text(row0 + "AuctionGroup/Name"));
+            Assert.Equal("30", Text(row0 + "AuctionGroup/Price"));
+
+            Tap("UI074/mMidScroll/List/1/mAuctionMainUnit.Btn");
+            Tap("UI074/mDown01.Buy", "UI001/m_txtInquiryInfo", "You have too little gold. Add gold?");
+            Tap("UI001/Inquiry/btnInquiryClose");
+            Assert.DoesNotContain("<- 42-30", HostRun.Printed);
+
+            Tap(row0 + "mAuctionMainUnit.Btn");
+            Tap("UI074/mDown01.Buy", row0 + "AuctionGroup/Name", "Golden halberd");
+            Assert.Contains("game: <- 42-30 (4 bytes): 99 e0 0e 00", HostRun.Printed);
+            Assert.Equal("20", Text("UI074/mTop01.GoldMoney"));
+            Assert.Equal(404, Singleton<ItemSys>.Inst.GetBagItemInfoData(15).ID);
+
+            Tap("UI074/TopPage/B02", row0 + "HintGroup/HintText", "Empty: tap to put an item up");
+            Tap(row0 + "mAuctionMainUnit.Btn", "UI074/mLaunchScroll/List/0/mLauchUnit.ItemIcon.Name", "Jade sword");
+            Tap("UI074/mLaunchScroll/List/0/mLauchUnit.Btn");
+            HostRun.Run("type UI074/mPopGroup.LaunchPrice 60");
+            Tap("UI074/mPopGroup.LaunchBtn");
+            Tap("UI001/Inquiry/btnInquiryConfirm", row0 + "AuctionGroup/Price", "60");
+            Assert.Contains("game: <- 42-10 (13 bytes): 01 0f 00 00 00 01 00 00 00 3c 00 00 00", HostRun.Printed);
+            Assert.Equal("30", Text("UI074/mTop01.FakeMoney"));
+
+            Tap(row0 + "mAuctionMainUnit.Btn");
+            Tap("UI074/mDown02.Launch");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 42-20 ("), 30);
+            Assert.Contains("game: <- 42-20 (4 bytes): 9b e0 0e 00", HostRun.Printed);
+            HostRun.Until(() => Singleton<AuctionSys>.Inst.GetLaunchListCount() == 0, 30);
+            Tap("UI074/Buttons/Close");
+            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Auction), 30);
         }
 
         /// <summary>
