@@ -334,12 +334,7 @@ public partial class ActiveSys : Singleton<ActiveSys>, IWatcher<ESceneStatus>
                     Singleton<LimitedProductSys>.Inst.UI.SetShowControl();
                     break;
                 case 19:
-                    // The feeding round's answer is the feeding screen's: it readies the round
-                    // only while UI110 is up.
-                    if (MonoSingleton<UGUIManager>.Inst.IsUIVisible((int)UIType.FeedBoBoUI))
-                    {
-                        Singleton<FeedBoBoSys>.Inst.Game.Ready();
-                    }
+                    Singleton<FeedBoBoSys>.Inst.Game.Ready();
                     break;
             }
         }
@@ -448,10 +443,7 @@ public partial class ActiveSys : Singleton<ActiveSys>, IWatcher<ESceneStatus>
                     break;
                 case 19:
                     byte idx = TPacket.GetBufToByte(ref buf);
-                    if (MonoSingleton<UGUIManager>.Inst.IsUIVisible((int)UIType.FeedBoBoUI))
-                    {
-                        Singleton<FeedBoBoSys>.Inst.GetReward(idx);
-                    }
+                    Singleton<FeedBoBoSys>.Inst.GetReward(idx);
                     break;
                 case 21:
                     Singleton<OnLinePrizzeSys>.Inst.ReceiveSpecialData();
