@@ -86,7 +86,7 @@ public class HonorStore : IStore, IStoreSecondaryPage, IStoreDragUnitG01
         // Only the middle slot gets an icon. The kind's index must stay below 3, the length of
         // BONUS_ITEM_ICON.
         ushort[] Bonusicon = new ushort[] { 0, BONUS_ITEM_ICON[mHonorKind.AutoSelectConverToIdx()], 0 };
-        uint[] Bonusinfo = Singleton<StoreSys>.Inst.GetInfoAy(0, GetBonusValue());
+        uint[] Bonusinfo = Singleton<StoreSys>.Inst.GetInfoAy(0, GetBonusValue(), 0);
 
         Singleton<StoreSys>.Inst.UI.SetTopType01Icon(Bonusicon);
         Singleton<StoreSys>.Inst.UI.SetTopType01Value(Bonusinfo);
@@ -94,7 +94,7 @@ public class HonorStore : IStore, IStoreSecondaryPage, IStoreDragUnitG01
 
     public void RefreshCurrencyInfo()
     {
-        uint[] Bonusinfo = Singleton<StoreSys>.Inst.GetInfoAy(0, GetBonusValue());
+        uint[] Bonusinfo = Singleton<StoreSys>.Inst.GetInfoAy(0, GetBonusValue(), 0);
 
         Singleton<StoreSys>.Inst.UI.SetTopType01Value(Bonusinfo);
     }

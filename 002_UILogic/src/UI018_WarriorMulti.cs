@@ -144,6 +144,12 @@ public class UI018_WarriorMulti : BaseUGUI
     /// </summary>
     public void SwitchUI()
     {
+        // The exchange page is the exchange store: MeltingSys opens it on the inquiry's answer.
+        if (Singleton<MeltingSys>.Inst.ForgeKind == MeltingSys.eKindOfForge.Exchange)
+        {
+            Singleton<MeltingSys>.Inst.SendInquiryExcangeData();
+            return;
+        }
         if (Singleton<MeltingSys>.Inst.ForgeKind == MeltingSys.eKindOfForge.Equip)
         {
             mUISwitch = new MeltingEquip();
