@@ -76,7 +76,7 @@ namespace Game.Tests.Stores
 
         /// <summary>
         /// The auction (UI074), open by the login's function flags: its first page asks the weapons
-        /// (42-40) and lists two lots; the halberd, dearer than the player's gold, shows the
+        /// (42-40) and lists two lots, another kind asks again (42-40 for kinds 151-254); the halberd, dearer than the player's gold, shows the
         /// not-enough box and sends nothing; the jade sword is bought (42-30: 20 gold left), put up
         /// for 60 from the launch page (42-10: the fee paid, the player's own lot) and taken back
         /// (42-20). The trade right rides on the VIP information UI085 asks (3-101).
@@ -91,6 +91,14 @@ namespace Game.Tests.Stores
             Assert.Contains("game: <- 42-40 (3 bytes): 65 6d 00", HostRun.Printed);
             Assert.Equal("Jade sword", Text(row0 + "AuctionGroup/Name"));
             Assert.Equal("30", Text(row0 + "AuctionGroup/Price"));
+            // Another kind: the weapons closed, the other goods' root opened and its kind asked.
+            foreach (string unit in new[] { "0", "7", "3" })
+            {
+                HostRun.Until(() => !Singleton<AuctionSys>.Inst.UI.GetLeftKindScroll.IsLock, 30);
+                Tap("UI074/mLeftKindScroll/List/" + unit + "/mAuctionKindUnit.Btn");
+            }
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 42-40 (3 bytes): 97 fe 00"), 30);
+            Assert.Contains("game: <- 42-40 (3 bytes): 97 fe 00", HostRun.Printed);
 
             Tap("UI074/mMidScroll/List/1/mAuctionMainUnit.Btn");
             Tap("UI074/mDown01.Buy", "UI001/m_txtInquiryInfo", "You have too little gold. Add gold?");
