@@ -119,6 +119,7 @@ namespace Game.Tests.Stores
             Tap("UI001/Inquiry/btnInquiryConfirm", row0 + "AuctionGroup/Price", "60");
             Assert.Contains("game: <- 42-10 (13 bytes): 01 0f 00 00 00 01 00 00 00 3c 00 00 00", HostRun.Printed);
             Assert.Equal("30", Text("UI074/mTop01.FakeMoney"));
+            Assert.Equal("Places used: 1/1", Text("UI074/mDown02.LaunchCount"));
 
             Tap(row0 + "mAuctionMainUnit.Btn");
             Tap("UI074/mDown02.Launch");
