@@ -183,5 +183,30 @@ namespace Game.Tests.Heroes
             // Taken off again (the slot empty: ffff), as the other tests find the bag.
             WearFromWeaponSlot(null, "UI071/mMainInfo.LeftBtnText \"Take off\"", "ff ff", 2);
         }
+
+        [Fact]
+        public void EvolutionWaitsForLevel35AndFindsNoOtherSwordToEvolveWith()
+        {
+            // The bronze sword's grow group, its evolution (function 46, open with the login): at
+            // level 12 the code's level message and no UI145.
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_1.Button");
+            Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.RightBtn");
+            Refused("UI071/mEquipEvolutionGroup.mBtn", "UI005/MessageText \"This opens at level 35.\"", "3-31");
+            Assert.DoesNotContain("UI145", HostRun.Show());
+
+            // The server gives the player level 35 (85-1, typed): UI145 opens on the sword's evolution
+            // page; no other bronze sword in the bag to evolve it with: the code's message, nothing sent.
+            HostRun.Push("85-1 word:0 word:35 dword:0");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.Lv == 35, 20);
+            HostRun.Run("tap UI071/mEquipEvolutionGroup.mBtn");
+            HostRun.Until(() => HostRun.Show().Contains("UI145/mName \"Bronze sword\""), 20);
+            Refused("UI145/mMaterialBtn", "UI005/MessageText \"You have no other piece of this equipment to evolve it with.\"", "3-31");
+            HostRun.Push("85-1 word:0 word:12 dword:0");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.Lv == 12, 20);
+            HostRun.Run("tap UI145/mCloseBtn");
+            HostRun.Run("tap UI071/Buttons/CloseUI");
+        }
     }
 }
