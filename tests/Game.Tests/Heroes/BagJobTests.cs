@@ -42,17 +42,36 @@ namespace Game.Tests.Heroes
         }
 
         /// <summary>
-        /// The bag's chosen sword's equip button: UI015's weapon slot opens the bag's wear mode, the
-        /// entry tapped there (or the first) shows that text, its button and UI015's close send 40-3
-        /// for warrior 0's slot 0 with that bag slot, and the answer (the count-th) comes.
+        /// The bag (UI071, open) entry of that name chosen, whichever place the bag's order gives it
+        /// (a chest used or a sword worn by an earlier test moves the rest): its path.
         /// </summary>
-        private static void WearFromWeaponSlot(string entry, string shown, string slot, int count)
+        private static string Choose(string name)
+        {
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/0/mItem_0.Button"), 20);
+            for (int i = 0; i < 12; i++)
+            {
+                string entry = "UI071/mScrollSys/List/" + (i / 4) + "/mItem_" + (i % 4);
+                HostRun.Run("tap " + entry + ".Button");
+                if (HostRun.Show().Contains("UI071/mMainInfo.Name \"" + name + "\""))
+                {
+                    return entry;
+                }
+            }
+            throw new Xunit.Sdk.XunitException(name + " is not in the bag");
+        }
+
+        /// <summary>
+        /// The bag's chosen sword's equip button: UI015's weapon slot opens the bag's wear mode, the
+        /// entry of that name chosen there (or the first) shows that text, its button and UI015's
+        /// close send 40-3 for warrior 0's slot 0 with that bag slot, and the answer (the count-th) comes.
+        /// </summary>
+        private static void WearFromWeaponSlot(string name, string shown, string slot, int count)
         {
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Run("tap UI015/EquipPage/S01");
-            if (entry != null)
+            if (name != null)
             {
-                HostRun.Run("tap " + entry);
+                Choose(name);
             }
             Assert.Contains(shown, HostRun.Show());
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
@@ -138,8 +157,7 @@ namespace Game.Tests.Heroes
         {
             // The bag's bronze sword (slot 3, +0): its grow button opens UI032 with both swords.
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/1/mItem_0.StrengthenLv \"+10\""), 20);
-            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_1.Button");
+            Choose("Bronze sword");
             HostRun.Run("tap UI071/mMainInfo.RightBtn");
             HostRun.Run("tap UI071/mEquipGrowGroup.mBtn");
             HostRun.Until(() => HostRun.Show().Contains("UI032/mItemScrollSys/List/1/mGrowItemUnit.GrowLv \"+10\""), 20);
@@ -159,14 +177,13 @@ namespace Game.Tests.Heroes
         public void DetailRefusesASwordOfNoSetShowsTheOtherAndItsWeaponSlotWearsIt()
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/1/mItem_0.StrengthenLv \"+10\""), 20);
             // The iron sword belongs to no equipment set: DetailInfoSys's message, no UI072.
-            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_0.Button");
+            Choose("Iron sword");
             Refused("UI071/mMainInfo.DetailedBtn", "UI005/MessageText \"This item has no details.\"", "40-");
             Assert.DoesNotContain("UI072/", HostRun.Show());
 
             // The bronze sword's detail (UI072) names its set.
-            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_1.Button");
+            Choose("Bronze sword");
             HostRun.Run("tap UI071/mMainInfo.DetailedBtn");
             HostRun.Until(() => HostRun.Show().Contains("UI072/mSetName \"Bronze set\""), 20);
             Assert.Contains("UI072/mName \"Bronze sword\"", HostRun.Show());
@@ -174,11 +191,9 @@ namespace Game.Tests.Heroes
 
             // Its equip button: UI015, whose weapon slot opens the bag's wear mode; the sword worn, the
             // close sends it (40-3: warrior 0, slot 0, bag slot 3) and the bag marks it worn.
-            WearFromWeaponSlot("UI071/mScrollSys/List/0/mItem_1.Button", "UI071/mMainInfo.Name \"Bronze sword\"", "03 00", 1);
+            WearFromWeaponSlot("Bronze sword", "UI071/mMainInfo.LeftBtnText \"Equip\"", "03 00", 1);
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_2.Button");
-            Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
-            Assert.Contains("UI071/mScrollSys/List/1/mItem_2.Wearing", HostRun.Show());
+            Assert.Contains(Choose("Bronze sword") + ".Wearing", HostRun.Show());
 
             // Taken off again (the slot empty: ffff), as the other tests find the bag.
             WearFromWeaponSlot(null, "UI071/mMainInfo.LeftBtnText \"Take off\"", "ff ff", 2);
@@ -190,8 +205,7 @@ namespace Game.Tests.Heroes
             // The bronze sword's grow group, its evolution (function 46, open with the login): at
             // level 12 the code's level message and no UI145.
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_1.Button");
-            Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
+            Choose("Bronze sword");
             HostRun.Run("tap UI071/mMainInfo.RightBtn");
             Refused("UI071/mEquipEvolutionGroup.mBtn", "UI005/MessageText \"This opens at level 35.\"", "3-31");
             Assert.DoesNotContain("UI145", HostRun.Show());
