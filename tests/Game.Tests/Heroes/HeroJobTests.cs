@@ -151,6 +151,41 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
+        public void AFormationTrainsForItsPriceAndTheDearTrainingIsRefused()
+        {
+            // The server opens the portable formation camp (3-35 kind 2, BagSys.ProcessPortable);
+            // UI028 asks both slots (4-52) and timers (3-43).
+            HostRun.Push("3-35 byte:2");
+            Shows("UI028/mFormaSlotAy_1.DoBtn/Text \"Train\"");
+            HostRun.Run("tap UI028/mFormaSlotAy_0.SelectWarrior");
+            HostRun.Run("tap UI016/mScrollSys/List/0/mItem_0.WarriorObj");
+            // Once a ReturnToMainUI found no UI002 on the page stack (earlier tests), UI016's
+            // LastPage opens nothing below it: the camp is opened again, the warrior kept.
+            HostRun.Push("3-35 byte:2");
+            Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Train\"");
+            HostRun.Run("tap UI028/mFormaSlotAy_0.FormaIcon.IconBtn");
+            // UI029 lists the bag's formation book (Item_C 10: formation 10, level 1).
+            Shows("UI029/mExpText \"0/150\"");
+            HostRun.Run("tap UI029/Buttons/DoClickEnter");
+            Shows("UI028/mFormaSlotAy_0.FormaName \"Crane wing\"");
+            HostRun.Run("tap UI028/mFormaSlotAy_0.DoBtn");
+            // The three trainings' prices come from 3-30: 2000 gold is more than the money held.
+            Shows("UI028/mSubUI/CostInfo_2 \"12 hours\\n+2550 exp\\n2000 gold\\n\"");
+            HostRun.Run("tap UI028/mSubUI/B04");
+            Shows("UI001/m_txtInquiryInfo \"You have too little money. Turn gold into money?\"");
+            Assert.DoesNotContain("game: <- 3-31", HostRun.Printed);
+            HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
+
+            HostRun.Run("tap UI028/mSubUI/B02");
+            // The hour's training: warrior 3 (index 1), slot 1, the book in bag slot 0; the answer
+            // closes the training page.
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
+            Assert.Contains("game: <- 3-31 (7 bytes): 62 00 00 01 01 00 00", HostRun.Printed);
+            HostRun.Until(() => !HostRun.Show().Contains("UI028/mSubUI/B02"), 20);
+            HostRun.Run("tap UI028/Buttons/CloseUI");
+        }
+
+        [Fact]
         public void BagRefusesAChestAboveThePlayersLevelAndUsesTheOtherOne()
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
