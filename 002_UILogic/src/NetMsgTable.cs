@@ -160,6 +160,8 @@ public static class NetMsgTable
         procs[25, 26] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_SetWarrior(ref m);
         procs[25, 29] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_ClearLand(ref m);
         procs[25, 31] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_Assist(ref m);
+        procs[25, 32] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_AssistFriend(ref m);
+        procs[(int)ServerID.CMD_INTERNAL_AFFAIRS, (int)InternalAffairsServerID.CMD_ONEKEY_ASSIST_FRIEND] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_AssistFriend(ref m);
         procs[25, 41] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_Robbable(ref m);
         procs[FactionActivitySys.MSG_FACTION_ACTIVITY, FactionActivitySys.SUB_CELEBRITY] = (ref TNetMsg m) => Singleton<FactionActivitySys>.Inst.RecMsg_Celebrity(ref m);
         procs[26, 6] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Refine(ref m);
@@ -173,6 +175,9 @@ public static class NetMsgTable
         procs[(int)OpCode.Player, (int)PlayerOp.Formation] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_Formation(ref m);
         procs[(int)OpCode.Player, (int)PlayerOp.SetFormationUse] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_FormationUse(ref m);
         procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_40] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Inquire(ref m);
+        procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_10] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Trade(ref m);
+        procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_20] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Trade(ref m);
+        procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_30] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Trade(ref m);
         procs[(int)PROTOCOL.CSMG.MODULE, (int)CSPG.CONSUMER_RAND_INFO] = (ref TNetMsg m) => Singleton<ConsumerRankSys>.Inst.RecMsg_BuyBox(ref m);
         procs[(int)PROTOCOL.CSMG.MODULE, (int)CSPG.LADDER_CONTEST_QUERY_RIVAL] = (ref TNetMsg m) => Singleton<ContestSys>.Inst.RecMsg_Rivals(ref m);
         procs[(int)ClientMain.EMsgSC_Big.AttackCity, (int)ClientMain.EMsgSC_AttackCity.AttackCity] = (ref TNetMsg m) => Singleton<AttackCitySys>.Inst.RecMsg_AttackCity(ref m);

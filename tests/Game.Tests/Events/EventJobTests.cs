@@ -1,4 +1,5 @@
 using Game.Tests.ScreenPrefabs;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Events
@@ -80,6 +81,10 @@ namespace Game.Tests.Events
         [Fact]
         public void DailySignInShowsTheMonthAndSignsToday()
         {
+            // Every 15-3 answer brings today's sign-in flag (the feeding's too): typed on the
+            // server's input, the server takes it back, so today is not yet signed.
+            HostRun.Push("18-2 byte:0 word:320");
+            HostRun.Frames(1);
             Tap("UI002/Buttons/OpenDailySignIn", 4);
             Assert.Contains("UI087/MonthAlreadySignCount \"3/13\"", HostRun.Show());
             Assert.DoesNotContain("game: <- 15-3", Tap("UI087/mScroll/List/0/SignInUnit_5"));
@@ -131,6 +136,10 @@ namespace Game.Tests.Events
         [Fact]
         public void CelebrationStepReachedIsTaken()
         {
+            // Every 15-4 answer brings the event's taken flag (the online prize's and the
+            // feeding's too): typed on the server's input, the server takes it back.
+            HostRun.Push("18-2 byte:0 word:341");
+            HostRun.Frames(1);
             Tap("UI002/Buttons/OpenCelebrationActiveEvents", 4);
             string shown = HostRun.Show();
             Assert.Contains("List/0/txtProgressRate \"1/1\"", shown);
@@ -197,31 +206,98 @@ namespace Game.Tests.Events
         }
 
         [Fact]
-        public void TreasureHuntOpensFromItsDoorWithItsSixTiles()
+        public void TreasureHuntTileDroppedOnAnotherSwapsOrGoesBack()
         {
             OpenDoors();
             Assert.Contains("UI114/mScrollSys/List/0/mItem_1.Title \"Treasure hunt\"", HostRun.Show());
             Tap("UI114/mScrollSys/List/0/mItem_1.Click", 2);
-            string shown = HostRun.Show();
-            Assert.Contains("UI111/Board/0/Image", shown);
-            Assert.Contains("UI111/Board/5/Image", shown);
+            // LoadGame's layout: tile 1 in the first slot (-200, 0), tile 5 in the third (200, 0);
+            // 533 screen pixels are 400 of the canvas (1280 wide, the UI laid out for 960).
+            Assert.Equal(new Vector3(-200f, 0f, 0f), Tile(1));
+            HostRun.Run("drag UI111/Board/1 533 0");
+            HostRun.Frames(1);
+            Assert.Equal(new Vector3(200f, 0f, 0f), Tile(1));
+            Assert.Equal(new Vector3(-200f, 0f, 0f), Tile(5));
+            // Dropped off the board, the tile goes back to its slot.
+            HostRun.Run("drag UI111/Board/1 0 300");
+            HostRun.Frames(1);
+            Assert.Equal(new Vector3(200f, 0f, 0f), Tile(1));
+            Assert.DoesNotContain("Exception", HostRun.Printed);
             Tap("UI111/Buttons/ClickExit");
             Assert.False(Open(111));
             CloseDoors();
         }
 
+        private static Vector3 Tile(int n)
+        {
+            return global::Host.Program.Find("UI111/Board/" + n).transform.localPosition;
+        }
+
         [Fact]
-        public void FeedingShowsItsTimesAndBestReward()
+        public void FeedingRoundIsAskedFedAndRewarded()
         {
             OpenDoors();
             Tap("UI114/mScrollSys/List/1/mItem_1.Click", 3);
-            string shown = HostRun.Show();
-            Assert.Contains("UI110/mActTimes_0 \"00:00~23:59\"", shown);
-            Assert.Contains("UI110/mContent_4 \"Best reward: 10 energy\"", shown);
-            Assert.Contains("UI110/mEnterButton button", shown);
-            Tap("UI110/mExitButton");
-            Assert.False(Open(110));
+            Assert.Contains("UI110/mContent_4 \"Best reward: 10 energy\"", HostRun.Show());
+            // A tap on the screen before the round is asked feeds nothing.
+            Assert.DoesNotContain("game: <- 15-4", Tap("UI110"));
+            Assert.Contains("game: <- 15-3 (2 bytes): 13 00", Tap("UI110/mEnterButton", 3));
+            Assert.Contains("UI110/mReadyPanel", HostRun.Show());
+            try
+            {
+                // Fed until the score is full or the half minute is up: the round's end (15-4).
+                HostRun.Run("tap UI110");
+                HostRun.Until(() => HostRun.Printed.Contains("game: <- 15-4") || global::Host.Program.Run("tap UI110") < 0, 40);
+                Assert.Contains("game: <- 15-4 (3 bytes): 13 00", HostRun.Printed);
+                HostRun.Until(() => HostRun.Show().Contains("UI110/mResult \"You earned 10 energy.\""), 10);
+                Assert.Contains("UI110/mResult \"You earned 10 energy.\"", HostRun.Show());
+            }
+            finally
+            {
+                // The mascot's model is not in the data: its dance throws before the finish panel
+                // and its exit button show, so the screen is closed as that button would.
+                MonoSingleton<UGUIManager>.Inst.LastPage();
+                HostRun.Frames(1);
+            }
             CloseDoors();
+        }
+
+        [Fact]
+        public void CollectorsPrizeIsTakenOrRefusedForTooFewItems()
+        {
+            try
+            {
+                // The server puts the player in town 501, where the collector stands.
+                HostRun.Push("61-1 word:501 byte:1 hex:00004842 hex:00007042");
+                HostRun.Until(() => InScene(501) && MonoSingleton<NpcManager>.Inst.GetNpc(9740) != null, 30);
+                Tap("UI002/Buttons/OpenWorldMap", 3);
+                Assert.Contains("UI041/NpcList/List/2/NpcName \"Collector\"", HostRun.Show());
+                Tap("UI041/NpcList/List/2/NavBtn");
+                HostRun.Until(() => HostRun.Show().Contains("UI059/mScrollSys/List/1/mMsg"), 20);
+                string shown = HostRun.Show();
+                Assert.Contains("UI059/mLocalName \"Hillside herbs\"", shown);
+                Assert.Contains("UI059/mScrollSys/List/0/mMsg \"Three herbs for a prize\"", shown);
+                Assert.Contains("UI059/mResetCountMsg \"Resets today: 0/3\"", shown);
+
+                Assert.DoesNotContain("game: <- 3-60", Tap("UI059/mScrollSys/List/1/Click_GetPrize"));
+                Assert.Contains("UI005/MessageText \"You have too few items for this.\"", HostRun.Show());
+                Assert.Contains("game: <- 3-60 (2 bytes): 0c 26", Tap("UI059/mScrollSys/List/0/Click_GetPrize", 3));
+                // Taken (its flag), the entry is listed last.
+                Assert.Contains("UI059/mScrollSys/List/1/mMsg \"Three herbs for a prize\"", HostRun.Show());
+                Tap("UI059/Buttons/Click_CloseUI");
+                Tap("UI041/Buttons/CloseUI");
+            }
+            finally
+            {
+                HostRun.Push("61-1 word:1 byte:1 hex:00003442 hex:0000b442");
+                HostRun.Until(() => InScene(1) && !Open(59) && !Open(41), 30);
+            }
+        }
+
+        private static bool InScene(ushort scene)
+        {
+            return MonoSingleton<SceneSys>.Inst.IsLoadingComplete && MonoSingleton<SceneSys>.Inst.SceneID == scene
+                && MonoSingleton<PlayerManager>.Inst.Self.isAttachToModel && Open(2);
         }
 
         [Fact]

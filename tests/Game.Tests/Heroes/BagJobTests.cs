@@ -41,6 +41,26 @@ namespace Game.Tests.Heroes
             Assert.Contains("game: <- " + request, HostRun.Printed);
         }
 
+        /// <summary>
+        /// The bag's chosen sword's equip button: UI015's weapon slot opens the bag's wear mode, the
+        /// entry tapped there (or the first) shows that text, its button and UI015's close send 40-3
+        /// for warrior 0's slot 0 with that bag slot, and the answer (the count-th) comes.
+        /// </summary>
+        private static void WearFromWeaponSlot(string entry, string shown, string slot, int count)
+        {
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/EquipPage/S01");
+            if (entry != null)
+            {
+                HostRun.Run("tap " + entry);
+            }
+            Assert.Contains(shown, HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Split("game: -> 40-3").Length > count, 20);
+            Assert.Contains("game: <- 40-3 (5 bytes): 01 00 00 " + slot, HostRun.Printed);
+        }
+
         [Fact]
         public void PortableStoreSellsFromTheBagAndRefusesTheWalkWithTooLittleMoney()
         {
@@ -133,6 +153,35 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI032/mItemScrollSys/List/0/mGrowItemUnit.Btn");
             Answered("UI032/mRightBtn", "UI032/mSelectGrowLv \"+1\"", "6-20 (5 bytes): 03 00 00 00 00");
             HostRun.Run("tap UI032/mCloseBtn");
+        }
+
+        [Fact]
+        public void DetailRefusesASwordOfNoSetShowsTheOtherAndItsWeaponSlotWearsIt()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/1/mItem_0.StrengthenLv \"+10\""), 20);
+            // The iron sword belongs to no equipment set: DetailInfoSys's message, no UI072.
+            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_0.Button");
+            Refused("UI071/mMainInfo.DetailedBtn", "UI005/MessageText \"This item has no details.\"", "40-");
+            Assert.DoesNotContain("UI072/", HostRun.Show());
+
+            // The bronze sword's detail (UI072) names its set.
+            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_1.Button");
+            HostRun.Run("tap UI071/mMainInfo.DetailedBtn");
+            HostRun.Until(() => HostRun.Show().Contains("UI072/mSetName \"Bronze set\""), 20);
+            Assert.Contains("UI072/mName \"Bronze sword\"", HostRun.Show());
+            HostRun.Run("tap UI072/mCloseBtn");
+
+            // Its equip button: UI015, whose weapon slot opens the bag's wear mode; the sword worn, the
+            // close sends it (40-3: warrior 0, slot 0, bag slot 3) and the bag marks it worn.
+            WearFromWeaponSlot("UI071/mScrollSys/List/0/mItem_1.Button", "UI071/mMainInfo.Name \"Bronze sword\"", "03 00", 1);
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            HostRun.Run("tap UI071/mScrollSys/List/1/mItem_2.Button");
+            Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
+            Assert.Contains("UI071/mScrollSys/List/1/mItem_2.Wearing", HostRun.Show());
+
+            // Taken off again (the slot empty: ffff), as the other tests find the bag.
+            WearFromWeaponSlot(null, "UI071/mMainInfo.LeftBtnText \"Take off\"", "ff ff", 2);
         }
     }
 }
