@@ -1,5 +1,6 @@
 public enum eGoodPage
 {
     RoleInfo = 15,
-    RoleSkill = 27,
+    /// <summary>UI014's class button (GoClassUI): the class change, UI132.</summary>
+    RoleSkill = 132,
 }

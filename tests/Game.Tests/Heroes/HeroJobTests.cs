@@ -32,6 +32,18 @@ namespace Game.Tests.Heroes
             Assert.DoesNotContain("game: <- " + request, HostRun.Printed);
         }
 
+        /// <summary>The open bag's (UI071) entry of that name chosen, wherever the bag's order puts it.</summary>
+        private static void Pick(string name)
+        {
+            string chosen = "UI071/mMainInfo.Name \"" + name + "\"";
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/0/mItem_0.Button"), 20);
+            for (int i = 0; i < 12 && !HostRun.Show().Contains(chosen); i++)
+            {
+                HostRun.Run(string.Format("tap UI071/mScrollSys/List/{0}/mItem_{1}.Button", i / 4, i % 4));
+            }
+            Assert.Contains(chosen, HostRun.Show());
+        }
+
         [Fact]
         public void AchievementPrizeIsClaimedAndATitleNotOwnedIsNotWorn()
         {
@@ -192,16 +204,11 @@ namespace Game.Tests.Heroes
             // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
             // the card items (UI127's level up) and the plum wine (UI012's gift).
             Shows("UI071/mBagNum \"7/20\"");
-            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
+            Pick("Marshal's chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
-            HostRun.Frames(1);
-            string shown = HostRun.Show();
-            Assert.Contains("UI071/mMainInfo.Name \"Marshal's chest\"", shown);
-            Assert.Contains("UI005/MessageText \"Your level is too low to use this.\"", shown);
-            Assert.DoesNotContain("game: <- 40-1", HostRun.Printed);
+            Refused("Your level is too low to use this.", "40-1");
 
-            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_3.Button");
-            Assert.Contains("UI071/mMainInfo.Name \"Small chest\"", HostRun.Show());
+            Pick("Small chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
             Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
@@ -317,6 +324,42 @@ namespace Game.Tests.Heroes
             Shows("UI127/mLvUpUI.mBarText \"0/20\"");
             Assert.Contains("UI127/mLvUpUI.mBarLv \"Lv1\"", HostRun.Show());
             HostRun.Run("tap UI127/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void AClassChangeWaitsForTheWeaponToComeOffAndSendsTheClass()
+        {
+            // The bronze sword worn by the main warrior (UI015's weapon slot, the bag's wear mode).
+            HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
+            HostRun.Run("tap UI014/Buttons/GoRoleInfoUI");
+            HostRun.Run("tap UI015/EquipPage/S01");
+            Pick("Bronze sword");
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-3 (5 bytes): 01 00 00 03 00"), 20);
+
+            // UI014's class button opens UI132 with the four classes; with a weapon worn the
+            // change is refused and the box's button takes the weapon off (40-3, slot empty).
+            HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
+            HostRun.Run("tap UI014/Buttons/GoClassUI");
+            Shows("UI132/ClassInfoAy_3.Name \"Strategist\"");
+            HostRun.Run("tap UI132/Buttons/OnClick_Class_1");
+            HostRun.Run("tap UI132/Buttons/OnClick_ChangeClass");
+            Shows("UI001/m_txtInquiryInfo \"Take off your weapon before you change class.\"");
+            Assert.DoesNotContain("game: <- 4-135", HostRun.Printed);
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-3 (5 bytes): 01 00 00 ff ff"), 20);
+
+            // The second class (Swordsman) sent 1-based; the answer sets the role's class-change
+            // flag (9710), taken back after.
+            HostRun.Run("tap UI132/Buttons/OnClick_ChangeClass");
+            Shows("UI001/m_txtInquiryInfo \"Change your class to Swordsman?\"");
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckDynamicFlag((ushort)ERoleDyn.RoleChange), 20);
+            Assert.Contains("game: <- 4-135 (1 bytes): 02", HostRun.Printed);
+            HostRun.Push("18-1 byte:0 word:9710 word:0");
+            HostRun.Until(() => !Singleton<GPlayerData>.Inst.CheckDynamicFlag((ushort)ERoleDyn.RoleChange), 20);
+            HostRun.Run("tap UI132/Buttons/OnClick_CloseUI");
         }
     }
 }
