@@ -185,6 +185,9 @@ public static class NetMsgTable
         procs[(int)p.C_PackID.E_ATTACK_CITY_NO, (int)p.C_AttackCity.E_NUMBERINFO_REQUEST] = (ref TNetMsg m) => Singleton<AttackCitySys>.Inst.RecMsg_PowerWarrior(ref m);
         procs[(int)Proto.Protocol.CAMPAIGN, (int)Proto.CAMPAIGN.REQ_CAMPAIGN_BUYTIME_CHECK] = (ref TNetMsg m) => Singleton<BuyTimeSys>.Inst.RecMsg_BuyInfo(ref m);
         procs[(int)Proto.Protocol.DUNGEON, (int)Proto.DUNGEON.REQ_BUYDUNGEONMAX_CHECK] = (ref TNetMsg m) => Singleton<BuyTimeSys>.Inst.RecMsg_BuyInfo(ref m);
+        procs[EBINGO.MAIN_ID, (int)EBingo.PROP_SECRET_MAP] = (ref TNetMsg m) => Singleton<BingoSys>.Inst.RecMsg_ChangeMap(ref m);
+        procs[EBINGO.MAIN_ID, (int)EBingo.FLAGS_DOUBLE] = (ref TNetMsg m) => Singleton<BingoSys>.Inst.RecMsg_Double(ref m);
+        procs[EBINGO.MAIN_ID, (int)EBingo.COIN_USE] = (ref TNetMsg m) => Singleton<BingoSys>.Inst.RecMsg_UseCoin(ref m);
         procs[EBINGO.MAIN_ID, (int)EBingo.PLAY] = (ref TNetMsg m) => Singleton<BingoSys>.Inst.RecMsg_Play(ref m);
         procs[(int)Proto_Code.Client_Map, (int)EClientReq.Opt_DailyGift] = (ref TNetMsg m) => Singleton<DailyEventSys>.Inst.RecMsg_DailyGift(ref m);
         procs[EUIConsume.MAIN_ID, EUIConsume.EtcCharge] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.RecMsg_UpdateMoney(ref m);
