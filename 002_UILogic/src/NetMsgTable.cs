@@ -29,6 +29,7 @@ public static class NetMsgTable
         procs[3, 30] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.Protocol_RecUIQuery(ref m.Value);
         procs[3, 31] = (ref TNetMsg m) => Singleton<UIConsumeSys>.Inst.Protocol_RecUIConsumer(ref m.Value);
         procs[3, 70] = RecMsg_Card;
+        procs[3, 71] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Pets(ref m);
         procs[15, 1] = (ref TNetMsg m) => Singleton<ActiveSys>.Inst.RecMsg_Query(ref m);
         procs[15, 3] = (ref TNetMsg m) => Singleton<ActiveSys>.Inst.RecMsg_PlayActive(ref m);
         procs[15, 4] = (ref TNetMsg m) => Singleton<ActiveSys>.Inst.RecMsg_TakePrize(ref m);
@@ -164,8 +165,10 @@ public static class NetMsgTable
         procs[(int)ServerID.CMD_INTERNAL_AFFAIRS, (int)InternalAffairsServerID.CMD_ONEKEY_ASSIST_FRIEND] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_AssistFriend(ref m);
         procs[25, 41] = (ref TNetMsg m) => Singleton<InternalAffairsSys>.Inst.RecMsg_Robbable(ref m);
         procs[FactionActivitySys.MSG_FACTION_ACTIVITY, FactionActivitySys.SUB_CELEBRITY] = (ref TNetMsg m) => Singleton<FactionActivitySys>.Inst.RecMsg_Celebrity(ref m);
+        procs[26, 5] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Equip(ref m);
         procs[26, 6] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Refine(ref m);
         procs[26, 7] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Reinforce(ref m);
+        procs[26, 8] = (ref TNetMsg m) => Singleton<PetSys>.Inst.RecMsg_Pets(ref m);
         procs[TourneySys.MSG_TOURNEY, TourneySys.SUB_REPORT] = (ref TNetMsg m) => Singleton<TourneySys>.Inst.RecMsg_Report(ref m);
         // the symbolic requests (40 and up)
         for (int sub = (int)BagProto.TOS_BagUse; sub <= (int)BagProto.TOS_PetUseSkillBook; sub++)

@@ -37,6 +37,58 @@ public partial class PetSys
     }
 
     /// <summary>
+    /// 26-5 (a pet put on or taken off a warrior: UI148's equip button, OnSelectWarrior; the layout
+    /// is inferred from what the code then reads: the pets' wearers, UseId, and the battle point
+    /// kept before the request): the result, then the pets changed.
+    /// </summary>
+    public void RecMsg_Equip(ref TNetMsg Msg)
+    {
+        if (TPacket.GetBufToByte(ref Msg.Value) != RESULT_OK)
+        {
+            return;
+        }
+        ReadPets(ref Msg);
+        Singleton<GPlayerData>.Inst.CountAllManTemp();
+        uint power = Singleton<GPlayerData>.Inst.GetTotalBattlePoint();
+        if (power != mTempBattlePoint)
+        {
+            Singleton<ShowSys>.Inst.AddPowerStep(mTempBattlePoint, power);
+            Singleton<ShowSys>.Inst.Show();
+        }
+        RefreshPetUI();
+    }
+
+    /// <summary>
+    /// 26-8 (the pet's skill in use changed, UI148's skill toggles) and 3-71 (a stamina potion
+    /// used on a pet, UI148's stamina button); layouts inferred: the screen reads the pet's SkillIdx
+    /// and Stamina: the result, then the pets changed.
+    /// </summary>
+    public void RecMsg_Pets(ref TNetMsg Msg)
+    {
+        if (TPacket.GetBufToByte(ref Msg.Value) != RESULT_OK)
+        {
+            return;
+        }
+        ReadPets(ref Msg);
+        RefreshPetUI();
+    }
+
+    /// <summary>
+    /// The pets changed, as the login gives them: count byte, then slot word and sSavePet each.
+    /// </summary>
+    private void ReadPets(ref TNetMsg Msg)
+    {
+        byte count = TPacket.GetBufToByte(ref Msg.Value);
+        for (int i = 0; i < count; i++)
+        {
+            ushort slot = TPacket.GetBufToWord(ref Msg.Value);
+            sSavePet pet = new sSavePet(true);
+            TPacket.GetBufToType(ref Msg.Value, ref pet);
+            Singleton<GPlayerData>.Inst.SetPet(slot, pet);
+        }
+    }
+
+    /// <summary>
     /// 26-7 (level up) and 58-1 (rank up, evolution): the result.
     /// </summary>
     public void RecMsg_Reinforce(ref TNetMsg Msg)
