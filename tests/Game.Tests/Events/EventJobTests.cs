@@ -331,14 +331,16 @@ namespace Game.Tests.Events
         {
             Tap("UI002/Buttons/OpenBingoUI", 3);
             Tap("UI094/Buttons/OnClickEvent_4", 2);
-            Assert.Contains("game: <- 49-3 (1 bytes): 05", Tap("UI001/CheckValueShop/btnCheckValueShopConfirm", 3));
+            Assert.Contains("game: <- 49-3 (1 bytes): 05", Tap("UI001/CheckValueShop/btnCheckValueShopConfirm"));
+            HostRun.Until(() => Singleton<BingoSys>.Inst.HaveInsertCoin(), 30);
             Assert.Contains("UI094/insertCoinTxt \"Coins in: 5\"", HostRun.Show());
             Assert.DoesNotContain("game: <- 49-2", Tap("UI094/Buttons/OnClickEvent_2"));
             Assert.Contains("UI001/m_txtInquiryInfo \"You have too few bingo coins to double.\"", HostRun.Show());
             Tap("UI001/Inquiry/btnInquiryConfirm");
             Assert.Contains("game: <- 49-1", Tap("UI094/Buttons/OnClickEvent_1", 2));
 
-            Assert.Contains("game: <- 49-4", Tap("UI094/Buttons/OnClickEvent_5", 2));
+            Assert.Contains("game: <- 49-4", Tap("UI094/Buttons/OnClickEvent_5"));
+            HostRun.Until(() => BingoSys.curStatus == BingoSys.EBingo_Status.Move, 30);
             Tap("UI094/Buttons/OnClickEvent_7");
             HostRun.Until(() => Open(6), 30);
             Assert.Contains("UI006/Rewards/List/0/mReward_1.Num \"100\"", HostRun.Show());
