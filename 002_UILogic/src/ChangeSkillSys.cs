@@ -140,22 +140,37 @@ public class ChangeSkillSys : Singleton<ChangeSkillSys>
     /// </summary>
     public ushort Lv
     {
-        get
+        get { return GetSkillLv(mSelect.SkillNo); }
+    }
+
+    /// <summary>
+    /// The skill's level on the fighter (0 when he does not have it).
+    /// </summary>
+    public ushort GetSkillLv(ushort skillID)
+    {
+        sSaveMan man = Singleton<GPlayerData>.Inst.GetWarrior(mManIdx);
+        if (man.SkillAy == null)
         {
-            sSaveMan man = Singleton<GPlayerData>.Inst.GetWarrior(mManIdx);
-            if (man.SkillAy == null)
-            {
-                return 0;
-            }
-            for (int i = 0; i < man.SkillAy.Length; i++)
-            {
-                if (man.SkillAy[i].Id == mSelect.SkillNo)
-                {
-                    return man.SkillAy[i].Lv;
-                }
-            }
             return 0;
         }
+        for (int i = 0; i < man.SkillAy.Length; i++)
+        {
+            if (man.SkillAy[i].Id == skillID)
+            {
+                return man.SkillAy[i].Lv;
+            }
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// A skill of the class list, or with isChange of the list the chosen one can be changed for
+    /// (UI131's rows, ChangeSkillUnit).
+    /// </summary>
+    public sClassSkill GetSkill(int idx, bool isChange)
+    {
+        List<sClassSkill> list = isChange ? mChangeList : mClassSkillList;
+        return idx >= 0 && idx < list.Count ? list[idx] : new sClassSkill();
     }
 
     public string GetLvString()

@@ -194,6 +194,15 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
             Assert.Contains("game: <- 3-31 (7 bytes): 62 00 00 01 01 00 00", HostRun.Printed);
             HostRun.Until(() => !HostRun.Show().Contains("UI028/mSubUI/B02"), 20);
+
+            // The server tells the slot's training (4-52, typed: the success branch's re-asking
+            // is not reached, the stand-in's first 3-31 answer being UI096's); its timer over
+            // (3-43's timer 5 at 0), Finish sends 4-51 and the answer's rate (x1.2) shows the gain.
+            HostRun.Push("4-52 byte:1 word:0 byte:0 dword:0 byte:1");
+            Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Finish\"");
+            HostRun.Run("tap UI028/mFormaSlotAy_0.DoBtn");
+            Shows("UI005/MessageText \"Crane wing gained 183 exp.\"");
+            Assert.Contains("game: <- 4-51 (1 bytes): 01", HostRun.Printed);
             HostRun.Run("tap UI028/Buttons/CloseUI");
         }
 
@@ -256,6 +265,16 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI013/Buttons/CloseUI");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-1 "), 20);
             Assert.Contains("game: <- 41-1 (17 bytes): 00 00 00 00 00 00 01 01 00 ff", HostRun.Printed);
+
+            // The formation button lists the bag's book (UI029); its enter sends it for team 0
+            // (41-3, bag slot 0) and the answer shows it in use.
+            HostRun.Run("tap UI002/Buttons/OpenFormationUI");
+            HostRun.Run("tap UI013/Buttons/OpenFormationList");
+            Shows("UI029/mNameText \"Crane wing\"");
+            HostRun.Run("tap UI029/Buttons/DoClickEnter");
+            Shows("UI013/mUseName \"Crane wing\"");
+            Assert.Contains("game: <- 41-3 (3 bytes): 00 00 00", HostRun.Printed);
+            HostRun.Run("tap UI013/Buttons/CloseUI");
         }
 
         [Fact]
@@ -324,6 +343,27 @@ namespace Game.Tests.Heroes
             Shows("UI127/mLvUpUI.mBarText \"0/20\"");
             Assert.Contains("UI127/mLvUpUI.mBarLv \"Lv1\"", HostRun.Show());
             HostRun.Run("tap UI127/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void ASkillOfTheClassIsChosenAndChangedForOneOfItsKind()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenTrainPage");
+            HostRun.Run("tap UI021/mScrollSys/List/2/mTrainUnit.mBtn");
+            // The class's three skills (ClassSkill_C of job 0) with the warrior's levels: Sweep,
+            // the third, not learnt.
+            Shows("UI131/mBaseScrollSys/List/2/mLv \"Lv.0/10\"");
+            Assert.Contains("UI131/mBaseScrollSys/List/1/mName \"War cry\"", HostRun.Show());
+            HostRun.Run("tap UI131/mBaseScrollSys/List/2/Click_Select");
+            Shows("UI131/Select_Name \"Sweep\"");
+
+            // Its change page lists Thrust, of its kind; chosen, it is shown.
+            HostRun.Run("tap UI131/Buttons/OnClick_ChangeSkill");
+            Shows("UI131/ChangePage/mChangeScrollSys/List/0/mName \"Thrust\"");
+            HostRun.Run("tap UI131/ChangePage/mChangeScrollSys/List/0/Click_Select");
+            Shows("UI131/Select_Name \"Thrust\"");
+            Assert.DoesNotContain("UI131/ChangePage/mChangeScrollSys", HostRun.Show());
+            HostRun.Run("tap UI131/Buttons/OnClick_Return");
         }
 
         [Fact]
