@@ -95,6 +95,10 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Show().Contains("UI025/RightCost \"100\"") && HostRun.Show().Contains("UI025/mTrainBtn/L01 \"Practise (10/10)\""), 20);
             HostRun.Run("tap UI025/mTrainBtn");
             Refused("Choose a squad to practise with first.", "3-31");
+            // A free refresh (3-43's timer 3 at 0: two left) sends 4-30; the answer's squads show.
+            HostRun.Run("tap UI025/Buttons/RefeshWarrior");
+            Shows("UI025/MidName_0 \"Strategist\"");
+            Assert.Contains("game: <- 4-30 (0 bytes)", HostRun.Printed);
 
             HostRun.Run("tap UI025/Train/B01");
             HostRun.Run("tap UI025/mTrainBtn");
