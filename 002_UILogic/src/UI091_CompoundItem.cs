@@ -244,13 +244,13 @@ public class UI091_CompoundItem : BaseUGUI
         }
 
         // High-colour equipment materials, or a quantity of only one, skip the quantity picker.
-        // High-colour equipment still asks for confirmation, with SendCompoundInfo as the
+        // High-colour equipment still asks for confirmation, with SendCompoundInfo for one compound as the
         // callback. A plain single combine goes straight through with Num 1.
         if (Flag || Num == 1)
         {
             if (Flag)
             {
-                Singleton<GMessage>.Inst.ShowMessageBox(GText.Get(20336), GText.Get(21752), null, 0, null, 0, string.Empty, SendCompoundInfo);
+                Singleton<GMessage>.Inst.ShowMessageBox(GText.Get(20336), GText.Get(21752), null, 0, null, 0, string.Empty, SendCompoundInfo, 1);
             }
             else
             {

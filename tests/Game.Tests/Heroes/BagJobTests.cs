@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Game.Tests.ScreenPrefabs;
 using Xunit;
 
@@ -58,6 +60,23 @@ namespace Game.Tests.Heroes
                 }
             }
             throw new Xunit.Sdk.XunitException(name + " is not in the bag");
+        }
+
+        /// <summary>The bag's (UI071, open) entries of that name (each tapped in turn).</summary>
+        private static List<string> Named(string name)
+        {
+            Choose(name);
+            var named = new List<string>();
+            for (int i = 0; i < 12; i++)
+            {
+                string entry = "UI071/mScrollSys/List/" + (i / 4) + "/mItem_" + i % 4;
+                HostRun.Run("tap " + entry + ".Button");
+                if (HostRun.Show().Contains("UI071/mMainInfo.Name \"" + name + "\""))
+                {
+                    named.Add(entry);
+                }
+            }
+            return named;
         }
 
         /// <summary>
@@ -155,16 +174,17 @@ namespace Game.Tests.Heroes
         [Fact]
         public void GrowScreenRefusesTheTopLevelSwordAndGrowsTheOther()
         {
-            // The bag's bronze sword (slot 3, +0): its grow button opens UI032 with both swords.
+            // The bag's bronze sword (slot 3, +0): its grow button opens UI032 with the swords (the
+            // three bronze ones first, the iron one after them).
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             Choose("Bronze sword");
             HostRun.Run("tap UI071/mMainInfo.RightBtn");
             HostRun.Run("tap UI071/mEquipGrowGroup.mBtn");
-            HostRun.Until(() => HostRun.Show().Contains("UI032/mItemScrollSys/List/1/mGrowItemUnit.GrowLv \"+10\""), 20);
+            HostRun.Until(() => HostRun.Show().Contains("UI032/mItemScrollSys/List/3/mGrowItemUnit.GrowLv \"+10\""), 20);
             Assert.Contains("UI032/mSelectName \"Bronze sword\"", HostRun.Show());
 
             // The iron sword (+10) is at the grow table's top: the code's message, no 6-20.
-            HostRun.Run("tap UI032/mItemScrollSys/List/1/mGrowItemUnit.Btn");
+            HostRun.Run("tap UI032/mItemScrollSys/List/3/mGrowItemUnit.Btn");
             Refused("UI032/mRightBtn", "UI005/MessageText \"This item has reached its top grow level.\"", "6-20");
 
             // The bronze sword grows (6-20: slot 3, no ticket): the answer shows it at +1.
@@ -193,14 +213,16 @@ namespace Game.Tests.Heroes
             // close sends it (40-3: warrior 0, slot 0, bag slot 3) and the bag marks it worn.
             WearFromWeaponSlot("Bronze sword", "UI071/mMainInfo.LeftBtnText \"Equip\"", "03 00", 1);
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            Assert.Contains(Choose("Bronze sword") + ".Wearing", HostRun.Show());
+            List<string> bronze = Named("Bronze sword");
+            string shown = HostRun.Show();
+            Assert.Contains(bronze, entry => shown.Contains(entry + ".Wearing"));
 
             // Taken off again (the slot empty: ffff), as the other tests find the bag.
             WearFromWeaponSlot(null, "UI071/mMainInfo.LeftBtnText \"Take off\"", "ff ff", 2);
         }
 
         [Fact]
-        public void EvolutionWaitsForLevel35AndFindsNoOtherSwordToEvolveWith()
+        public void EvolutionWaitsForLevel35AndTakesAnotherBronzeSwordAsItsMaterial()
         {
             // The bronze sword's grow group, its evolution (function 46, open with the login): at
             // level 12 the code's level message and no UI145.
@@ -211,16 +233,79 @@ namespace Game.Tests.Heroes
             Assert.DoesNotContain("UI145", HostRun.Show());
 
             // The server gives the player level 35 (85-1, typed): UI145 opens on the sword's evolution
-            // page; no other bronze sword in the bag to evolve it with: the code's message, nothing sent.
+            // page; its material button opens the bag's evolution mode with the other two bronze
+            // swords, one is taken (OK) and UI145 names it (the code sends nothing: no evolution request).
             HostRun.Push("85-1 word:0 word:35 dword:0");
             HostRun.Until(() => Singleton<GPlayerData>.Inst.Lv == 35, 20);
             HostRun.Run("tap UI071/mEquipEvolutionGroup.mBtn");
             HostRun.Until(() => HostRun.Show().Contains("UI145/mName \"Bronze sword\""), 20);
-            Refused("UI145/mMaterialBtn", "UI005/MessageText \"You have no other piece of this equipment to evolve it with.\"", "3-31");
+            Assert.Contains("UI145/mMaterialName \"\"", HostRun.Show());
+            HostRun.Run("tap UI145/mMaterialBtn");
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/0/mItem_1.Button"), 20);
+            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_1.Button");
+            Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Until(() => HostRun.Show().Contains("UI145/mMaterialName \"Bronze sword\""), 20);
             HostRun.Push("85-1 word:0 word:12 dword:0");
             HostRun.Until(() => Singleton<GPlayerData>.Inst.Lv == 12, 20);
             HostRun.Run("tap UI145/mCloseBtn");
             HostRun.Run("tap UI071/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void MeltingRefusesAnEmptyChoiceAndMeltsTheCap()
+        {
+            // UI002's melting screen (UI018), its equipment page: the bag's swords and the cap.
+            HostRun.Run("tap UI002/Buttons/OpenMelting");
+            HostRun.Run("tap UI018/MainPage/B02");
+            HostRun.Until(() => HostRun.Show().Contains("mItem.Name \"Leather cap\""), 20);
+            string cap = "UI018/mLeftDrag/List/" + Enumerable.Range(0, 4).First(i => HostRun.Show().Contains("UI018/mLeftDrag/List/" + i + "/mItem.Name \"Leather cap\"")) + "/mItem.ToggleBtn";
+            Refused("UI018/mRightBtn", "UI005/MessageText \"Choose what to melt first.\"", "3-16");
+
+            // The cap chosen (60 soul stones), its melt sends 3-16 (one: bag slot 12, item 9723); the
+            // answer's returns show and the page's list no longer holds it.
+            HostRun.Run("tap " + cap);
+            Assert.Contains("UI018/mValueText_1 \"60\"", HostRun.Show());
+            Answered("UI018/mRightBtn", "UI005/MessageText \"Melted: 0 grow value and 60 soul stones.\"", "3-16 (5 bytes): 01 0c 00 fb 25");
+            Assert.DoesNotContain("Leather cap", HostRun.Show());
+            HostRun.Run("tap UI018/mCloseBtn");
+
+            // The server puts the cap back (a bag slot change as 3-4's, typed; the money kept), as
+            // the other tests count the bag.
+            HostRun.Push("3-4 byte:1 dword:" + Singleton<GPlayerData>.Inst.Money + " byte:1 word:12 hex:fb25010000000000000000000000000000000000ff006e000000000000000000000000000000000000000000000000000000");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.GetBagItem(12).ID == 9723, 20);
+        }
+
+        [Fact]
+        public void CompoundRefusesFourSwordsAndSendsTheThreeChosenInTheBag()
+        {
+            // UI091's iron sword recipes (after the events part's three): from four bronze swords
+            // (the bag holds three) the code's message and no 3-26.
+            HostRun.Run("tap UI002/Buttons/OpenCompound");
+            HostRun.Until(() => HostRun.Show().Contains("UI091/mScrollSys/List/1/mItem_1.mItem.Name \"Iron sword\""), 20);
+            HostRun.Run("tap UI091/mScrollSys/List/1/mItem_1.mItem.Button");
+            Refused("UI091/Buttons/SendCompound", "UI005/MessageText \"You have too few materials for this.\"", "3-26");
+
+            // From three, one a place: each place's bronze sword chosen in the bag's compound mode
+            // (BagCompound: a sword of its own where the bag lists one), the box's OK sends 3-26
+            // (UI 91, recipe 9721, one, three places of item 9721 with their bag slots).
+            HostRun.Run("tap UI091/mScrollSys/List/1/mItem_0.mItem.Button");
+            HostRun.Run("tap UI091/Buttons/CompoundProcess");
+            for (int place = 1; place <= 3; place++)
+            {
+                HostRun.Run("tap UI091/mCopoundInfo.mItemIcon_" + place + ".Button");
+                HostRun.Until(() => HostRun.Show().Contains("UI071/mMainInfo.LeftBtnText \"OK\""), 20);
+                string entry = "UI071/mScrollSys/List/0/mItem_" + (place - 1);
+                HostRun.Run("tap " + (HostRun.Show().Contains(entry + ".Icon") ? entry : "UI071/mScrollSys/List/0/mItem_0") + ".Button");
+                Assert.Contains("UI071/mMainInfo.Name \"Bronze sword\"", HostRun.Show());
+                HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            }
+            HostRun.Run("tap UI091/Buttons/SendCompound");
+            Assert.Contains("UI001/m_txtInquiryInfo \"The equipment chosen is used up. Compound it?\"", HostRun.Show());
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-26"), 20);
+            Assert.Contains("game: <- 3-26 (20 bytes): 5b f9 25 01 03 00 f9 25", HostRun.Printed);
+            HostRun.Run("tap UI091/Buttons/CloseUI");
         }
     }
 }
