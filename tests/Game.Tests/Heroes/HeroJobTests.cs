@@ -215,8 +215,9 @@ namespace Game.Tests.Heroes
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
-            // the card items (UI127's level up) and the plum wine (UI012's gift).
-            Shows("UI071/mBagNum \"7/20\"");
+            // the card items (UI127's level up), the plum wine (UI012's gift), the leather cap (UI018's
+            // melting) and two more bronze swords (UI091's compound).
+            Shows("UI071/mBagNum \"10/20\"");
             Pick("Marshal's chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             Refused("Your level is too low to use this.", "40-1");
@@ -229,8 +230,8 @@ namespace Game.Tests.Heroes
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            Shows("UI071/mBagNum \"6/20\"");
-            Assert.Contains("UI071/mBagNum \"6/20\"", HostRun.Show());
+            Shows("UI071/mBagNum \"9/20\"");
+            Assert.Contains("UI071/mBagNum \"9/20\"", HostRun.Show());
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
