@@ -1,5 +1,5 @@
 /// <summary>
-/// FormationSys's answers: 41-1 (a formation saved) the team; 41-3 (the formation's item set)
+/// FormationSys's answers: 41-1 (a formation saved) the team; 41-2 (the team switched) none; 41-3 (the formation's item set)
 /// no fields; 15-103 and 4-150 (another player's formation) the men (count byte, sPartyPosMan
 /// each), the item in use (sSaveItem) and the player's level.
 /// </summary>
@@ -9,6 +9,15 @@ public partial class FormationSys
     {
         SetFormationSucess(TPacket.GetBufToByte(ref Msg.Value));
         DelSendForMsgCount();
+    }
+
+    /// <summary>
+    /// 41-2 (the team in use switched, FormationSys.SendTeam): no fields (layout inferred: the
+    /// team is the one sent); the player's team becomes it.
+    /// </summary>
+    public void RecMsg_Team(ref TNetMsg Msg)
+    {
+        UpdatePlayerTeamData();
     }
 
     public void RecMsg_FormationUse(ref TNetMsg Msg)

@@ -270,14 +270,21 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-1 "), 20);
             Assert.Contains("game: <- 41-1 (17 bytes): 00 00 00 00 00 00 01 01 00 ff", HostRun.Printed);
 
-            // The formation button lists the bag's book (UI029); its enter sends it for team 0
-            // (41-3, bag slot 0) and the answer shows it in use.
+            // The second team's tab switches the team in use (41-2); it has no formation: the
+            // formation button lists the bag's book (UI029), whose enter sends it for team 1 (41-3,
+            // bag slot 0) and the answer shows it in use. The first team's tab switches back.
             HostRun.Run("tap UI002/Buttons/OpenFormationUI");
+            HostRun.Run("tap UI013/Team/B02");
+            Shows("UI013/mUseLv \"Lv.-\"");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 41-2"), 20);
+            Assert.Contains("game: <- 41-2 (1 bytes): 01", HostRun.Printed);
             HostRun.Run("tap UI013/Buttons/OpenFormationList");
             Shows("UI029/mNameText \"Crane wing\"");
             HostRun.Run("tap UI029/Buttons/DoClickEnter");
             Shows("UI013/mUseName \"Crane wing\"");
-            Assert.Contains("game: <- 41-3 (3 bytes): 00 00 00", HostRun.Printed);
+            Assert.Contains("game: <- 41-3 (3 bytes): 01 00 00", HostRun.Printed);
+            HostRun.Run("tap UI013/Team/B01");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-2 (1 bytes): 00"), 20);
             HostRun.Run("tap UI013/Buttons/CloseUI");
         }
 
