@@ -37,7 +37,7 @@ namespace Game.Tests.Heroes
         {
             string chosen = "UI071/mMainInfo.Name \"" + name + "\"";
             HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/0/mItem_0.Button"), 20);
-            for (int i = 0; i < 12 && !HostRun.Show().Contains(chosen); i++)
+            for (int i = 0; i < 20 && !HostRun.Show().Contains(chosen); i++)
             {
                 HostRun.Run(string.Format("tap UI071/mScrollSys/List/{0}/mItem_{1}.Button", i / 4, i % 4));
             }
@@ -214,9 +214,10 @@ namespace Game.Tests.Heroes
         public void BagRefusesAChestAboveThePlayersLevelAndUsesTheOtherOne()
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
-            // the card items (UI127's level up) and the plum wine (UI012's gift).
-            Shows("UI071/mBagNum \"7/20\"");
+            // The login's bag holds the chests 2101 (level 1) and 2102 (level 60) among the other
+            // parts' items (their count moves with the other tests).
+            Shows("UI071/mBagNum \"");
+            int held = int.Parse(Regex.Match(HostRun.Show(), "UI071/mBagNum \"(\\d+)/20\"").Groups[1].Value);
             Pick("Marshal's chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             Refused("Your level is too low to use this.", "40-1");
@@ -225,12 +226,11 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
             Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
-            // The answer empties the chest's slot: the bag opened again holds four items.
+            // The answer empties the chest's slot: the bag opened again holds one item less.
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            Shows("UI071/mBagNum \"6/20\"");
-            Assert.Contains("UI071/mBagNum \"6/20\"", HostRun.Show());
+            Shows("UI071/mBagNum \"" + (held - 1) + "/20\"");
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
