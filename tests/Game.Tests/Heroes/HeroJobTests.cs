@@ -37,7 +37,7 @@ namespace Game.Tests.Heroes
         {
             string chosen = "UI071/mMainInfo.Name \"" + name + "\"";
             HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/0/mItem_0.Button"), 20);
-            for (int i = 0; i < 12 && !HostRun.Show().Contains(chosen); i++)
+            for (int i = 0; i < 20 && !HostRun.Show().Contains(chosen); i++)
             {
                 HostRun.Run(string.Format("tap UI071/mScrollSys/List/{0}/mItem_{1}.Button", i / 4, i % 4));
             }
@@ -214,10 +214,10 @@ namespace Game.Tests.Heroes
         public void BagRefusesAChestAboveThePlayersLevelAndUsesTheOtherOne()
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
-            // the card items (UI127's level up), the plum wine (UI012's gift), the leather cap (UI018's
-            // melting) and two more bronze swords (UI091's compound).
-            Shows("UI071/mBagNum \"10/20\"");
+            // The login's bag holds the chests 2101 (level 1) and 2102 (level 60) among the other
+            // parts' items (their count moves with the other tests).
+            Shows("UI071/mBagNum \"");
+            int held = int.Parse(Regex.Match(HostRun.Show(), "UI071/mBagNum \"(\\d+)/20\"").Groups[1].Value);
             Pick("Marshal's chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             Refused("Your level is too low to use this.", "40-1");
@@ -226,12 +226,11 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
             Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
-            // The answer empties the chest's slot: the bag opened again holds four items.
+            // The answer empties the chest's slot: the bag opened again holds one item less.
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            Shows("UI071/mBagNum \"9/20\"");
-            Assert.Contains("UI071/mBagNum \"9/20\"", HostRun.Show());
+            Shows("UI071/mBagNum \"" + (held - 1) + "/20\"");
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
@@ -271,14 +270,21 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-1 "), 20);
             Assert.Contains("game: <- 41-1 (17 bytes): 00 00 00 00 00 00 01 01 00 ff", HostRun.Printed);
 
-            // The formation button lists the bag's book (UI029); its enter sends it for team 0
-            // (41-3, bag slot 0) and the answer shows it in use.
+            // The second team's tab switches the team in use (41-2); it has no formation: the
+            // formation button lists the bag's book (UI029), whose enter sends it for team 1 (41-3,
+            // bag slot 0) and the answer shows it in use. The first team's tab switches back.
             HostRun.Run("tap UI002/Buttons/OpenFormationUI");
+            HostRun.Run("tap UI013/Team/B02");
+            Shows("UI013/mUseLv \"Lv.-\"");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 41-2"), 20);
+            Assert.Contains("game: <- 41-2 (1 bytes): 01", HostRun.Printed);
             HostRun.Run("tap UI013/Buttons/OpenFormationList");
             Shows("UI029/mNameText \"Crane wing\"");
             HostRun.Run("tap UI029/Buttons/DoClickEnter");
             Shows("UI013/mUseName \"Crane wing\"");
-            Assert.Contains("game: <- 41-3 (3 bytes): 00 00 00", HostRun.Printed);
+            Assert.Contains("game: <- 41-3 (3 bytes): 01 00 00", HostRun.Printed);
+            HostRun.Run("tap UI013/Team/B01");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-2 (1 bytes): 00"), 20);
             HostRun.Run("tap UI013/Buttons/CloseUI");
         }
 
