@@ -253,13 +253,24 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
-        public void MeltingRefusesAnEmptyChoiceAndMeltsTheCap()
+        public void MeltingRefusesAnEmptyChoiceAndMeltsAWarriorAndTheCap()
         {
-            // UI002's melting screen (UI018), its equipment page: the bag's swords and the cap.
+            // UI002's melting screen (UI018): its warrior page's Melt with no warrior chosen shows the
+            // code's message, no 4-2; the partner chosen, the box's OK sends 4-2 (no starlight, one,
+            // warrior slot 1) and the answer reloads the page (its preview back to 0).
             HostRun.Run("tap UI002/Buttons/OpenMelting");
+            HostRun.Run("tap UI018/MainPage/B01");
+            Refused("UI018/mRightBtn", "UI005/MessageText \"Choose the warriors to melt first.\"", "4-2 ");
+            HostRun.Run("tap UI018/mLeftDrag/List/0/mItem.ToggleBtn");
+            Assert.Contains("UI018/mValueText_0 \"350\"", HostRun.Show());
+            HostRun.Run("tap UI018/mRightBtn");
+            Assert.Contains("UI001/m_txtInquiryInfo \"Crystal x350", HostRun.Show());
+            Answered("UI001/Inquiry/btnInquiryConfirm", "UI018/mValueText_0 \"0\"", "4-2 (3 bytes): 00 01 01");
+
+            // Its equipment page: the swords and the cap.
             HostRun.Run("tap UI018/MainPage/B02");
             HostRun.Until(() => HostRun.Show().Contains("mItem.Name \"Leather cap\""), 20);
-            string cap = "UI018/mLeftDrag/List/" + Enumerable.Range(0, 4).First(i => HostRun.Show().Contains("UI018/mLeftDrag/List/" + i + "/mItem.Name \"Leather cap\"")) + "/mItem.ToggleBtn";
+            string cap = "UI018/mLeftDrag/List/" + Enumerable.Range(0, 6).First(i => HostRun.Show().Contains("UI018/mLeftDrag/List/" + i + "/mItem.Name \"Leather cap\"")) + "/mItem.ToggleBtn";
             Refused("UI018/mRightBtn", "UI005/MessageText \"Choose what to melt first.\"", "3-16");
 
             // The cap chosen (60 soul stones), its melt sends 3-16 (one: bag slot 12, item 9723); the
