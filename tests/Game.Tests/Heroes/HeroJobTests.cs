@@ -32,6 +32,18 @@ namespace Game.Tests.Heroes
             Assert.DoesNotContain("game: <- " + request, HostRun.Printed);
         }
 
+        /// <summary>The open bag's (UI071) entry of that name chosen, wherever the bag's order puts it.</summary>
+        private static void Pick(string name)
+        {
+            string chosen = "UI071/mMainInfo.Name \"" + name + "\"";
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/0/mItem_0.Button"), 20);
+            for (int i = 0; i < 12 && !HostRun.Show().Contains(chosen); i++)
+            {
+                HostRun.Run(string.Format("tap UI071/mScrollSys/List/{0}/mItem_{1}.Button", i / 4, i % 4));
+            }
+            Assert.Contains(chosen, HostRun.Show());
+        }
+
         [Fact]
         public void AchievementPrizeIsClaimedAndATitleNotOwnedIsNotWorn()
         {
@@ -83,6 +95,10 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Show().Contains("UI025/RightCost \"100\"") && HostRun.Show().Contains("UI025/mTrainBtn/L01 \"Practise (10/10)\""), 20);
             HostRun.Run("tap UI025/mTrainBtn");
             Refused("Choose a squad to practise with first.", "3-31");
+            // A free refresh (3-43's timer 3 at 0: two left) sends 4-30; the answer's squads show.
+            HostRun.Run("tap UI025/Buttons/RefeshWarrior");
+            Shows("UI025/MidName_0 \"Strategist\"");
+            Assert.Contains("game: <- 4-30 (0 bytes)", HostRun.Printed);
 
             HostRun.Run("tap UI025/Train/B01");
             HostRun.Run("tap UI025/mTrainBtn");
@@ -182,6 +198,15 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
             Assert.Contains("game: <- 3-31 (7 bytes): 62 00 00 01 01 00 00", HostRun.Printed);
             HostRun.Until(() => !HostRun.Show().Contains("UI028/mSubUI/B02"), 20);
+
+            // The server tells the slot's training (4-52, typed: the success branch's re-asking
+            // is not reached, the stand-in's first 3-31 answer being UI096's); its timer over
+            // (3-43's timer 5 at 0), Finish sends 4-51 and the answer's rate (x1.2) shows the gain.
+            HostRun.Push("4-52 byte:1 word:0 byte:0 dword:0 byte:1");
+            Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Finish\"");
+            HostRun.Run("tap UI028/mFormaSlotAy_0.DoBtn");
+            Shows("UI005/MessageText \"Crane wing gained 183 exp.\"");
+            Assert.Contains("game: <- 4-51 (1 bytes): 01", HostRun.Printed);
             HostRun.Run("tap UI028/Buttons/CloseUI");
         }
 
@@ -192,16 +217,11 @@ namespace Game.Tests.Heroes
             // The login's bag: the formation item, the chests 2101 (level 1) and 2102 (level 60) and
             // the card items (UI127's level up) and the plum wine (UI012's gift).
             Shows("UI071/mBagNum \"7/20\"");
-            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_0.Button");
+            Pick("Marshal's chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
-            HostRun.Frames(1);
-            string shown = HostRun.Show();
-            Assert.Contains("UI071/mMainInfo.Name \"Marshal's chest\"", shown);
-            Assert.Contains("UI005/MessageText \"Your level is too low to use this.\"", shown);
-            Assert.DoesNotContain("game: <- 40-1", HostRun.Printed);
+            Refused("Your level is too low to use this.", "40-1");
 
-            HostRun.Run("tap UI071/mScrollSys/List/0/mItem_3.Button");
-            Assert.Contains("UI071/mMainInfo.Name \"Small chest\"", HostRun.Show());
+            Pick("Small chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
             Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
@@ -249,6 +269,16 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI013/Buttons/CloseUI");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-1 "), 20);
             Assert.Contains("game: <- 41-1 (17 bytes): 00 00 00 00 00 00 01 01 00 ff", HostRun.Printed);
+
+            // The formation button lists the bag's book (UI029); its enter sends it for team 0
+            // (41-3, bag slot 0) and the answer shows it in use.
+            HostRun.Run("tap UI002/Buttons/OpenFormationUI");
+            HostRun.Run("tap UI013/Buttons/OpenFormationList");
+            Shows("UI029/mNameText \"Crane wing\"");
+            HostRun.Run("tap UI029/Buttons/DoClickEnter");
+            Shows("UI013/mUseName \"Crane wing\"");
+            Assert.Contains("game: <- 41-3 (3 bytes): 00 00 00", HostRun.Printed);
+            HostRun.Run("tap UI013/Buttons/CloseUI");
         }
 
         [Fact]
@@ -317,6 +347,63 @@ namespace Game.Tests.Heroes
             Shows("UI127/mLvUpUI.mBarText \"0/20\"");
             Assert.Contains("UI127/mLvUpUI.mBarLv \"Lv1\"", HostRun.Show());
             HostRun.Run("tap UI127/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void ASkillOfTheClassIsChosenAndChangedForOneOfItsKind()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenTrainPage");
+            HostRun.Run("tap UI021/mScrollSys/List/2/mTrainUnit.mBtn");
+            // The class's three skills (ClassSkill_C of job 0) with the warrior's levels: Sweep,
+            // the third, not learnt.
+            Shows("UI131/mBaseScrollSys/List/2/mLv \"Lv.0/10\"");
+            Assert.Contains("UI131/mBaseScrollSys/List/1/mName \"War cry\"", HostRun.Show());
+            HostRun.Run("tap UI131/mBaseScrollSys/List/2/Click_Select");
+            Shows("UI131/Select_Name \"Sweep\"");
+
+            // Its change page lists Thrust, of its kind; chosen, it is shown.
+            HostRun.Run("tap UI131/Buttons/OnClick_ChangeSkill");
+            Shows("UI131/ChangePage/mChangeScrollSys/List/0/mName \"Thrust\"");
+            HostRun.Run("tap UI131/ChangePage/mChangeScrollSys/List/0/Click_Select");
+            Shows("UI131/Select_Name \"Thrust\"");
+            Assert.DoesNotContain("UI131/ChangePage/mChangeScrollSys", HostRun.Show());
+            HostRun.Run("tap UI131/Buttons/OnClick_Return");
+        }
+
+        [Fact]
+        public void AClassChangeWaitsForTheWeaponToComeOffAndSendsTheClass()
+        {
+            // The bronze sword worn by the main warrior (UI015's weapon slot, the bag's wear mode).
+            HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
+            HostRun.Run("tap UI014/Buttons/GoRoleInfoUI");
+            HostRun.Run("tap UI015/EquipPage/S01");
+            Pick("Bronze sword");
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-3 (5 bytes): 01 00 00 03 00"), 20);
+
+            // UI014's class button opens UI132 with the four classes; with a weapon worn the
+            // change is refused and the box's button takes the weapon off (40-3, slot empty).
+            HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
+            HostRun.Run("tap UI014/Buttons/GoClassUI");
+            Shows("UI132/ClassInfoAy_3.Name \"Strategist\"");
+            HostRun.Run("tap UI132/Buttons/OnClick_Class_1");
+            HostRun.Run("tap UI132/Buttons/OnClick_ChangeClass");
+            Shows("UI001/m_txtInquiryInfo \"Take off your weapon before you change class.\"");
+            Assert.DoesNotContain("game: <- 4-135", HostRun.Printed);
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-3 (5 bytes): 01 00 00 ff ff"), 20);
+
+            // The second class (Swordsman) sent 1-based; the answer sets the role's class-change
+            // flag (9710), taken back after.
+            HostRun.Run("tap UI132/Buttons/OnClick_ChangeClass");
+            Shows("UI001/m_txtInquiryInfo \"Change your class to Swordsman?\"");
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckDynamicFlag((ushort)ERoleDyn.RoleChange), 20);
+            Assert.Contains("game: <- 4-135 (1 bytes): 02", HostRun.Printed);
+            HostRun.Push("18-1 byte:0 word:9710 word:0");
+            HostRun.Until(() => !Singleton<GPlayerData>.Inst.CheckDynamicFlag((ushort)ERoleDyn.RoleChange), 20);
+            HostRun.Run("tap UI132/Buttons/OnClick_CloseUI");
         }
     }
 }
