@@ -48,12 +48,16 @@ public partial class PetSys
             return;
         }
         ReadPets(ref Msg);
-        Singleton<GPlayerData>.Inst.CountAllManTemp();
         uint power = Singleton<GPlayerData>.Inst.GetTotalBattlePoint();
         if (power != mTempBattlePoint)
         {
             Singleton<ShowSys>.Inst.AddPowerStep(mTempBattlePoint, power);
             Singleton<ShowSys>.Inst.Show();
+        }
+        // OnSelectWarrior has gone back to UI015, which shows the warrior's pet.
+        if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.RoleInfo))
+        {
+            Singleton<WarriorSys>.Inst.RoleInfoUI.UpdateEquipData();
         }
         RefreshPetUI();
     }
@@ -84,7 +88,17 @@ public partial class PetSys
             ushort slot = TPacket.GetBufToWord(ref Msg.Value);
             sSavePet pet = new sSavePet(true);
             TPacket.GetBufToType(ref Msg.Value, ref pet);
+            byte oldUse = Singleton<GPlayerData>.Inst.GetPet(slot).UseId;
             Singleton<GPlayerData>.Inst.SetPet(slot, pet);
+            // The warriors the pet leaves and goes to are counted again (their pet, ManTemp.Pet).
+            if (oldUse != 255)
+            {
+                Singleton<GPlayerData>.Inst.CountManTemp(oldUse);
+            }
+            if (pet.UseId != 255)
+            {
+                Singleton<GPlayerData>.Inst.CountManTemp(pet.UseId);
+            }
         }
     }
 

@@ -20,23 +20,37 @@ namespace Game.Tests.Pets
         private static void OpenPetPage(int row, string shown)
         {
             HostRun.Run("tap UI002/Buttons/OpenPetInfo");
-            HostRun.Until(() => HostRun.Show().Contains("UI021/mScrollSys/List/3/mTrainUnit.mName \"Evolution\""), 20);
+            Shows("UI021/mScrollSys/List/3/mTrainUnit.mName \"Evolution\"");
             HostRun.Run("tap UI021/mScrollSys/List/" + row + "/mTrainUnit.mBtn");
-            HostRun.Until(() => HostRun.Show().Contains(shown), 20);
+            Shows(shown);
+        }
+
+        /// <summary>That text shows (waiting for it).</summary>
+        private static void Shows(string text)
+        {
+            HostRun.Until(() => HostRun.Show().Contains(text), 20);
+            Assert.Contains(text, HostRun.Show());
+        }
+
+        /// <summary>The game server prints that request (waiting for it).</summary>
+        private static void Sent(string request)
+        {
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- " + request), 20);
+            Assert.Contains("game: <- " + request, HostRun.Printed);
         }
 
         /// <summary>UI148's pet at that place of its list chosen.</summary>
         private static void Choose(int place, string shown)
         {
             HostRun.Run("tap UI148/mScroll/List/" + place + "/mItem.mPetIcon.mBtnIcon");
-            HostRun.Until(() => HostRun.Show().Contains(shown), 20);
+            Shows(shown);
         }
 
         /// <summary>The tap shows that text and no such request goes out.</summary>
         private static void Refused(string path, string shown, string request)
         {
             HostRun.Run("tap " + path);
-            HostRun.Until(() => HostRun.Show().Contains(shown), 20);
+            Shows(shown);
             HostRun.Frames(1);
             Assert.DoesNotContain("game: <- " + request, HostRun.Printed);
         }
@@ -45,26 +59,39 @@ namespace Game.Tests.Pets
         private static void Answered(string path, string shown, string request)
         {
             HostRun.Run("tap " + path);
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- " + request), 20);
-            HostRun.Until(() => HostRun.Show().Contains(shown), 20);
+            Sent(request);
+            Shows(shown);
         }
 
+        /// <summary>The screen's close button: back to UI002 (ReturnToMainUI), whatever pages led there.</summary>
         private static void Back(string screen)
         {
             HostRun.Run("tap " + screen);
-            HostRun.Run("tap UI021/Buttons/Last_UI");
+            string ui = "\n" + screen.Substring(0, 5) + "\n";
+            HostRun.Until(() => !HostRun.Show().Contains(ui), 20);
+            Assert.DoesNotContain(ui, HostRun.Show());
         }
 
         [Fact]
-        public void PetIsPutOnTheMainWarriorAndChanged()
+        public void PetIsPutOnAWarriorAndTakenOff()
         {
-            OpenPetPage(0, "UI148/mMind.mTxtPetName \"Jade hare +1\"");
+            // From the pet page no warrior is chosen: the pet goes to warrior 0 (1). (UI015's pet slot,
+            // OnSelectWarrior, sends the same for the warrior shown: Host/examples/pets.txt.)
+            OpenPetPage(0, "UI148/mMind.mTxtEquip \"Equip\"");
             Answered("UI148/mMind.mBtnEquip", "UI148/mMind.mTxtEquip \"Change\"", "26-5 (4 bytes): 00 00 00 01");
             Assert.Contains("UI148/mScroll/List/0/mItem.mPetIcon.mEquip", HostRun.Show());
-            // Worn: the button changes the pet of the warrior it is on (2).
-            Answered("UI148/mMind.mBtnEquip", "UI148/mMind.mTxtEquip \"Change\"", "26-5 (4 bytes): 00 00 00 02");
-            Back("UI148/mTop.mBtnBack");
+
+            // Worn: the button changes it (2); its taking off is typed.
+            HostRun.Run("tap UI148/mMind.mBtnEquip");
+            Sent("26-5 (4 bytes): 00 00 00 02");
+            HostRun.Push(TakenOff);
+            Shows("UI148/mMind.mTxtEquip \"Equip\"");
+            Assert.DoesNotContain("UI148/mScroll/List/0/mItem.mPetIcon.mEquip", HostRun.Show());
+            Back("UI148/mTop.mBtnClose");
         }
+
+        /// <summary>26-5's answer with pet 10 (slot 0) taken off, as with-role.txt's pets section gives it.</summary>
+        private const string TakenOff = "26-5 byte:1 byte:1 word:0 hex:0a00c9000000ff000000000000000000000000640000000000000001010000000000000000000000000000000000000000000000000000000000000000000000";
 
         [Fact]
         public void SkillChangeRefusesAnEmptySecondSkillAndUsesTheLearnedOne()
@@ -79,7 +106,7 @@ namespace Game.Tests.Pets
             Choose(1, "UI148/mRight.mAcquiredSkill.mTxtSkillName \"War cry\"");
             Answered("UI148/SkillUse/Acquired", "UI148/SkillUse/Innate toggle off", "26-8 (3 bytes): 01 00 01");
             Assert.Contains("UI148/SkillUse/Acquired toggle on", HostRun.Show());
-            Back("UI148/mTop.mBtnBack");
+            Back("UI148/mTop.mBtnClose");
         }
 
         [Fact]
@@ -96,7 +123,7 @@ namespace Game.Tests.Pets
             HostRun.Run("tap UI001/PromptInquiry/btnInquiryConfirm");
             HostRun.Frames(1);
             Assert.DoesNotContain("game: <- 3-71", HostRun.Printed);
-            Back("UI148/mTop.mBtnBack");
+            Back("UI148/mTop.mBtnClose");
         }
 
         [Fact]
@@ -105,10 +132,10 @@ namespace Game.Tests.Pets
             OpenPetPage(0, "UI148/mMind.mTxtPetName \"Jade hare +1\"");
             HostRun.Run("tap UI148/mMind.mBtnRefine");
             Refused("UI001/Inquiry/btnInquiryCancel", "UI001/m_txtInquiryInfo \"Refine this pet into materials? It leaves you for good.\"", "26-6");
-            // Pet slot 0, PetDestroy_C row 178: the prize message.
+            // Pet slot 0, PetDestroy_C row 178: the prize shows (after "The pet is refined.").
             HostRun.Run("tap UI148/mMind.mBtnRefine");
-            Answered("UI001/Inquiry/btnInquiryConfirm", "UI005/MessageText \"The pet is refined.\"", "26-6 (3 bytes): 00 00 b2");
-            Back("UI148/mTop.mBtnBack");
+            Answered("UI001/Inquiry/btnInquiryConfirm", "UI005/MessageText \"Rewards <color=#40E040FF>Plum wine</color> x1\"", "26-6 (3 bytes): 00 00 b2");
+            Back("UI148/mTop.mBtnClose");
         }
 
         [Fact]
@@ -119,15 +146,15 @@ namespace Game.Tests.Pets
             Refused("UI001/Inquiry/btnInquiryCancel", "UI001/m_txtInquiryInfo \"Throw this egg away?\"", "59-1");
             HostRun.Run("tap UI149/mMind.mCell_0.mBtnRight");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 59-1 (2 bytes): 00 02"), 20);
+            Sent("59-1 (2 bytes): 00 02");
             // The answer shares 59-1 with the take's: typed (with-role.txt's pets section).
-            HostRun.Push("59-1 byte:2 byte:0 word:0 hex:0000000000000000 byte:0");
-            HostRun.Until(() => HostRun.Show().Contains("UI005/MessageText \"The egg is thrown away.\""), 20);
+            HostRun.Push("59-1 byte:2 byte:0 word:0 hex:0000000000000000 byte:1 word:9760 dword:2 word:0");
+            Shows("UI005/MessageText \"Rewards <color=#40E040FF>Plum wine</color> x2\"");
             Assert.Contains("UI149/mMind.mCell_0.mTxtTitle \"Empty\"", HostRun.Show());
             // The egg back as the login gives it, for the other tests.
             HostRun.Push("59-1 byte:1 byte:0 word:9720 hex:00000000b0d5f140 byte:0");
-            HostRun.Until(() => HostRun.Show().Contains("UI149/Cell0/Tag/Text \"Hatching\""), 20);
-            Back("UI149/mTop.mBtnBack");
+            Shows("UI149/Cell0/Tag/Text \"Hatching\"");
+            Back("UI149/mTop.mBtnClose");
         }
 
         [Fact]
@@ -144,7 +171,7 @@ namespace Game.Tests.Pets
             Assert.Contains("UI150/mRightEvolution.mTxtCostMoney \"300\"", HostRun.Show());
             Answered("UI150/mRightEvolution.mBtnEvolute", "UI150/mSussesShow.mSelf", "58-1 (5 bytes): 01 00 00 c9 00");
             HostRun.Run("tap UI150/mSussesShow.mBtnClose");
-            Back("UI150/mTop.mBtnGoBack");
+            Back("UI150/mTop.mBtnClose");
         }
     }
 }
