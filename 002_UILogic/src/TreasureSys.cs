@@ -84,6 +84,16 @@ public class TreasureSys : Singleton<TreasureSys>
     }
 
     /// <summary>
+    /// The answer to UI060's sweep (5-8): the prizes (count byte, sPrizeReward each), shown on the
+    /// reward screen as a stage's sweep shows them.
+    /// </summary>
+    public void RecMsg_Clean(ref TNetMsg Msg)
+    {
+        Singleton<RewardSys>.Inst.SetRewardData(TPacket.GetBufToTypeAy<sPrizeReward>(ref Msg.Value), RewardSys.eSortKind.Sort, false);
+        Singleton<RewardSys>.Inst.OpenRewardUI(GText.Get(20109), RewardSys.eOpenKind.OpenUI);
+    }
+
+    /// <summary>
     /// Searches by kind, since the array indexes have shifted. This returns null for a kind that
     /// was removed or never listed.
     /// </summary>

@@ -349,5 +349,42 @@ namespace Game.Tests.Events
             Tap("UI094/Buttons/OnClickEvent_0");
             Assert.False(Open(94));
         }
+
+        [Fact]
+        public void TreasureDungeonIsSweptAndChallengedOrRefusedWithNoTriesLeft()
+        {
+            OpenDoors();
+            Tap("UI114/Buttons/OnClick_Tag_2");
+            Assert.Contains("UI114/mScrollSys/List/0/mItem_1.Title \"Treasure dungeons\"", HostRun.Show());
+            Tap("UI114/mScrollSys/List/0/mItem_1.Click", 3);
+            string list = HostRun.Show();
+            Assert.Contains("UI060/SCRsys/List/0/Item.Text_Title \"Copper mine\"", list);
+            Assert.Contains("UI060/SCRsys/List/1/Item.Text_Title \"Training grounds\"", list);
+            Assert.Contains("UI060/Text_SurplusTime \"Tries left today: 3\"", list);
+            // The training grounds have no tries left today: the code's message, no request.
+            Tap("UI060/SCRsys/List/1/Item.Button_Item");
+            Assert.DoesNotContain("game: <- 5-7", Tap("UI060/Buttons/Button_Begin"));
+            Assert.Contains("UI005/MessageText \"You have no tries left today.\"", HostRun.Show());
+            // The copper mine's easy tier, passed, is swept (5-8): its prizes on UI006.
+            Tap("UI060/SCRsys/List/0/Item.Button_Item");
+            Tap("UI060/Buttons/Button_Begin");
+            Assert.Contains("game: <- 5-8 (4 bytes): 05 00 00 00", Tap("UI060/DifficultPanel/D1/Button_Clean", 3));
+            HostRun.Until(() => Open(6), 30);
+            Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"30\"", HostRun.Show());
+            Tap("UI006/mCloseBtn");
+            // Its challenge (5-7): the server's battle (4-160), run to its end (4-161) and UI034.
+            Tap("UI060/Buttons/Button_Begin");
+            Assert.Contains("game: <- 5-7 (4 bytes): 05 00 00 00", Tap("UI060/DifficultPanel/D1/Button_Challenge", 3));
+            HostRun.Until(() => Open(11), 30);
+            if (!MonoSingleton<BattleActShow>.Inst.IsAuto)
+            {
+                HostRun.Run("tap UI011/Buttons/ChangeAutoBattle");
+            }
+            HostRun.Until(() => Open(34) && HostRun.Printed.Contains("<- 4-161"), 60);
+            Assert.Contains("<- 4-161", HostRun.Printed);
+            Tap("UI034/mExitBtnRect", 2);
+            CloseDoors();
+            Assert.True(Open(2));
+        }
     }
 }
