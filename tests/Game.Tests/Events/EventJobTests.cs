@@ -353,13 +353,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TreasureDungeonIsSweptAndChallengedOrRefusedWithNoTriesLeft()
         {
-            OpenDoors();
-            Tap("UI114/Buttons/OnClick_Tag_2");
-            Assert.Contains("UI114/mScrollSys/List/0/mItem_1.Title \"Treasure dungeons\"", HostRun.Show());
-            Tap("UI114/mScrollSys/List/0/mItem_1.Click", 3);
-            string list = HostRun.Show();
-            Assert.Contains("UI060/SCRsys/List/0/Item.Text_Title \"Copper mine\"", list);
-            Assert.Contains("UI060/SCRsys/List/1/Item.Text_Title \"Training grounds\"", list);
+            string list = OpenAdventureDoor("0/mItem_1", "Treasure dungeons", "Copper mine", "Training grounds");
             Assert.Contains("UI060/Text_SurplusTime \"Tries left today: 3\"", list);
             // The training grounds have no tries left today: the code's message, no request.
             Tap("UI060/SCRsys/List/1/Item.Button_Item");
@@ -375,6 +369,46 @@ namespace Game.Tests.Events
             // Its challenge (5-7): the server's battle (4-160), run to its end (4-161) and UI034.
             Tap("UI060/Buttons/Button_Begin");
             Assert.Contains("game: <- 5-7 (4 bytes): 05 00 00 00", Tap("UI060/DifficultPanel/D1/Button_Challenge", 3));
+            FightAndLeave();
+        }
+
+        [Fact]
+        public void TrailStageIsChallengedOrRefusedWhileItsAreaIsShut()
+        {
+            string list = OpenAdventureDoor("1/mItem_1", "Trails", "Yellow Turban trail", "Hulao trail");
+            Assert.Contains("UI060/Text_TitleName \"The camp gate\"", list);
+            // The Hulao trail's area is shut: the code's message, no request.
+            Assert.DoesNotContain("game: <- 53-", Tap("UI060/SCRsys/List/1/Item.Button_Item"));
+            Assert.Contains("UI005/MessageText \"This stage is not open yet.\"", HostRun.Show());
+            // The camp gate: no warrior fits, asked; the challenge anyway sends 53-1 and the battle comes.
+            Tap("UI060/Buttons/Button_Begin");
+            Assert.Contains("UI001/m_txtInquiryInfo \"None of your warriors fits this stage. Challenge anyway?\"", HostRun.Show());
+            Assert.Contains("game: <- 53-1 (4 bytes): 08 00 00 00", Tap("UI001/Inquiry/btnInquiryConfirm", 3));
+            FightAndLeave();
+        }
+
+        /// <summary>
+        /// UI114's adventure tab, its door at that place (its title checked) to UI060, whose two
+        /// entries are checked; gives what UI060 shows.
+        /// </summary>
+        private static string OpenAdventureDoor(string item, string title, string first, string second)
+        {
+            OpenDoors();
+            Tap("UI114/Buttons/OnClick_Tag_2");
+            Assert.Contains("UI114/mScrollSys/List/" + item + ".Title \"" + title + "\"", HostRun.Show());
+            Tap("UI114/mScrollSys/List/" + item + ".Click", 3);
+            string list = HostRun.Show();
+            Assert.Contains("UI060/SCRsys/List/0/Item.Text_Title \"" + first + "\"", list);
+            Assert.Contains("UI060/SCRsys/List/1/Item.Text_Title \"" + second + "\"", list);
+            return list;
+        }
+
+        /// <summary>
+        /// The server's battle up on UI011, run (automatic) to its end (4-161) and UI034; its exit,
+        /// then UI114 closed if the page stack brought it back.
+        /// </summary>
+        private static void FightAndLeave()
+        {
             HostRun.Until(() => Open(11), 30);
             if (!MonoSingleton<BattleActShow>.Inst.IsAuto)
             {
