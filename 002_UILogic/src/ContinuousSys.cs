@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 //-----------連續關卡系統-------------
-public class ContinuousSys : Singleton<ContinuousSys>, IWatcher<sFixPlayerNotify>
+public partial class ContinuousSys : Singleton<ContinuousSys>, IWatcher<sFixPlayerNotify>
 {
     private Dictionary<ushort, ContinuousGroup> mContinuousDic;
     private ushort BuyGroupIDTemp;

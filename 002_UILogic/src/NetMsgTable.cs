@@ -102,6 +102,7 @@ public static class NetMsgTable
         procs[4, 152] = _UILogic.UI013_Formation.RecMsg_Party;
         procs[4, 153] = _UILogic.UI013_Formation.RecMsg_PartyPos;
         procs[5, 8] = (ref TNetMsg m) => Singleton<TreasureSys>.Inst.RecMsg_Clean(ref m);
+        procs[EPeer.BattleChild, (int)EBattleChild.ReqCleanContinuousCount] = (ref TNetMsg m) => Singleton<ContinuousSys>.Inst.RecMsg_Clean(ref m);
         procs[BattleSys.MSG_BATTLE, BattleSys.SUB_BATTLE_START] = (ref TNetMsg m) => MonoSingleton<BattleSys>.Inst.RecMsg_BattleStart(ref m);
         procs[BattleSys.MSG_BATTLE, BattleSys.SUB_BATTLE_END] = (ref TNetMsg m) => Singleton<BattleResultSys>.Inst.RecMsg_BattleEnd(ref m);
         procs[GNetCmd.C2M_REQ_CG_CHALLENGE, (int)eCg_Challenge.CG_CHALLENGE_DOUBLE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_Challenge(ref m);

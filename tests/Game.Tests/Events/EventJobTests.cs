@@ -305,7 +305,7 @@ namespace Game.Tests.Events
         }
 
         [Fact]
-        public void BingoShowsItsRatesAndSellsCoinsOrRefusesTooLittleGold()
+        public void BingoShowsItsRatesDoublesAndDrawsOrRefusesTooFewCoinsOrTooLittleGold()
         {
             Tap("UI002/Buttons/OpenBingoUI", 3);
             Tap("UI094/Buttons/OnClickEvent_6", 2);
@@ -317,19 +317,7 @@ namespace Game.Tests.Events
             Tap("UI098/Buttons/CloseUI");
             Tap("UI089/Buttons/CloseBox");
 
-            Tap("UI094/Buttons/OnClickEvent_3", 2);
-            Assert.Contains("game: <- 50-1 (4 bytes): 01 00 00 00", Tap("UI001/CheckValueShop/btnCheckValueShopConfirm", 3));
-            Assert.DoesNotContain("game: <- 50-1", Tap("UI094/Buttons/OnClickEvent_3", 2));
-            Assert.Contains("UI001/m_txtInquiryInfo \"You have too little gold. Add gold?\"", HostRun.Show());
-            Tap("UI001/Inquiry/btnInquiryClose");
-            Tap("UI094/Buttons/OnClickEvent_0");
-            Assert.False(Open(94));
-        }
-
-        [Fact]
-        public void BingoDrawSpinsTheCoinsInAndShowsItsPrizesOrRefusesTooFewCoinsToDouble()
-        {
-            Tap("UI002/Buttons/OpenBingoUI", 3);
+            // Five of the six coins in (49-3), one left: too few to double them.
             Tap("UI094/Buttons/OnClickEvent_4", 2);
             Assert.Contains("game: <- 49-3 (1 bytes): 05", Tap("UI001/CheckValueShop/btnCheckValueShopConfirm"));
             HostRun.Until(() => Singleton<BingoSys>.Inst.HaveInsertCoin(), 30);
@@ -337,16 +325,35 @@ namespace Game.Tests.Events
             Assert.DoesNotContain("game: <- 49-2", Tap("UI094/Buttons/OnClickEvent_2"));
             Assert.Contains("UI001/m_txtInquiryInfo \"You have too few bingo coins to double.\"", HostRun.Show());
             Tap("UI001/Inquiry/btnInquiryConfirm");
-            Assert.Contains("game: <- 49-1", Tap("UI094/Buttons/OnClickEvent_1", 2));
 
+            // Five coins bought (50-1): six, enough to double (49-2); then too little gold for more.
+            Tap("UI094/Buttons/OnClickEvent_3", 2);
+            for (int i = 0; i < 4; i++)
+            {
+                Tap("UI001/CheckValueShop/btnCheckValueShopAdd");
+            }
+            Assert.Contains("game: <- 50-1 (4 bytes): 05 00 00 00", Tap("UI001/CheckValueShop/btnCheckValueShopConfirm", 3));
+            Assert.Contains("UI094/coinNumTxt \"6\"", HostRun.Show());
+            Tap("UI094/Buttons/OnClickEvent_2");
+            Assert.Contains("game: <- 49-2", Tap("UI001/Inquiry/btnInquiryConfirm", 3));
+            Assert.Contains("UI094/coinNumTxt \"1\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 50-1", Tap("UI094/Buttons/OnClickEvent_3", 2));
+            Assert.Contains("UI001/m_txtInquiryInfo \"You have too little gold. Add gold?\"", HostRun.Show());
+            Tap("UI001/Inquiry/btnInquiryClose");
+
+            Assert.Contains("game: <- 49-1", Tap("UI094/Buttons/OnClickEvent_1", 2));
             Assert.Contains("game: <- 49-4", Tap("UI094/Buttons/OnClickEvent_5"));
             HostRun.Until(() => BingoSys.curStatus == BingoSys.EBingo_Status.Move, 30);
             Tap("UI094/Buttons/OnClickEvent_7");
             HostRun.Until(() => Open(6), 30);
             Assert.Contains("UI006/Rewards/List/0/mReward_1.Num \"100\"", HostRun.Show());
             Assert.Equal(213u, Singleton<GPlayerData>.Inst.FakeMoney);
+            // UI006's close goes back to UI002 (the board under it stays shut: see OpenDoors).
             Tap("UI006/mCloseBtn");
-            Tap("UI094/Buttons/OnClickEvent_0");
+            if (Open(94))
+            {
+                Tap("UI094/Buttons/OnClickEvent_0");
+            }
             Assert.False(Open(94));
         }
 
@@ -385,6 +392,14 @@ namespace Game.Tests.Events
             Assert.Contains("UI001/m_txtInquiryInfo \"None of your warriors fits this stage. Challenge anyway?\"", HostRun.Show());
             Assert.Contains("game: <- 53-1 (4 bytes): 08 00 00 00", Tap("UI001/Inquiry/btnInquiryConfirm", 3));
             FightAndLeave();
+            // With 53-1's answer came the trail's finish flag: its Begin now sweeps (53-2).
+            OpenAdventureDoor("1/mItem_1", "Trails", "Yellow Turban trail", "Hulao trail");
+            Assert.Contains("UI060/Text_BeginButton \"Sweep\"", HostRun.Show());
+            Assert.Contains("game: <- 53-2 (4 bytes): 08 00 00 00", Tap("UI060/Buttons/Button_Begin", 3));
+            Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"20\"", HostRun.Show());
+            Tap("UI006/mCloseBtn");
+            Tap("UI060/Buttons/Button_Colse");
+            CloseDoors();
         }
 
         /// <summary>
