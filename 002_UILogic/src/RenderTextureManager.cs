@@ -43,7 +43,8 @@ public static class RenderTextureManager
         body.gameObject.SetActive(isShow);
         if (endCallback != null)
         {
-            endCallback(idx, body.gameObject);
+            // A whole model (OB, MOB) is the prefab's copy under the body, its own Animator in it.
+            endCallback(idx, body.CompleteBody != null ? body.CompleteBody : body.gameObject);
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Resources, assets read from a folder on disk (or handed over by the host):
-// images, text, and prefabs from `.prefab` files (PrefabFile).
+// images, text, prefabs from `.prefab` files (PrefabFile), and ScriptableObjects and materials from `.asset`
+// and `.mat` files (PrefabFile.Asset.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,6 +96,10 @@ namespace UnityEngine
             if (ext == ".prefab")
             {
                 return PrefabFile.AsType(data == null ? PrefabFile.FromFile(file) : PrefabFile.Load(file, data), type);
+            }
+            if (ext == ".asset" || ext == ".mat")
+            {
+                return PrefabFile.LoadAsset(file, data, type);
             }
             bool image = ext == ".png" || ext == ".jpg" || ext == ".jpeg";
             if (image && (type == typeof(Object) || typeof(Texture).IsAssignableFrom(type) || type == typeof(Sprite)))

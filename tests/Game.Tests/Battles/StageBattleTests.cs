@@ -79,6 +79,9 @@ namespace Game.Tests.Battles
             Assert.Contains("<- 4-161 (11 bytes): 93 8a 01 00 01", HostRun.Printed);
             Assert.Equal("30", Text("UI034/mExtraExp"));
             Assert.Equal("2", Text("UI034/Prizes/List/0/mUnit.Num"));
+            // The fighters' models (the blank placeholders under Resources/Model) moved and played
+            // with no exception.
+            Assert.DoesNotContain("NullReferenceException", HostRun.Printed);
             // The stage's flags come in the pushes after the end's answer.
             HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckStageAchieve(4), 30);
             Assert.True(Singleton<GPlayerData>.Inst.CheckStageAchieve(4));
