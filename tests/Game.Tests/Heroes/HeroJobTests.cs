@@ -378,6 +378,42 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
+        public void ASkillIsInheritedFromAPartnerChosenFirst()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenTrainPage");
+            HostRun.Run("tap UI021/mScrollSys/List/4/mTrainUnit.mBtn");
+            // Warrior 3 (the first partner) gives up Cleave; the two other partners offer theirs.
+            Shows("UI027/mLeftSkillInfo_0.Name \"Cleave\"");
+            Assert.Contains("UI027/mScrollSys/List/1/mItem.WarriorBut", HostRun.Show());
+            HostRun.Run("tap UI027/Buttons/UseStoreItem_1");
+            Refused("Choose the warrior who gives the skill first.", "4-21");
+
+            HostRun.Run("tap UI027/mScrollSys/List/0/mItem.WarriorBut");
+            Shows("UI027/mRate \"60%\"");
+            Assert.Contains("UI027/mRightName \"關平\"", HostRun.Show());
+            HostRun.Run("tap UI027/Buttons/UpdateConfirm");
+            Shows("UI001/m_txtInquiryInfo \"Inherit Pierce?");
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            // Slots 1 and 2, skill slot 2, neither pill nor scroll; the answer's result 1.
+            Shows("UI005/MessageText \"The skill is inherited!\"");
+            Assert.Contains("game: <- 4-21 (7 bytes): 01 02 02 00 00 00 00", HostRun.Printed);
+            HostRun.Run("tap UI027/Buttons/GoLastUI");
+            HostRun.Run("tap UI021/Buttons/Last_UI");
+        }
+
+        [Fact]
+        public void TalentsAreRefusedForTheMainWarriorsJob()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenTrainPage");
+            Shows("UI021/mScrollSys/List/6/mTrainUnit.mName \"Talents\"");
+            // The main warrior (Warrior_C 1) is of job 0, eChapterOffice.God: UI033 stays shut.
+            HostRun.Run("tap UI021/mScrollSys/List/6/mTrainUnit.mBtn");
+            Refused("Your class has no talents to learn.", "4-36");
+            Assert.DoesNotContain("UI033", HostRun.Show());
+            HostRun.Run("tap UI021/Buttons/Last_UI");
+        }
+
+        [Fact]
         public void AClassChangeWaitsForTheWeaponToComeOffAndSendsTheClass()
         {
             // The bronze sword worn by the main warrior (UI015's weapon slot, the bag's wear mode).
