@@ -1,6 +1,6 @@
 /// <summary>
 /// FormationSys's answers: 41-1 (a formation saved) the team; 41-2 (the team switched) none; 41-3 (the formation's item set)
-/// no fields; 15-103 and 4-150 (another player's formation) the men (count byte, sPartyPosMan
+/// no fields; 41-52 (a training slot) its warrior; 15-103 and 4-150 (another player's formation) the men (count byte, sPartyPosMan
 /// each), the item in use (sSaveItem) and the player's level.
 /// </summary>
 public partial class FormationSys
@@ -18,6 +18,17 @@ public partial class FormationSys
     public void RecMsg_Team(ref TNetMsg Msg)
     {
         UpdatePlayerTeamData();
+    }
+
+    /// <summary>
+    /// 41-52 (a training slot asked, StartFormaUpFlag: the slot, kind 2): the warrior training in
+    /// it (byte, 255 none; layout inferred: the slot's formation stays as this client holds it).
+    /// Once every slot has answered, SetGoFormaUpFlag asks the training timers (3-43).
+    /// </summary>
+    public void RecMsg_FormaUp(ref TNetMsg Msg)
+    {
+        byte warIdx = TPacket.GetBufToByte(ref Msg.Value);
+        SetGoFormaUpFlag(warIdx, GetFormaLvUnit((byte)System.Array.IndexOf(mFormaUpFlag, true)));
     }
 
     public void RecMsg_FormationUse(ref TNetMsg Msg)

@@ -179,6 +179,7 @@ public static class NetMsgTable
         procs[(int)OpCode.Player, (int)PlayerOp.Formation] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_Formation(ref m);
         procs[(int)OpCode.Player, (int)PlayerOp.ChangeTeam] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_Team(ref m);
         procs[(int)OpCode.Player, (int)PlayerOp.SetFormationUse] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_FormationUse(ref m);
+        procs[(int)OpCode.Player, 52] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_FormaUp(ref m);
         procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_40] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Inquire(ref m);
         procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_10] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Trade(ref m);
         procs[(int)EServiceProtocols.C2GS_AUCTION, (int)EAuctionProtocol.C2GS_AUCTION_20] = (ref TNetMsg m) => Singleton<AuctionSys>.Inst.RecMsg_Trade(ref m);

@@ -32,7 +32,7 @@ public class NormalArch : IArchUI, IArchPage, IArchUnit
     }
 
     /// <summary>
-    /// Page 0 the achievements, page 1 the titles.
+    /// Page 0 the achievements, page 1 the titles with the name of the one worn.
     /// </summary>
     public void SetPage(byte page)
     {
@@ -48,6 +48,7 @@ public class NormalArch : IArchUI, IArchPage, IArchUnit
             UI.gTitleList = Singleton<ArchSys>.Inst.GetTitleList(UI.HaveTog.isOn);
             UI.mTitleCountText.text = string.Format("{0}/{1}", Singleton<ArchSys>.Inst.checkAppCount,
                 Singleton<ArchSys>.Inst.GetTitleList(false).Count);
+            UI.mTitleNameText.text = Singleton<GData>.Inst.GetBstring(EBstringKind.AppellationName, Singleton<ArchSys>.Inst.manTitleID);
             UI.TitleSCRsys.CommonExpand(UI.gTitleList.Count);
             UI.TitleSCRsys.RefreshData();
         }
@@ -115,7 +116,8 @@ public class NormalArch : IArchUI, IArchPage, IArchUnit
     /// </summary>
     public void selectUpdate(Toggle toggle)
     {
-        if (mNowPage == 1)
+        // The screen's close turns the toggle off too: a hidden page is not drawn.
+        if (mNowPage == 1 && UI.gameObject.activeInHierarchy)
         {
             SetPage(1);
         }

@@ -28,6 +28,8 @@ public class RoleCountSys : Singleton<RoleCountSys>
     private Queue<RoleWordCountCallback> mWordWait = new Queue<RoleWordCountCallback>();
     private Queue<RoleDWordCountCallback> mDWordWait = new Queue<RoleDWordCountCallback>();
     private Queue<RoleTimeCountCallback> mTimeWait = new Queue<RoleTimeCountCallback>();
+    /// <summary>The timers each waiting time query asked: its callback gets those alone.</summary>
+    private Queue<byte[]> mTimeAsked = new Queue<byte[]>();
 
     #region queries
 
@@ -72,6 +74,7 @@ public class RoleCountSys : Singleton<RoleCountSys>
     public void Send_RoleTimeCountInfo(byte[] idxAy, RoleTimeCountCallback callback = null)
     {
         mTimeWait.Enqueue(callback);
+        mTimeAsked.Enqueue(idxAy);
         TPacket.PushByte((byte)idxAy.Length);
         for (int i = 0; i < idxAy.Length; i++)
         {
@@ -154,12 +157,16 @@ public class RoleCountSys : Singleton<RoleCountSys>
     public void RecMsg_RoleTimeCount(ref TNetMsg Msg)
     {
         Dictionary<byte, sRoleTimeCountInfo> infoAy = new Dictionary<byte, sRoleTimeCountInfo>();
+        byte[] asked = mTimeAsked.Count > 0 ? mTimeAsked.Dequeue() : null;
         byte count = TPacket.GetBufToByte(ref Msg.Value);
         for (int i = 0; i < count; i++)
         {
             byte idx = TPacket.GetBufToByte(ref Msg.Value);
             sRoleTimeCountInfo info = new sRoleTimeCountInfo(idx, TPacket.GetBufToDouble(ref Msg.Value));
-            infoAy[idx] = info;
+            if (asked == null || System.Array.IndexOf(asked, idx) >= 0)
+            {
+                infoAy[idx] = info;
+            }
             mTimeCountAy[idx] = info;
         }
         RoleTimeCountCallback callback = mTimeWait.Count > 0 ? mTimeWait.Dequeue() : null;
@@ -210,5 +217,6 @@ public class RoleCountSys : Singleton<RoleCountSys>
         mWordWait.Clear();
         mDWordWait.Clear();
         mTimeWait.Clear();
+        mTimeAsked.Clear();
     }
 }

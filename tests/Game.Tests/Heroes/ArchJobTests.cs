@@ -1,0 +1,84 @@
+using Game.Tests.ScreenPrefabs;
+using Xunit;
+
+namespace Game.Tests.Heroes
+{
+    /// <summary>
+    /// The arch jobs (achievements, titles, the seek's fame, the formation training slots) after the
+    /// with-role login, as Host/examples/heroes.txt's arch part taps them (HostRun): each test starts
+    /// on UI002 and closes what it opened.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class ArchJobTests : IClassFixture<HostRunFixture>
+    {
+        public ArchJobTests()
+        {
+            HostRun.Boot();
+            HostRun.Mark();
+        }
+
+        /// <summary>Whether the open screens show the text.</summary>
+        private static bool Shown(string text) => HostRun.Show().Contains(text);
+
+        [Fact]
+        public void ATrainingsEndMeetsAnAchievementsConditionAndItsAnswerShows()
+        {
+            // The server opens the formation camp (3-35 kind 2); UI028 asks its slots, the second last.
+            HostRun.Push("3-35 byte:2");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-43 (2 bytes): 01 06"), 20);
+            // The server tells the asked slot's training (warrior 1, the book, its hour over).
+            HostRun.Push("4-52 byte:1 word:0 byte:0 dword:0 byte:1");
+            HostRun.Until(() => Shown("UI028/mFormaSlotAy_1.DoBtn/Text \"Finish\""), 20);
+            HostRun.Run("tap UI028/mFormaSlotAy_1.DoBtn");
+            // The end checks EArchType.FListCheck with the book's level 1: achievement 103 is met.
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-14"), 20);
+            Assert.Contains("game: <- 4-14 (2 bytes): 67 00", HostRun.Printed);
+            HostRun.Until(() => Shown("UI005/MessageText \"Achievement reached: Formation drill\""), 20);
+            HostRun.Run("tap UI028/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void AnOwnedTitleIsWornAndTakenOff()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenArchUI");
+            HostRun.Run("tap UI036/Buttons/B02");
+            // Title 2 is owned (flag 1996 from the login), title 1 is not; none is worn.
+            HostRun.Until(() => Shown("UI036/mTitleCountText \"1/2\""), 20);
+            Assert.Contains("UI036/mTitleNameText \"No title\"", HostRun.Show());
+            HostRun.Run("tap UI036/HaveTog");
+            HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
+            HostRun.Until(() => Shown("UI036/mTitleNameText \"Veteran\""), 20);
+            Assert.Contains("game: <- 4-118 (2 bytes): 02 00", HostRun.Printed);
+            // The worn title chosen again is taken off.
+            HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-118 (2 bytes): 00 00"), 20);
+            HostRun.Run("tap UI036/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void TheFamePanelShowsNoFameItemAndItsHandInSendsNothing()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenSeekWrriorUI");
+            HostRun.Run("tap UI073/btnTownFamous");
+            // The area's fame (3-41) and the fame item held: none (item 6331).
+            HostRun.Until(() => Shown("UI073/lblFamousRate \"0/100\""), 20);
+            Assert.Contains("UI073/lblFamousItemNum \"0\"", HostRun.Show());
+            Assert.Contains("game: <- 3-41", HostRun.Printed);
+            HostRun.Run("tap UI073/btnFamousPay");
+            HostRun.Frames(1);
+            Assert.DoesNotContain("game: <- 3-3 (", HostRun.Printed);
+            HostRun.Run("tap UI073/btnBack");
+        }
+
+        [Fact]
+        public void UI013AsksTheTrainingSlotsAndTheirTimersAndShowsTheTrainingButton()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenFormationUI");
+            // Both slots answered (41-52: no warrior training), the timers 5 and 6 are asked.
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-43 (3 bytes): 02 05 06"), 20);
+            Assert.Contains("game: <- 41-52 (2 bytes): 02 02", HostRun.Printed);
+            HostRun.Until(() => Shown("UI013/mFormaUpBtnText \"Formation training\""), 20);
+            HostRun.Run("tap UI013/Buttons/CloseUI");
+        }
+    }
+}
