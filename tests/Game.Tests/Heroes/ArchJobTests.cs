@@ -60,8 +60,9 @@ namespace Game.Tests.Heroes
         {
             HostRun.Run("tap UI002/Buttons/OpenSeekWrriorUI");
             HostRun.Run("tap UI073/btnTownFamous");
-            // The area's fame (3-41) and the fame item held: none (item 6331).
+            // The area's fame (3-41) and its fame item (6331) held: none; the hand-in sends nothing.
             HostRun.Until(() => Shown("UI073/lblFamousRate \"0/100\""), 20);
+            Assert.Contains("UI073/lblFamousItemName \"Eastgate fame scroll\"", HostRun.Show());
             Assert.Contains("UI073/lblFamousItemNum \"0\"", HostRun.Show());
             Assert.Contains("game: <- 3-41", HostRun.Printed);
             HostRun.Run("tap UI073/btnFamousPay");
