@@ -99,8 +99,9 @@ public class PlayerData
         mAppearance.guildName = sceneMan.GuildName;
         mAppearance.guildKind = sceneMan.GuildKind;
         TitleID = sceneMan.TitleID;
-        // The player's own title is the one the titles page (UI036) wears or takes off.
-        if (sceneMan.ManID == Singleton<GPlayerData>.Inst.ManID)
+        // The player's own title is the one the titles page (UI036) wears or takes off (ArchSys is
+        // made with UI002, which its Init draws on).
+        if (sceneMan.ManID == Singleton<GPlayerData>.Inst.ManID && Singleton<ArchSys>.IsExist)
             Singleton<ArchSys>.Inst.GetTitleID(sceneMan);
         mAppearanceData = sceneMan.WarriorAppearance;
     }
