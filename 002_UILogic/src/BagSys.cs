@@ -738,6 +738,8 @@ public class BagSys : Singleton<BagSys>
                 TPacket.PushWord(mEquipItemList[i]);
             }
             GSocket.SendMsg(E_Proto.BagProto, (byte)BagProto.TOS_EquitUse, true, null);
+            // Sent once: the slots were sent again with every later wear change.
+            ClearEquipItem();
         }
     }
 

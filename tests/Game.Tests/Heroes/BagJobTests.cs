@@ -50,7 +50,7 @@ namespace Game.Tests.Heroes
         private static string Choose(string name)
         {
             HostRun.Until(() => HostRun.Show().Contains("UI071/mScrollSys/List/0/mItem_0.Button"), 20);
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < 16; i++)
             {
                 string entry = "UI071/mScrollSys/List/" + (i / 4) + "/mItem_" + (i % 4);
                 HostRun.Run("tap " + entry + ".Button");
@@ -67,7 +67,7 @@ namespace Game.Tests.Heroes
         {
             Choose(name);
             var named = new List<string>();
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < 16; i++)
             {
                 string entry = "UI071/mScrollSys/List/" + (i / 4) + "/mItem_" + i % 4;
                 HostRun.Run("tap " + entry + ".Button");
@@ -219,6 +219,42 @@ namespace Game.Tests.Heroes
 
             // Taken off again (the slot empty: ffff), as the other tests find the bag.
             WearFromWeaponSlot(null, "UI071/mMainInfo.LeftBtnText \"Take off\"", "ff ff", 2);
+        }
+
+        [Fact]
+        public void ANeverWornSwordIsSentAsUsedWithItsFirstWearing()
+        {
+            // The login's iron sword was never worn (UseIdx 254): UI015's weapon slot, the bag's wear
+            // mode, the sword worn; the close sends 40-3 (bag slot 4) and 40-4 (one, bag slot 4), whose
+            // answer comes, and the bag marks it worn.
+            HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
+            HostRun.Run("tap UI014/Buttons/GoRoleInfoUI");
+            HostRun.Run("tap UI015/EquipPage/S01");
+            Choose("Iron sword");
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 40-4"), 20);
+            Assert.Contains("game: <- 40-3 (5 bytes): 01 00 00 04 00", HostRun.Printed);
+            Assert.Contains("game: <- 40-4 (3 bytes): 01 04 00", HostRun.Printed);
+            HostRun.Run("tap UI002/Buttons/OpenBagUI");
+            Assert.Contains(Choose("Iron sword") + ".Wearing", HostRun.Show());
+            HostRun.Run("tap UI071/Buttons/CloseUI");
+
+            // Taken off: 40-3 with the slot emptied, the used sword not sent again.
+            HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
+            HostRun.Run("tap UI014/Buttons/GoRoleInfoUI");
+            HostRun.Run("tap UI015/EquipPage/S01");
+            HostRun.Until(() => HostRun.Show().Contains("UI071/mMainInfo.LeftBtnText \"Take off\""), 20);
+            Assert.Contains("UI071/mMainInfo.Name \"Iron sword\"", HostRun.Show());
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+            HostRun.Until(() => HostRun.Printed.Split("game: -> 40-3").Length > 2, 20);
+            Assert.Contains("game: <- 40-3 (5 bytes): 01 00 00 ff ff", HostRun.Printed);
+            Assert.Single(HostRun.Printed.Split('\n'), line => line.Contains("game: <- 40-4"));
+
+            // The server gives it back as the login does (a bag slot change as 3-4's, typed).
+            HostRun.Push("3-4 byte:1 dword:" + Singleton<GPlayerData>.Inst.Money + " byte:1 word:4 hex:fa25010000000000000000000000000000000000fe0a6c000000000000000000000000000000000000000000000000000000");
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.GetBagItem(4).UseIdx == 254, 20);
         }
 
         [Fact]

@@ -110,19 +110,18 @@ namespace Game.Tests.Pets
         }
 
         [Fact]
-        public void StaminaIsRefusedForAFullPetAndPricedForAnother()
+        public void StaminaIsRefusedForAFullPetAndRestoredWithAPotion()
         {
             OpenPetPage(0, "UI148/mMind.mTxtPetName");
             Choose(2, "UI148/mRight.mTxtStamina \"100.00%\"");
             Refused("UI148/mRight.mBtnAddStamina", "UI005/MessageText \"This pet's stamina is full.\"", "3-30 (4 bytes): 01 c7");
 
-            // The second fox (0.00%): the price is asked (3-30, PetBuyStamina) and the box shows the
-            // potions held (none: its confirm uses none and sends nothing).
+            // The second fox (0.00%): the price is asked (3-30, PetBuyStamina), the box shows the
+            // login's potion (item 11902, bag slot 16) and its confirm uses it on the pet (3-71: bag
+            // slot 16, item 11902, pet slot 1, one); the answer's stamina shows.
             Choose(1, "UI148/mRight.mTxtStamina \"0.00%\"");
-            Answered("UI148/mRight.mBtnAddStamina", "UI001/m_PromptInquiryShop.txtInquiryInfo \"Stamina potions held: 0\"", "3-30 (4 bytes): 01 c7 00 00");
-            HostRun.Run("tap UI001/PromptInquiry/btnInquiryConfirm");
-            HostRun.Frames(1);
-            Assert.DoesNotContain("game: <- 3-71", HostRun.Printed);
+            Answered("UI148/mRight.mBtnAddStamina", "UI001/m_PromptInquiryShop.txtInquiryInfo \"Stamina potions held: 1\"", "3-30 (4 bytes): 01 c7 00 00");
+            Answered("UI001/PromptInquiry/btnInquiryConfirm", "UI148/mRight.mTxtStamina \"50.00%\"", "3-71 (7 bytes): 10 00 7e 2e 01 00 01");
             Back("UI148/mTop.mBtnClose");
         }
 
