@@ -242,27 +242,21 @@ namespace Game.Tests.Events
             // A tap on the screen before the round is asked feeds nothing.
             Assert.DoesNotContain("game: <- 15-4", Tap("UI110"));
             Assert.Contains("game: <- 15-3 (2 bytes): 13 00", Tap("UI110/mEnterButton", 3));
-            try
-            {
-                // The round's answers are typed on the server's input (with-role.txt's UI110 lines).
-                HostRun.Push("15-3 byte:1 word:19");
-                HostRun.Until(() => HostRun.Show().Contains("UI110/mReadyPanel"), 10);
-                Assert.Contains("UI110/mReadyPanel", HostRun.Show());
-                // Fed until the score is full or the half minute is up: the round's end (15-4).
-                HostRun.Run("tap UI110");
-                HostRun.Until(() => HostRun.Printed.Contains("game: <- 15-4") || global::Host.Program.Run("tap UI110") < 0, 40);
-                Assert.Contains("game: <- 15-4 (3 bytes): 13 00", HostRun.Printed);
-                HostRun.Push("15-4 byte:1 word:19 byte:10");
-                HostRun.Until(() => HostRun.Show().Contains("UI110/mResult \"You earned 10 energy.\""), 10);
-                Assert.Contains("UI110/mResult \"You earned 10 energy.\"", HostRun.Show());
-            }
-            finally
-            {
-                // The mascot's model is not in the data: its dance throws before the finish panel
-                // and its exit button show, so the screen is closed as that button would.
-                MonoSingleton<UGUIManager>.Inst.LastPage();
-                HostRun.Frames(1);
-            }
+            // The round's answers are typed on the server's input (with-role.txt's UI110 lines).
+            HostRun.Push("15-3 byte:1 word:19");
+            HostRun.Until(() => HostRun.Show().Contains("UI110/mReadyPanel"), 10);
+            Assert.Contains("UI110/mReadyPanel", HostRun.Show());
+            // Fed until the score is full or the half minute is up: the round's end (15-4).
+            HostRun.Run("tap UI110");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 15-4") || global::Host.Program.Run("tap UI110") < 0, 40);
+            Assert.Contains("game: <- 15-4 (3 bytes): 13 00", HostRun.Printed);
+            HostRun.Push("15-4 byte:1 word:19 byte:10");
+            HostRun.Until(() => HostRun.Show().Contains("UI110/mResult \"You earned 10 energy.\""), 10);
+            string shown = HostRun.Show();
+            Assert.Contains("UI110/mResult \"You earned 10 energy.\"", shown);
+            Assert.Contains("UI110/mFinishPanel", shown);
+            Tap("UI110/mExitButton");
+            Assert.False(Open(110));
             CloseDoors();
         }
 
