@@ -5,7 +5,7 @@ using UnityEngine;
 /// A role in the scene (player, NPC, battle role, pet): its appearance, model, HUD label, guild
 /// and the kind of role it is. RoleFactory pools and sets these up.
 /// </summary>
-public class RoleController : MonoBehaviour
+public class RoleController : MonoBehaviour, IHUD
 {
     public EObject kind;
     public bool isPlayer;
@@ -80,12 +80,42 @@ public class RoleController : MonoBehaviour
             mModel.SetModelEffect(appearance.modelEffect, false, true);
         }
 
+        // Every role takes a label, a battle role too (BatBody shows its HP bar on it).
         IHUD ihud = GetComponent<IHUD>();
-        if (ihud != null && !isBattleRole)
+        if (ihud != null)
         {
             mHud = Singleton<HUDManager>.Inst.GetHUD(ihud, visible, layer);
         }
         gameObject.SetActive(visible || isBattleRole);
+    }
+
+    public GameObject HUDAnchor()
+    {
+        return gameObject;
+    }
+
+    public GameObject MonoObject()
+    {
+        return gameObject;
+    }
+
+    public RoleController GetRoleControllerOnHUD()
+    {
+        return this;
+    }
+
+    public string GetNameOnHUD()
+    {
+        return appearance != null ? appearance.name : string.Empty;
+    }
+
+    public string GetGuildNameOnHUD()
+    {
+        return GuildName;
+    }
+
+    public void InitHUD()
+    {
     }
 
     public void SetGuildInfo(byte camp, string name)
