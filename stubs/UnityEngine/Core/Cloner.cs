@@ -3,6 +3,7 @@
 // takes the serialized fields of the original (public or [SerializeField], of a type the engine
 // serializes); the engine's own components copy all their state. References to objects inside the
 // copied hierarchy are pointed at the copies; lists, arrays, [Serializable] objects and structs are copied.
+// A script made by AddComponent has its serialized lists left null made empty lists, as the engine's are.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -142,6 +143,18 @@ namespace UnityEngine
             fields = list.ToArray();
             s_Fields[type] = fields;
             return fields;
+        }
+
+        /// <summary>As the engine's serializer makes a new script's serialized list left null an empty list.</summary>
+        internal static void EmptyLists(Component c)
+        {
+            foreach (FieldInfo f in Fields(c.GetType()))
+            {
+                if (f.DeclaringType.Assembly != s_Engine && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
+                {
+                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                }
+            }
         }
 
         private static bool IsSerialized(FieldInfo f)

@@ -133,6 +133,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
+            Cloner.EmptyLists(c);
             m_Components.Add(c);
             foreach (object attr in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {

@@ -236,8 +236,11 @@ namespace Game.Tests.Events
         [Fact]
         public void FeedingRoundIsAskedFedAndRewarded()
         {
+            // UI112's card mascot (a whole prefab) is in render slot 0 first: the feeding's replaces it.
+            Tap("UI002/Buttons/OpenOnlinePrize", 3);
+            Tap("UI112/B01");
             OpenDoors();
-            Tap("UI114/mScrollSys/List/1/mItem_1.Click", 3);
+            Assert.DoesNotContain("Exception", Tap("UI114/mScrollSys/List/1/mItem_1.Click", 3));
             Assert.Contains("UI110/mContent_4 \"Best reward: 10 energy\"", HostRun.Show());
             // A tap on the screen before the round is asked feeds nothing.
             Assert.DoesNotContain("game: <- 15-4", Tap("UI110"));
