@@ -3519,7 +3519,7 @@ Singleton<UIConsumeSys>.Inst.GetUIConsumerNextPrice(EUISell.PorableShopTransfer)
         MailAy[Idx] = aMail;
     }
 
-    private sJobSkillPage[] JobSkillAy = new sJobSkillPage[5];
+    private sJobSkillPage[] JobSkillAy = new sJobSkillPage[5] { new sJobSkillPage(true), new sJobSkillPage(true), new sJobSkillPage(true), new sJobSkillPage(true), new sJobSkillPage(true) };
     
 
     public void SetJobSkillPage(byte page, sJobSkillPage skillAy){
