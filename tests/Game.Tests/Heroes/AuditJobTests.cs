@@ -1,0 +1,110 @@
+using Game.Tests.ScreenPrefabs;
+using Xunit;
+
+namespace Game.Tests.Heroes
+{
+    /// <summary>
+    /// Send sites that no example ran before (issue 21), as the end of Host/examples/pets.txt runs
+    /// them after the with-role login: the lost title's taking off, the team's questions and
+    /// buttons. Each test starts on UI002 and closes what it opened.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class AuditJobTests : IClassFixture<HostRunFixture>
+    {
+        public AuditJobTests()
+        {
+            HostRun.Boot();
+            HostRun.Mark();
+        }
+
+        /// <summary>Frames until the open screens show the text; then they must.</summary>
+        private static void Shows(string text)
+        {
+            HostRun.Until(() => HostRun.Show().Contains(text), 20);
+            Assert.Contains(text, HostRun.Show());
+        }
+
+        /// <summary>Frames until the game server prints that request; then it must have.</summary>
+        private static void Sent(string request)
+        {
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- " + request), 20);
+            Assert.Contains("game: <- " + request, HostRun.Printed);
+        }
+
+        [Fact]
+        public void AWornTitleLostIsTakenOff()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenArchUI");
+            HostRun.Run("tap UI036/Buttons/B02");
+            HostRun.Run("tap UI036/HaveTog");
+            HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
+            Shows("UI036/mTitleNameText \"Veteran\"");
+            HostRun.Mark();
+            // The server takes title 2's flag (1996) away: the worn title comes off.
+            HostRun.Push("4-118 byte:2 word:1996");
+            Sent("4-118 (2 bytes): 00 00");
+            HostRun.Run("tap UI036/Buttons/CloseUI");
+        }
+
+        [Fact]
+        public void ARequestToJoinTheTeamIsAgreed()
+        {
+            HostRun.Push("72-1 dword:9860 dword:9861 dword:2002 string:關羽 byte:1 word:0 byte:1 dword:28");
+            Shows("UI001/m_txtInquiryInfo \"關羽 (Lv 28) asks to join your team.\"");
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            Sent("7-6 (6 bytes): 05 d2 07 00 00 02");
+            Sent("4-141 (6 bytes): 01 d2 07 00 00 01");
+        }
+
+        [Fact]
+        public void AnInvitationsEndIsAnswered()
+        {
+            HostRun.Push("4-141 byte:1 byte:12 string:馬超 dword:0 dword:2003");
+            HostRun.Push("4-141 byte:1 byte:2 string:馬超 dword:9862");
+            Sent("7-6 (6 bytes): 03 d3 07 00 00 00");
+            Shows("UI005/MessageText \"馬超's team invitation is closed.\"");
+        }
+
+        [Fact]
+        public void AChatSendersInformationInvitesHimToTheTeam()
+        {
+            const string ZHANG_FEI = "dword:2001 hex:e5bcb5e9a39b00000000000000000000 byte:0 word:30 word:0 word:0 byte:0 byte:0 hex:00000000000000000000000000000000 dword:0 byte:0 byte:0 byte:1 word:0";
+            HostRun.Push("12-2 byte:1 byte:1 dword:2001 dword:0 " + ZHANG_FEI + " dword:0 hex:00000000000000000000000000000000 byte:0 word:0 word:0 word:0 byte:0 byte:0 hex:00000000000000000000000000000000 dword:0 byte:0 byte:0 byte:0 word:0 string:今晚城外見。");
+            HostRun.Until(() => HostRun.Printed.Contains("push 12-2"), 20);
+            HostRun.Run("tap UI103/btnChatUI");
+            HostRun.Run("tap UI103/PnlChatUI/Chat/List/0/chatItem.BtnIcon");
+            Sent("1-5");
+            HostRun.Push("1-5 byte:108 byte:1 " + ZHANG_FEI);
+            Shows("UI108/lblPersonName \"張飛\"");
+            HostRun.Run("tap UI108/Buttons/OnClickInfoBtn_5");
+            Sent("7-6 (5 bytes): 02 d1 07 00 00");
+            HostRun.Run("tap UI103/PnlChatUI/btnBack");
+        }
+
+        [Fact]
+        public void TheLeaderChangesTheTeamsKindAndLeaderThenHisButtonsSendNothing()
+        {
+            HostRun.Run("tap UI002/btnTeamInformation");
+            // With no team known yet the tap asks the server (7-6 kind 0); the next opens UI035.
+            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.HaveTeam, 20);
+            if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(35))
+            {
+                HostRun.Run("tap UI002/btnTeamInformation");
+            }
+            HostRun.Run("tap UI035/Buttons/Button_ChangeTeamKindClick");
+            Sent("7-6 (2 bytes): 09 01");
+            HostRun.Run("tap UI035/Buttons/Button_ChangeLeader_1");
+            Sent("7-6 (5 bytes): 07 d5 07 00 00");
+            // The server's team after the change: 黃忠 leads.
+            HostRun.Push("7-6 byte:1 byte:0 word:3 byte:2 byte:0 dword:2005 byte:1 word:0 word:22 byte:0 string:黃忠 word:1 byte:1 dword:1001 byte:1 word:0 word:12 byte:0 string:趙雲 word:1");
+            HostRun.Until(() => !Singleton<TeamMemberSys>.Inst.isLeader, 20);
+            HostRun.Mark();
+            HostRun.Run("tap UI035/Buttons/Button_ChangeLeader_1");
+            HostRun.Run("tap UI035/Buttons/Button_ChangeTeamKindClick");
+            HostRun.Frames(1);
+            Assert.DoesNotContain("game: <- 7-6", HostRun.Printed);
+            HostRun.Run("tap UI035/Buttons/OnSimpleTeamClickEvent_0");
+            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(35), 20);
+        }
+    }
+}
