@@ -106,5 +106,25 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI035/Buttons/OnSimpleTeamClickEvent_0");
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(35), 20);
         }
+
+        [Fact]
+        public void APetSkillBookIsUsedOnAPetWithNoSecondSkill()
+        {
+            HostRun.Run("tap UI002/Buttons/OpenPetInfo");
+            HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
+            HostRun.Run("tap UI148/mScroll/List/2/mItem.mPetIcon.mBtnIcon");
+            // No book in the bag: BagPetSkill's message, nothing sent.
+            HostRun.Run("tap UI148/mRight.mAcquiredSkill.mBtnSkill");
+            Shows("UI005/MessageText \"You have no skill book for this pet.\"");
+            // The server hands a book (bag slot 17): the bag's pet skill mode lists it, its button uses it.
+            HostRun.Push("3-10 byte:1 byte:2 dword:50 word:0 word:0 byte:1 word:17 hex:8426010000000000000000000000000000000000ff0090000000000000000000000000000000000000000000000000000000");
+            HostRun.Until(() => HostRun.Printed.Contains("push 3-10"), 20);
+            HostRun.Frames(1);
+            HostRun.Run("tap UI148/mRight.mAcquiredSkill.mBtnSkill");
+            Shows("UI071/mMainInfo.Name \"Book of Bite\"");
+            HostRun.Run("tap UI071/mMainInfo.LeftBtn");
+            Sent("40-6 (7 bytes): 11 00 84 26 02 00 01");
+            HostRun.Run("tap UI148/mTop.mBtnClose");
+        }
     }
 }
