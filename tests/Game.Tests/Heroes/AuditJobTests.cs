@@ -92,7 +92,7 @@ namespace Game.Tests.Heroes
                 HostRun.Run("tap UI002/btnTeamInformation");
             }
             HostRun.Run("tap UI035/Buttons/Button_ChangeTeamKindClick");
-            Sent("7-6 (2 bytes): 09 01");
+            Sent("7-6 (2 bytes): 09 0");
             HostRun.Run("tap UI035/Buttons/Button_ChangeLeader_1");
             Sent("7-6 (5 bytes): 07 d5 07 00 00");
             // The server's team after the change: 黃忠 leads.
@@ -125,6 +125,26 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
             Sent("40-6 (7 bytes): 11 00 84 26 02 00 01");
             HostRun.Run("tap UI148/mTop.mBtnClose");
+        }
+
+        [Fact]
+        public void ATrainingTeamsFactionButtonOpensThePartyPageAndAsksItsMembers()
+        {
+            HostRun.Run("tap UI002/btnTeamInformation");
+            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.HaveTeam, 20);
+            if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(35))
+            {
+                HostRun.Run("tap UI002/btnTeamInformation");
+            }
+            // The server's team, now training (team kind 1): the faction button opens UI013's party page.
+            HostRun.Push("7-6 byte:1 byte:1 word:3 byte:2 byte:0 dword:1001 byte:1 word:0 word:12 byte:0 string:趙雲 word:1 byte:1 dword:2005 byte:1 word:0 word:22 byte:0 string:黃忠 word:1");
+            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.isBeTrain, 20);
+            HostRun.Run("tap UI035/Buttons/Button_OpenFaction");
+            Sent("4-152 (0 bytes)");
+            Shows("UI013/mTeamPartyUI.MemberObj");
+            HostRun.Run("tap UI013/Buttons/CloseUI");
+            HostRun.Run("tap UI035/Buttons/OnSimpleTeamClickEvent_0");
+            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(35), 20);
         }
     }
 }
