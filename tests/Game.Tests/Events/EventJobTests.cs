@@ -415,6 +415,29 @@ namespace Game.Tests.Events
             return list;
         }
 
+        [Fact]
+        public void FinalRewardIsTakenOnceItsScoreIsReached()
+        {
+            Tap("UI002/Buttons/OpenCelebrationActiveEvents", 4);
+            Tap("UI090/G_left/BtnFinalRewardShow");
+            Assert.Contains("UI090/m_FractionNumNow \"Score: 0/7\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 15-4", Tap("UI090/G_right/FinalRewardPanel/btnFinalRewardGet"));
+            HostRun.Push("18-1 byte:1 word:9880 word:7");
+            HostRun.Frames(1);
+            Tap("UI090/G_left/BtnFinalRewardShow");
+            Tap("UI090/G_right/FinalRewardPanel/btnFinalRewardGet");
+            string box = HostRun.Show();
+            Assert.Contains("UI090/m_FractionNumNow \"Score: 7/7\"", box);
+            Assert.Contains("UI001/m_txtInquiryInfo \"Take the final reward?\"", box);
+            Assert.Contains("game: <- 15-4 (2 bytes): 41 00", Tap("UI001/Inquiry/btnInquiryConfirm", 3));
+            HostRun.Push("18-2 byte:1 word:340");
+            HostRun.Frames(1);
+            Tap("UI090/G_left/BtnFinalRewardShow");
+            Assert.DoesNotContain("game: <- 15-4", Tap("UI090/G_right/FinalRewardPanel/btnFinalRewardGet"));
+            Tap("UI090/m_btnUIClose");
+            Assert.False(Open(90));
+        }
+
         /// <summary>
         /// The server's battle up on UI011, run (automatic) to its end (4-161) and UI034; its exit,
         /// then UI114 closed if the page stack brought it back.
