@@ -416,6 +416,24 @@ namespace Game.Tests.Events
         }
 
         [Fact]
+        public void OnlineSpecialPrizeIsTakenOnce()
+        {
+            Tap("UI002/Buttons/OpenOnlinePrize", 3);
+            string shown = HostRun.Show();
+            Assert.Contains("UI112/SpecialConditionTitle \"Bonus\"", shown);
+            Assert.Contains("UI112/SpecialReceive/Text \"Take\"", shown);
+            Assert.Contains("game: <- 15-4 (2 bytes): 15 00", Tap("UI112/SpecialReceive"));
+            HostRun.Mark();
+            HostRun.Push("18-2 byte:1 word:8188");
+            HostRun.Push("15-4 byte:1 word:21");
+            HostRun.Frames(3);
+            Assert.Contains("game: <- 15-2 (2 bytes): 15 00", HostRun.Printed);
+            Assert.Contains("UI112/SpecialReceive/Text \"Taken\"", HostRun.Show());
+            Assert.DoesNotContain("game: <- 15-4", Tap("UI112/SpecialReceive"));
+            Tap("UI112/B01");
+        }
+
+        [Fact]
         public void FinalRewardIsTakenOnceItsScoreIsReached()
         {
             Tap("UI002/Buttons/OpenCelebrationActiveEvents", 4);
