@@ -172,6 +172,7 @@ namespace Host
         private static void Tap(GameObject target)
         {
             PointerEventData data = new PointerEventData(EventSystem.current);
+            data.rawPointerPress = target;
             foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(target))
             {
                 h.OnPointerDown(data);

@@ -429,7 +429,9 @@ namespace Game.Tests.Events
             HostRun.Frames(3);
             Assert.Contains("game: <- 15-2 (2 bytes): 15 00", HostRun.Printed);
             Assert.Contains("UI112/SpecialReceive/Text \"Taken\"", HostRun.Show());
-            Assert.DoesNotContain("game: <- 15-4", Tap("UI112/SpecialReceive"));
+            string again = Tap("UI112/SpecialReceive");
+            Assert.DoesNotContain("game: <- 15-4", again);
+            Assert.DoesNotContain("Exception", again);
             Tap("UI112/B01");
         }
 
