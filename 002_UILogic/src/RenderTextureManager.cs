@@ -24,7 +24,7 @@ public static class RenderTextureManager
     public static IEnumerator ShowModel_Complete(int idx, Transform parent, Appearance appearance,
         Action<int, GameObject> endCallback = null, bool isShow = true)
     {
-        yield return CoroutineMgr.StartCoroutineEx(Singleton<CombineBodySys>.Inst.LoadCombineModel(appearance, true)).coroutine;
+        yield return CoroutineMgr.StartCoroutineEx(Singleton<CombineBodySys>.Inst.LoadCombineModel(appearance)).coroutine;
         ClearModel(idx);
         BodyController body = Singleton<CombineBodySys>.Inst.CreateBody(appearance);
         if (body == null)

@@ -73,11 +73,14 @@ namespace Game.Tests.Heroes
             Refused("You have no seek token.", "3-11");
 
             HostRun.Run("tap UI073/btnSeek_One");
-            Shows("UI086/WarriorPos");
+            // The warrior gained (83-1, warrior 3) on UI086, named once his (blank) model is built.
+            Shows("UI086/WarriorName \"Spearman\"");
             Assert.Contains("game: <- 3-11 (2 bytes): 01 00", HostRun.Printed);
-            // The answer's prizes on UI006 (item 15 x1; the fame, item 17, is told apart), the
-            // warrior gained (83-1) on UI086.
+            // The answer's prizes on UI006 (item 15 x1; the fame, item 17, is told apart).
             Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"1\"", HostRun.Show());
+            HostRun.Run("tap UI086/Buttons/OnClick_CloseUI");
+            Assert.DoesNotContain("UI086", HostRun.Show());
+            Assert.Contains("UI006/mCloseBtn", HostRun.Show());
             HostRun.Run("tap UI006/mCloseBtn");
             HostRun.Run("tap UI073/btnBack");
         }
