@@ -80,9 +80,10 @@ public class RoleController : MonoBehaviour, IHUD
             mModel.SetModelEffect(appearance.modelEffect, false, true);
         }
 
-        // Every role takes a label, a battle role too (BatBody shows its HP bar on it).
+        // Every role takes a label, a battle role too (BatBody shows its HP bar on it). The labels
+        // live on the HUD screen (UI008): a role made before it has loaded goes without one.
         IHUD ihud = GetComponent<IHUD>();
-        if (ihud != null)
+        if (ihud != null && MonoSingleton<UGUIManager>.Inst.GetUIComponent((int)SG.EUIType.UI008_HUD) != null)
         {
             mHud = Singleton<HUDManager>.Inst.GetHUD(ihud, visible, layer);
         }
