@@ -435,6 +435,33 @@ namespace Game.Tests.Events
             Tap("UI112/B01");
         }
 
+        /// <summary>
+        /// UI087's first day doubles for VIP 1 (ActPrize_C 310): at VIP 0 its tap shows the VIP box
+        /// and sends nothing; after a login typed with VIP 1 (with-role.txt's UI087 double reward
+        /// section) it sends 15-4 and the page reloads.
+        /// </summary>
+        [Fact]
+        public void SignInDoubleRewardNeedsItsVip()
+        {
+            Tap("UI002/Buttons/OpenDailySignIn", 4);
+            Assert.DoesNotContain("game: <- 15-4", Tap("UI087/mScroll/List/0/SignInUnit"));
+            Assert.Contains("UI001/m_txtInquiryTitle \"Double reward\"", HostRun.Show());
+            Tap("UI001/Inquiry/btnInquiryClose");
+            Tap("UI087/CloseBtn");
+            string[] replies = System.IO.File.ReadAllLines(System.IO.Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt"));
+            string role = System.Linq.Enumerable.First(replies, l => l.StartsWith("1-71 => 1-71 ")).Substring(8);
+            string[] made = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.SelectMany(System.Linq.Enumerable.TakeWhile(System.Linq.Enumerable.SkipWhile(replies, l => !l.StartsWith("# UI087 double reward")), l => l.StartsWith("#")),
+                l => System.Linq.Enumerable.Where(l.Split('`'), (part, i) => i % 2 == 1)));
+            HostRun.Push(role.Replace(made[0], made[1]));
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.VipLv == 1 && Open(2), 30);
+            Tap("UI002/Buttons/OpenDailySignIn", 4);
+            string sent = Tap("UI087/mScroll/List/0/SignInUnit", 3);
+            Assert.Contains("game: <- 15-4 (3 bytes): 01 00 00", sent);
+            Assert.Contains("game: <- 15-2", sent);
+            Tap("UI087/CloseBtn");
+            Assert.False(Open(87));
+        }
+
         [Fact]
         public void FinalRewardIsTakenOnceItsScoreIsReached()
         {
