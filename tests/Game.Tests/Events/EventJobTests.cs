@@ -247,8 +247,7 @@ namespace Game.Tests.Events
             Assert.Contains("game: <- 15-3 (2 bytes): 13 00", Tap("UI110/mEnterButton", 3));
             // The round's answers are typed on the server's input (with-role.txt's UI110 lines).
             HostRun.Push("15-3 byte:1 word:19");
-            HostRun.Until(() => HostRun.Show().Contains("UI110/mReadyPanel"), 10);
-            Assert.Contains("UI110/mReadyPanel", HostRun.Show());
+            HostRun.Shows("UI110/mReadyPanel");
             // Fed until the score is full or the half minute is up: the round's end (15-4).
             HostRun.Run("tap UI110");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 15-4") || global::Host.Program.Run("tap UI110") < 0, 40);

@@ -17,9 +17,6 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
-        /// <summary>Whether the open screens show the text.</summary>
-        private static bool Shown(string text) => HostRun.Show().Contains(text);
-
         [Fact]
         public void ATrainingsEndMeetsAnAchievementsConditionAndItsAnswerShows()
         {
@@ -28,12 +25,11 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-43 (2 bytes): 01 06"), 20);
             // The server tells the asked slot's training (warrior 1, the book, its hour over).
             HostRun.Push("4-52 byte:1 word:0 byte:0 dword:0 byte:1");
-            HostRun.Until(() => Shown("UI028/mFormaSlotAy_1.DoBtn/Text \"Finish\""), 20);
+            HostRun.Shows("UI028/mFormaSlotAy_1.DoBtn/Text \"Finish\"");
             HostRun.Run("tap UI028/mFormaSlotAy_1.DoBtn");
             // The end checks EArchType.FListCheck with the book's level 1: achievement 103 is met.
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-14"), 20);
-            Assert.Contains("game: <- 4-14 (2 bytes): 67 00", HostRun.Printed);
-            HostRun.Until(() => Shown("UI005/MessageText \"Achievement reached: Formation drill\""), 20);
+            HostRun.Sent("4-14 (2 bytes): 67 00");
+            HostRun.Shows("UI005/MessageText \"Achievement reached: Formation drill\"");
             HostRun.Run("tap UI028/Buttons/CloseUI");
         }
 
@@ -43,11 +39,11 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenArchUI");
             HostRun.Run("tap UI036/Buttons/B02");
             // Title 2 is owned (flag 1996 from the login), title 1 is not; none is worn.
-            HostRun.Until(() => Shown("UI036/mTitleCountText \"1/2\""), 20);
+            HostRun.Shows("UI036/mTitleCountText \"1/2\"");
             Assert.Contains("UI036/mTitleNameText \"No title\"", HostRun.Show());
             HostRun.Run("tap UI036/HaveTog");
             HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
-            HostRun.Until(() => Shown("UI036/mTitleNameText \"Veteran\""), 20);
+            HostRun.Shows("UI036/mTitleNameText \"Veteran\"");
             Assert.Contains("game: <- 4-118 (2 bytes): 02 00", HostRun.Printed);
             // The worn title chosen again is taken off.
             HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
@@ -61,7 +57,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenSeekWrriorUI");
             HostRun.Run("tap UI073/btnTownFamous");
             // The area's fame (3-41) and its fame item (6331) held: none; the hand-in sends nothing.
-            HostRun.Until(() => Shown("UI073/lblFamousRate \"0/100\""), 20);
+            HostRun.Shows("UI073/lblFamousRate \"0/100\"");
             Assert.Contains("UI073/lblFamousItemName \"Eastgate fame scroll\"", HostRun.Show());
             Assert.Contains("UI073/lblFamousItemNum \"0\"", HostRun.Show());
             Assert.Contains("game: <- 3-41", HostRun.Printed);
@@ -78,7 +74,7 @@ namespace Game.Tests.Heroes
             // Both slots answered (41-52: no warrior training), the timers 5 and 6 are asked.
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-43 (3 bytes): 02 05 06"), 20);
             Assert.Contains("game: <- 41-52 (2 bytes): 02 02", HostRun.Printed);
-            HostRun.Until(() => Shown("UI013/mFormaUpBtnText \"Formation training\""), 20);
+            HostRun.Shows("UI013/mFormaUpBtnText \"Formation training\"");
             HostRun.Run("tap UI013/Buttons/CloseUI");
         }
     }

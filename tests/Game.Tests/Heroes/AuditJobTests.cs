@@ -17,20 +17,6 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
-        /// <summary>Frames until the open screens show the text; then they must.</summary>
-        private static void Shows(string text)
-        {
-            HostRun.Until(() => HostRun.Show().Contains(text), 20);
-            Assert.Contains(text, HostRun.Show());
-        }
-
-        /// <summary>Frames until the game server prints that request; then it must have.</summary>
-        private static void Sent(string request)
-        {
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- " + request), 20);
-            Assert.Contains("game: <- " + request, HostRun.Printed);
-        }
-
         [Fact]
         public void AWornTitleLostIsTakenOff()
         {
@@ -38,11 +24,11 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI036/Buttons/B02");
             HostRun.Run("tap UI036/HaveTog");
             HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
-            Shows("UI036/mTitleNameText \"Veteran\"");
+            HostRun.Shows("UI036/mTitleNameText \"Veteran\"");
             HostRun.Mark();
             // The server takes title 2's flag (1996) away: the worn title comes off.
             HostRun.Push("4-118 byte:2 word:1996");
-            Sent("4-118 (2 bytes): 00 00");
+            HostRun.Sent("4-118 (2 bytes): 00 00");
             HostRun.Run("tap UI036/Buttons/CloseUI");
         }
 
@@ -50,10 +36,10 @@ namespace Game.Tests.Heroes
         public void ARequestToJoinTheTeamIsAgreed()
         {
             HostRun.Push("72-1 dword:9860 dword:9861 dword:2002 string:關羽 byte:1 word:0 byte:1 dword:28");
-            Shows("UI001/m_txtInquiryInfo \"關羽 (Lv 28) asks to join your team.\"");
+            HostRun.Shows("UI001/m_txtInquiryInfo \"關羽 (Lv 28) asks to join your team.\"");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
-            Sent("7-6 (6 bytes): 05 d2 07 00 00 02");
-            Sent("4-141 (6 bytes): 01 d2 07 00 00 01");
+            HostRun.Sent("7-6 (6 bytes): 05 d2 07 00 00 02");
+            HostRun.Sent("4-141 (6 bytes): 01 d2 07 00 00 01");
         }
 
         [Fact]
@@ -61,8 +47,8 @@ namespace Game.Tests.Heroes
         {
             HostRun.Push("4-141 byte:1 byte:12 string:馬超 dword:0 dword:2003");
             HostRun.Push("4-141 byte:1 byte:2 string:馬超 dword:9862");
-            Sent("7-6 (6 bytes): 03 d3 07 00 00 00");
-            Shows("UI005/MessageText \"馬超's team invitation is closed.\"");
+            HostRun.Sent("7-6 (6 bytes): 03 d3 07 00 00 00");
+            HostRun.Shows("UI005/MessageText \"馬超's team invitation is closed.\"");
         }
 
         [Fact]
@@ -73,11 +59,11 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("push 12-2"), 20);
             HostRun.Run("tap UI103/btnChatUI");
             HostRun.Run("tap UI103/PnlChatUI/Chat/List/0/chatItem.BtnIcon");
-            Sent("1-5");
+            HostRun.Sent("1-5");
             HostRun.Push("1-5 byte:108 byte:1 " + ZHANG_FEI);
-            Shows("UI108/lblPersonName \"張飛\"");
+            HostRun.Shows("UI108/lblPersonName \"張飛\"");
             HostRun.Run("tap UI108/Buttons/OnClickInfoBtn_5");
-            Sent("7-6 (5 bytes): 02 d1 07 00 00");
+            HostRun.Sent("7-6 (5 bytes): 02 d1 07 00 00");
             HostRun.Run("tap UI103/PnlChatUI/btnBack");
         }
 
@@ -92,9 +78,9 @@ namespace Game.Tests.Heroes
                 HostRun.Run("tap UI002/btnTeamInformation");
             }
             HostRun.Run("tap UI035/Buttons/Button_ChangeTeamKindClick");
-            Sent("7-6 (2 bytes): 09 0");
+            HostRun.Sent("7-6 (2 bytes): 09 0");
             HostRun.Run("tap UI035/Buttons/Button_ChangeLeader_1");
-            Sent("7-6 (5 bytes): 07 d5 07 00 00");
+            HostRun.Sent("7-6 (5 bytes): 07 d5 07 00 00");
             // The server's team after the change: 黃忠 leads.
             HostRun.Push("7-6 byte:1 byte:0 word:3 byte:2 byte:0 dword:2005 byte:1 word:0 word:22 byte:0 string:黃忠 word:1 byte:1 dword:1001 byte:1 word:0 word:12 byte:0 string:趙雲 word:1");
             HostRun.Until(() => !Singleton<TeamMemberSys>.Inst.isLeader, 20);
@@ -115,15 +101,15 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI148/mScroll/List/2/mItem.mPetIcon.mBtnIcon");
             // No book in the bag: BagPetSkill's message, nothing sent.
             HostRun.Run("tap UI148/mRight.mAcquiredSkill.mBtnSkill");
-            Shows("UI005/MessageText \"You have no skill book for this pet.\"");
+            HostRun.Shows("UI005/MessageText \"You have no skill book for this pet.\"");
             // The server hands a book (bag slot 17): the bag's pet skill mode lists it, its button uses it.
             HostRun.Push("3-10 byte:1 byte:2 dword:50 word:0 word:0 byte:1 word:17 hex:8426010000000000000000000000000000000000ff0090000000000000000000000000000000000000000000000000000000");
             HostRun.Until(() => HostRun.Printed.Contains("push 3-10"), 20);
             HostRun.Frames(1);
             HostRun.Run("tap UI148/mRight.mAcquiredSkill.mBtnSkill");
-            Shows("UI071/mMainInfo.Name \"Book of Bite\"");
+            HostRun.Shows("UI071/mMainInfo.Name \"Book of Bite\"");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
-            Sent("40-6 (7 bytes): 11 00 84 26 02 00 01");
+            HostRun.Sent("40-6 (7 bytes): 11 00 84 26 02 00 01");
             HostRun.Run("tap UI148/mTop.mBtnClose");
         }
 
@@ -140,8 +126,8 @@ namespace Game.Tests.Heroes
             HostRun.Push("7-6 byte:1 byte:1 word:3 byte:2 byte:0 dword:1001 byte:1 word:0 word:12 byte:0 string:趙雲 word:1 byte:1 dword:2005 byte:1 word:0 word:22 byte:0 string:黃忠 word:1");
             HostRun.Until(() => Singleton<TeamMemberSys>.Inst.isBeTrain, 20);
             HostRun.Run("tap UI035/Buttons/Button_OpenFaction");
-            Sent("4-152 (0 bytes)");
-            Shows("UI013/mTeamPartyUI.MemberObj");
+            HostRun.Sent("4-152 (0 bytes)");
+            HostRun.Shows("UI013/mTeamPartyUI.MemberObj");
             HostRun.Run("tap UI013/Buttons/CloseUI");
             HostRun.Run("tap UI035/Buttons/OnSimpleTeamClickEvent_0");
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(35), 20);

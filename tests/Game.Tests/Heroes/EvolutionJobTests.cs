@@ -18,13 +18,6 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
-        /// <summary>Waits until the open screens show the text.</summary>
-        private static void Shows(string text)
-        {
-            HostRun.Until(() => HostRun.Show().Contains(text), 20);
-            Assert.Contains(text, HostRun.Show());
-        }
-
         /// <summary>
         /// The server logs the player in again with two evolvable partners and the materials (the
         /// login typed as with-role.txt's UI027 evolution section says); the first evolves (4-69) and
@@ -41,21 +34,20 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => Singleton<GPlayerData>.Inst.GetWarrior(5).ID == 9802 && MonoSingleton<UGUIManager>.Inst.IsUIVisible(2), 30);
 
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
-            Shows("UI021/mScrollSys/List/5/mTrainUnit.mBtn");
+            HostRun.Shows("UI021/mScrollSys/List/5/mTrainUnit.mBtn");
             HostRun.Run("tap UI021/mScrollSys/List/5/mTrainUnit.mBtn");
-            Shows("UI027/mStoreItem_1.Num \"255/255\"");
+            HostRun.Shows("UI027/mStoreItem_1.Num \"255/255\"");
             Assert.Contains("UI027/mStoreItem_0.Num \"1/1\"", HostRun.Show());
 
             HostRun.Run("tap UI027/Buttons/UpdateConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-69"), 20);
-            Assert.Contains("game: <- 4-69 (1 bytes): 04", HostRun.Printed);
+            HostRun.Sent("4-69 (1 bytes): 04");
             // The answer: warrior 9800 (slot 4) is 9801 now and evolves no more; the materials are gone.
-            Shows("UI027/mStoreItem_1.Num \"<color=#FF4040FF>0</color>/255\"");
+            HostRun.Shows("UI027/mStoreItem_1.Num \"<color=#FF4040FF>0</color>/255\"");
             Assert.Equal(9801, Singleton<GPlayerData>.Inst.GetWarrior(4).ID);
             Assert.DoesNotContain("UI027/mScrollSys/List/1/mItem.WarriorBut", HostRun.Show());
 
             HostRun.Run("tap UI027/Buttons/UpdateConfirm");
-            Shows("UI001/m_txtInquiryTitle \"You have too few items for this.\"");
+            HostRun.Shows("UI001/m_txtInquiryTitle \"You have too few items for this.\"");
             Assert.Single(HostRun.Printed.Split('\n').Where(l => l.Contains("game: <- 4-69")));
             HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
             HostRun.Run("tap UI027/Buttons/GoLastUI");

@@ -18,12 +18,6 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
-        /// <summary>Waits until the open screens show the text.</summary>
-        private static void Shows(string text)
-        {
-            HostRun.Until(() => HostRun.Show().Contains(text), 20);
-        }
-
         /// <summary>The game's own message shows and the request has not gone out.</summary>
         private static void Refused(string message, string request)
         {
@@ -48,15 +42,14 @@ namespace Game.Tests.Heroes
         public void AchievementPrizeIsClaimedAndATitleNotOwnedIsNotWorn()
         {
             HostRun.Run("tap UI002/Buttons/OpenArchUI");
-            Shows("UI036/ArchSCRsys/List/1/archItem.LockObj");
+            HostRun.Shows("UI036/ArchSCRsys/List/1/archItem.LockObj");
             // Achievement 101 is reached (flag 1996 from the login), 102 is not.
             string shown = HostRun.Show();
             Assert.DoesNotContain("UI036/ArchSCRsys/List/0/archItem.LockObj", shown);
             Assert.Contains("UI036/mCountText \"1\"", shown);
 
             HostRun.Run("tap UI036/ArchSCRsys/List/0/archItem.Button_Reward");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-15"), 20);
-            Assert.Contains("game: <- 4-15 (2 bytes): 65 00", HostRun.Printed);
+            HostRun.Sent("4-15 (2 bytes): 65 00");
 
             HostRun.Run("tap UI036/Buttons/B02");
             HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
@@ -74,7 +67,7 @@ namespace Game.Tests.Heroes
 
             HostRun.Run("tap UI073/btnSeek_One");
             // The warrior gained (83-1, warrior 3) on UI086, named once his (blank) model is built.
-            Shows("UI086/WarriorName \"Spearman\"");
+            HostRun.Shows("UI086/WarriorName \"Spearman\"");
             Assert.Contains("game: <- 3-11 (2 bytes): 01 00", HostRun.Printed);
             // The answer's prizes on UI006 (item 15 x1; the fame, item 17, is told apart).
             Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"1\"", HostRun.Show());
@@ -89,7 +82,7 @@ namespace Game.Tests.Heroes
         public void PracticeRefusesNoSquadAndPractisesWithTheFirst()
         {
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
-            Shows("UI021/mScrollSys/List/1/mTrainUnit.mName \"Practice\"");
+            HostRun.Shows("UI021/mScrollSys/List/1/mTrainUnit.mName \"Practice\"");
             Assert.Contains("UI021/mScrollSys/List/0/mTrainUnit.mName \"Level up\"", HostRun.Show());
 
             HostRun.Run("tap UI021/mScrollSys/List/1/mTrainUnit.mBtn");
@@ -100,7 +93,7 @@ namespace Game.Tests.Heroes
             Refused("Choose a squad to practise with first.", "3-31");
             // A free refresh (3-43's timer 3 at 0: two left) sends 4-30; the answer's squads show.
             HostRun.Run("tap UI025/Buttons/RefeshWarrior");
-            Shows("UI025/MidName_0 \"Strategist\"");
+            HostRun.Shows("UI025/MidName_0 \"Strategist\"");
             Assert.Contains("game: <- 4-30 (0 bytes)", HostRun.Printed);
 
             HostRun.Run("tap UI025/Train/B01");
@@ -108,7 +101,7 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
             // Warrior 3 (slot 1) practises with the first squad.
             Assert.Contains("game: <- 3-31 (5 bytes): 1c 00 00 01 01", HostRun.Printed);
-            Shows("UI005/MessageText \"Practice done. \"");
+            HostRun.Shows("UI005/MessageText \"Practice done. \"");
             HostRun.Run("tap UI025/Buttons/Last_UI");
             HostRun.Run("tap UI021/Buttons/Last_UI");
         }
@@ -119,22 +112,21 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
             HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
             // Warrior 3 (level 5) can level: 500 exp of the login's pool of 2000.
-            Shows("UI022/mWarriorUpgradeUI.mNeedExp \"500\"");
+            HostRun.Shows("UI022/mWarriorUpgradeUI.mNeedExp \"500\"");
             Assert.Contains("UI022/mWarriorUpgradeUI.mPlayerCoin \"2000\"", HostRun.Show());
 
             HostRun.Run("tap UI022/mWarriorUpgradeUI.UpdateBtn_1");
             // The price comes from the 3-30 answer (Page22_Lv_Update_Midas_1, 205: 50 money).
-            Shows("UI001/m_txtInquiryInfo");
+            HostRun.Shows("UI001/m_txtInquiryInfo");
             Assert.Contains("UI001/m_txtInquiryInfo \"Level the warrior up to Lv.12 for 500 exp and 50 money?\"", HostRun.Show());
 
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
-            Assert.Contains("game: <- 3-31 (6 bytes): cd 01 00 01 01 07", HostRun.Printed);
+            HostRun.Sent("3-31 (6 bytes): cd 01 00 01 01 07");
             // The answer's success reaches the level-up's callback (the stand-in's one 3-31 answer
             // names UI096's draw); the server then pushes the warrior's new level (85-1).
             HostRun.Until(() => HostRun.Printed.Contains("介面消費成功"), 20);
             HostRun.Push("85-1 word:1 word:12 dword:0");
-            Shows("UI022/mLevelText \"12\"");
+            HostRun.Shows("UI022/mLevelText \"12\"");
             Assert.Contains("UI022/mWarriorUpgradeUI.mNeedExp \"1200\"", HostRun.Show());
             HostRun.Run("tap UI022/Buttons/close_UI");
         }
@@ -143,11 +135,11 @@ namespace Game.Tests.Heroes
         public void APartnerIsNotAppointedAboveThePlayerAndThePlayerIsAppointed()
         {
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
-            Shows("UI021/mScrollSys/List/3/mTrainUnit.mName \"Rank up\"");
+            HostRun.Shows("UI021/mScrollSys/List/3/mTrainUnit.mName \"Rank up\"");
             HostRun.Run("tap UI021/mScrollSys/List/3/mTrainUnit.mBtn");
             // The main warrior (level 12) first: the role-change flag (9710) is not set. Warrior 3
             // (level 5) on his right; each is asked to the first office through UI001's box.
-            Shows("UI022/mLevelText \"12\"");
+            HostRun.Shows("UI022/mLevelText \"12\"");
             Action appoint = () =>
             {
                 Assert.Contains("UI022/mWarriorOffice.OfficeName_Right \"Captain\"", HostRun.Show());
@@ -155,14 +147,14 @@ namespace Game.Tests.Heroes
                 HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             };
             HostRun.Run("tap UI022/Buttons/onChangeRight");
-            Shows("UI022/mLevelText \"5\"");
+            HostRun.Shows("UI022/mLevelText \"5\"");
             appoint();
             Refused("The player must hold Rank 1 first.", "4-26");
 
             HostRun.Run("tap UI022/Buttons/onChangeLeft");
-            Shows("UI022/mLevelText \"12\"");
+            HostRun.Shows("UI022/mLevelText \"12\"");
             appoint();
-            Shows("UI022/PnlGetText \"Appointed Captain!\"");
+            HostRun.Shows("UI022/PnlGetText \"Appointed Captain!\"");
             Assert.Contains("game: <- 4-26 (5 bytes): 00 ff ff ff ff", HostRun.Printed);
             Assert.Contains("UI022/mWarriorOffice.OfficeName_Right \"Colonel\"", HostRun.Show());
             HostRun.Run("tap UI022/Buttons/CloseSuccess");
@@ -175,40 +167,39 @@ namespace Game.Tests.Heroes
             // The server opens the portable formation camp (3-35 kind 2, BagSys.ProcessPortable);
             // UI028 asks both slots (4-52) and timers (3-43).
             HostRun.Push("3-35 byte:2");
-            Shows("UI028/mFormaSlotAy_1.DoBtn/Text \"Train\"");
+            HostRun.Shows("UI028/mFormaSlotAy_1.DoBtn/Text \"Train\"");
             HostRun.Run("tap UI028/mFormaSlotAy_0.SelectWarrior");
             HostRun.Run("tap UI016/mScrollSys/List/0/mItem_0.WarriorObj");
             // Once a ReturnToMainUI found no UI002 on the page stack (earlier tests), UI016's
             // LastPage opens nothing below it: the camp is opened again, the warrior kept.
             HostRun.Push("3-35 byte:2");
-            Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Train\"");
+            HostRun.Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Train\"");
             HostRun.Run("tap UI028/mFormaSlotAy_0.FormaIcon.IconBtn");
             // UI029 lists the bag's formation book (Item_C 10: formation 10, level 1).
-            Shows("UI029/mExpText \"0/150\"");
+            HostRun.Shows("UI029/mExpText \"0/150\"");
             HostRun.Run("tap UI029/Buttons/DoClickEnter");
-            Shows("UI028/mFormaSlotAy_0.FormaName \"Crane wing\"");
+            HostRun.Shows("UI028/mFormaSlotAy_0.FormaName \"Crane wing\"");
             HostRun.Run("tap UI028/mFormaSlotAy_0.DoBtn");
             // The three trainings' prices come from 3-30: 2000 gold is more than the money held.
-            Shows("UI028/mSubUI/CostInfo_2 \"12 hours\\n+2550 exp\\n2000 gold\\n\"");
+            HostRun.Shows("UI028/mSubUI/CostInfo_2 \"12 hours\\n+2550 exp\\n2000 gold\\n\"");
             HostRun.Run("tap UI028/mSubUI/B04");
-            Shows("UI001/m_txtInquiryInfo \"You have too little money. Turn gold into money?\"");
+            HostRun.Shows("UI001/m_txtInquiryInfo \"You have too little money. Turn gold into money?\"");
             Assert.DoesNotContain("game: <- 3-31", HostRun.Printed);
             HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
 
             HostRun.Run("tap UI028/mSubUI/B02");
             // The hour's training: warrior 3 (index 1), slot 1, the book in bag slot 0; the answer
             // closes the training page.
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
-            Assert.Contains("game: <- 3-31 (7 bytes): 62 00 00 01 01 00 00", HostRun.Printed);
+            HostRun.Sent("3-31 (7 bytes): 62 00 00 01 01 00 00");
             HostRun.Until(() => !HostRun.Show().Contains("UI028/mSubUI/B02"), 20);
 
             // The server tells the slot's training (4-52, typed: the success branch's re-asking
             // is not reached, the stand-in's first 3-31 answer being UI096's); its timer over
             // (3-43's timer 5 at 0), Finish sends 4-51 and the answer's rate (x1.2) shows the gain.
             HostRun.Push("4-52 byte:1 word:0 byte:0 dword:0 byte:1");
-            Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Finish\"");
+            HostRun.Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Finish\"");
             HostRun.Run("tap UI028/mFormaSlotAy_0.DoBtn");
-            Shows("UI005/MessageText \"Crane wing gained 183 exp.\"");
+            HostRun.Shows("UI005/MessageText \"Crane wing gained 183 exp.\"");
             Assert.Contains("game: <- 4-51 (1 bytes): 01", HostRun.Printed);
             HostRun.Run("tap UI028/Buttons/CloseUI");
         }
@@ -219,7 +210,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             // The login's bag holds the chests 2101 (level 1) and 2102 (level 60) among the other
             // parts' items (their count moves with the other tests).
-            Shows("UI071/mBagNum \"");
+            HostRun.Shows("UI071/mBagNum \"");
             int held = int.Parse(Regex.Match(HostRun.Show(), "UI071/mBagNum \"(\\d+)/20\"").Groups[1].Value);
             Pick("Marshal's chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
@@ -227,13 +218,12 @@ namespace Game.Tests.Heroes
 
             Pick("Small chest");
             HostRun.Run("tap UI071/mMainInfo.LeftBtn");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-1"), 20);
-            Assert.Contains("game: <- 40-1 (4 bytes): 35 08 01 00", HostRun.Printed);
+            HostRun.Sent("40-1 (4 bytes): 35 08 01 00");
             // The answer empties the chest's slot: the bag opened again holds one item less.
             HostRun.Frames(1);
             HostRun.Run("tap UI071/Buttons/CloseUI");
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
-            Shows("UI071/mBagNum \"" + (held - 1) + "/20\"");
+            HostRun.Shows("UI071/mBagNum \"" + (held - 1) + "/20\"");
             HostRun.Run("tap UI071/Buttons/CloseUI");
         }
 
@@ -241,7 +231,7 @@ namespace Game.Tests.Heroes
         public void PetGrowthLevelUpIsAsked()
         {
             HostRun.Run("tap UI002/Buttons/OpenPetInfo");
-            Shows("UI021/mScrollSys/List/1/mTrainUnit.mName \"Incubator\"");
+            HostRun.Shows("UI021/mScrollSys/List/1/mTrainUnit.mName \"Incubator\"");
             HostRun.Run("tap UI021/mScrollSys/List/0/mTrainUnit.mBtn");
             HostRun.Run("tap UI148/mMind.mBtnGrowLv");
             HostRun.Frames(1);
@@ -250,8 +240,7 @@ namespace Game.Tests.Heroes
             Assert.Contains("UI148/mNextLevel.mNextNextGrowLv \"+2\"", shown);
 
             HostRun.Run("tap UI148/mNextLevel.mBtnLvUp");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 26-7"), 20);
-            Assert.Contains("game: <- 26-7 (5 bytes): 01 00 00 02 00", HostRun.Printed);
+            HostRun.Sent("26-7 (5 bytes): 01 00 00 02 00");
             HostRun.Run("tap UI148/mTop.mBtnBack");
             HostRun.Run("tap UI021/Buttons/Last_UI");
         }
@@ -270,21 +259,20 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI016/mScrollSys/List/0/mItem_0.WarriorObj");
             HostRun.Frames(1);
             HostRun.Run("tap UI013/Buttons/CloseUI");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-1 "), 20);
-            Assert.Contains("game: <- 41-1 (17 bytes): 00 00 00 00 00 00 01 01 00 ff", HostRun.Printed);
+            HostRun.Sent("41-1 (17 bytes): 00 00 00 00 00 00 01 01 00 ff");
 
             // The second team's tab switches the team in use (41-2); it has no formation: the
             // formation button lists the bag's book (UI029), whose enter sends it for team 1 (41-3,
             // bag slot 0) and the answer shows it in use. The first team's tab switches back.
             HostRun.Run("tap UI002/Buttons/OpenFormationUI");
             HostRun.Run("tap UI013/Team/B02");
-            Shows("UI013/mUseLv \"Lv.-\"");
+            HostRun.Shows("UI013/mUseLv \"Lv.-\"");
             HostRun.Until(() => HostRun.Printed.Contains("game: -> 41-2"), 20);
             Assert.Contains("game: <- 41-2 (1 bytes): 01", HostRun.Printed);
             HostRun.Run("tap UI013/Buttons/OpenFormationList");
-            Shows("UI029/mNameText \"Crane wing\"");
+            HostRun.Shows("UI029/mNameText \"Crane wing\"");
             HostRun.Run("tap UI029/Buttons/DoClickEnter");
-            Shows("UI013/mUseName \"Crane wing\"");
+            HostRun.Shows("UI013/mUseName \"Crane wing\"");
             Assert.Contains("game: <- 41-3 (3 bytes): 01 00 00", HostRun.Printed);
             HostRun.Run("tap UI013/Team/B01");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 41-2 (1 bytes): 00"), 20);
@@ -297,12 +285,12 @@ namespace Game.Tests.Heroes
             string row = "UI127/mCombineUI.mCombineScroll/List/{0}/mCardCombineUnit.";
             HostRun.Run("tap UI002/Buttons/OpenCardUI");
             HostRun.Run("tap UI127/Buttons/OpenCombineUI");
-            Shows(string.Format(row, 1) + "Title \"Sworn Brothers1/2\"");
+            HostRun.Shows(string.Format(row, 1) + "Title \"Sworn Brothers1/2\"");
             // Cards 101 and 102 are owned (flag 1996), 103 is not: set 101 is whole, 102 one card short.
             Assert.Contains(string.Format(row, 0) + "Title \"Five Tigers2/2\"", HostRun.Show());
 
             HostRun.Run("tap " + string.Format(row, 0) + "EBtn");
-            Shows(string.Format(row, 0) + "ETxt \"In use\"");
+            HostRun.Shows(string.Format(row, 0) + "ETxt \"In use\"");
             Assert.Contains("game: <- 3-70 (3 bytes): 03 65 01", HostRun.Printed);
             HostRun.Run("tap UI127/Buttons/CloseUI");
         }
@@ -313,10 +301,10 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
             HostRun.Run("tap UI014/Buttons/GoRoleInfoUI");
             HostRun.Run("tap UI015/Pages/B02");
-            Shows("UI015/mSkillIconInfo_1.NameText \"War cry\"");
+            HostRun.Shows("UI015/mSkillIconInfo_1.NameText \"War cry\"");
             // The login's five skill points; War cry's next level costs fifty.
             HostRun.Run("tap UI015/SkillPage/S02");
-            Shows("UI001/m_txtInquiryInfo");
+            HostRun.Shows("UI001/m_txtInquiryInfo");
             Assert.Contains("UI001/m_txtInquiryInfo \"You have too few skill points for this.\"", HostRun.Show());
             HostRun.Run("tap UI001/Inquiry/btnInquiryClose");
             Assert.DoesNotContain("game: <- 4-22", HostRun.Printed);
@@ -341,7 +329,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenCardUI");
             // Card 104 (warrior 5) levels with experience; the bag holds three of its card item.
             HostRun.Run("tap UI127/mWarriorUI.mRoleScroll/List/0/mCardRoleUnitAy_2.Btn");
-            Shows("UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.Num \"0/3\"");
+            HostRun.Shows("UI127/mLvUpUI.mEatScroll/List/0/mCardExpUnit.Num \"0/3\"");
             // Nothing eaten: the level up sends nothing.
             HostRun.Run("tap UI127/Buttons/CardLvUp");
             HostRun.Frames(1);
@@ -354,7 +342,7 @@ namespace Game.Tests.Heroes
             // Kind 2, one card item eaten for card 104: bag slot 10, item 9714, one of it.
             Assert.Contains("game: <- 3-70 (9 bytes): 02 01 68 00 0a 00 f2 25 01", HostRun.Printed);
             // The answer's 10 experience: level 1, the next level needs 20.
-            Shows("UI127/mLvUpUI.mBarText \"0/20\"");
+            HostRun.Shows("UI127/mLvUpUI.mBarText \"0/20\"");
             Assert.Contains("UI127/mLvUpUI.mBarLv \"Lv1\"", HostRun.Show());
             HostRun.Run("tap UI127/Buttons/CloseUI");
         }
@@ -366,16 +354,16 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI021/mScrollSys/List/2/mTrainUnit.mBtn");
             // The class's three skills (ClassSkill_C of job 0) with the warrior's levels: Sweep,
             // the third, not learnt.
-            Shows("UI131/mBaseScrollSys/List/2/mLv \"Lv.0/10\"");
+            HostRun.Shows("UI131/mBaseScrollSys/List/2/mLv \"Lv.0/10\"");
             Assert.Contains("UI131/mBaseScrollSys/List/1/mName \"War cry\"", HostRun.Show());
             HostRun.Run("tap UI131/mBaseScrollSys/List/2/Click_Select");
-            Shows("UI131/Select_Name \"Sweep\"");
+            HostRun.Shows("UI131/Select_Name \"Sweep\"");
 
             // Its change page lists Thrust, of its kind; chosen, it is shown.
             HostRun.Run("tap UI131/Buttons/OnClick_ChangeSkill");
-            Shows("UI131/ChangePage/mChangeScrollSys/List/0/mName \"Thrust\"");
+            HostRun.Shows("UI131/ChangePage/mChangeScrollSys/List/0/mName \"Thrust\"");
             HostRun.Run("tap UI131/ChangePage/mChangeScrollSys/List/0/Click_Select");
-            Shows("UI131/Select_Name \"Thrust\"");
+            HostRun.Shows("UI131/Select_Name \"Thrust\"");
             Assert.DoesNotContain("UI131/ChangePage/mChangeScrollSys", HostRun.Show());
             HostRun.Run("tap UI131/Buttons/OnClick_Return");
         }
@@ -386,19 +374,19 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
             HostRun.Run("tap UI021/mScrollSys/List/4/mTrainUnit.mBtn");
             // Warrior 3 (the first partner) gives up Cleave; the two other partners offer theirs.
-            Shows("UI027/mLeftSkillInfo_0.Name \"Cleave\"");
+            HostRun.Shows("UI027/mLeftSkillInfo_0.Name \"Cleave\"");
             Assert.Contains("UI027/mScrollSys/List/1/mItem.WarriorBut", HostRun.Show());
             HostRun.Run("tap UI027/Buttons/UseStoreItem_1");
             Refused("Choose the warrior who gives the skill first.", "4-21");
 
             HostRun.Run("tap UI027/mScrollSys/List/0/mItem.WarriorBut");
-            Shows("UI027/mRate \"60%\"");
+            HostRun.Shows("UI027/mRate \"60%\"");
             Assert.Contains("UI027/mRightName \"關平\"", HostRun.Show());
             HostRun.Run("tap UI027/Buttons/UpdateConfirm");
-            Shows("UI001/m_txtInquiryInfo \"Inherit Pierce?");
+            HostRun.Shows("UI001/m_txtInquiryInfo \"Inherit Pierce?");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             // Slots 1 and 2, skill slot 2, neither pill nor scroll; the answer's result 1.
-            Shows("UI005/MessageText \"The skill is inherited!\"");
+            HostRun.Shows("UI005/MessageText \"The skill is inherited!\"");
             Assert.Contains("game: <- 4-21 (7 bytes): 01 02 02 00 00 00 00", HostRun.Printed);
             HostRun.Run("tap UI027/Buttons/GoLastUI");
             HostRun.Run("tap UI021/Buttons/Last_UI");
@@ -408,7 +396,7 @@ namespace Game.Tests.Heroes
         public void TalentsAreRefusedForTheMainWarriorsJob()
         {
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
-            Shows("UI021/mScrollSys/List/6/mTrainUnit.mName \"Talents\"");
+            HostRun.Shows("UI021/mScrollSys/List/6/mTrainUnit.mName \"Talents\"");
             // The main warrior (Warrior_C 1) is of job 0, eChapterOffice.God: UI033 stays shut.
             HostRun.Run("tap UI021/mScrollSys/List/6/mTrainUnit.mBtn");
             Refused("Your class has no talents to learn.", "4-36");
@@ -432,10 +420,10 @@ namespace Game.Tests.Heroes
             // change is refused and the box's button takes the weapon off (40-3, slot empty).
             HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
             HostRun.Run("tap UI014/Buttons/GoClassUI");
-            Shows("UI132/ClassInfoAy_3.Name \"Strategist\"");
+            HostRun.Shows("UI132/ClassInfoAy_3.Name \"Strategist\"");
             HostRun.Run("tap UI132/Buttons/OnClick_Class_1");
             HostRun.Run("tap UI132/Buttons/OnClick_ChangeClass");
-            Shows("UI001/m_txtInquiryInfo \"Take off your weapon before you change class.\"");
+            HostRun.Shows("UI001/m_txtInquiryInfo \"Take off your weapon before you change class.\"");
             Assert.DoesNotContain("game: <- 4-135", HostRun.Printed);
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 40-3 (5 bytes): 01 00 00 ff ff"), 20);
@@ -443,7 +431,7 @@ namespace Game.Tests.Heroes
             // The second class (Swordsman) sent 1-based; the answer sets the role's class-change
             // flag (9710), taken back after.
             HostRun.Run("tap UI132/Buttons/OnClick_ChangeClass");
-            Shows("UI001/m_txtInquiryInfo \"Change your class to Swordsman?\"");
+            HostRun.Shows("UI001/m_txtInquiryInfo \"Change your class to Swordsman?\"");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckDynamicFlag((ushort)ERoleDyn.RoleChange), 20);
             Assert.Contains("game: <- 4-135 (1 bytes): 02", HostRun.Printed);

@@ -26,8 +26,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenFormationUI");
             HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(13), 20);
             HostRun.Run("tap UI013/B06");
-            HostRun.Until(() => HostRun.Show().Contains("UI005/MessageText \"This is not open to you yet.\""), 20);
-            Assert.Contains("UI005/MessageText \"This is not open to you yet.\"", HostRun.Show());
+            HostRun.Shows("UI005/MessageText \"This is not open to you yet.\"");
             Assert.DoesNotContain("game: <- 3-30 (7 bytes): 02 d6 00 00 d5 00 00", HostRun.Printed);
 
             HostRun.Run("tap UI013/Buttons/CloseUI");

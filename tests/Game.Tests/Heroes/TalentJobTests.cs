@@ -19,12 +19,6 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
-        /// <summary>Waits until the open screens show the text.</summary>
-        private static void Shows(string text)
-        {
-            HostRun.Until(() => HostRun.Show().Contains(text), 20);
-        }
-
         /// <summary>
         /// with-role.txt's 1-71 answer as the server sends it after a class change to the spearman:
         /// the main warrior Warrior_C 3 (job 1).
@@ -44,31 +38,30 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI132/Buttons/OnClick_Class_0");
             HostRun.Run("tap UI132/Buttons/OnClick_ChangeClass");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-135"), 20);
-            Assert.Contains("game: <- 4-135 (1 bytes): 01", HostRun.Printed);
+            HostRun.Sent("4-135 (1 bytes): 01");
             HostRun.Run("tap UI132/Buttons/OnClick_CloseUI");
             // The server logs the player in again as the spearman (job 1).
             HostRun.Push(ReLogin());
             HostRun.Frames(3);
 
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");
-            Shows("UI021/mScrollSys/List/6/mTrainUnit.mName \"Talents\"");
+            HostRun.Shows("UI021/mScrollSys/List/6/mTrainUnit.mName \"Talents\"");
             HostRun.Run("tap UI021/mScrollSys/List/6/mTrainUnit.mBtn");
             // 4-60's answer: two points; the class's first page, its first talent chosen.
-            Shows("UI033/JobPoint \"2\"");
+            HostRun.Shows("UI033/JobPoint \"2\"");
             string shown = HostRun.Show();
             Assert.Contains("UI033/SkillName \"Iron grip\"", shown);
             Assert.Contains("UI033/mScrollSys/List/0/mItem_1.Num \"0/10\"", shown);
             Assert.Contains("UI033/NeedCoin \"100\"", shown);
 
             HostRun.Run("tap UI033/UpdateGroup/Learn");
-            Shows("UI033/SkillLv \"1/10\"");
+            HostRun.Shows("UI033/SkillLv \"1/10\"");
             Assert.Contains("game: <- 4-36 (2 bytes): 5c 26", HostRun.Printed);
             Assert.Contains("UI033/JobPoint \"0\"", HostRun.Show());
             // Level 2 costs three points: the game's box, and no request.
             HostRun.Mark();
             HostRun.Run("tap UI033/UpdateGroup/Learn");
-            Shows("UI001/m_txtInquiryTitle \"Too few talent points\"");
+            HostRun.Shows("UI001/m_txtInquiryTitle \"Too few talent points\"");
             Assert.DoesNotContain("game: <- 4-36", HostRun.Printed);
             HostRun.Run("tap UI001/Inquiry/btnInquiryCancel");
             HostRun.Run("tap UI033/Buttons/close_UI");
@@ -80,14 +73,13 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
             HostRun.Run("tap UI014/Buttons/GoChangeName");
             // 3-30's price for id 81: 50 of the 100 fake gold held.
-            Shows("UI014/mShowText \"The change costs 50 gold. You hold 100.\"");
+            HostRun.Shows("UI014/mShowText \"The change costs 50 gold. You hold 100.\"");
             HostRun.Run("type UI014/mInput1 子龍");
             HostRun.Run("tap UI014/Buttons/KeyInPageYes");
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 3-31"), 20);
-            Assert.Contains("game: <- 3-31 (11 bytes): 51 00 00 06 00 e5 ad 90 e9 be 8d", HostRun.Printed);
+            HostRun.Sent("3-31 (11 bytes): 51 00 00 06 00 e5 ad 90 e9 be 8d");
             // Every 3-31 line answers it (the first, UI096's id 182, takes the callback); the 83-1
             // after it opens UI086.
-            Shows("UI086/WarriorPos");
+            HostRun.Shows("UI086/WarriorPos");
             HostRun.Run("tap UI014/Buttons/KeyInPageCancel");
             for (int i = 0; i < 2 && HostRun.Show().Contains("UI014/"); i++)
             {
@@ -104,11 +96,11 @@ namespace Game.Tests.Heroes
             HostRun.Frames(1);
             HostRun.Run("tap UI002/Buttons/OpenSeekWrriorUI");
             HostRun.Run("tap UI073/btnTownFamous");
-            Shows("UI073/lblFamousItemNum \"1\"");
+            HostRun.Shows("UI073/lblFamousItemNum \"1\"");
             HostRun.Run("tap UI073/btnFamousPay");
             // One held: handed in at once (item 6331, one); the answer's prizes on UI006 (the
             // fame, item 17, is told apart).
-            Shows("UI006/Rewards/List/0/mReward_1.Name \"Card of Huang\"");
+            HostRun.Shows("UI006/Rewards/List/0/mReward_1.Name \"Card of Huang\"");
             Assert.Contains("UI006/Rewards/List/0/mReward_0.Name \"Plum wine\"", HostRun.Show());
             Assert.Contains("game: <- 3-3 (4 bytes): bb 18 01 00", HostRun.Printed);
             HostRun.Run("tap UI006/mCloseBtn");

@@ -20,37 +20,23 @@ namespace Game.Tests.Pets
         private static void OpenPetPage(int row, string shown)
         {
             HostRun.Run("tap UI002/Buttons/OpenPetInfo");
-            Shows("UI021/mScrollSys/List/3/mTrainUnit.mName \"Evolution\"");
+            HostRun.Shows("UI021/mScrollSys/List/3/mTrainUnit.mName \"Evolution\"");
             HostRun.Run("tap UI021/mScrollSys/List/" + row + "/mTrainUnit.mBtn");
-            Shows(shown);
-        }
-
-        /// <summary>That text shows (waiting for it).</summary>
-        private static void Shows(string text)
-        {
-            HostRun.Until(() => HostRun.Show().Contains(text), 20);
-            Assert.Contains(text, HostRun.Show());
-        }
-
-        /// <summary>The game server prints that request (waiting for it).</summary>
-        private static void Sent(string request)
-        {
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- " + request), 20);
-            Assert.Contains("game: <- " + request, HostRun.Printed);
+            HostRun.Shows(shown);
         }
 
         /// <summary>UI148's pet at that place of its list chosen.</summary>
         private static void Choose(int place, string shown)
         {
             HostRun.Run("tap UI148/mScroll/List/" + place + "/mItem.mPetIcon.mBtnIcon");
-            Shows(shown);
+            HostRun.Shows(shown);
         }
 
         /// <summary>The tap shows that text and no such request goes out.</summary>
         private static void Refused(string path, string shown, string request)
         {
             HostRun.Run("tap " + path);
-            Shows(shown);
+            HostRun.Shows(shown);
             HostRun.Frames(1);
             Assert.DoesNotContain("game: <- " + request, HostRun.Printed);
         }
@@ -59,8 +45,8 @@ namespace Game.Tests.Pets
         private static void Answered(string path, string shown, string request)
         {
             HostRun.Run("tap " + path);
-            Sent(request);
-            Shows(shown);
+            HostRun.Sent(request);
+            HostRun.Shows(shown);
         }
 
         /// <summary>The screen's close button: back to UI002 (ReturnToMainUI), whatever pages led there.</summary>
@@ -83,9 +69,9 @@ namespace Game.Tests.Pets
 
             // Worn: the button changes it (2); its taking off is typed.
             HostRun.Run("tap UI148/mMind.mBtnEquip");
-            Sent("26-5 (4 bytes): 00 00 00 02");
+            HostRun.Sent("26-5 (4 bytes): 00 00 00 02");
             HostRun.Push(TakenOff);
-            Shows("UI148/mMind.mTxtEquip \"Equip\"");
+            HostRun.Shows("UI148/mMind.mTxtEquip \"Equip\"");
             Assert.DoesNotContain("UI148/mScroll/List/0/mItem.mPetIcon.mEquip", HostRun.Show());
             Back("UI148/mTop.mBtnClose");
         }
@@ -145,14 +131,14 @@ namespace Game.Tests.Pets
             Refused("UI001/Inquiry/btnInquiryCancel", "UI001/m_txtInquiryInfo \"Throw this egg away?\"", "59-1");
             HostRun.Run("tap UI149/mMind.mCell_0.mBtnRight");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
-            Sent("59-1 (2 bytes): 00 02");
+            HostRun.Sent("59-1 (2 bytes): 00 02");
             // The answer shares 59-1 with the take's: typed (with-role.txt's pets section).
             HostRun.Push("59-1 byte:2 byte:0 word:0 hex:0000000000000000 byte:1 word:9760 dword:2 word:0");
-            Shows("UI005/MessageText \"Rewards <color=#40E040FF>Plum wine</color> x2\"");
+            HostRun.Shows("UI005/MessageText \"Rewards <color=#40E040FF>Plum wine</color> x2\"");
             Assert.Contains("UI149/mMind.mCell_0.mTxtTitle \"Empty\"", HostRun.Show());
             // The egg back as the login gives it, for the other tests.
             HostRun.Push("59-1 byte:1 byte:0 word:9720 hex:00000000b0d5f140 byte:0");
-            Shows("UI149/Cell0/Tag/Text \"Hatching\"");
+            HostRun.Shows("UI149/Cell0/Tag/Text \"Hatching\"");
             Back("UI149/mTop.mBtnClose");
         }
 

@@ -25,6 +25,7 @@ using System.Threading;
 using Game.Tests.Prefabs;
 using Servers;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests.ScreenPrefabs
 {
@@ -181,6 +182,20 @@ namespace Game.Tests.ScreenPrefabs
             {
                 return sPrinted.ToString(start, sPrinted.Length - start);
             }
+        }
+
+        /// <summary>Frames (up to 20 seconds) until the open screens show the text; then they must.</summary>
+        internal static void Shows(string text)
+        {
+            Until(() => Show().Contains(text), 20);
+            Assert.Contains(text, Show());
+        }
+
+        /// <summary>Frames (up to 20 seconds) until the game server prints that request; then it must have.</summary>
+        internal static void Sent(string request)
+        {
+            Until(() => Printed.Contains("game: <- " + request), 20);
+            Assert.Contains("game: <- " + request, Printed);
         }
 
         /// <summary>A packet line typed on the game server's standard input.</summary>

@@ -97,8 +97,7 @@ namespace Game.Tests.Stores
                 HostRun.Until(() => !Singleton<AuctionSys>.Inst.UI.GetLeftKindScroll.IsLock, 30);
                 Tap("UI074/mLeftKindScroll/List/" + unit + "/mAuctionKindUnit.Btn");
             }
-            HostRun.Until(() => HostRun.Printed.Contains("game: <- 42-40 (3 bytes): 97 fe 00"), 30);
-            Assert.Contains("game: <- 42-40 (3 bytes): 97 fe 00", HostRun.Printed);
+            HostRun.Sent("42-40 (3 bytes): 97 fe 00");
 
             Tap("UI074/mMidScroll/List/1/mAuctionMainUnit.Btn");
             Tap("UI074/mDown01.Buy", "UI001/m_txtInquiryInfo", "You have too little gold. Add gold?");
