@@ -53,6 +53,10 @@ namespace _UILogic
                     Open.mTeamPartyUI.UpdatePlayerState(roleID, name, obj, playerNo);
                 }
             }
+            if (Open != null)
+            {
+                Open.mTeamPartyUI.OverridePartyFormation();
+            }
         }
 
         public static void RecMsg_PartyPos(ref TNetMsg Msg)
@@ -65,6 +69,7 @@ namespace _UILogic
             if (Open != null)
             {
                 Open.mTeamPartyUI.SetAllTeamMemberPos(posAy);
+                Open.mTeamPartyUI.OverridePartyFormation();
             }
         }
 

@@ -1035,6 +1035,10 @@ namespace _UILogic
                 // The 3 member records are created before the (4,152) request, since the reply
                 // handlers write into mMemberObj[PlayerNo].
                 mMemberObj = new MemberClass[3];
+                for (int i = 0; i < mMemberObj.Length; i++)
+                {
+                    mMemberObj[i] = new MemberClass(true);
+                }
                 GSocket.SendMsg((ushort)4, (ushort)152, true);
             }
             public void UpdateUI()

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine: colliders, rays and Physics. Colliders keep their shape; no ray ever hits.
+// Stand-in for the Unity engine: colliders, rays and Physics. Colliders keep their shape; RaycastAll(ray) hits the enabled
+// box colliders of active objects, every other ray misses.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Collider : Component
@@ -82,9 +85,43 @@ namespace UnityEngine
             return false;
         }
 
+        /// <summary>The enabled box colliders of active objects that the ray enters ahead of its origin, in no order.</summary>
         public static RaycastHit[] RaycastAll(Ray ray)
         {
-            return new RaycastHit[0];
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                if (!box.enabled)
+                {
+                    continue;
+                }
+                // The box in its object's space: the ray's points there keep the ray's distances.
+                Vector3 origin = box.transform.InverseTransformPoint(ray.origin);
+                Vector3 direction = box.transform.InverseTransformPoint(ray.origin + ray.direction) - origin;
+                float near = float.NegativeInfinity, far = float.PositiveInfinity;
+                for (int i = 0; i < 3 && near <= far; i++)
+                {
+                    float min = box.center[i] - box.size[i] * 0.5f, max = box.center[i] + box.size[i] * 0.5f;
+                    if (Mathf.Approximately(direction[i], 0f))
+                    {
+                        near = origin[i] < min || origin[i] > max ? float.PositiveInfinity : near;
+                        continue;
+                    }
+                    float t1 = (min - origin[i]) / direction[i], t2 = (max - origin[i]) / direction[i];
+                    near = Mathf.Max(near, Mathf.Min(t1, t2));
+                    far = Mathf.Min(far, Mathf.Max(t1, t2));
+                }
+                // A ray that starts inside a box does not hit it.
+                if (near >= 0f && near <= far)
+                {
+                    RaycastHit hit = new RaycastHit();
+                    hit.point = ray.GetPoint(near);
+                    hit.distance = near;
+                    hit.collider = box;
+                    hits.Add(hit);
+                }
+            }
+            return hits.ToArray();
         }
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)

@@ -141,10 +141,44 @@ namespace Game.Tests.Heroes
             HostRun.Until(() => Singleton<TeamMemberSys>.Inst.isBeTrain, 20);
             HostRun.Run("tap UI035/Buttons/Button_OpenFaction");
             Sent("4-152 (0 bytes)");
-            Shows("UI013/mTeamPartyUI.MemberObj");
+            // The answer lays the members out: 趙雲's first warrior (500) stands on place 1.
+            HostRun.Until(() => Singleton<FormationSys>.Inst.GetPartyFormation()[0].WarID != 0, 20);
+            HostRun.Run("drag UI013/mMgrObj/0/PosObj 0 0");
+            Shows("UI013/mTeamPartyUI.MemberPower \"<color=#FF5943FF>500</color>\"");
             HostRun.Run("tap UI013/Buttons/CloseUI");
             HostRun.Run("tap UI035/Buttons/OnSimpleTeamClickEvent_0");
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(35), 20);
+        }
+
+        /// <summary>
+        /// The party page's leader (趙雲) drags his second warrior (place 2): dropped outside the
+        /// places it goes back and nothing is sent; dropped on 黃忠's second warrior (place 4) the
+        /// two swap, 4-153 sends the places and its answer lays the page out anew.
+        /// </summary>
+        [Fact]
+        public void ThePartyLeadersDragSendsTheNewPlacesAndADropOutsideSendsNothing()
+        {
+            HostRun.Run("tap UI002/btnTeamInformation");
+            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.HaveTeam, 20);
+            if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(35))
+            {
+                HostRun.Run("tap UI002/btnTeamInformation");
+            }
+            HostRun.Push("7-6 byte:1 byte:1 word:3 byte:2 byte:0 dword:1001 byte:1 word:0 word:12 byte:0 string:趙雲 word:1 byte:1 dword:2005 byte:1 word:0 word:22 byte:0 string:黃忠 word:1");
+            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.isBeTrain, 20);
+            HostRun.Run("tap UI035/Buttons/Button_OpenFaction");
+            HostRun.Until(() => Singleton<FormationSys>.Inst.GetPartyFormation()[1].WarID != 0, 20);
+            HostRun.Run("drag UI013/mMgrObj/1/PosObj 0 300");
+            HostRun.Frames(1);
+            Assert.DoesNotContain("game: <- 4-153", HostRun.Printed);
+            HostRun.Run("drag UI013/mMgrObj/1/PosObj 248 5");
+            Sent("4-153 (6 bytes): 01 04 03 02 ff ff");
+            HostRun.Until(() => HostRun.Printed.Contains("game: -> 4-153"), 20);
+            HostRun.Frames(1);
+            HostRun.Run("drag UI013/mMgrObj/3/PosObj 0 0");
+            Shows("UI013/mTeamPartyUI.MemberPower \"<color=#FF5943FF>200</color>\"");
+            HostRun.Run("tap UI013/Buttons/CloseUI");
+            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(13), 20);
         }
     }
 }
