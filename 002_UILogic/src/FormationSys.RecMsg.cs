@@ -1,7 +1,7 @@
 /// <summary>
 /// FormationSys's answers: 41-1 (a formation saved) the team; 41-2 (the team switched) none; 41-3 (the formation's item set)
 /// no fields; 41-52 (a training slot) its warrior; 15-103 and 4-150 (another player's formation) the men (count byte, sPartyPosMan
-/// each), the item in use (sSaveItem) and the player's level.
+/// each), the item in use (sSaveItem) and the player's level; the 86-1 push the support boxes.
 /// </summary>
 public partial class FormationSys
 {
@@ -29,6 +29,21 @@ public partial class FormationSys
     {
         byte warIdx = TPacket.GetBufToByte(ref Msg.Value);
         SetGoFormaUpFlag(warIdx, GetFormaLvUnit((byte)System.Array.IndexOf(mFormaUpFlag, true)));
+    }
+
+    /// <summary>
+    /// 86-1 (a push: the support boxes, after the login and after a box's warrior or support
+    /// changed, 4-65, 4-67; layout inferred from what UI013's support page reads): count byte, then
+    /// sWarriorSupportBox each (ID byte, Lv and Rank dwords, WarIdx byte). The page shown redraws.
+    /// </summary>
+    public void RecMsg_SupportBox(ref TNetMsg Msg)
+    {
+        sWarriorSupportBox[] boxAy = TPacket.GetBufToTypeAy<sWarriorSupportBox>(ref Msg.Value);
+        System.Array.Copy(boxAy, mSupportBox, boxAy.Length);
+        if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUI.UI013) && FormationUI.mUIState == _UILogic.UI013_Formation.UIState.Support)
+        {
+            FormationUI.mWarriotSupportUI.RefleshUI();
+        }
     }
 
     public void RecMsg_FormationUse(ref TNetMsg Msg)

@@ -247,6 +247,7 @@ public static class NetMsgTable
         procs[82, 1] = UI090_CelebrationEvent.RecMsg_EventData;
         procs[83, 1] = (ref TNetMsg m) => Singleton<GetWarriorSys>.Inst.RecMsg_Warriors(ref m);
         procs[84, 1] = _UILogic.UI013_Formation.RecMsg_SubWar;
+        procs[86, 1] = (ref TNetMsg m) => Singleton<FormationSys>.Inst.RecMsg_SupportBox(ref m);
         procs[GPlayerData.MSG_WARRIOR, GPlayerData.SUB_WARRIOR_EXP] = (ref TNetMsg m) => Singleton<GPlayerData>.Inst.RecMsg_WarriorExp(ref m);
         procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ALL_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieve(ref m);
         procs[ChapterLevelSys.MSG_STAGE_ACHIEVE, ChapterLevelSys.SUB_ONE_ACHIEVE] = (ref TNetMsg m) => Singleton<ChapterLevelSys>.Inst.RecMsg_StageAchieveFlag(ref m);

@@ -118,6 +118,7 @@ namespace _UILogic
                 {
                     ChageWarrior();
                 });
+                RankUpBtn.onClick.RemoveAllListeners();
                 RankUpBtn.onClick.AddListener(delegate ()
                 {
                     DoSendUpWarSupRank();

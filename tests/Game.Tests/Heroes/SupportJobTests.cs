@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using Game.Tests.ScreenPrefabs;
 using Xunit;
 
@@ -14,6 +16,68 @@ namespace Game.Tests.Heroes
         {
             HostRun.Boot();
             HostRun.Mark();
+        }
+
+        /// <summary>with-role.txt's lines: the first one that starts so (its `# ` dropped), less the start's request.</summary>
+        private static string Line(string start, string drop)
+        {
+            string file = Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt");
+            string line = File.ReadLines(file).First(l => l.StartsWith(start));
+            return line.Substring(drop.Length);
+        }
+
+        private static bool Shown(string text) => HostRun.Show().Contains(text);
+
+        /// <summary>
+        /// The server logs the player in again at level 38 with function 38 and pushes the support
+        /// boxes (86-1): the page shows box 0's support, the warrior chosen fills box 0 (4-65), the
+        /// reroll order makes Tiger banner Dragon banner (4-67) and the level up asks
+        /// its exp (4-68), more than the pool: refused with no consume sent.
+        /// </summary>
+        [Fact]
+        public void TheSupportPageShowsTheBoxesAndSendsTheChoiceTheRerollAndTheLevelUp()
+        {
+            string login = Line("1-71 => 1-71 ", "1-71 => ");
+            HostRun.Push(login.Replace("word:12 dword:0 word:1 byte:1", "word:38 dword:0 word:1 byte:1").Replace("hex:0000010000600000", "hex:0000010020600000"));
+            HostRun.Frames(3);
+            HostRun.Push(Line("#   86-1 byte:6", "#   "));
+            HostRun.Frames(1);
+            HostRun.Run("tap UI002/Buttons/OpenFormationUI");
+            HostRun.Run("tap UI013/B06");
+            HostRun.Until(() => Shown("UI013/mWarriotSupportUI.SupportName \"Tiger banner\""), 20);
+            Assert.Contains("UI013/mWarriotSupportUI.mWarriorBox_1.Name \"This opens at level 51.\"", HostRun.Show());
+
+            HostRun.Run("tap UI013/mWarriotSupportUI.mWarriorBox_0.Btn");
+            HostRun.Run("tap UI016/mScrollSys/List/0/mItem_1.WarriorObj");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-65 (2 bytes): 00 02"), 20);
+            HostRun.Frames(1);
+            // UI016's close leaves UI002 once the page stack is spent (UI002 is not on it): the
+            // formation is opened again.
+            HostRun.Run("tap UI016/Buttons/CloseUI");
+            HostRun.Run("tap UI002/Buttons/OpenFormationUI");
+            HostRun.Run("tap UI013/B06");
+            // Box 0 holds the warrior now: its tap selects the box, the role list stays shut.
+            HostRun.Run("tap UI013/mWarriotSupportUI.mWarriorBox_0.Btn");
+            HostRun.Frames(1);
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(13) && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(16));
+
+            HostRun.Push(System.Text.RegularExpressions.Regex.Match(Line("#   typed as 3-4", "#   "), "3-4 byte:.*").Value);
+            HostRun.Frames(1);
+            HostRun.Run("tap UI013/mWarriotSupportUI.ChangSupportBtn");
+            HostRun.Until(() => Shown("UI013/mWarriotSupportUI.SupportName \"Dragon banner\""), 20);
+            Assert.Contains("game: <- 4-67 (1 bytes): 00", HostRun.Printed);
+
+            HostRun.Run("tap UI013/mWarriotSupportUI.RankUpBtn");
+            HostRun.Until(() => Shown("/5000\\nMoney: 1000/500"), 20);
+            Assert.Contains("game: <- 4-68 (1 bytes): 00", HostRun.Printed);
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => Shown("UI005/MessageText \"You have too little exp in the pool.\""), 20);
+            Assert.DoesNotContain("game: <- 3-31", HostRun.Printed);
+
+            HostRun.Run("tap UI013/Buttons/CloseUI");
+            HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(13), 20);
+            HostRun.Push(login);
+            HostRun.Frames(3);
         }
 
         /// <summary>
