@@ -1097,8 +1097,8 @@ public class UI015_RoleInfo : BaseUGUI
     /// </summary>
     public void SendBothLvAndSkill(byte lv, uint moneyTemp)
     {
-        SendWarLvUP(lv);
         mBothUpMoneyTemp = moneyTemp;
+        SendWarLvUP(lv);
     }
 
     /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Game.Tests.ScreenPrefabs;
 using Xunit;
@@ -450,6 +452,95 @@ namespace Game.Tests.Heroes
             HostRun.Push("18-1 byte:0 word:9710 word:0");
             HostRun.Until(() => !Singleton<GPlayerData>.Inst.CheckDynamicFlag((ushort)ERoleDyn.RoleChange), 20);
             HostRun.Run("tap UI132/Buttons/OnClick_CloseUI");
+        }
+    }
+
+    /// <summary>
+    /// UI015's quick level-up after the with-role login, as the end of Host/examples/heroes.txt taps
+    /// it (HostRun): each test starts on UI002 and closes what it opened. A class of its own: the
+    /// re-logins and UI015's close (UGUIManager.ReturnToMainUI, which finds no UI002 on the page
+    /// stack) would change the state the other hero jobs start from.
+    /// </summary>
+    [Collection("EngineLoop")]
+    public class QuickLevelUpJobTests : IClassFixture<HostRunFixture>
+    {
+        public QuickLevelUpJobTests()
+        {
+            HostRun.Boot();
+            HostRun.Mark();
+        }
+
+        /// <summary>Waits until the open screens show the text.</summary>
+        private static void Shows(string text)
+        {
+            HostRun.Until(() => HostRun.Show().Contains(text), 20);
+            Assert.Contains(text, HostRun.Show());
+        }
+
+        private static readonly string[] sReplies = File.ReadAllLines(Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt"));
+
+        /// <summary>with-role.txt's login answer (the right side of its 1-71 line).</summary>
+        private static string Role()
+        {
+            return sReplies.First(l => l.StartsWith("1-71 => 1-71 ")).Substring(8);
+        }
+
+        /// <summary>
+        /// The server logs the player in again as typed; UI016 (UI002's warriors) opens UI015 on
+        /// warrior 3, whose quick level-up is tapped.
+        /// </summary>
+        private static void QuickLevelUp(string login, ushort level)
+        {
+            HostRun.Push(login);
+            HostRun.Until(() => Singleton<GPlayerData>.Inst.GetWarrior(1).SkillAy[0].Id == 9715 && Singleton<GPlayerData>.Inst.GetWarrior(1).Level.Lv == level, 30);
+            HostRun.Run("tap UI002/Buttons/OpenWarriorUI");
+            HostRun.Run("tap UI016/mScrollSys/List/0/mItem_1.WarriorObj");
+            HostRun.Run("tap UI015/Pages/B02");
+            Shows("UI015/mSkillIconInfo_1.NameText \"War cry\"");
+            HostRun.Run("tap UI015/Buttons/ClickQuickLvUpBtn");
+        }
+
+        /// <summary>
+        /// UI015's quick level-up for warrior 3 after the re-login of with-role.txt's UI015 quick
+        /// level-up section (his skills in his open slots): a level of each for 700 of the 1000
+        /// money, one 4-22 a skill; the next is refused for the money.
+        /// </summary>
+        [Fact]
+        public void AQuickLevelUpRaisesAPartnersSkillsAndIsRefusedForTheMoney()
+        {
+            string[] made = sReplies.SkipWhile(l => !l.StartsWith("# UI015 quick level-up")).TakeWhile(l => l.StartsWith("#"))
+                .SelectMany(l => l.Split('`').Where((part, i) => i % 2 == 1)).Where(part => part.Contains("hex:")).ToArray();
+            QuickLevelUp(Role().Replace(made[0], made[1]), 5);
+            Shows("UI001/m_txtInquiryInfo \"Raise the skills to Lv.2 for 700 money?\"");
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-22 (4 bytes): 01 01 01 00"), 20);
+            Assert.Contains("game: <- 4-22 (4 bytes): 01 00 01 00", HostRun.Printed);
+            Shows("UI015/mPlayerMoney \"300\"");
+            Assert.Contains("UI015/mSkillIconInfo_0.LvText \"2\"", HostRun.Show());
+
+            HostRun.Mark();
+            HostRun.Run("tap UI015/Buttons/ClickQuickLvUpBtn");
+            Shows("UI005/MessageText \"You have too little money.\"");
+            Assert.DoesNotContain("game: <- 4-22", HostRun.Printed);
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+        }
+
+        /// <summary>
+        /// With warrior 3 at the main warrior's level (12; his skills at 11, 10000 money) the plan
+        /// raises the skills alone (3850 each) and ends on the last box: its confirm sends them and
+        /// leaves the 2300 the plan leaves, not the money of an earlier plan.
+        /// </summary>
+        [Fact]
+        public void AQuickLevelUpWithNoWarriorLevelLeavesTheMoneyItPlanned()
+        {
+            QuickLevelUp(Role().Replace(" dword:1000 dword:50 ", " dword:10000 dword:50 ").Replace(
+                " byte:1 hex:030000010500000000000100000000000000000000000000f3250100f0250100",
+                " byte:1 hex:030000010c0000000000010000000000f3250b00f0250b000000000000000000"), 12);
+            Shows("UI001/m_txtInquiryInfo \"Raise the warrior and skills to Lv.12 for 0 exp and 7700 money?\"");
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-22 (4 bytes): 01 01 01 00"), 20);
+            Shows("UI015/mPlayerMoney \"2300\"");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
         }
     }
 }
