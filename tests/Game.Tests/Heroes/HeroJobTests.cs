@@ -458,13 +458,6 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
-        /// <summary>Waits until the open screens show the text.</summary>
-        private static void Shows(string text)
-        {
-            HostRun.Until(() => HostRun.Show().Contains(text), 20);
-            Assert.Contains(text, HostRun.Show());
-        }
-
         private static readonly string[] sReplies = File.ReadAllLines(Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt"));
 
         /// <summary>with-role.txt's login answer (the right side of its 1-71 line).</summary>
@@ -484,7 +477,7 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI002/Buttons/OpenWarriorUI");
             HostRun.Run("tap UI016/mScrollSys/List/0/mItem_1.WarriorObj");
             HostRun.Run("tap UI015/Pages/B02");
-            Shows("UI015/mSkillIconInfo_1.NameText \"War cry\"");
+            HostRun.Shows("UI015/mSkillIconInfo_1.NameText \"War cry\"");
             HostRun.Run("tap UI015/Buttons/ClickQuickLvUpBtn");
         }
 
@@ -499,16 +492,16 @@ namespace Game.Tests.Heroes
             string[] made = sReplies.SkipWhile(l => !l.StartsWith("# UI015 quick level-up")).TakeWhile(l => l.StartsWith("#"))
                 .SelectMany(l => l.Split('`').Where((part, i) => i % 2 == 1)).Where(part => part.Contains("hex:")).ToArray();
             QuickLevelUp(Role().Replace(made[0], made[1]), 5);
-            Shows("UI001/m_txtInquiryInfo \"Raise the skills to Lv.2 for 700 money?\"");
+            HostRun.Shows("UI001/m_txtInquiryInfo \"Raise the skills to Lv.2 for 700 money?\"");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-22 (4 bytes): 01 01 01 00"), 20);
             Assert.Contains("game: <- 4-22 (4 bytes): 01 00 01 00", HostRun.Printed);
-            Shows("UI015/mPlayerMoney \"300\"");
+            HostRun.Shows("UI015/mPlayerMoney \"300\"");
             Assert.Contains("UI015/mSkillIconInfo_0.LvText \"2\"", HostRun.Show());
 
             HostRun.Mark();
             HostRun.Run("tap UI015/Buttons/ClickQuickLvUpBtn");
-            Shows("UI005/MessageText \"You have too little money.\"");
+            HostRun.Shows("UI005/MessageText \"You have too little money.\"");
             Assert.DoesNotContain("game: <- 4-22", HostRun.Printed);
             HostRun.Run("tap UI015/Buttons/CloseUI");
         }
@@ -524,10 +517,10 @@ namespace Game.Tests.Heroes
             QuickLevelUp(Role().Replace(" dword:1000 dword:50 ", " dword:10000 dword:50 ").Replace(
                 " byte:1 hex:030000010500000000000100000000000000000000000000f3250100f0250100",
                 " byte:1 hex:030000010c0000000000010000000000f3250b00f0250b000000000000000000"), 12);
-            Shows("UI001/m_txtInquiryInfo \"Raise the warrior and skills to Lv.12 for 0 exp and 7700 money?\"");
+            HostRun.Shows("UI001/m_txtInquiryInfo \"Raise the warrior and skills to Lv.12 for 0 exp and 7700 money?\"");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-22 (4 bytes): 01 01 01 00"), 20);
-            Shows("UI015/mPlayerMoney \"2300\"");
+            HostRun.Shows("UI015/mPlayerMoney \"2300\"");
             HostRun.Run("tap UI015/Buttons/CloseUI");
         }
     }
