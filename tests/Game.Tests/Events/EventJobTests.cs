@@ -447,11 +447,8 @@ namespace Game.Tests.Events
             Assert.Contains("UI001/m_txtInquiryTitle \"Double reward\"", HostRun.Show());
             Tap("UI001/Inquiry/btnInquiryClose");
             Tap("UI087/CloseBtn");
-            string[] replies = System.IO.File.ReadAllLines(System.IO.Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt"));
-            string role = System.Linq.Enumerable.First(replies, l => l.StartsWith("1-71 => 1-71 ")).Substring(8);
-            string[] made = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.SelectMany(System.Linq.Enumerable.TakeWhile(System.Linq.Enumerable.SkipWhile(replies, l => !l.StartsWith("# UI087 double reward")), l => l.StartsWith("#")),
-                l => System.Linq.Enumerable.Where(l.Split('`'), (part, i) => i % 2 == 1)));
-            HostRun.Push(role.Replace(made[0], made[1]));
+            string[] made = HostRun.Made("# UI087 double reward");
+            HostRun.Push(HostRun.Role().Replace(made[0], made[1]));
             HostRun.Until(() => Singleton<GPlayerData>.Inst.VipLv == 1 && Open(2), 30);
             Tap("UI002/Buttons/OpenDailySignIn", 4);
             string sent = Tap("UI087/mScroll/List/0/SignInUnit", 3);

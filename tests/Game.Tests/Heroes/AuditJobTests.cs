@@ -17,6 +17,32 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
+        /// <summary>
+        /// UI002's team button opens UI035: with no team known yet its tap asks the server (7-6 kind
+        /// 0) and the next opens the screen.
+        /// </summary>
+        private static void OpenTeam()
+        {
+            HostRun.Run("tap UI002/btnTeamInformation");
+            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.HaveTeam, 20);
+            if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(35))
+            {
+                HostRun.Run("tap UI002/btnTeamInformation");
+            }
+        }
+
+        /// <summary>
+        /// The server's team, now training (team kind 1): UI035's faction button opens UI013's party
+        /// page (4-152).
+        /// </summary>
+        private static void OpenPartyPage()
+        {
+            OpenTeam();
+            HostRun.Push("7-6 byte:1 byte:1 word:3 byte:2 byte:0 dword:1001 byte:1 word:0 word:12 byte:0 string:趙雲 word:1 byte:1 dword:2005 byte:1 word:0 word:22 byte:0 string:黃忠 word:1");
+            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.isBeTrain, 20);
+            HostRun.Run("tap UI035/Buttons/Button_OpenFaction");
+        }
+
         [Fact]
         public void AWornTitleLostIsTakenOff()
         {
@@ -70,13 +96,7 @@ namespace Game.Tests.Heroes
         [Fact]
         public void TheLeaderChangesTheTeamsKindAndLeaderThenHisButtonsSendNothing()
         {
-            HostRun.Run("tap UI002/btnTeamInformation");
-            // With no team known yet the tap asks the server (7-6 kind 0); the next opens UI035.
-            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.HaveTeam, 20);
-            if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(35))
-            {
-                HostRun.Run("tap UI002/btnTeamInformation");
-            }
+            OpenTeam();
             HostRun.Run("tap UI035/Buttons/Button_ChangeTeamKindClick");
             HostRun.Sent("7-6 (2 bytes): 09 0");
             HostRun.Run("tap UI035/Buttons/Button_ChangeLeader_1");
@@ -116,16 +136,7 @@ namespace Game.Tests.Heroes
         [Fact]
         public void ATrainingTeamsFactionButtonOpensThePartyPageAndAsksItsMembers()
         {
-            HostRun.Run("tap UI002/btnTeamInformation");
-            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.HaveTeam, 20);
-            if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(35))
-            {
-                HostRun.Run("tap UI002/btnTeamInformation");
-            }
-            // The server's team, now training (team kind 1): the faction button opens UI013's party page.
-            HostRun.Push("7-6 byte:1 byte:1 word:3 byte:2 byte:0 dword:1001 byte:1 word:0 word:12 byte:0 string:趙雲 word:1 byte:1 dword:2005 byte:1 word:0 word:22 byte:0 string:黃忠 word:1");
-            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.isBeTrain, 20);
-            HostRun.Run("tap UI035/Buttons/Button_OpenFaction");
+            OpenPartyPage();
             HostRun.Sent("4-152 (0 bytes)");
             // The answer lays the members out: 趙雲's first warrior (500) stands on place 1.
             HostRun.Until(() => Singleton<FormationSys>.Inst.GetPartyFormation()[0].WarID != 0, 20);
@@ -144,15 +155,7 @@ namespace Game.Tests.Heroes
         [Fact]
         public void ThePartyLeadersDragSendsTheNewPlacesAndADropOutsideSendsNothing()
         {
-            HostRun.Run("tap UI002/btnTeamInformation");
-            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.HaveTeam, 20);
-            if (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(35))
-            {
-                HostRun.Run("tap UI002/btnTeamInformation");
-            }
-            HostRun.Push("7-6 byte:1 byte:1 word:3 byte:2 byte:0 dword:1001 byte:1 word:0 word:12 byte:0 string:趙雲 word:1 byte:1 dword:2005 byte:1 word:0 word:22 byte:0 string:黃忠 word:1");
-            HostRun.Until(() => Singleton<TeamMemberSys>.Inst.isBeTrain, 20);
-            HostRun.Run("tap UI035/Buttons/Button_OpenFaction");
+            OpenPartyPage();
             HostRun.Until(() => Singleton<FormationSys>.Inst.GetPartyFormation()[1].WarID != 0, 20);
             HostRun.Run("drag UI013/mMgrObj/1/PosObj 0 300");
             HostRun.Frames(1);

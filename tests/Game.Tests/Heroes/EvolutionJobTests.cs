@@ -26,11 +26,8 @@ namespace Game.Tests.Heroes
         [Fact]
         public void APartnerEvolvesAndTheNextHasTooFewItems()
         {
-            string[] replies = File.ReadAllLines(Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt"));
-            string role = replies.First(l => l.StartsWith("1-71 => 1-71 ")).Substring(8);
-            string[] made = replies.SkipWhile(l => !l.StartsWith("# UI027 evolution")).TakeWhile(l => l.StartsWith("#"))
-                .SelectMany(l => l.Split('`').Where((part, i) => i % 2 == 1)).ToArray();
-            HostRun.Push(role.Replace(made[0], made[1]).Replace(made[2], made[3]));
+            string[] made = HostRun.Made("# UI027 evolution");
+            HostRun.Push(HostRun.Role().Replace(made[0], made[1]).Replace(made[2], made[3]));
             HostRun.Until(() => Singleton<GPlayerData>.Inst.GetWarrior(5).ID == 9802 && MonoSingleton<UGUIManager>.Inst.IsUIVisible(2), 30);
 
             HostRun.Run("tap UI002/Buttons/OpenTrainPage");

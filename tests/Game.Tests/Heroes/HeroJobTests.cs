@@ -458,14 +458,6 @@ namespace Game.Tests.Heroes
             HostRun.Mark();
         }
 
-        private static readonly string[] sReplies = File.ReadAllLines(Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt"));
-
-        /// <summary>with-role.txt's login answer (the right side of its 1-71 line).</summary>
-        private static string Role()
-        {
-            return sReplies.First(l => l.StartsWith("1-71 => 1-71 ")).Substring(8);
-        }
-
         /// <summary>
         /// The server logs the player in again as typed; UI016 (UI002's warriors) opens UI015 on
         /// warrior 3, whose quick level-up is tapped.
@@ -489,9 +481,8 @@ namespace Game.Tests.Heroes
         [Fact]
         public void AQuickLevelUpRaisesAPartnersSkillsAndIsRefusedForTheMoney()
         {
-            string[] made = sReplies.SkipWhile(l => !l.StartsWith("# UI015 quick level-up")).TakeWhile(l => l.StartsWith("#"))
-                .SelectMany(l => l.Split('`').Where((part, i) => i % 2 == 1)).Where(part => part.Contains("hex:")).ToArray();
-            QuickLevelUp(Role().Replace(made[0], made[1]), 5);
+            string[] made = HostRun.Made("# UI015 quick level-up").Where(part => part.Contains("hex:")).ToArray();
+            QuickLevelUp(HostRun.Role().Replace(made[0], made[1]), 5);
             HostRun.Shows("UI001/m_txtInquiryInfo \"Raise the skills to Lv.2 for 700 money?\"");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-22 (4 bytes): 01 01 01 00"), 20);
@@ -514,7 +505,7 @@ namespace Game.Tests.Heroes
         [Fact]
         public void AQuickLevelUpWithNoWarriorLevelLeavesTheMoneyItPlanned()
         {
-            QuickLevelUp(Role().Replace(" dword:1000 dword:50 ", " dword:10000 dword:50 ").Replace(
+            QuickLevelUp(HostRun.Role().Replace(" dword:1000 dword:50 ", " dword:10000 dword:50 ").Replace(
                 " byte:1 hex:030000010500000000000100000000000000000000000000f3250100f0250100",
                 " byte:1 hex:030000010c0000000000010000000000f3250b00f0250b000000000000000000"), 12);
             HostRun.Shows("UI001/m_txtInquiryInfo \"Raise the warrior and skills to Lv.12 for 0 exp and 7700 money?\"");

@@ -21,9 +21,7 @@ namespace Game.Tests.Heroes
         /// <summary>with-role.txt's lines: the first one that starts so (its `# ` dropped), less the start's request.</summary>
         private static string Line(string start, string drop)
         {
-            string file = Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt");
-            string line = File.ReadLines(file).First(l => l.StartsWith(start));
-            return line.Substring(drop.Length);
+            return HostRun.Replies().First(l => l.StartsWith(start)).Substring(drop.Length);
         }
 
         private static bool Shown(string text) => HostRun.Show().Contains(text);
@@ -37,8 +35,7 @@ namespace Game.Tests.Heroes
         [Fact]
         public void TheSupportPageShowsTheBoxesAndSendsTheChoiceTheRerollAndTheLevelUp()
         {
-            string login = Line("1-71 => 1-71 ", "1-71 => ");
-            HostRun.Push(login.Replace("word:12 dword:0 word:1 byte:1", "word:38 dword:0 word:1 byte:1").Replace("hex:0000010000600000", "hex:0000010020600000"));
+            HostRun.Push(HostRun.Role().Replace("word:12 dword:0 word:1 byte:1", "word:38 dword:0 word:1 byte:1").Replace("hex:0000010000600000", "hex:0000010020600000"));
             HostRun.Frames(3);
             HostRun.Push(Line("#   86-1 byte:6", "#   "));
             HostRun.Frames(1);
@@ -76,7 +73,7 @@ namespace Game.Tests.Heroes
 
             HostRun.Run("tap UI013/Buttons/CloseUI");
             HostRun.Until(() => !MonoSingleton<UGUIManager>.Inst.IsUIVisible(13), 20);
-            HostRun.Push(login);
+            HostRun.Push(HostRun.Role());
             HostRun.Frames(3);
         }
 

@@ -25,9 +25,7 @@ namespace Game.Tests.Heroes
         /// </summary>
         private static string ReLogin()
         {
-            string file = Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt");
-            string line = File.ReadLines(file).First(l => l.StartsWith("1-71 => 1-71 "));
-            return line.Substring("1-71 => ".Length).Replace("hex:010000010c00", "hex:030000010c00");
+            return HostRun.Role().Replace("hex:010000010c00", "hex:030000010c00");
         }
 
         [Fact]

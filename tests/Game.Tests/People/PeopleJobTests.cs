@@ -414,9 +414,7 @@ namespace Game.Tests.People
         [Fact]
         public void PlacardPagesShowAtALoginPastTheTeaching()
         {
-            string replies = System.IO.Path.Combine(Game.Tests.Prefabs.PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt");
-            string role = System.Linq.Enumerable.First(System.IO.File.ReadAllLines(replies), l => l.StartsWith("1-71 => 1-71 ")).Substring(8);
-            Push(role.Replace(" word:1 word:1996 ", " word:2 word:1996 word:806 "), "T_LoginPic_001.png 200");
+            Push(HostRun.Role().Replace(" word:1 word:1996 ", " word:2 word:1996 word:806 "), "T_LoginPic_001.png 200");
             HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(117) && Picture() != null, 30);
             Assert.NotNull(Picture());
 

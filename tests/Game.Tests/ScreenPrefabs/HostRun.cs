@@ -16,6 +16,7 @@
 // handler's exception logged by Host or the engine loop shows as "Exception: ...").
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -196,6 +197,28 @@ namespace Game.Tests.ScreenPrefabs
         {
             Until(() => Printed.Contains("game: <- " + request), 20);
             Assert.Contains("game: <- " + request, Printed);
+        }
+
+        /// <summary>The game server's reply file, stubs/Servers/replies/with-role.txt, line by line.</summary>
+        internal static string[] Replies()
+        {
+            return File.ReadAllLines(Path.Combine(PrefabRoot.Folder, "..", "..", "stubs", "Servers", "replies", "with-role.txt"));
+        }
+
+        /// <summary>with-role.txt's login answer: the right side of its 1-71 line.</summary>
+        internal static string Role()
+        {
+            return Replies().First(l => l.StartsWith("1-71 => 1-71 ")).Substring("1-71 => ".Length);
+        }
+
+        /// <summary>
+        /// The `quoted` tokens of with-role.txt's comment section that starts so: a re-login's
+        /// changes, each token the login holds followed by what it is made.
+        /// </summary>
+        internal static string[] Made(string section)
+        {
+            return Replies().SkipWhile(l => !l.StartsWith(section)).TakeWhile(l => l.StartsWith("#"))
+                .SelectMany(l => l.Split('`').Where((part, i) => i % 2 == 1)).ToArray();
         }
 
         /// <summary>A packet line typed on the game server's standard input.</summary>
