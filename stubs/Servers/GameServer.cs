@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the TCP end of the client's link (GSocket, framing as TPacket in
 // 002_UILogic/src/TPacket.cs). Plain, no game rules: it prints each request, answers it with the packets a
-// reply file lists for its number, and sends packets typed on the program's standard input (the server's pushes).
+// reply file lists for its number (and, where a line names them, the leading bytes of its body), and sends
+// packets typed on the program's standard input (the server's pushes).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,7 +17,9 @@ namespace Servers
     /// A packet: u16 0x5A5A, u16 whole length with the 6-byte header, u8 MsgNo, u8 SubNo, then the body,
     /// all little-endian; a string is a u16 byte count and its UTF-8 bytes. A packet line reads
     /// `MsgNo-SubNo field...`, each field `byte:N`, `word:N`, `dword:N`, `string:TEXT` ("quoted" when it has
-    /// spaces) or `hex:0a0b`; a reply file line is `request-number => packet line`, # starts a comment.
+    /// spaces) or `hex:0a0b`; a reply file line is `request-number [leading fields] => packet line`, # starts a
+    /// comment. A request gets the lines whose leading fields its body starts with; where none does, the lines
+    /// of its number that name no leading fields.
     /// </summary>
     public static class GameServer
     {
@@ -26,13 +29,14 @@ namespace Servers
         private static readonly object sLock = new object();
         private static TcpListener sListener;
         private static readonly List<Socket> sClients = new List<Socket>();
-        /// <summary>Request number ("1-71") to the packets that answer it, in file order.</summary>
-        private static Dictionary<string, List<byte[]>> sReplies = new Dictionary<string, List<byte[]>>();
+        /// <summary>Request number ("1-71") to its reply lines, in file order: the leading body bytes a line answers
+        /// (empty: any body no other line takes) and the packet.</summary>
+        private static Dictionary<string, List<KeyValuePair<byte[], byte[]>>> sReplies = new Dictionary<string, List<KeyValuePair<byte[], byte[]>>>();
 
         /// <summary>Reads the reply file and listens on 127.0.0.1:port (a listener started before is closed).</summary>
         public static void Start(int port, string replyFile)
         {
-            Dictionary<string, List<byte[]>> replies = LoadReplies(replyFile);
+            Dictionary<string, List<KeyValuePair<byte[], byte[]>>> replies = LoadReplies(replyFile);
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             lock (sLock)
             {
@@ -86,9 +90,9 @@ namespace Servers
             Console.WriteLine("game: push " + tokens[0] + " (" + packet.Length + " bytes) to " + count + " client(s)");
         }
 
-        private static Dictionary<string, List<byte[]>> LoadReplies(string path)
+        private static Dictionary<string, List<KeyValuePair<byte[], byte[]>>> LoadReplies(string path)
         {
-            Dictionary<string, List<byte[]>> replies = new Dictionary<string, List<byte[]>>();
+            Dictionary<string, List<KeyValuePair<byte[], byte[]>>> replies = new Dictionary<string, List<KeyValuePair<byte[], byte[]>>>();
             int n = 0;
             foreach (string line in File.ReadAllLines(path))
             {
@@ -98,21 +102,22 @@ namespace Servers
                 {
                     continue;
                 }
-                if (tokens.Length < 3 || tokens[1] != "=>")
+                int arrow = Array.IndexOf(tokens, "=>");
+                if (arrow < 1 || arrow + 1 >= tokens.Length)
                 {
                     throw new FormatException(path + ":" + n + ": expected `request => packet`");
                 }
                 byte[] msg = Number(tokens[0]);
                 string key = msg[0] + "-" + msg[1];
-                List<byte[]> list;
+                List<KeyValuePair<byte[], byte[]>> list;
                 if (!replies.TryGetValue(key, out list))
                 {
-                    list = new List<byte[]>();
+                    list = new List<KeyValuePair<byte[], byte[]>>();
                     replies[key] = list;
                 }
                 try
                 {
-                    list.Add(MakePacket(tokens, 2));
+                    list.Add(new KeyValuePair<byte[], byte[]>(Fields(tokens, 1, arrow).ToArray(), MakePacket(tokens, arrow + 1)));
                 }
                 catch (FormatException e)
                 {
@@ -196,8 +201,26 @@ namespace Servers
         private static byte[] MakePacket(string[] tokens, int from)
         {
             byte[] number = Number(tokens[from]);
+            MemoryStream body = Fields(tokens, from + 1, tokens.Length);
+            int len = HEADER_SIZE + (int)body.Length;
+            if (len > ushort.MaxValue)
+            {
+                throw new FormatException("packet too long: " + len);
+            }
+            MemoryStream packet = new MemoryStream();
+            WriteWord(packet, HEADER);
+            WriteWord(packet, len);
+            packet.WriteByte(number[0]);
+            packet.WriteByte(number[1]);
+            body.WriteTo(packet);
+            return packet.ToArray();
+        }
+
+        /// <summary>The bytes of the typed fields tokens[from] to tokens[to - 1].</summary>
+        private static MemoryStream Fields(string[] tokens, int from, int to)
+        {
             MemoryStream body = new MemoryStream();
-            for (int i = from + 1; i < tokens.Length; i++)
+            for (int i = from; i < to; i++)
             {
                 int colon = tokens[i].IndexOf(':');
                 if (colon < 0)
@@ -231,18 +254,7 @@ namespace Servers
                         throw new FormatException("unknown field type: " + tokens[i]);
                 }
             }
-            int len = HEADER_SIZE + (int)body.Length;
-            if (len > ushort.MaxValue)
-            {
-                throw new FormatException("packet too long: " + len);
-            }
-            MemoryStream packet = new MemoryStream();
-            WriteWord(packet, HEADER);
-            WriteWord(packet, len);
-            packet.WriteByte(number[0]);
-            packet.WriteByte(number[1]);
-            body.WriteTo(packet);
-            return packet.ToArray();
+            return body;
         }
 
         private static void WriteWord(Stream s, int value)
@@ -305,7 +317,7 @@ namespace Servers
                         {
                             break;
                         }
-                        Answer(client, buf[pos + 4] + "-" + buf[pos + 5], Convert.ToHexString(buf, pos + HEADER_SIZE, len - HEADER_SIZE));
+                        Answer(client, buf[pos + 4] + "-" + buf[pos + 5], buf.AsSpan(pos + HEADER_SIZE, len - HEADER_SIZE).ToArray());
                         pos += len;
                     }
                     buf = buf.AsSpan(pos).ToArray();
@@ -323,20 +335,26 @@ namespace Servers
             Console.WriteLine("game: client disconnected");
         }
 
-        private static void Answer(Socket client, string number, string hex)
+        private static void Answer(Socket client, string number, byte[] body)
         {
+            string hex = Convert.ToHexString(body);
             StringBuilder fields = new StringBuilder();
             for (int i = 0; i < hex.Length; i += 2)
             {
                 fields.Append(' ').Append(hex, i, 2);
             }
             Console.WriteLine("game: <- " + number + " (" + hex.Length / 2 + " bytes):" + fields.ToString().ToLowerInvariant());
-            List<byte[]> answers;
+            List<KeyValuePair<byte[], byte[]>> lines;
             lock (sLock)
             {
-                if (!sReplies.TryGetValue(number, out answers))
+                if (!sReplies.TryGetValue(number, out lines))
                 {
                     return;
+                }
+                List<byte[]> answers = lines.FindAll(l => l.Key.Length > 0 && body.AsSpan().StartsWith(l.Key)).ConvertAll(l => l.Value);
+                if (answers.Count == 0)
+                {
+                    answers = lines.FindAll(l => l.Key.Length == 0).ConvertAll(l => l.Value);
                 }
                 foreach (byte[] packet in answers)
                 {
