@@ -225,6 +225,10 @@ namespace Game.Tests.Map
                 HostRun.Run("tap UI002/Buttons/OpenDiary");
                 HostRun.Until(() => Visible(44), 10);
                 UI044_MissionDiary diary = Screen<UI044_MissionDiary>(44);
+                // The login's chapter and its main mission 9001, by name.
+                string list = HostRun.Show();
+                Assert.Contains("UI044/DiarySCRsys/List/0/Item.Name \"The road east\"", list);
+                Assert.Contains("UI044/DiarySCRsys/List/1/Item.Name \"Into the east\"", list);
 
                 // No country mission yet (the default one): its tab refuses, and a give-up sends nothing.
                 HostRun.Run("tap UI044/Buttons/Button_ChangeStage_2");
@@ -497,7 +501,9 @@ namespace Game.Tests.Map
                 HostRun.Run("tap UI012/G_left_G01/JailSCRsys/List/0/jailItem.Btn");
                 HostRun.Run("tap UI012/G_left_G01/Buttons/OnHire");
                 HostRun.Until(() => Visible(1), 10);
-                Assert.Contains("UI001/m_txtInquiryTitle \"Hire\"", HostRun.Show());
+                string box = HostRun.Show();
+                Assert.Contains("UI001/m_txtInquiryTitle \"Hire\"", box);
+                Assert.Contains(" over with Hire token?\\nHire token(0/1)", box);
                 HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
                 HostRun.Until(() => Visible(6), 10);
                 Assert.Contains("game: <- 3-52 (1 bytes): 00", HostRun.Printed);
