@@ -303,7 +303,6 @@ public class TeamMemberSys : Singleton<TeamMemberSys>
                 team.Status = TPacket.GetBufToByte(ref Msg.Value);
                 team.TeamStatus = TPacket.GetBufToByte(ref Msg.Value);
                 team.CaptainName = TPacket.GetBufToStr(ref Msg.Value);
-                team.Area = GFunction.GetSceneName(team.SceneID);
                 mSimpleTeamList.Add(team);
             }
             SetSimpleTeamDataToUI();

@@ -308,7 +308,7 @@ namespace Game.Tests.People
         }
 
         [Fact]
-        public void TeamIsAskedThenItsScreenOpens()
+        public void TeamIsAskedAndATeamAroundIsAskedToJoin()
         {
             Run("tap UI002/btnTeamInformation", "-> 7-6 (53 bytes)");
             HostRun.Until(() => Singleton<TeamMemberSys>.Inst.HaveTeam, 30);
@@ -316,6 +316,9 @@ namespace Game.Tests.People
             HostRun.Run("tap UI002/btnTeamInformation");
             HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(35), 30);
             Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(35));
+            Run("tap UI035/Buttons/OnSimpleTeamTabClickEvent_0", "<- 7-6 (2 bytes): 0a 00");
+            Shows("UI035/m_isSTMenuScrollSys/List/1/m_Item.txtHeroName", "魏延");
+            Run("tap UI035/m_isSTMenuScrollSys/List/0/m_Item.btnWant", "<- 7-6 (9 bytes): 04 06 00 e9 bb 83 e5 bf a0");
 
             Close("tap UI035/Buttons/OnSimpleTeamClickEvent_0", 35);
         }
