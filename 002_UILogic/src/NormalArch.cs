@@ -89,10 +89,16 @@ public class NormalArch : IArchUI, IArchPage, IArchUnit
     }
 
     /// <summary>
-    /// One achievement row: done or not, and its reward (claimed, or claimable once done).
+    /// One achievement row: done or not, and its reward (claimed, or claimable once done); in the
+    /// achievements list its name and explanation too. A row of the titles list is a title's.
     /// </summary>
     public void UpdateUnit(int count, ref ArchUnit.ArchItem unit)
     {
+        if (unit.ChapterObj.transform.IsChildOf(UI.TitleSCRsys.transform))
+        {
+            UpdateTitleUnit(count, ref unit);
+            return;
+        }
         if (count < 0 || count >= mPageList.Count)
         {
             unit.ChapterObj.SetActive(false);
@@ -100,6 +106,11 @@ public class NormalArch : IArchUI, IArchPage, IArchUnit
         }
         unit.ChapterObj.SetActive(true);
         sAchievement arch = Singleton<GData>.Inst.GetArchAI(mPageList[count].ID);
+        if (unit.ChapterObj.transform.IsChildOf(UI.ArchSCRsys.transform))
+        {
+            unit.Text_Chapter.text = Singleton<GData>.Inst.GetBstring(EBstringKind.AcrhName, arch.ID);
+            unit.Text_Content.text = Singleton<GData>.Inst.GetBstring(EBstringKind.AcrhExplain, arch.ID);
+        }
         bool done = Singleton<GPlayerData>.Inst.CheckFlagAy(arch.archFlag);
         bool claimed = Singleton<GPlayerData>.Inst.CheckFlagAy(arch.addFlag);
         unit.StatusOK.SetActive(claimed);
@@ -109,6 +120,23 @@ public class NormalArch : IArchUI, IArchPage, IArchUnit
         unit.Button_Reward.onClick.RemoveAllListeners();
         ushort id = arch.ID;
         unit.Button_Reward.onClick.AddListener(() => { Singleton<ArchSys>.Inst.Send004_015(id); });
+    }
+
+    /// <summary>
+    /// One title row: its name and explanation, owned or not.
+    /// </summary>
+    private void UpdateTitleUnit(int count, ref ArchUnit.ArchItem unit)
+    {
+        if (count < 0 || count >= UI.gTitleList.Count)
+        {
+            unit.ChapterObj.SetActive(false);
+            return;
+        }
+        unit.ChapterObj.SetActive(true);
+        sAppellation title = UI.gTitleList[count];
+        unit.Text_Chapter.text = Singleton<GData>.Inst.GetBstring(EBstringKind.AppellationName, title.ID);
+        unit.Text_Content.text = Singleton<GData>.Inst.GetBstring(EBstringKind.AppellationExplain, title.ID);
+        unit.LockObj.SetActive(!Singleton<GPlayerData>.Inst.CheckFlagAy(title.appFlag));
     }
 
     /// <summary>

@@ -41,6 +41,8 @@ namespace Game.Tests.Heroes
             // Title 2 is owned (flag 1996 from the login), title 1 is not; none is worn.
             HostRun.Shows("UI036/mTitleCountText \"1/2\"");
             Assert.Contains("UI036/mTitleNameText \"No title\"", HostRun.Show());
+            // The titles list's rows are the titles' (not the achievements').
+            Assert.Contains("UI036/TitleSCRsys/List/1/archItem.Text_Chapter \"Veteran\"", HostRun.Show());
             HostRun.Run("tap UI036/HaveTog");
             HostRun.Run("tap UI036/Buttons/EquipTitleBtnHandler");
             HostRun.Shows("UI036/mTitleNameText \"Veteran\"");

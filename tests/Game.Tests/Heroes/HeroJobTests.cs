@@ -49,6 +49,9 @@ namespace Game.Tests.Heroes
             string shown = HostRun.Show();
             Assert.DoesNotContain("UI036/ArchSCRsys/List/0/archItem.LockObj", shown);
             Assert.Contains("UI036/mCountText \"1\"", shown);
+            // Each row's name and explanation (BString_C's AcrhName and AcrhExplain bases).
+            Assert.Contains("UI036/ArchSCRsys/List/0/archItem.Text_Chapter \"First victory\"", shown);
+            Assert.Contains("UI036/ArchSCRsys/List/0/archItem.Text_Content \"Win your first battle.\"", shown);
 
             HostRun.Run("tap UI036/ArchSCRsys/List/0/archItem.Button_Reward");
             HostRun.Sent("4-15 (2 bytes): 65 00");
@@ -124,10 +127,8 @@ namespace Game.Tests.Heroes
 
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             HostRun.Sent("3-31 (6 bytes): cd 01 00 01 01 07");
-            // The answer's success reaches the level-up's callback (the stand-in's one 3-31 answer
-            // names UI096's draw); the server then pushes the warrior's new level (85-1).
-            HostRun.Until(() => HostRun.Printed.Contains("介面消費成功"), 20);
-            HostRun.Push("85-1 word:1 word:12 dword:0");
+            // The answer (id 205) reaches the level-up's callback, and the warrior's new level
+            // (85-1) follows it.
             HostRun.Shows("UI022/mLevelText \"12\"");
             Assert.Contains("UI022/mWarriorUpgradeUI.mNeedExp \"1200\"", HostRun.Show());
             HostRun.Run("tap UI022/Buttons/close_UI");
@@ -193,16 +194,20 @@ namespace Game.Tests.Heroes
             // The hour's training: warrior 3 (index 1), slot 1, the book in bag slot 0; the answer
             // closes the training page.
             HostRun.Sent("3-31 (7 bytes): 62 00 00 01 01 00 00");
+            HostRun.Mark();
             HostRun.Until(() => !HostRun.Show().Contains("UI028/mSubUI/B02"), 20);
+            // The answer (id 98) reaches UI028.Rcv_Train's success branch: the slots are asked again.
+            HostRun.Sent("4-52 (2 bytes): 02 01");
+            Assert.DoesNotContain("UI086", HostRun.Show());
 
-            // The server tells the slot's training (4-52, typed: the success branch's re-asking
-            // is not reached, the stand-in's first 3-31 answer being UI096's); its timer over
-            // (3-43's timer 5 at 0), Finish sends 4-51 and the answer's rate (x1.2) shows the gain.
+            // The server tells the training (4-52, typed: the reply file answers every 4-52
+            // alike); UI028 puts it in the slot it asked last, the second. Its timer over (3-43's
+            // timer 6 at 0), Finish sends 4-51 and the answer's rate (x1.2) shows the gain.
             HostRun.Push("4-52 byte:1 word:0 byte:0 dword:0 byte:1");
-            HostRun.Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Finish\"");
-            HostRun.Run("tap UI028/mFormaSlotAy_0.DoBtn");
+            HostRun.Shows("UI028/mFormaSlotAy_1.DoBtn/Text \"Finish\"");
+            HostRun.Run("tap UI028/mFormaSlotAy_1.DoBtn");
             HostRun.Shows("UI005/MessageText \"Crane wing gained 183 exp.\"");
-            Assert.Contains("game: <- 4-51 (1 bytes): 01", HostRun.Printed);
+            Assert.Contains("game: <- 4-51 (1 bytes): 02", HostRun.Printed);
             HostRun.Run("tap UI028/Buttons/CloseUI");
         }
 

@@ -66,23 +66,25 @@ namespace Game.Tests.Heroes
         }
 
         [Fact]
-        public void TheNameChangeShowsItsPriceAndSendsTheNewName()
+        public void TheNameChangeRefusesAnEmptyNameAndTheAnswerShowsTheInfoPageAgain()
         {
             HostRun.Run("tap UI002/Buttons/OpenPlayerInfoUI");
             HostRun.Run("tap UI014/Buttons/GoChangeName");
-            // 3-30's price for id 81: 50 of the 100 fake gold held.
+            // Id 81's price, held from an earlier 3-30 answer: 50 of the 100 fake gold held.
             HostRun.Shows("UI014/mShowText \"The change costs 50 gold. You hold 100.\"");
+            // No name typed: GText.CheckPlayCreatName's message, and nothing sent.
+            HostRun.Run("tap UI014/Buttons/KeyInPageYes");
+            HostRun.Shows("UI005/MessageText \"A name holds letters and numbers only.\"");
+            Assert.DoesNotContain("game: <- 3-31", HostRun.Printed);
+
             HostRun.Run("type UI014/mInput1 子龍");
             HostRun.Run("tap UI014/Buttons/KeyInPageYes");
             HostRun.Sent("3-31 (11 bytes): 51 00 00 06 00 e5 ad 90 e9 be 8d");
-            // Every 3-31 line answers it (the first, UI096's id 182, takes the callback); the 83-1
-            // after it opens UI086.
-            HostRun.Shows("UI086/WarriorPos");
-            HostRun.Run("tap UI014/Buttons/KeyInPageCancel");
-            for (int i = 0; i < 2 && HostRun.Show().Contains("UI014/"); i++)
-            {
-                HostRun.Run("tap UI014/Buttons/CloseUI");
-            }
+            // The answer (id 81) reaches UI014.ChangeNameResult: the key-in page closes.
+            HostRun.Until(() => !HostRun.Show().Contains("UI014/mKeyInPage"), 20);
+            Assert.Contains("UI014/mInfoPage", HostRun.Show());
+            Assert.DoesNotContain("UI086", HostRun.Show());
+            HostRun.Run("tap UI014/Buttons/CloseUI");
             Assert.DoesNotContain("UI014/", HostRun.Show());
         }
 
