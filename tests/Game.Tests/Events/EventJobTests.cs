@@ -179,6 +179,7 @@ namespace Game.Tests.Events
             Assert.Contains("m_PlayerName \"張飛\"", shown);
             Assert.Contains("m_PlayerName \"劉備\"", shown);
             Assert.Contains("UI095/m_MyRank \"My rank: 3\"", shown);
+            Assert.Contains("UI095/m_ScrollStageBoxSys/List/1/m_AllObj.m_Vaule \"Spend 3 gold\"", shown);
 
             Assert.DoesNotContain("game: <- 43-1", Tap("UI095/Buttons/Click_BuyTen", 2));
             Assert.Contains("UI005/MessageText \"You have too little gold for this.\"", HostRun.Show());
@@ -245,14 +246,11 @@ namespace Game.Tests.Events
             // A tap on the screen before the round is asked feeds nothing.
             Assert.DoesNotContain("game: <- 15-4", Tap("UI110"));
             Assert.Contains("game: <- 15-3 (2 bytes): 13 00", Tap("UI110/mEnterButton", 3));
-            // The round's answers are typed on the server's input (with-role.txt's UI110 lines).
-            HostRun.Push("15-3 byte:1 word:19");
             HostRun.Shows("UI110/mReadyPanel");
             // Fed until the score is full or the half minute is up: the round's end (15-4).
             HostRun.Run("tap UI110");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 15-4") || global::Host.Program.Run("tap UI110") < 0, 40);
             Assert.Contains("game: <- 15-4 (3 bytes): 13 00", HostRun.Printed);
-            HostRun.Push("15-4 byte:1 word:19 byte:10");
             HostRun.Until(() => HostRun.Show().Contains("UI110/mResult \"You earned 10 energy.\""), 10);
             string shown = HostRun.Show();
             Assert.Contains("UI110/mResult \"You earned 10 energy.\"", shown);
@@ -421,12 +419,9 @@ namespace Game.Tests.Events
             string shown = HostRun.Show();
             Assert.Contains("UI112/SpecialConditionTitle \"Bonus\"", shown);
             Assert.Contains("UI112/SpecialReceive/Text \"Take\"", shown);
-            Assert.Contains("game: <- 15-4 (2 bytes): 15 00", Tap("UI112/SpecialReceive"));
-            HostRun.Mark();
-            HostRun.Push("18-2 byte:1 word:8188");
-            HostRun.Push("15-4 byte:1 word:21");
-            HostRun.Frames(3);
-            Assert.Contains("game: <- 15-2 (2 bytes): 15 00", HostRun.Printed);
+            string taken = Tap("UI112/SpecialReceive", 3);
+            Assert.Contains("game: <- 15-4 (2 bytes): 15 00", taken);
+            Assert.Contains("game: <- 15-2 (2 bytes): 15 00", taken);
             Assert.Contains("UI112/SpecialReceive/Text \"Taken\"", HostRun.Show());
             string again = Tap("UI112/SpecialReceive");
             Assert.DoesNotContain("game: <- 15-4", again);
@@ -473,8 +468,6 @@ namespace Game.Tests.Events
             Assert.Contains("UI090/m_FractionNumNow \"Score: 7/7\"", box);
             Assert.Contains("UI001/m_txtInquiryInfo \"Take the final reward?\"", box);
             Assert.Contains("game: <- 15-4 (2 bytes): 41 00", Tap("UI001/Inquiry/btnInquiryConfirm", 3));
-            HostRun.Push("18-2 byte:1 word:340");
-            HostRun.Frames(1);
             Tap("UI090/G_left/BtnFinalRewardShow");
             Assert.DoesNotContain("game: <- 15-4", Tap("UI090/G_right/FinalRewardPanel/btnFinalRewardGet"));
             Tap("UI090/m_btnUIClose");

@@ -29,7 +29,8 @@ namespace Game.Tests.Stores
             Assert.Equal("Sold out.", StoreJobTests.Text("UI005/MessageText"));
             Assert.DoesNotContain("<- 3-10 (", HostRun.Printed);
 
-            StoreJobTests.Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Self");
+            StoreJobTests.Tap("UI080/mScrollSysG01/List/1/mDragUnitG01_0.Self", "UI001/m_txtInquiryShopInfo", "Buy Iron sword?");
+            Assert.Equal("Buy Iron sword?", StoreJobTests.Text("UI001/m_txtInquiryShopInfo"));
             StoreJobTests.Tap("UI001/InquiryShop/btnInquiryConfirm");
             HostRun.Until(() => HostRun.Printed.Contains("game: -> 3-10 (") && StoreJobTests.Text("UI080/mTopType01.Info_2.Value") == "40", 30);
 
