@@ -102,7 +102,7 @@ namespace Game.Tests.Battles
         /// <summary>
         /// UI048 lists the two dungeons: Hulao Pass (level 60) is refused with the code's message and
         /// nothing is sent; the camp's start sends 51-1 and its answer puts the player in it (UI002's
-        /// goals and leave button); the leave button asks, and its Leave sends 51-2.
+        /// goals and leave button); the leave button asks, and its Leave sends 51-2, whose answer hides both.
         /// </summary>
         [Fact]
         public void DungeonIsEnteredAndLeftByTheLeaveButton()
@@ -121,7 +121,7 @@ namespace Game.Tests.Battles
             HostRun.Run("tap UI048/mStartBtn");
             HostRun.Until(() => MonoSingleton<DungeonSys>.Inst.InDungeon, 30);
             Assert.Contains("<- 51-1 (4 bytes): 03 00 00 00", HostRun.Printed);
-            Assert.Equal("Win within ten minutes", Text("UI002/Text_Achieve1"));
+            Assert.Equal("Win within ten minutes", Text("UI002/Panel_Dungeon/Panel_DungeonMsg/Panel_Achieve/Text_Achieve1"));
 
             HostRun.Run("tap UI002/btnExitDungeon");
             Assert.Equal("Leave the dungeon?", Text("UI001/m_txtInquiryInfo"));
@@ -129,6 +129,7 @@ namespace Game.Tests.Battles
             HostRun.Until(() => !MonoSingleton<DungeonSys>.Inst.InDungeon, 30);
             Assert.Contains("<- 51-2 (0 bytes)", HostRun.Printed);
             Assert.Null(global::Host.Program.Find("UI002/btnExitDungeon"));
+            Assert.Null(global::Host.Program.Find("UI002/Panel_Dungeon"));
         }
     
 

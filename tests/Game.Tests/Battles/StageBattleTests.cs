@@ -146,6 +146,7 @@ namespace Game.Tests.Battles
             HostRun.Until(() => Visible(34) && HostRun.Printed.Contains("<- 4-161"), 60);
             Assert.Contains("<- 4-161 (11 bytes): 93 8a 01 00 02", HostRun.Printed);
             Assert.NotNull(global::Host.Program.Find("UI034/mLoseObj"));
+            Assert.Equal("Level up your warriors", Text("UI034/mLoseObj/RoleTrain/List/0/mUnit.Name"));
 
             HostRun.Run("tap UI034/mExitBtnRect");
             HostRun.Until(() => Visible(42), 30);
