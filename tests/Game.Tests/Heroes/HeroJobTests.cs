@@ -80,6 +80,10 @@ namespace Game.Tests.Heroes
             Assert.DoesNotContain("UI086", HostRun.Show());
             Assert.Contains("UI006/mCloseBtn", HostRun.Show());
             HostRun.Run("tap UI006/mCloseBtn");
+            // The town-warrior list: area 1's warriors (SeekWarrior_C 2 and 3, Kind 1).
+            HostRun.Run("tap UI073/btnTownWarrior");
+            HostRun.Shows("UI073/pnlTownWarrior/SeekSCRsys/List/0/seekWarriorInfoItem_0.WarriorName \"姜維\"");
+            Assert.Contains("UI073/pnlTownWarrior/SeekSCRsys/List/0/seekWarriorInfoItem_1.WarriorName \"馬岱\"", HostRun.Show());
             HostRun.Run("tap UI073/btnBack");
         }
 
