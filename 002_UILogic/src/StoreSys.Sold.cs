@@ -24,7 +24,8 @@ public partial class StoreSys
 
         ClearSoldOut();
         Singleton<BagSys>.Inst.ClearMultiSelect();
-        if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
+        // The bag beside the store's sell page is refreshed; in another mode its InitUI may close it.
+        if (storeOpen && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
         {
             Singleton<BagSys>.Inst.BagUI.RefreshScrollExtend();
         }

@@ -132,8 +132,6 @@ namespace Game.Tests.Pets
             HostRun.Run("tap UI149/mMind.mCell_0.mBtnRight");
             HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
             HostRun.Sent("59-1 (2 bytes): 00 02");
-            // The answer shares 59-1 with the take's: typed (with-role.txt's pets section).
-            HostRun.Push("59-1 byte:2 byte:0 word:0 hex:0000000000000000 byte:1 word:9760 dword:2 word:0");
             HostRun.Shows("UI005/MessageText \"Rewards <color=#40E040FF>Plum wine</color> x2\"");
             Assert.Contains("UI149/mMind.mCell_0.mTxtTitle \"Empty\"", HostRun.Show());
             // The egg back as the login gives it, for the other tests.
