@@ -32,6 +32,8 @@ namespace Game.Tests.ScreenPrefabs
             Assert.Contains("UI002/mMoneyText \"1000\"", shown);
             Assert.Contains("UI002/mGoldMoneyText \"50\"", shown);
             Assert.Contains("UI002/lblVIP \"0\"", shown);
+            // No dungeon or buff yet: its panel, its Leave button and the buff icons stay hidden.
+            Assert.DoesNotMatch("UI002/(Panel_Dungeon|btnExitDungeon|imageBufAy_)", shown);
             Assert.DoesNotContain("Exception", HostRun.Printed);
         }
 
