@@ -198,7 +198,9 @@ namespace Game.Tests.Heroes
         {
             HostRun.Run("tap UI002/Buttons/OpenBagUI");
             // The iron sword belongs to no equipment set: DetailInfoSys's message, no UI072.
-            Choose("Iron sword");
+            string iron = Choose("Iron sword");
+            // Not worn: its cell shows no "In use".
+            Assert.DoesNotContain(HostRun.Show().Split('\n'), line => line.StartsWith(iron + ".") && line.EndsWith("\"In use\""));
             Refused("UI071/mMainInfo.DetailedBtn", "UI005/MessageText \"This item has no details.\"", "40-");
             Assert.DoesNotContain("UI072/", HostRun.Show());
 
