@@ -268,7 +268,6 @@ namespace Game.Tests.ScreenPrefabs
         /// <summary>A fresh program, as a new process has it (the resource manager and its lists, the scene's objects).</summary>
         private static void Fresh()
         {
-            GSocket.Finalization();
             RMSGlobal.ResetRMS();
             RMS.RD.ClearLoad();
             RMS.RD.assetInfoList = new AssetInfoList();

@@ -51,12 +51,18 @@ namespace Game.Tests.ScreenPrefabs
 
         /// <summary>
         /// Leaves the program as a fresh start would find it for the tests that follow: no
-        /// coroutines, every singleton dropped (the screens go with UGUIManager's object), RMS not
-        /// started, the proxy answering empty bodies.
+        /// coroutines, no link, no tweens, every singleton dropped (the screens go with UGUIManager's
+        /// object), RMS not started, the proxy answering empty bodies.
         /// </summary>
         internal static void Reset()
         {
             CoroutineMgr.StopAllCoroutineEx();
+            // The link and the tweens outlive the objects that made them: an answer still arriving,
+            // or a sequence's callback (the login page's intro opens UI058 when it ends), would act
+            // in the frames of the next boot.
+            GSocket.Finalization();
+            ((System.Collections.IList)typeof(DG.Tweening.Tween).Assembly.GetType("DG.Tweening.TweenManager")
+                .GetField("sTweens", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             foreach (Type t in typeof(GData).Assembly.GetTypes())
             {
                 if (t.IsGenericTypeDefinition || !t.IsClass)
