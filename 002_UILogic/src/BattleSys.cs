@@ -7,7 +7,7 @@ using UnityEngine;
 /// MAX_WID places each), their places in the battle scene, the player's skill choices for each
 /// round, and the result. BattleActShow plays the rounds; the server is told the start and end.
 /// </summary>
-public class BattleSys : MonoSingleton<BattleSys>
+public class BattleSys : MonoSingleton<BattleSys>, IWatcher<ESceneStatus>
 {
     public enum ESkillStatus : byte
     {
@@ -353,7 +353,8 @@ public class BattleSys : MonoSingleton<BattleSys>
         MonoSingleton<BattleActShow>.Inst.BattleStatus = EBattleStatus.Loading;
         yield return StartCoroutine(mBattleCour.Init());
         LoadProgress = 0.5f;
-        MonoSingleton<UGUIManager>.Inst.OpenUI(11);
+        // A page: BattleResultSys puts UI034 in its place (InsteadOfLast) or pops it (LastPage).
+        MonoSingleton<UGUIManager>.Inst.NextPage(11);
         LoadProgress = 1f;
         NextWave();
     }
@@ -452,6 +453,28 @@ public class BattleSys : MonoSingleton<BattleSys>
         CanCatch = false;
         mStepTime = 0f;
         MonoSingleton<BattleFightManager>.Inst.Clear();
+    }
+
+    protected override void Init()
+    {
+        Singleton<NotifyManager>.Inst.Register((IWatcher<ESceneStatus>)this);
+    }
+
+    protected override void OnDestroyInst()
+    {
+        Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ESceneStatus>)this);
+    }
+
+    /// <summary>
+    /// Back in the lobby (BattleResultSys): UI011's page, closing, took UI002's controls (UI008,
+    /// UI103) with it; UI002 stayed open under the battle, so they are opened again.
+    /// </summary>
+    public void OnStateChange(ESceneStatus state)
+    {
+        if (state == ESceneStatus.Lobby && MonoSingleton<UGUIManager>.Inst.IsUIVisible(2))
+        {
+            MonoSingleton<UGUIManager>.Inst.OpenMainControlUI();
+        }
     }
 
     /// <summary>

@@ -35,15 +35,23 @@ namespace Game.Tests.Battles
         /// <summary>UI002's active doors on the sports tab (or another), then the door at that place of the list.</summary>
         private static void OpenDoor(string item, string tab = "3")
         {
-            HostRun.Run("tap UI002/Buttons/OpenActiveDoor");
+            // Screens left shut on the page stack (see FightAndLeave): each tap goes back to one.
+            for (int i = 0; i < 4 && !Visible(114); i++)
+            {
+                HostRun.Run("tap UI002/Buttons/OpenActiveDoor");
+            }
             HostRun.Run("tap UI114/Buttons/OnClick_Tag_" + tab);
             HostRun.Run("tap UI114/mScrollSys/List/" + item + ".Click");
         }
 
-        /// <summary>The server's battle up on UI011, run (automatic) to UI034; its exit leads back to UI114, closed to UI002.</summary>
-        private static void FightAndLeave(string request)
+        /// <summary>
+        /// The server's battle up on UI011, run (automatic) to UI034; its exit leads back to the door's
+        /// screen (the page under the battle's, unless an earlier ReturnToMainUI of the boot left the
+        /// stack reopening nothing), whose close returns to UI002.
+        /// </summary>
+        private static void FightAndLeave(string request, int screen)
         {
-            // A battle fought before in the shared boot may leave UI011 and UI034 up: wait for this one's requests.
+            // This battle's request, and UI011 up for it.
             HostRun.Until(() => Visible(11) && HostRun.Printed.Contains(request), 30);
             Assert.Contains(request, HostRun.Printed);
             if (!MonoSingleton<BattleActShow>.Inst.IsAuto)
@@ -54,7 +62,10 @@ namespace Game.Tests.Battles
             Assert.Contains("<- 4-161", HostRun.Printed);
 
             HostRun.Run("tap UI034/mExitBtnRect");
-            HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
+            if (Visible(screen))
+            {
+                HostRun.Run("tap UI" + screen + "/Buttons/CloseUI");
+            }
             HostRun.Until(() => Visible(2) && !Visible(114), 30);
             Assert.True(Visible(2));
         }
@@ -74,7 +85,7 @@ namespace Game.Tests.Battles
             Assert.Equal("劉備", Text("UI130/ReportObj/ReportScroll/List/1/mUnit.Name1"));
 
             HostRun.Run("tap UI130/ReportObj/ReportScroll/List/0/mUnit.ReplayBtn");
-            FightAndLeave("<- 26-12 (4 bytes): 59 1b 00 00");
+            FightAndLeave("<- 26-12 (4 bytes): 59 1b 00 00", 130);
         }
 
         /// <summary>UI125 asks its rivals (43-2) and shows three; the first one's challenge sends his index and points (43-3).</summary>
@@ -95,7 +106,7 @@ namespace Game.Tests.Battles
             HostRun.Until(() => Singleton<ContestSys>.Inst.LoadModelEnd, 30);
             HostRun.Run("tap UI125/RivaUIAy_0.Btn");
             HostRun.Run("tap UI125/Buttons/Attack");
-            FightAndLeave("<- 43-3 (3 bytes): 00 12 00");
+            FightAndLeave("<- 43-3 (3 bytes): 00 12 00", 125);
         }
     
 
@@ -162,8 +173,12 @@ namespace Game.Tests.Battles
             HostRun.Push(NoFaction);
             HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 0, 30);
             HostRun.Run("tap UI118/Buttons/OnClick_CloseUI");
-            HostRun.Until(() => Visible(114) && !Visible(118), 30);
-            HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
+            HostRun.Until(() => !Visible(118), 30);
+            // UI114 comes back unless a door screen's close (ReturnToMainUI) left the stack reopening nothing.
+            if (Visible(114))
+            {
+                HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
+            }
             HostRun.Until(() => Visible(2) && !Visible(114), 30);
             Assert.True(Visible(2));
         }

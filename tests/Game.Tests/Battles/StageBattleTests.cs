@@ -45,6 +45,19 @@ namespace Game.Tests.Battles
             HostRun.Frames(1);
         }
 
+        /// <summary>
+        /// The stage (UI045) after UI034's exit: the page under the battle's comes back, unless an
+        /// earlier ReturnToMainUI of the boot (UI002 is no page) left the stack reopening nothing.
+        /// </summary>
+        private static void StageAgain()
+        {
+            if (!Visible(45))
+            {
+                OpenChapter();
+                HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            }
+        }
+
         /// <summary>UI045's close button: back on UI002.</summary>
         private static void BackToMain()
         {
@@ -86,9 +99,11 @@ namespace Game.Tests.Battles
             HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckStageAchieve(4), 30);
             Assert.True(Singleton<GPlayerData>.Inst.CheckStageAchieve(4));
 
+            // The exit closes the battle's page with the result: no UI011, UI002's chat (UI103) back.
             HostRun.Run("tap UI034/mExitBtnRect");
-            HostRun.Until(() => Visible(42), 30);
-            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            Assert.False(Visible(11));
+            Assert.True(Visible(2) && Visible(103));
+            StageAgain();
             HostRun.Run("tap UI045/mReportBtn");
             HostRun.Until(() => Text("UI050/Panel_one_1.NormalData.Text_Name") != null, 30);
             Assert.Equal("關羽", Text("UI050/Panel_one_0.NormalData.Text_Name"));
@@ -149,8 +164,7 @@ namespace Game.Tests.Battles
             Assert.Equal("Level up your warriors", Text("UI034/mLoseObj/RoleTrain/List/0/mUnit.Name"));
 
             HostRun.Run("tap UI034/mExitBtnRect");
-            HostRun.Until(() => Visible(42), 30);
-            HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
+            StageAgain();
             BackToMain();
         }
 

@@ -35,13 +35,13 @@ namespace Game.Tests.Events
         /// <summary>
         /// UI114's welfare tab. Once a screen has gone back to UI002 (ReturnToMainUI: UI002 is no
         /// page, so UGUIManager keeps mIsReturn and a back button no longer reopens the page under
-        /// it), a door screen's back can leave UI114 shut on the page stack, and the next tap then
-        /// counts as going back to it: the user taps again.
+        /// it), a door screen's back or a battle's end can leave UI114 and the door screen shut on the
+        /// page stack, and each next tap then counts as going back to one: the user taps again.
         /// </summary>
         private static void OpenDoors()
         {
             Tap("UI002/Buttons/OpenActiveDoor", 3);
-            if (!Open(114))
+            for (int i = 0; i < 3 && !Open(114); i++)
             {
                 Tap("UI002/Buttons/OpenActiveDoor", 3);
             }
