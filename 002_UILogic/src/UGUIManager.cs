@@ -623,7 +623,7 @@ public partial class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext
 	/// <summary>
 	/// Pops until the target index is on top and then reopens it. The array is ordered top first,
 	/// so each step checks the entry that is current at that moment. If the index is not found, the
-	/// whole stack is popped and mIsReturn stays true unless the index is 0.
+	/// whole stack is popped. mIsReturn holds only while the stack unwinds.
 	/// </summary>
 	public void ReturnToUI(int index)
 	{
@@ -642,10 +642,7 @@ public partial class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext
             LastPage();
         }
 
-		if(index == 0)
-		{
-			mIsReturn = false;
-		}
+		mIsReturn = false;
         PrintStack();
 	}
 
