@@ -32,29 +32,18 @@ namespace Game.Tests.Events
             return MonoSingleton<UGUIManager>.Inst.IsUIVisible(ui);
         }
 
-        /// <summary>
-        /// UI114's welfare tab. Once a screen has gone back to UI002 (ReturnToMainUI: UI002 is no
-        /// page, so UGUIManager keeps mIsReturn and a back button no longer reopens the page under
-        /// it), a door screen's back or a battle's end can leave UI114 and the door screen shut on the
-        /// page stack, and each next tap then counts as going back to one: the user taps again.
-        /// </summary>
+        /// <summary>UI114's welfare tab.</summary>
         private static void OpenDoors()
         {
             Tap("UI002/Buttons/OpenActiveDoor", 3);
-            for (int i = 0; i < 3 && !Open(114); i++)
-            {
-                Tap("UI002/Buttons/OpenActiveDoor", 3);
-            }
             Tap("UI114/Buttons/OnClick_Tag_1");
         }
 
-        /// <summary>UI114 closed, when a door screen's back has brought it back.</summary>
+        /// <summary>UI114, back once a door screen's back has closed that screen, closed.</summary>
         private static void CloseDoors()
         {
-            if (Open(114))
-            {
-                Tap("UI114/Buttons/OnClick_CloseUI");
-            }
+            Assert.True(Open(114));
+            Tap("UI114/Buttons/OnClick_CloseUI");
         }
 
         [Fact]
@@ -342,12 +331,10 @@ namespace Game.Tests.Events
             HostRun.Until(() => Open(6), 30);
             Assert.Contains("UI006/Rewards/List/0/mReward_1.Num \"100\"", HostRun.Show());
             Assert.Equal(213u, Singleton<GPlayerData>.Inst.FakeMoney);
-            // UI006's close goes back to UI002 (the board under it stays shut: see OpenDoors).
+            // UI006's close goes back to the board under it.
             Tap("UI006/mCloseBtn");
-            if (Open(94))
-            {
-                Tap("UI094/Buttons/OnClickEvent_0");
-            }
+            Assert.True(Open(94));
+            Tap("UI094/Buttons/OnClickEvent_0");
             Assert.False(Open(94));
         }
 
@@ -371,6 +358,8 @@ namespace Game.Tests.Events
             Tap("UI060/Buttons/Button_Begin");
             Assert.Contains("game: <- 5-7 (4 bytes): 05 00 00 00", Tap("UI060/DifficultPanel/D1/Button_Challenge", 3));
             FightAndLeave();
+            Tap("UI060/Buttons/Button_Colse");
+            Assert.False(Open(60));
         }
 
         [Fact]
@@ -386,14 +375,13 @@ namespace Game.Tests.Events
             Assert.Contains("UI001/m_txtInquiryInfo \"None of your warriors fits this stage. Challenge anyway?\"", HostRun.Show());
             Assert.Contains("game: <- 53-1 (4 bytes): 08 00 00 00", Tap("UI001/Inquiry/btnInquiryConfirm", 3));
             FightAndLeave();
-            // With 53-1's answer came the trail's finish flag: its Begin now sweeps (53-2).
-            OpenAdventureDoor("1/mItem_1", "Trails", "Yellow Turban trail", "Hulao trail");
+            // With 53-1's answer came the trail's finish flag: back on UI060, its Begin now sweeps (53-2).
             Assert.Contains("UI060/Text_BeginButton \"Sweep\"", HostRun.Show());
             Assert.Contains("game: <- 53-2 (4 bytes): 08 00 00 00", Tap("UI060/Buttons/Button_Begin", 3));
             Assert.Contains("UI006/Rewards/List/0/mReward_0.Num \"20\"", HostRun.Show());
             Tap("UI006/mCloseBtn");
             Tap("UI060/Buttons/Button_Colse");
-            CloseDoors();
+            Assert.False(Open(60));
         }
 
         /// <summary>
@@ -475,8 +463,8 @@ namespace Game.Tests.Events
         }
 
         /// <summary>
-        /// The server's battle up on UI011, run (automatic) to its end (4-161) and UI034; its exit,
-        /// then UI114 closed if the page stack brought it back.
+        /// The server's battle up on UI011, run (automatic) to its end (4-161) and UI034; its exit
+        /// goes back to UI060, the page under it.
         /// </summary>
         private static void FightAndLeave()
         {
@@ -488,8 +476,7 @@ namespace Game.Tests.Events
             HostRun.Until(() => Open(34) && HostRun.Printed.Contains("<- 4-161"), 60);
             Assert.Contains("<- 4-161", HostRun.Printed);
             Tap("UI034/mExitBtnRect", 2);
-            CloseDoors();
-            Assert.True(Open(2));
+            Assert.True(Open(60));
         }
     }
 }
