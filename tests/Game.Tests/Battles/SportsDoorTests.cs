@@ -35,21 +35,17 @@ namespace Game.Tests.Battles
         /// <summary>UI002's active doors on the sports tab (or another), then the door at that place of the list.</summary>
         private static void OpenDoor(string item, string tab = "3")
         {
-            // Screens left shut on the page stack (see FightAndLeave): each tap goes back to one.
-            for (int i = 0; i < 4 && !Visible(114); i++)
-            {
-                HostRun.Run("tap UI002/Buttons/OpenActiveDoor");
-            }
+            HostRun.Run("tap UI002/Buttons/OpenActiveDoor");
             HostRun.Run("tap UI114/Buttons/OnClick_Tag_" + tab);
             HostRun.Run("tap UI114/mScrollSys/List/" + item + ".Click");
         }
 
         /// <summary>
         /// The server's battle up on UI011, run (automatic) to UI034; its exit leads back to the door's
-        /// screen (the page under the battle's, unless an earlier ReturnToMainUI of the boot left the
-        /// stack reopening nothing), whose close returns to UI002.
+        /// screen (the page under the battle's), whose close, once loaded() tells its rivals' models
+        /// are in, returns to UI002.
         /// </summary>
-        private static void FightAndLeave(string request, int screen)
+        private static void FightAndLeave(string request, int screen, System.Func<bool> loaded)
         {
             // This battle's request, and UI011 up for it.
             HostRun.Until(() => Visible(11) && HostRun.Printed.Contains(request), 30);
@@ -62,12 +58,11 @@ namespace Game.Tests.Battles
             Assert.Contains("<- 4-161", HostRun.Printed);
 
             HostRun.Run("tap UI034/mExitBtnRect");
-            if (Visible(screen))
-            {
-                HostRun.Run("tap UI" + screen + "/Buttons/CloseUI");
-            }
-            HostRun.Until(() => Visible(2) && !Visible(114), 30);
-            Assert.True(Visible(2));
+            HostRun.Until(() => Visible(screen) && loaded(), 30);
+            Assert.True(Visible(screen));
+            HostRun.Run("tap UI" + screen + "/Buttons/CloseUI");
+            HostRun.Until(() => Visible(2) && !Visible(screen), 30);
+            Assert.False(Visible(screen));
         }
 
         /// <summary>UI130 asks its reports (26-11); the report page lists two; a replay sends 26-12 with the report's id.</summary>
@@ -85,7 +80,26 @@ namespace Game.Tests.Battles
             Assert.Equal("劉備", Text("UI130/ReportObj/ReportScroll/List/1/mUnit.Name1"));
 
             HostRun.Run("tap UI130/ReportObj/ReportScroll/List/0/mUnit.ReplayBtn");
-            FightAndLeave("<- 26-12 (4 bytes): 59 1b 00 00", 130);
+            FightAndLeave("<- 26-12 (4 bytes): 59 1b 00 00", 130, () => Singleton<TourneySys>.Inst.LoadModelEnd);
+        }
+
+        /// <summary>
+        /// After UI130's close (ReturnToMainUI: UI002 is no page, so the whole page stack unwinds), a
+        /// replay started from UI130 again goes back to UI130 at UI034's exit.
+        /// </summary>
+        [Fact]
+        public void TourneyBattleGoesBackToTheTourneyAfterItsClose()
+        {
+            OpenDoor("0/mItem_0");
+            HostRun.Until(() => Visible(130) && Singleton<TourneySys>.Inst.LoadModelEnd, 30);
+            HostRun.Run("tap UI130/Buttons/CloseUI");
+            HostRun.Until(() => Visible(2) && !Visible(130), 30);
+
+            OpenDoor("0/mItem_0");
+            HostRun.Until(() => Visible(130) && Singleton<TourneySys>.Inst.GetReportNum() == 2, 30);
+            HostRun.Run("tap UI130/Buttons/OpenReport");
+            HostRun.Run("tap UI130/ReportObj/ReportScroll/List/0/mUnit.ReplayBtn");
+            FightAndLeave("<- 26-12 (4 bytes): 59 1b 00 00", 130, () => Singleton<TourneySys>.Inst.LoadModelEnd);
         }
 
         /// <summary>UI125 asks its rivals (43-2) and shows three; the first one's challenge sends his index and points (43-3).</summary>
@@ -106,7 +120,7 @@ namespace Game.Tests.Battles
             HostRun.Until(() => Singleton<ContestSys>.Inst.LoadModelEnd, 30);
             HostRun.Run("tap UI125/RivaUIAy_0.Btn");
             HostRun.Run("tap UI125/Buttons/Attack");
-            FightAndLeave("<- 43-3 (3 bytes): 00 12 00", 125);
+            FightAndLeave("<- 43-3 (3 bytes): 00 12 00", 125, () => Singleton<ContestSys>.Inst.LoadModelEnd);
         }
     
 
@@ -174,13 +188,11 @@ namespace Game.Tests.Battles
             HostRun.Until(() => Singleton<GPlayerData>.Inst.FactionID == 0, 30);
             HostRun.Run("tap UI118/Buttons/OnClick_CloseUI");
             HostRun.Until(() => !Visible(118), 30);
-            // UI114 comes back unless a door screen's close (ReturnToMainUI) left the stack reopening nothing.
-            if (Visible(114))
-            {
-                HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
-            }
+            // The door list (UI114), the page under UI118, comes back.
+            Assert.True(Visible(114));
+            HostRun.Run("tap UI114/Buttons/OnClick_CloseUI");
             HostRun.Until(() => Visible(2) && !Visible(114), 30);
-            Assert.True(Visible(2));
+            Assert.False(Visible(114));
         }
     }
 }

@@ -45,19 +45,6 @@ namespace Game.Tests.Battles
             HostRun.Frames(1);
         }
 
-        /// <summary>
-        /// The stage (UI045) after UI034's exit: the page under the battle's comes back, unless an
-        /// earlier ReturnToMainUI of the boot (UI002 is no page) left the stack reopening nothing.
-        /// </summary>
-        private static void StageAgain()
-        {
-            if (!Visible(45))
-            {
-                OpenChapter();
-                HostRun.Run("tap UI042/GridRoot/ChapterItem1/LevelBtn0/mItem.Button_Level");
-            }
-        }
-
         /// <summary>UI045's close button: back on UI002.</summary>
         private static void BackToMain()
         {
@@ -99,11 +86,11 @@ namespace Game.Tests.Battles
             HostRun.Until(() => Singleton<GPlayerData>.Inst.CheckStageAchieve(4), 30);
             Assert.True(Singleton<GPlayerData>.Inst.CheckStageAchieve(4));
 
-            // The exit closes the battle's page with the result: no UI011, UI002's chat (UI103) back.
+            // The exit closes the battle's page with the result: no UI011, UI002's chat (UI103) back,
+            // and the page under the battle's, the stage (UI045).
             HostRun.Run("tap UI034/mExitBtnRect");
             Assert.False(Visible(11));
-            Assert.True(Visible(2) && Visible(103));
-            StageAgain();
+            Assert.True(Visible(2) && Visible(103) && Visible(45));
             HostRun.Run("tap UI045/mReportBtn");
             HostRun.Until(() => Text("UI050/Panel_one_1.NormalData.Text_Name") != null, 30);
             Assert.Equal("關羽", Text("UI050/Panel_one_0.NormalData.Text_Name"));
@@ -164,7 +151,6 @@ namespace Game.Tests.Battles
             Assert.Equal("Level up your warriors", Text("UI034/mLoseObj/RoleTrain/List/0/mUnit.Name"));
 
             HostRun.Run("tap UI034/mExitBtnRect");
-            StageAgain();
             BackToMain();
         }
 
