@@ -59,7 +59,7 @@ public class UI045_ChapterLevel : BaseUGUI
         mReportBtn.onClick.RemoveAllListeners();
         mReportBtn.onClick.AddListener(() => Singleton<WarReportSys>.Inst.LevelSendSocket(mStage.ID));
         mCloseBtn.onClick.RemoveAllListeners();
-        mCloseBtn.onClick.AddListener(() => MonoSingleton<UGUIManager>.Inst.CloseUI(EUINum.ChapterLevel));
+        mCloseBtn.onClick.AddListener(() => MonoSingleton<UGUIManager>.Inst.LastPage());
     }
 
     protected override void OnShow(params int[] pageAy)

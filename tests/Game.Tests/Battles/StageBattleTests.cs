@@ -45,11 +45,14 @@ namespace Game.Tests.Battles
             HostRun.Frames(1);
         }
 
-        /// <summary>UI045's close button: back on UI002.</summary>
+        /// <summary>UI045's close button: back on the page beneath (UI042), whose close leaves UI002.</summary>
         private static void BackToMain()
         {
             HostRun.Run("tap UI045/mCloseBtn");
-            HostRun.Until(() => Visible(2) && !Visible(45), 30);
+            HostRun.Until(() => Visible(42) && !Visible(45), 30);
+            Assert.True(Visible(42));
+            HostRun.Run("tap UI042/Buttons/Button_CloseOnClick");
+            HostRun.Until(() => Visible(2) && !Visible(42), 30);
             Assert.True(Visible(2));
         }
 
