@@ -177,9 +177,6 @@ namespace Game.Tests.Heroes
             HostRun.Shows("UI028/mFormaSlotAy_1.DoBtn/Text \"Train\"");
             HostRun.Run("tap UI028/mFormaSlotAy_0.SelectWarrior");
             HostRun.Run("tap UI016/mScrollSys/List/0/mItem_0.WarriorObj");
-            // Once a ReturnToMainUI found no UI002 on the page stack (earlier tests), UI016's
-            // LastPage opens nothing below it: the camp is opened again, the warrior kept.
-            HostRun.Push("3-35 byte:2");
             HostRun.Shows("UI028/mFormaSlotAy_0.DoBtn/Text \"Train\"");
             HostRun.Run("tap UI028/mFormaSlotAy_0.FormaIcon.IconBtn");
             // UI029 lists the bag's formation book (Item_C 10: formation 10, level 1).
@@ -377,6 +374,7 @@ namespace Game.Tests.Heroes
             HostRun.Shows("UI131/Select_Name \"Thrust\"");
             Assert.DoesNotContain("UI131/ChangePage/mChangeScrollSys", HostRun.Show());
             HostRun.Run("tap UI131/Buttons/OnClick_Return");
+            HostRun.Run("tap UI021/Buttons/Last_UI");
         }
 
         [Fact]
@@ -455,8 +453,7 @@ namespace Game.Tests.Heroes
     /// <summary>
     /// UI015's quick level-up after the with-role login, as the end of Host/examples/heroes.txt taps
     /// it (HostRun): each test starts on UI002 and closes what it opened. A class of its own: the
-    /// re-logins and UI015's close (UGUIManager.ReturnToMainUI, which finds no UI002 on the page
-    /// stack) would change the state the other hero jobs start from.
+    /// re-logins would change the state the other hero jobs start from.
     /// </summary>
     [Collection("EngineLoop")]
     public class QuickLevelUpJobTests : IClassFixture<HostRunFixture>

@@ -48,9 +48,9 @@ namespace Game.Tests.Heroes
             HostRun.Run("tap UI016/mScrollSys/List/0/mItem_1.WarriorObj");
             HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-65 (2 bytes): 00 02"), 20);
             HostRun.Frames(1);
-            // UI016's close leaves UI002 once the page stack is spent (UI002 is not on it): the
-            // formation is opened again.
+            // UI016's close goes back to UI013, whose close leaves UI002: the formation is opened again.
             HostRun.Run("tap UI016/Buttons/CloseUI");
+            HostRun.Run("tap UI013/Buttons/CloseUI");
             // The reroll order comes into the bag before the page opens (the page reads the bag
             // when it draws).
             HostRun.Push(System.Text.RegularExpressions.Regex.Match(Line("#   typed as 3-4", "#   "), "3-4 byte:.*").Value);

@@ -103,7 +103,10 @@ namespace Game.Tests.Heroes
             HostRun.Shows("UI006/Rewards/List/0/mReward_1.Name \"Card of Huang\"");
             Assert.Contains("UI006/Rewards/List/0/mReward_0.Name \"Plum wine\"", HostRun.Show());
             Assert.Contains("game: <- 3-3 (4 bytes): bb 18 01 00", HostRun.Printed);
+            // UI006's close goes back to UI073, whose back button leaves UI002.
             HostRun.Run("tap UI006/mCloseBtn");
+            HostRun.Shows("UI073/btnBack");
+            HostRun.Run("tap UI073/btnBack");
             Assert.DoesNotContain("UI073/", HostRun.Show());
         }
     }
