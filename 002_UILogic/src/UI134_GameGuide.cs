@@ -50,7 +50,7 @@ public class UI134_GameGuide : BaseUGUI
         mActionBtn.onClick.RemoveAllListeners();
         mActionBtn.onClick.AddListener(OnAction);
         mCloseBtn.onClick.RemoveAllListeners();
-        mCloseBtn.onClick.AddListener(() => MonoSingleton<UGUIManager>.Inst.CloseUI(UGUIManager.EUIType.NormalUI));
+        mCloseBtn.onClick.AddListener(() => MonoSingleton<UGUIManager>.Inst.LastPage());
     }
 
     protected override void OnShow(bool isShow)
