@@ -253,7 +253,7 @@ namespace Game.Tests.People
         [Fact]
         public void LeaderboardShowsItsPlayers()
         {
-            HostRun.Run("tap UI002/Buttons/OpenLeaderBoard");
+            Run("tap UI002/Buttons/OpenLeaderBoard", "-> 15-102");
             Shows("UI106/PlayerScroll/List/1/mUnit.Name", "劉備");
             Assert.Equal("張飛", Text("UI106/PlayerScroll/List/0/mUnit.Name"));
             Assert.Contains("<- 15-101", HostRun.Printed);
@@ -343,14 +343,14 @@ namespace Game.Tests.People
         /// UI126 Options from a lost battle: the server's battle (4-160, typed) given up on UI011
         /// sends its end (4-161); UI034's first shortcut opens UI126 with the forge and the
         /// equipment rooms; a room opens UI032, whose return brings UI126 back, and its close UI002.
-        /// A return to UI002 (UI106's close, ReturnToMainUI) comes first, as in a session.
+        /// A return to UI002 (UI156's close, ReturnToMainUI) comes first, as in a session.
         /// </summary>
         [Fact]
         public void OptionsFromALostBattleListTheRoomsAndOpenOne()
         {
-            HostRun.Run("tap UI002/Buttons/OpenLeaderBoard");
-            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(106), 30);
-            Close("tap UI106/Buttons/CloseUI", 106);
+            HostRun.Run("tap UI002/Buttons/OpenAreaBossList");
+            HostRun.Until(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(156), 30);
+            Close("tap UI156/mButtonForClosing", 156);
             Push("4-160 byte:0 byte:0 word:600 byte:1 word:601", "push 4-160");
             HostRun.Until(() => MonoSingleton<BattleSys>.Inst.IsInBattle && MonoSingleton<UGUIManager>.Inst.IsUIVisible(11), 30);
             Run("tap UI011/Buttons/BattleGiveUP", "<- 4-161");
