@@ -282,23 +282,19 @@ public partial class ActiveSys : Singleton<ActiveSys>, IWatcher<ESceneStatus>
     public void Protocol_RecQueryFail(ushort QueryID)
     {
         int removeIndex = 0;
-        // Same in-place drain as in the 15-1 handler, but only entries with a callback and a
-        // matching id are invoked with (false, null) and removed. An entry with a null callback
-        // never advances removeIndex, so every later entry is checked at that same slot and left
-        // untouched.
+        // Same in-place drain as in the 15-1 handler, but only entries with a matching id are
+        // removed; those with a callback are invoked with (false, null) first.
         for (int i = 0, c = mActiveGetList.Count; i < c; i++)
         {
-            if (mActiveGetList[removeIndex].CallBack != null)
+            if (mActiveGetList[removeIndex].UpdateId == QueryID)
             {
-                if (mActiveGetList[removeIndex].UpdateId == QueryID)
-                {
+                if (mActiveGetList[removeIndex].CallBack != null)
                     mActiveGetList[removeIndex].CallBack(false, null);
-                    mActiveGetList[removeIndex].Clear();
-                    mActiveGetList.RemoveAt(removeIndex);
-                }
-                else
-                    removeIndex++;
+                mActiveGetList[removeIndex].Clear();
+                mActiveGetList.RemoveAt(removeIndex);
             }
+            else
+                removeIndex++;
         }
     }
 
@@ -808,9 +804,9 @@ public partial class ActiveSys : Singleton<ActiveSys>, IWatcher<ESceneStatus>
                 if (GFunction.DelphiTimeToDateTime(delphi) < Singleton<GData>.Inst.ServerDateTime)
                     return 0;
                 mTimeSpan = GFunction.DelphiTimeToDateTime(delphi) - Singleton<GData>.Inst.ServerDateTime;
-                // TimeSpan.Seconds is only the seconds part (0-59), not the total. A remaining
-                // time of 2 min 5 s returns 5.
-                return mTimeSpan.Seconds;
+                // Returns the whole remaining time in seconds. A remaining time of 2 min 5 s
+                // returns 125.
+                return (int)mTimeSpan.TotalSeconds;
         }
         return 0;
     }
