@@ -837,8 +837,8 @@ public partial class ArchSys : Singleton<ArchSys>
 
         if (success && infoAy.TryGetValue((ushort)RoleSaveKindDWord, out info))
         {
-            // The dword value is cut to 16 bits before comparing, e.g. 70000 becomes 4464.
-            ushort temNum = (ushort)info.Now;
+            // The dword value is compared at its full width.
+            uint temNum = (uint)info.Now;
 
             GetSaveCheck((ushort)RoleSaveKindDWord, temNum);
         }
@@ -979,7 +979,7 @@ public partial class ArchSys : Singleton<ArchSys>
                     WarriorSys.OutListKind.Normal, false);
 
                 // The byte loop index caps the scan at 255 warriors.
-                for (byte i = 0; i < Singleton<WarriorSys>.Inst.GetWarriorDataCount(); i++)
+                for (byte i = 0; i < Singleton<WarriorSys>.Inst.GetWarriorDataCount() && i < byte.MaxValue; i++)
                 {
                     // 若 有武將ID
                     if (Singleton<GPlayerData>.Inst.GetWarrior(i).ID == gValue)
