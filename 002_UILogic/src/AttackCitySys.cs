@@ -190,9 +190,9 @@ public partial class AttackCitySys : Singleton<AttackCitySys>
     {
         for (int i = 0; i < mCityInfoAy.Length; ++i)
         {
-            // A player with no guild has a FactionID of 0 and would match the first unoccupied
+            // A player with no guild has a FactionID of 0 and never matches an unoccupied
             // city, which also has GuildID 0.
-            if (Singleton<GPlayerData>.Inst.FactionID == mCityInfoAy[i].GuildID)
+            if (Singleton<GPlayerData>.Inst.FactionID != 0 && Singleton<GPlayerData>.Inst.FactionID == mCityInfoAy[i].GuildID)
             {
                 return mCityInfoAy[i].Name;
             }
@@ -316,7 +316,7 @@ public partial class AttackCitySys : Singleton<AttackCitySys>
         for(int i = 0; i < mCityInfoAy.Length; ++i)
         {
             // Only the first city held by the player's guild is compared with sceneid.
-            if (mCityInfoAy[i].GuildID == Singleton<GPlayerData>.Inst.FactionID)
+            if (Singleton<GPlayerData>.Inst.FactionID != 0 && mCityInfoAy[i].GuildID == Singleton<GPlayerData>.Inst.FactionID)
             {
                 return mCityInfoAy[i].SceneID == sceneid;
             }
