@@ -275,6 +275,7 @@ public class AuctionFair
                 MainUnit.AuctionGroup.SetActive(false);
                 MainUnit.HintText.text = GText.Get(20494);
                 SetNoAuctionItemBtn(ref MainUnit.Btn, count);
+                return;
             }
 
             MainUnit.HintGroup.SetActive(false);
