@@ -30,6 +30,9 @@ public class AuctionLaunchUnit : UIBehaviour, IUnitSetup {
             }
         } else {
             ItemIconManager.ProcessClose(ref mLauchUnit.ItemIcon);
+            mLauchUnit.Lv.text = string.Empty;
+            mLauchUnit.Num.gameObject.SetActive(false);
+            mLauchUnit.Btn.onClick.RemoveAllListeners();
         }
     }
 
