@@ -887,6 +887,7 @@ public partial class AuctionSys : Singleton<AuctionSys> {
 
         callBcak();
         if (subKind != GUtil.ToInt(ItemSys.eItemKind.WeaponALL_256)
+            && subKind != GUtil.ToInt(ItemSys.eItemKind.EquipALL_257)
             && Singleton<ItemSys>.Inst.CheckKindRange(
                     System.Convert.ToByte(subKind),
                     ItemSys.eItemKindRange.ConsumablesRangeStart_151, 
