@@ -137,7 +137,7 @@ public class AutoDungeonSys : MonoSingleton<AutoDungeonSys>, IWatcher<EMainRoleA
         }
         // Wait states only tick and return, so the dispatch below cannot overwrite their Event
         // each frame; they leave only when the battle, event or scene load finishes.
-        if (mFSM.GetCurrentState is AutoDungeon_WaitBattleEnd || mFSM.GetCurrentState is AutoDungeon_WaitEventEnd||mFSM.GetCurrentState is AutoDungeon_WaitSceneLoad)
+        if (mFSM.GetCurrentState is AutoDungeon_WaitBattleEnd || mFSM.GetCurrentState is AutoDungeon_WaitEventEnd||mFSM.GetCurrentState is AutoDungeon_WaitSceneLoad||mFSM.GetCurrentState is AutoDungeon_ExitScene)
         {
             mFSM.UpdateState();
             return;
