@@ -176,8 +176,14 @@ public class BagPetSkill : IBagUI, IItemUnit, IBagItemInfoDisPlay, IUIStandBy
 
     public void ItemUpDate()
     {
-        // This reloads every pet skill book without the per-pet filter that InitUI applies.
-        Singleton<BagSys>.Inst.ItemDataList = Singleton<ItemSys>.Inst.GetBagItemOneItemKindResult(ItemSys.eItemKind.PetSkill_199);
+        // This reloads the pet skill books with the same per-pet filter that InitUI applies.
+        PetInfo petInfo = Singleton<PetSys>.Inst.GetPetByIdx(Singleton<PetSys>.Inst.SelectedPetInfoIdx);
+        Singleton<BagSys>.Inst.ItemDataList = Singleton<ItemSys>.Inst.GetBagItemOneItemKindResult(ItemSys.eItemKind.PetSkill_199).Where(item =>
+        {
+            var itemType = Singleton<GData>.Inst.GetItemType(item.ID);
+            return (itemType.BaseValueAy[1].UpBound == 0 && itemType.BaseValueAy[1].DnBound == 0) ||
+                itemType.BaseValueAy[1].UpBound == petInfo.Id || itemType.BaseValueAy[1].DnBound == petInfo.Id;
+        }).ToList();
     }
 
     public void UpdateUnit(int count, ref sItemIcon[] itemUnit)
