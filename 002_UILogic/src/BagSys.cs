@@ -440,10 +440,10 @@ public class BagSys : Singleton<BagSys>
             }
             else
             {
-                // Only the Hours component of the remaining time is read, not total hours. A
-                // remaining time of 1 day 2 hours reads as 2.
-                long remain = GFunction.DateTimeToTimeSpan(Singleton<GData>.Inst.ServerDateTime,
-                    GFunction.DelphiTimeToDateTime(buffInfoSameID[0].EndingTime)).Hours;
+                // The total remaining hours are read. A remaining time of 1 day 2 hours reads as
+                // 26.
+                long remain = (long)GFunction.DateTimeToTimeSpan(Singleton<GData>.Inst.ServerDateTime,
+                    GFunction.DelphiTimeToDateTime(buffInfoSameID[0].EndingTime)).TotalHours;
 
                 if (remain >= 23)
                 {
@@ -605,19 +605,9 @@ public class BagSys : Singleton<BagSys>
 
     public void BuyBag()
     {
-        // The count reply arrives asynchronously, so this press uses mLvLimit and mBuyBagMax from
-        // the previous reply. Before the first reply both are 0, and the "maximum reached" message
-        // is shown.
+        // The count reply arrives asynchronously, so the limit check and the dialog run in
+        // GetBuyBagCount once the reply arrives.
         RoleCountSys.Inst.Send_RoleCountInfo(GUtil.ToUshort(ERoleCount.BuyBag), GetBuyBagCount);
-        mPrice = UIConsumeSys.Inst.GetUIConsumerNextPrice(EUISell.BuyBag);
-
-        if (mLvLimit == mBuyBagMax)
-        {
-            Singleton<GMessage>.Inst.ShowMessage(eMessageType.BubbleMessage_7, GText.Get(21042));
-            return;
-        }
-
-        ShowBuyBagMessageBox();
     }
 
     private void GetBuyBagCount(bool success, Dictionary<ushort, sRoleCountInfo> infoAy)
@@ -626,6 +616,15 @@ public class BagSys : Singleton<BagSys>
         {
             mLvLimit = infoAy[GUtil.ToUshort(ERoleCount.BuyBag)].Now;
             mBuyBagMax = infoAy[GUtil.ToUshort(ERoleCount.BuyBag)].Max;
+            mPrice = UIConsumeSys.Inst.GetUIConsumerNextPrice(EUISell.BuyBag);
+
+            if (mLvLimit == mBuyBagMax)
+            {
+                Singleton<GMessage>.Inst.ShowMessage(eMessageType.BubbleMessage_7, GText.Get(21042));
+                return;
+            }
+
+            ShowBuyBagMessageBox();
         }
     }
 
