@@ -63,7 +63,7 @@ public class BaseUGUI : MonoBehaviourEx
     //文字自動翻譯;
     private void AutoTranslate( GameObject g )
     {
-        Text[] texts = g.GetComponentsInChildren<Text>();
+        Text[] texts = g.GetComponentsInChildren<Text>( true );
         GFunction.TranslateText( texts );
         for(int i= 0;i<texts.Length;i++)
         {
