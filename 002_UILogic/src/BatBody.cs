@@ -1536,7 +1536,10 @@ public class BatBody : IBattleShow
             return 0f;
         }
 
-        ModelCtrl.AniCtrl.ClearBattleInfo();
+        if (ModelCtrl.AniCtrl != null)
+        {
+            ModelCtrl.AniCtrl.ClearBattleInfo();
+        }
 
         if (info.Atk.Skill.Place == 0)
         {
@@ -1624,7 +1627,7 @@ public class BatBody : IBattleShow
         }
 
         // Waits about a third of a second for each hit event of the counter-attack animation.
-        return ModelCtrl.AniCtrl.HitEventNum * 0.333f * MonoSingleton<BattleActShow>.Inst.BattleSpeed;
+        return ModelCtrl.AniCtrl != null ? ModelCtrl.AniCtrl.HitEventNum * 0.333f * MonoSingleton<BattleActShow>.Inst.BattleSpeed : 0f;
     }
     /// <summary>
     /// 攻防反击完成
@@ -1640,7 +1643,10 @@ public class BatBody : IBattleShow
         SetDataSp(MonoSingleton<BattleSys>.Inst.GetBattleManData(mDataID).NowSp);
         if (!CheckAtkDie())
         {
-            ModelCtrl.AniCtrl.ClearBattleInfo();
+            if (ModelCtrl.AniCtrl != null)
+            {
+                ModelCtrl.AniCtrl.ClearBattleInfo();
+            }
             CheckLiveState();
         }
         return 0f;
