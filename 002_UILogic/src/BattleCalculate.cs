@@ -848,7 +848,7 @@ public static class BattleCalculate
     /// Looks for a teammate to join the attack, first in the wait list and then in the action list.
     /// A partner must be in the same camp, in another slot, alive and able to use skills. Each
     /// partner gets one roll on its first matching skill. On success the skill's cooldown is
-    /// restarted and its SP cost is taken from atkData's NowSp. The first success ends the search.
+    /// restarted and its SP cost is taken from the partner's NowSp. The first success ends the search.
     /// </summary>
     private static void CheckUnite(sBattleOrder order, byte skillRate, BattleManData atkData, ref byte unite, ref sSkillInfo manSkill)
     {
@@ -886,7 +886,7 @@ public static class BattleCalculate
                         manSkill = waitList[j].WarriorTemp.BattleInfo.SkillAy[k];
                         if (RandomRD(GetUniteRate(skillRate, atkData.RelationAy[waitList[j].WID], waitList[j].ExAttr.UniteRate), 100))
                         {
-                            atkData.NowSp -= Singleton<GData>.Inst.GetSkillData(manSkill.ID).SpExpend;
+                            waitList[j].NowSp -= Singleton<GData>.Inst.GetSkillData(manSkill.ID).SpExpend;
                             sBattleManInfo warriorTemp = waitList[j].WarriorTemp;
                             // WarriorTemp is a struct; the copy is changed and then stored back,
                             // otherwise the cooldown would be lost.
@@ -1263,6 +1263,9 @@ public static class BattleCalculate
                 {
                     // A guard always answers with its guard skill. A skill with TargetType 1 is
                     // cast on the guard itself; any other is aimed at the attacker.
+                    // The guard already paid this skill's SP in CheckGuard and GetAtkBackInfo
+                    // charges it again, so that cost is returned first.
+                    defList[0].NowSp = (ushort)(defList[0].NowSp + Singleton<GData>.Inst.GetSkillData(info4.ID).SpExpend);
                     if (Singleton<GData>.Inst.GetSkillData(info4.ID).TargetType == 1)
                     {
                         info.AtkBack = GetAtkBackInfo(info4, defList[0], defList[0]);
@@ -1334,9 +1337,9 @@ public static class BattleCalculate
                 BreakArmorCalculate(atkData, defList[i], ref share.BreakArmor, ref share.HurtType);
                 for (int j = 0; j < effectData.Column.Length; j++)
                 {
-                    // Column IDs of 0 or above 20 are skipped. The rest index mEffectFunc
+                    // Column IDs of 0 or of 20 and above are skipped. The rest index mEffectFunc
                     // directly, whose valid handlers are 1..19.
-                    if ((effectData.Column[j].ID == 0) || (effectData.Column[j].ID > 20))
+                    if ((effectData.Column[j].ID == 0) || (effectData.Column[j].ID >= 20))
                     {
                         continue;
                     }
@@ -1441,9 +1444,8 @@ public static class BattleCalculate
 
     /// <summary>
     /// Resolves a counter or guard answer against a single target. SP is paid before the hit roll,
-    /// so it is spent even on a miss. Column IDs are used as table indexes here without the 1..20
-    /// filter, so they must be 1..19. DefType stays Dodge unless some column reports a HurtType
-    /// other than Common.
+    /// so it is spent even on a miss. Column IDs of 0 or of 20 and above are skipped, as in the
+    /// main attack. DefType stays Dodge unless some column reports a HurtType other than Common.
     /// </summary>
     public static sAtkInfo GetAtkBackInfo(sSkillInfo manSkill, BattleManData atkData, BattleManData defData)
     {
@@ -1468,7 +1470,7 @@ public static class BattleCalculate
             BreakArmorCalculate(atkData, defData, ref share.BreakArmor, ref share.HurtType);
             for (int i = 0; i < effectData.Column.Length; i++)
             {
-                if (effectData.Column[i].ID == 0)
+                if ((effectData.Column[i].ID == 0) || (effectData.Column[i].ID >= 20))
                 {
                     continue;
                 }
