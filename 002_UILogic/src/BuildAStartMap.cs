@@ -203,6 +203,11 @@ public class BuildAStartMap : MonoBehaviourEx
 
     private void SaveMap()
     {
+        if (this.mBoxAy == null)
+        {
+            return;
+        }
+
         int w = this.mMaxW;
         int h = this.mMaxH;
         int nw = 0;
