@@ -86,12 +86,12 @@ public class CameraControl : MonoBehaviourEx, IWatcher<sUIEvent>
         if (mTarget == null || !AutoFollowTarget)
             return;
 
-        if (!mCanChangeView)
-            return;
-
         // The Lerp factor is frame time times damping; at 60 fps with damping 5 it is about 0.083,
         // and above 1 the Lerp just snaps.
         mLerpDeltaTime = Time.deltaTime * mDamping;
+
+        if (!mCanChangeView)
+            return;
 
         if (!Singleton<TeachSys>.Inst.IsTeach)
         {
@@ -151,6 +151,7 @@ public class CameraControl : MonoBehaviourEx, IWatcher<sUIEvent>
         if (Camera.main)
         {
             mMainCamera = Camera.main;
+            mDefaultMask = mMainCamera.cullingMask;
         }
         else
         {
@@ -161,8 +162,7 @@ public class CameraControl : MonoBehaviourEx, IWatcher<sUIEvent>
             mMainCamera = CommonTool.AddMissingComponent<Camera>(obj);
             mMainCamera.clearFlags = CameraClearFlags.SolidColor;
             mMainCamera.backgroundColor = Color.black;
-            // mDefaultMask is only captured when the camera is created here; if Camera.main
-            // already existed it stays 0, and RestDefaultMask then culls every layer.
+            // mDefaultMask records the camera's starting mask so RestDefaultMask can restore it.
             mMainCamera.cullingMask = GFunction.GetLayerMask(false, 0, 9, 12, 30);
             mMainCamera.fieldOfView = 35f;
             CommonTool.AddMissingComponent<FlareLayer>(obj);
