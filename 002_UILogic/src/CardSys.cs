@@ -552,7 +552,7 @@ public class CardSys : Singleton<CardSys> {
             // The rate applies only when the fed item carries the same card index as the card
             // being levelled.
             if (CardIdx == mEatCardList[i].CardIdx) {
-                TotleExp += (ushort)(ExpS * (mEatCardList[i].AddRate / 100));
+                TotleExp += (ushort)(ExpS * mEatCardList[i].AddRate / 100);
             } else {
                 TotleExp += ExpS;
             }
@@ -631,9 +631,9 @@ public class CardSys : Singleton<CardSys> {
                     count++;
                     str += GFunction.ItemEffect(Kind) + ":" + GFunction.GetItemEffectValueStr(Kind, Value) + " ";
                 }
-                // A negative BrakeLine disables line breaks. Otherwise a newline follows each
+                // A BrakeLine of zero or less disables line breaks. Otherwise a newline follows each
                 // group of BrakeLine listed attributes.
-                if (BrakeLine >= 0 && count % BrakeLine == 0) {
+                if (BrakeLine > 0 && count % BrakeLine == 0) {
                     str += "\n";
                 }
             }
