@@ -166,7 +166,7 @@ public partial class ChapterLevelSys : Singleton<ChapterLevelSys>, IWatcher<sFix
         {
             if (surpluscleantime >= fs && fs > 0)
             {
-                return fs;
+                return fs > 10 ? 10 : fs;
             }
             else if (surpluscleantime < fs && fs > 0)
             {
