@@ -72,14 +72,19 @@ public partial class CollectionSys : Singleton<CollectionSys>, IWatcher<UpdateVi
             else if (mActInfo == null)
                 mActInfo = new System.Collections.Generic.List<sCollection>();
 
-            // TryGetValue sets mUseInfo to null on a miss, so Use-side calls that read mUseInfo
-            // after a failed lookup can throw.
+            // TryGetValue sets mUseInfo to null on a miss, so it is reset to an empty list after a
+            // failed lookup.
             mInitSuccess = infoAy.TryGetValue((ushort)idx,out mUseInfo);
             if (mInitSuccess)
                 mUseInfo.Sort(SortEvet);
+            else
+            {
+                mUseInfo = new System.Collections.Generic.List<sCollection>();
+                callback(false);
+                return;
+            }
 
-            // Runs even when the lookup failed; the callback then receives false through
-            // mInitSuccess.
+            // Runs only when the lookup succeeded; the callback then receives the query result.
             SendUIConsumeSys(true);
         }
     }
@@ -192,7 +197,11 @@ public partial class CollectionSys : Singleton<CollectionSys>, IWatcher<UpdateVi
         if (success)
             mInitCallBack(mInitSuccess);
         else
+        {
+            // A failed query clears mInitSuccess, so the next SetInfo sends the query again.
+            mInitSuccess = false;
             mInitCallBack(false);
+        }
         
         // Hands the query result to any SetInfo call that came in while the query was still in
         // flight.
