@@ -270,7 +270,7 @@ public class ComplexStore : IStore, IStoreMainPage, IStoreSecondaryPage, IStoreD
 
             mIdx = (ushort)(mIdx - 2);
 
-            // Cells past the end of the list keep their old activity; only their icon is closed.
+            // Cells past the end of the list are hidden and their icon is closed.
             if (mIdx < Singleton<StoreSys>.Inst.StoreList.Count)
             {
                 mStoreData = Singleton<StoreSys>.Inst.StoreList[mIdx];
@@ -335,6 +335,7 @@ public class ComplexStore : IStore, IStoreMainPage, IStoreSecondaryPage, IStoreD
             else
             {
                 ItemIconManager.ProcessClose(ref Unit[i].ItemIcon);
+                Unit[i].Self.gameObject.SetActive(false);
             }
 
             // Handlers are bound even to cells past the end of the list.
