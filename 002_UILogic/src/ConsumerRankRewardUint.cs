@@ -48,11 +48,15 @@ public class ConsumerRankRewardUint : UIBehaviour, IUnitSetup
 
     if (UnitIndex >= 0)
     {
-      // The early return skips all redrawing when the prize ID matches the last one shown, so a
-      // recycled row with the same prize keeps its old rank text too.
+      // The early return skips redrawing the rewards when the prize ID matches the last one shown;
+      // the rank text and subtitle are still refreshed.
       if (m_PrizeData.Prize.ID == Singleton<GData>.Inst.GetPrize(Prize.InfoAy[UnitIndex].PrizeID).ID)
       {//如果跟上一次的資料一樣就跳過
         D.log("一樣的");
+        m_PrizeData.Step = Prize.InfoAy[UnitIndex].Value;
+        m_Unit.Rank.text = Singleton<ConsumerRankSys>.Inst.GetRankRangeSTR(UnitIndex);
+        if (m_Unit.Text_SubText != null)
+          m_Unit.Text_SubText.text = SetSubText();
         return;
       }
       else
