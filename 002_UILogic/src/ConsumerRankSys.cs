@@ -581,7 +581,7 @@ public partial class ConsumerRankSys : Singleton<ConsumerRankSys>
         m_StartTime = m_StartTime.AddMinutes(m_ActRankData.GetActData().ValueAy[2]);
 
         //活動時間結束 加上活動開始時間
-        m_EndTime = m_EndTime.AddMinutes(m_ActRankData.GetActData().ValueAy[3]);
+        m_EndTime = new DateTime().AddMinutes(m_ActRankData.GetActData().ValueAy[3]);
         m_EndTime = m_EndTime.AddTicks(m_StartTime.Ticks);
     }
     #endregion
