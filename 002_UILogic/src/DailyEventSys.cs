@@ -105,18 +105,17 @@ public partial class DailyEventSys : Singleton<DailyEventSys>, IWatcher<sLv2nExp
             // Each 100 activity points moves the chest window on by one page of four chests.
             // Example: 250 points gives page 2, so chests 8 to 11 are shown.
             Interval = Spirit / 100;
-            // An exact multiple of 100, or any total above 100, steps back one page. Example: 200
-            // points gives page 1, and 150 points also gives page 0 instead of 1. Only totals from
-            // 1 to 99 and zero keep the raw quotient.
-            if (Spirit % 100 == 0 && Spirit > 0 ||
-                Spirit > 100)
+            // An exact multiple of 100 steps back one page. Example: 200 points gives page 1, and
+            // 150 points also gives page 1. All other totals keep the raw quotient.
+            if (Spirit % 100 == 0 &&
+                Spirit > 0)
             {
                 Interval--;
             }
             int next = Interval * 4;
-            // Keeps the page inside the configured chests. With fewer chests than Interval * 4,
-            // the page drops until it fits, so short prize tables never index past PrizeList.
-            while (next > PrizeList.Count)
+            // Keeps the page inside the configured chests. With no more chests than Interval * 4,
+            // the page drops until it starts on a chest, so short prize tables never index past PrizeList.
+            while (next >= PrizeList.Count && Interval > 0)
             {
                 Interval--;
                 next = Interval * 4;
@@ -247,8 +246,8 @@ public partial class DailyEventSys : Singleton<DailyEventSys>, IWatcher<sLv2nExp
         for (int i = 0; i < ListBoxes.Length; i++)
         {
             // The dot turns on for any shown chest that the points have reached and that is not
-            // yet opened. Null slots in the chest array would throw here.
-            if (Spirit >= ListBoxes[i].ActiveLimit && !ListBoxes[i].isOpen)
+            // yet opened. Null slots in the chest array are skipped.
+            if (ListBoxes[i] != null && Spirit >= ListBoxes[i].ActiveLimit && !ListBoxes[i].isOpen)
             {
                 Singleton<HintSys>.Inst.showDailyEventDot = true;
                 Singleton<HintSys>.Inst.Refresh_G_RightDot();
