@@ -172,9 +172,9 @@ public class DeviceInfo : Singleton<DeviceInfo> {
     }
     #region 設定評分
     private int GetGraphicsDeviceVersion() {
-        // The substring check tests 3.0 first. Any other API string, including desktop ones,
+        // The substring check tests 3.x first. Any other API string, including desktop ones,
         // scores 1.
-        if (SystemInfo.graphicsDeviceVersion.IndexOf("OpenGL ES 3.0") >= 0)
+        if (SystemInfo.graphicsDeviceVersion.IndexOf("OpenGL ES 3.") >= 0)
             return SCORE_8;
         if (SystemInfo.graphicsDeviceVersion.IndexOf("OpenGL ES 2.0") >= 0)
             return SCORE_5;
