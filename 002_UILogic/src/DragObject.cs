@@ -57,8 +57,11 @@ public class DragObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
     private void SetDraggedPosition(PointerEventData data)
     {
-        // Uses the screen position as the local position, which matches only when the parent's
-        // space lines up with screen pixels.
-        transform.localPosition = data.position;
+        // Converts the screen position into the parent's local space so the object follows the
+        // pointer; a parent that is not a RectTransform takes the screen position as it is.
+        RectTransform parent = transform.parent as RectTransform;
+        Vector2 localPoint = data.position;
+        if (parent == null || RectTransformUtility.ScreenPointToLocalPointInRectangle(parent, data.position, data.pressEventCamera, out localPoint))
+            transform.localPosition = localPoint;
     }
 }
