@@ -98,10 +98,10 @@ public class DragSys : MonoBehaviour
             case true:
                 {
                     float posX = gameObject.transform.localPosition.x;
-                    // With mLength 100, origin 0 and center 3, x must reach 200 or less to advance
-                    // and 400 or more to go back.
-                    float nextPosX = mOriginTrans + mLength * (mNowCenter - 1);
-                    float beforePosX = mOriginTrans + mLength * (mNowCenter + 1);
+                    // With mLength 100, origin 0 and center 3, x must reach -400 or less to advance
+                    // and -200 or more to go back.
+                    float nextPosX = mOriginTrans - mLength * (mNowCenter + 1);
+                    float beforePosX = mOriginTrans - mLength * (mNowCenter - 1);
 
                     if (posX <= nextPosX)
                     {
@@ -309,8 +309,17 @@ public class DragSys : MonoBehaviour
         RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
         rectTransform.sizeDelta = new Vector2(rectTransform.rect.width, height);
 
-        // When shrinking, iEnd is the old count, so the arrays keep their length and the hidden
-        // buttons stay allocated for reuse.
+        // Buttons left hidden by an earlier shrink are destroyed first. When shrinking, iEnd is the
+        // old count, so the arrays keep their length and the buttons just hidden stay until then.
+        if (mDragItemAy != null)
+        {
+            for (int i = mDataCount; i < mDragItemAy.Length; i++)
+            {
+                if (mDragItemAy[i] != null)
+                    Destroy(mDragItemAy[i]);
+            }
+        }
+
         Array.Resize<GameObject>(ref mDragItemAy, iEnd);
 
         Array.Resize<bool>(ref mUpdateFlagAy, iEnd);
@@ -337,13 +346,12 @@ public class DragSys : MonoBehaviour
                     {
                         case true:
 
-                            // New buttons are spaced from item 0, so at least one item must
-                            // already exist when growing.
-                            TransformUtil.SetLocalPositionX(obj.transform, mDragItemAy[0].transform.localPosition.x + i * mLength);
+                            // New buttons are spaced from the template, as in CreateDragBtn.
+                            TransformUtil.SetLocalPositionX(obj.transform, mOrginBtn.transform.localPosition.x + i * mLength);
                             break;
                         case false:
 
-                            TransformUtil.SetLocalPositionY(obj.transform, mDragItemAy[0].transform.localPosition.y - i * mLength);
+                            TransformUtil.SetLocalPositionY(obj.transform, mOrginBtn.transform.localPosition.y - i * mLength);
                             break;
                     }
                     
@@ -355,11 +363,10 @@ public class DragSys : MonoBehaviour
             }
         }
 
-        UpdateItemActive();
-
-        // mDataCount changes only after UpdateItemActive, so on shrink that pass still runs over
-        // the old count.
+        // mDataCount changes before UpdateItemActive, so that pass runs over the new count.
         mDataCount = dataCount;
+
+        UpdateItemActive();
 
         mOrginBtn.SetActive(false);
     }
@@ -455,8 +462,11 @@ public class DragSys : MonoBehaviour
             GameObject obj = (GameObject)Instantiate(mOrginBtn);
             obj.transform.SetParent(gameObject.transform);
             obj.transform.localPosition = Vector3.zero;
-            // Buttons are always stacked downward in Y here, whatever the orientation.
-            TransformUtil.SetLocalPositionY(obj.transform, mOrginBtn.transform.localPosition.y - i * mLength);
+            // Buttons run along X for a horizontal list and downward in Y otherwise.
+            if (mIsHorizon)
+                TransformUtil.SetLocalPositionX(obj.transform, mOrginBtn.transform.localPosition.x + i * mLength);
+            else
+                TransformUtil.SetLocalPositionY(obj.transform, mOrginBtn.transform.localPosition.y - i * mLength);
             obj.transform.localScale = Vector3.one;
             obj.name = string.Format("G{0:00}", i + 1);
             mDragItemAy[i] = obj;
