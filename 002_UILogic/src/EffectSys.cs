@@ -72,6 +72,7 @@ public class EffectData
 
 	public void ReSetSpeed(float value)
 	{
+		float oldSpeed = speed;
 		speed = value;
 
 		// particles and animators must already be filled by Show; called before that, both arrays
@@ -89,10 +90,13 @@ public class EffectData
 		float now = Time.time;
 		float consume = now - startTime;
 		float remaining = lifeTime - consume;
-		// Keeps the part of the life already used and stretches only what is left by the new
-		// speed. Example: lifeTime 4, 1 s used, value 2 gives 1 + 3/2 = 2.5. A value of 0 makes
-		// lifeTime infinite.
-		lifeTime = consume + remaining / value;
+		// Keeps the part of the life already used and stretches only what is left by the ratio of
+		// the old speed to the new one. Example: lifeTime 4, 1 s used, speed 1 to 2 gives
+		// 1 + 3/2 = 2.5. A value of 0 makes lifeTime infinite. A lifeTime of 0 or less stays endless.
+		if (lifeTime > 0)
+		{
+			lifeTime = consume + remaining * oldSpeed / value;
+		}
 	}
 
 	internal void Deactivate()
