@@ -119,7 +119,7 @@ public static class EnumUtil
         }
 
         string[] names = GetAttributeNameAy<T>();
-        int t_count = ConvertToIdxUseAttribute(kind);
+        int t_count = ConvertToIdx(kind);
 
         if (GUtil.CheckIndex<string>(names, t_count))
         {
@@ -300,7 +300,7 @@ public static class EnumUtil
         foreach (object value in pAvalues)
         {
             //get eunm_class_i
-            if ((int)value == i)
+            if (Convert.ToInt64(value) == i)
             {
                 return (T)value;
             }
@@ -333,7 +333,7 @@ public static class EnumUtil
         foreach (object value in pAvalues)
         {
             //get eunm_class_i
-            if ((int)value == i)
+            if (Convert.ToInt64(value) == i)
             {
                 return true;
             }
