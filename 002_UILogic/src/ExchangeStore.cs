@@ -266,7 +266,7 @@ public class ExchangeStore : IStore, IStoreMainPage, IStoreSecondaryPage, IStore
 
             mIdx = (ushort)(mIdx - 2);
 
-            // Cells past the end of the list keep their old activity; only their icon is closed.
+            // Cells past the end of the list are hidden and their icon is closed.
             if (mIdx < Singleton<StoreSys>.Inst.ExchangeItemList.Count)
             {
                 mStoreData = Singleton<GData>.Inst.GetStore(Singleton<StoreSys>.Inst.ExchangeItemList[mIdx]);
@@ -330,6 +330,7 @@ public class ExchangeStore : IStore, IStoreMainPage, IStoreSecondaryPage, IStore
             }
             else
             {
+                Unit[i].Self.gameObject.SetActive(false);
                 ItemIconManager.ProcessClose(ref Unit[i].ItemIcon);
             }
 
