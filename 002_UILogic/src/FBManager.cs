@@ -265,9 +265,10 @@ public class FBManager : Singleton<FBManager> {
         yield return mFBGet;
         D.log("mFBGet received");
 
-        // A reply of "0" means the token is not ready yet. Each reply counts as one attempt, so 60
-        // attempts at least a second apart give up after a minute or more.
-        if (mFBGet.text == "0")
+        // A failed request, a reply of "0" (the token is not ready yet) or one without a separator
+        // counts as one attempt, so 60 attempts at least a second apart give up after a minute or
+        // more.
+        if (!string.IsNullOrEmpty(mFBGet.error) || mFBGet.text == "0" || mFBGet.text.IndexOf('&') < 0)
         {
             mCount++;
             mIsFBGet = false;
@@ -279,8 +280,8 @@ public class FBManager : Singleton<FBManager> {
         }
         else
         {
-            // Any other reply is read as "id&token". For example, "123&abc" gives fbname "123" and
-            // fbToken "abc".
+            // A reply with a separator is read as "id&token". For example, "123&abc" gives fbname
+            // "123" and fbToken "abc".
             string[] temp = mFBGet.text.Split('&');
 
             fbname = temp[0];
