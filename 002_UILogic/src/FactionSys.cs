@@ -1488,7 +1488,7 @@ public partial class FactionSys : Singleton<FactionSys>
 			return;
 		}
 		FactionData myFaction = MyFaction;
-		if (memberData.Rank == 0)
+		if (NewRank == 0)
 		{
 			myFaction.LeaderID = memberData.ID;
 		}
@@ -1500,7 +1500,7 @@ public partial class FactionSys : Singleton<FactionSys>
 		{
 			myFaction.ArmyAdviserNumNow--;
 		}
-		else
+		else if (memberData.Rank > 2)
 		{
 			myFaction.ManCountNow--;
 		}
@@ -1512,7 +1512,7 @@ public partial class FactionSys : Singleton<FactionSys>
 		{
 			myFaction.ArmyAdviserNumNow++;
 		}
-		else
+		else if (NewRank > 2)
 		{
 			myFaction.ManCountNow++;
 		}
