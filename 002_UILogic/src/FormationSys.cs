@@ -1260,8 +1260,6 @@ public partial class FormationSys : Singleton<FormationSys>
 	/// </summary>
 	public void RemovedListOne( int ID, bool isIdx = false )
 	{
-		// Removing inside a forward loop skips the entry that follows each removal, so adjacent
-		// matches can remain.
 		if( !isIdx )
 		{
 			for( int i = 0; i < mFormationItemList.Count; i++ )
@@ -1270,6 +1268,7 @@ public partial class FormationSys : Singleton<FormationSys>
 				if( unit.Item.ID == ID )
 				{
 					mFormationItemList.Remove( mFormationItemList[i] );
+					i--;
 				}
 			}
 		}
