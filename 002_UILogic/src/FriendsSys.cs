@@ -668,7 +668,7 @@ public partial class FriendsSys : Singleton<FriendsSys>
         // Requires OpenDearLv >= 1 and DecFriendFates holding at least OpenDearLv entries, or the
         // index throws. For example, with thresholds {100, 300, 600} and OpenDearLv 3, DearValue
         // 250 gives level 2 and 700 gives level 3.
-        if (DearValue > DecFriendFates[OpenDearLv - 1])
+        if (DearValue >= DecFriendFates[OpenDearLv - 1])
         {
             temp = OpenDearLv;
         }
