@@ -966,7 +966,7 @@ public static partial class GConst
     /// [4,5] must match the initializer's shape, or this will not compile. Every value must stay at
     /// or below 65535 to fit a ushort.
     /// </summary>
-    public static ushort[,] FORMATION_NEED_EXP = new ushort[4,5] {{150, 450, 1050, 1500, 2250}, { 900, 1800, 3000, 4500, 6000 }, {1800, 3600, 6000, 9000, 1200 }, { 2700, 5400, 9300, 15300 ,21300 } };
+    public static ushort[,] FORMATION_NEED_EXP = new ushort[4,5] {{150, 450, 1050, 1500, 2250}, { 900, 1800, 3000, 4500, 6000 }, {1800, 3600, 6000, 9000, 12000 }, { 2700, 5400, 9300, 15300 ,21300 } };
 
     #endregion
     #region [ Warrior ]
