@@ -785,9 +785,8 @@ public partial class GData : Singleton<GData>
 
 	public sAreaBoss GetAreaBoss(ushort number)
 	{
-		// A null table yields an empty entry, but a loaded table indexed with a missing number
-		// throws KeyNotFoundException, since the key is not checked first.
-		return mAreaBossAy == null ? new sAreaBoss() : mAreaBossAy[number];
+		// A null table or a missing number yields an empty entry.
+		return mAreaBossAy != null && mAreaBossAy.ContainsKey(number) ? mAreaBossAy[number] : new sAreaBoss();
 	}
 
 	public List<sAreaBoss> AreaBossList
