@@ -64,6 +64,7 @@ public static class GFunction
 		_TS -= day * 86400;
 		int hour = _TS / 3600;
 		_TS -= hour * 3600;
+		hour += day * 24;
 		int minute = _TS / 60;
 		_TS -= minute * 60;
 		int second = _TS;
@@ -120,9 +121,9 @@ public static class GFunction
         string result = ToTime.CompareTo(FromTime) < 0 ? string.Format(GConst.SYSTEM_TIMEGAP_HMS, 0, 0, 0) : 
                                                             string.Format(GConst.SYSTEM_TIMEGAP_HMS, difference.Hours, difference.Minutes, difference.Seconds);
 
-        // The day count is shown separately from the time-of-day part. Math.Max keeps it from
-        // going below zero.
-        return string.Format(GText.Get(38057), Math.Max(difference.Days, 0)) + " " + result;
+        // The day count is shown separately from the time-of-day part. It is zero when ToTime is
+        // earlier than FromTime.
+        return string.Format(GText.Get(38057), ToTime.CompareTo(FromTime) < 0 ? 0 : Math.Max(difference.Days, 0)) + " " + result;
     }
 
     public static string DateTimeToString(DateTime dateTime)
@@ -990,7 +991,7 @@ public static class GFunction
         int size = Marshal.SizeOf(o);
         Byte[] arr = new Byte[size];
         IntPtr ip = Marshal.AllocHGlobal(size);
-        Marshal.StructureToPtr(o, ip, true);
+        Marshal.StructureToPtr(o, ip, false);
         Marshal.Copy(ip, arr, 0, size);
         // Unmanaged memory is freed right after copying; an exception before this line leaves it
         // allocated.
@@ -3986,7 +3987,7 @@ public static class GFunction
             // With useGoldMoney_1 false, only GoldMoney is checked.
             if (Singleton<GPlayerData>.Inst.GoldMoney >= needValue)
             {
-                action(null, 0);
+                if (action != null) action(null, 0);
             }
             else
             {
@@ -3997,7 +3998,7 @@ public static class GFunction
         {
             if (CheckItemValueEnough((byte)eItemValueKind.GoldMoney_1, needValue))
             {
-                action(null, 0);
+                if (action != null) action(null, 0);
             }
             else
             {
@@ -4007,7 +4008,7 @@ public static class GFunction
                 {
                     if (Singleton<GPlayerData>.Inst.FakeAndGoldMoney >= needValue)
                     {
-                        action(null, 0);
+                        if (action != null) action(null, 0);
                     }
                     else
                     {
