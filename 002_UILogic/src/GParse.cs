@@ -86,6 +86,9 @@ public static class GParse
                 }
                 else
                 {
+                    // A sign at the start of the left operand belongs to the number.
+                    if (i == firstIndex) continue;
+
                     // 곱셈 처리
                     if (kind)
                     {
@@ -148,9 +151,9 @@ public static class GParse
             else               parseComputeValue = parseValue_1 - parseValue_2;
         }
 
-        // Replace hits every identical copy of the subexpression, so repeated operations like
-        // "1+1+1" are all reduced in one step.
-        string resultText = text.Replace(text.Substring(firstIndex, splitIndex - firstIndex + 1), parseComputeValue.ToString());
+        // Only this occurrence of the subexpression is replaced, so repeated operations like
+        // "1+1+1" are reduced one per step.
+        string resultText = text.Substring(0, firstIndex) + parseComputeValue.ToString() + text.Substring(splitIndex + 1);
         D.log(resultText);
         // Recurses until no operator of this pass remains.
         return ComputeMath(resultText, kind);
