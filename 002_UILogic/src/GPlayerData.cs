@@ -96,10 +96,13 @@ public partial class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus
     }
 
     /// <summary>
-    /// Unlike the IP and port lookups, this does not check the list for null before reading Count.
+    /// Like the IP and port lookups, this checks the list for null before reading Count.
     /// </summary>
     public string LastServerName{
         get{
+            if (Singleton<GData>.Inst.ServerListAy == null){
+                return string.Empty;
+            }
             if (Singleton<GData>.Inst.ServerListAy.Count != 0 && mSelectServerID != 0){
                 for (int i = 0; i < Singleton<GData>.Inst.ServerListAy.Count; i++){
                     if (Singleton<GData>.Inst.ServerListAy[i].ID == mSelectServerID){
@@ -1750,6 +1753,7 @@ public partial class GPlayerData : Singleton<GPlayerData>, IWatcher<ESceneStatus
         //執行武將物件修正
         Singleton<ChangeSkillSys>.Inst.SetSelect(manIdx);
         if (man.ID == 0){
+            Singleton<ChangeSkillSys>.Inst.SetSelect(oldChi);
             return new sCountInfo();
         }
 
