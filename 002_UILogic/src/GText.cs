@@ -891,8 +891,8 @@ public partial class Appearance
         guildKind = 0;
         achievementId = 1;
         guildName = string.Empty;
-        // ModelSize is in hundredths. For example, 100 gives 1.0 and 150 gives 1.5.
-        scale = npc.ModelSize * 0.01f;
+        // ModelSize is in thousandths. For example, 1000 gives 1.0 and 1500 gives 1.5.
+        scale = npc.ModelSize * 0.001f;
         // Height and radius are stored in thousandths. For example, 2500 gives 2.5. A value of 0
         // or less falls back to 3 and 0.5.
         height = npc.Height > 0 ? npc.Height / 1000f : 3f;
