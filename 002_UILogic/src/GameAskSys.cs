@@ -62,11 +62,11 @@ public partial class GameAskSys : Singleton<GameAskSys>
         this.mMsgNo = TPacket.GetBufToDWord(ref buf);
         uint bufToDWord = TPacket.GetBufToDWord(ref buf);
         this.mName = TPacket.GetBufToStr(ref buf);
-        this.mKind = TPacket.GetBufToByte(ref buf);
+        byte kind = TPacket.GetBufToByte(ref buf);
         string text = GText.Get(this.mMsgNo);
         // Drops a duplicate: same kind and sender while the message box is still open. Nothing is
         // sent back in that case.
-        if (this.mKind == (byte)this.mGameAskStatu && bufToDWord == this.mRoleID && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EGameUI.Messagebox))
+        if (kind == (byte)this.mGameAskStatu && bufToDWord == this.mRoleID && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EGameUI.Messagebox))
         {
             return;
         }
@@ -74,6 +74,7 @@ public partial class GameAskSys : Singleton<GameAskSys>
         // ID is passed in because mRoleID is not set yet.
         if (!Singleton<SettingSys>.Inst.showPlayerAsk)
         {
+            this.mKind = kind;
             this.AskResponse(GameAskSys.EResultAskType.No, bufToDWord);
             this.ClearGameAskStatu();
             return;
@@ -84,6 +85,7 @@ public partial class GameAskSys : Singleton<GameAskSys>
         {
             this.AskResponse(GameAskSys.EResultAskType.No, 0u);
         }
+        this.mKind = kind;
         this.mIsUse = true;
         this.mGameAskStatu = (EGameAskStatus)this.mKind;
         this.mRoleID = bufToDWord;
