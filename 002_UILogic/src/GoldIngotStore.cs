@@ -323,8 +323,8 @@ public class GoldIngotStore :
                 // Removes the two placeholder slots so that row 1 maps to StoreList index 0.
                 mIdx -= 2; // 補償第一行佔位符
 
-				// Slots past the end of the list get a closed icon but are not hidden, and they
-				// still get button handlers with an out-of-range index.
+				// Slots past the end of the list get a closed icon and are hidden, and they get
+				// no button handlers.
 				if (mIdx < Singleton<StoreSys>.Inst.StoreList.Count)
 				{
 					mStoreData = Singleton<StoreSys>.Inst.StoreList[mIdx];
@@ -391,6 +391,8 @@ public class GoldIngotStore :
 				else
 				{
 					ItemIconManager.ProcessClose(ref Unit[i].ItemIcon);
+					Unit[i].Self.gameObject.SetActive(false);
+					continue;
 				}
 			}
 
