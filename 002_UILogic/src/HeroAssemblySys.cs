@@ -116,6 +116,7 @@ public class HeroAssemblySys : Singleton<HeroAssemblySys>
                 return;
             }
 
+            RefreshTimeData();
             Singleton<LoadingSys>.Inst.CloseBusyLoading(EBusyLoadingKind.ClientUse, 5, 0);
             MonoSingleton<UGUIManager>.Inst.NextPage(EUINum.HeroAssembly);
             mOpenUI = false;
