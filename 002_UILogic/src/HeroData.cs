@@ -160,22 +160,25 @@ public class HeroData
     void ActiveUpdateCallback(bool success, ActivePackage activePackage)
     {
         SuccessGetActData = success;
-        // The caller's callback runs before the package is applied, so on success it cannot yet
-        // see this reply's times or prices.
+        if (success)
+        {
+            ActKind = activePackage.ActKind;
+            ActStart = activePackage.GetActStart();
+            ActEnd = activePackage.GetEndTime();
+
+            var seekData = Singleton<GData>.Inst.GetSeekWarriorSetData((byte)activePackage.GetActData().ValueAy[5]);  // 尋訪設定
+
+            SetData(activePackage.GetActData(), seekData);
+        }
+
+        // The caller's callback runs after the package is applied, so on success it sees this
+        // reply's times, but prices are queried afterwards.
         if (SetDataCallback != null)
         {
             SetDataCallback(success, mActId);
             SetDataCallback = null;
         }
         if (!success) return;
-
-        ActKind = activePackage.ActKind;
-        ActStart = activePackage.GetActStart();
-        ActEnd = activePackage.GetEndTime();
-
-        var seekData = Singleton<GData>.Inst.GetSeekWarriorSetData((byte)activePackage.GetActData().ValueAy[5]);  // 尋訪設定
-
-        SetData(activePackage.GetActData(), seekData);
 
         if(SuccessGetActData)
             QueryExchangePrice();
