@@ -370,7 +370,7 @@ public class InfiniteScrollSys : UIBehaviour
                 }
                 else
                 {
-                    tempRatio *= (mItemList[i].anchoredPosition.x - AnchoredPosition + CircularPeak * ItemScale);
+                    tempRatio *= (mItemList[i].anchoredPosition.x + AnchoredPosition - CircularPeak * ItemScale);
                     mItemList[i].anchoredPosition = new Vector2(mItemList[i].anchoredPosition.x, Math.Abs(tempRatio));
                 }
             }
@@ -567,8 +567,8 @@ public class InfiniteScrollSys : UIBehaviour
             return;
         }
 
-        // RowNum of 0 passes this check and would then divide by zero.
-        if (RowNum < 0 || Num < 0)
+        // RowNum must be positive, since it is used as a divisor below.
+        if (RowNum <= 0 || Num < 0)
         {
             return;
         }
@@ -661,10 +661,6 @@ public class InfiniteScrollSys : UIBehaviour
                 // Keeps new rows drawn behind go while they slide out from under it.
                 item.SetSiblingIndex(rt.GetSiblingIndex() - 1);
             }
-            if (ReferItemBaseAP)
-            {
-                item.anchoredPosition += mItemBase.anchoredPosition;
-            }
 
             mItemList.Insert(mItemBaseIndex + i, item);
 
@@ -686,11 +682,6 @@ public class InfiniteScrollSys : UIBehaviour
 
 
                 tTargetPos += mItemList[i].anchoredPosition;
-
-                if (ReferItemBaseAP)
-                {
-                    tTargetPos += mItemBase.anchoredPosition;
-                }
                 seq.Join(mItemList[i].DOAnchorPos(tTargetPos, 0.5f));
             }
             else
@@ -701,11 +692,6 @@ public class InfiniteScrollSys : UIBehaviour
                                 new Vector2(ItemScale * (num), 0);
 
                 tTargetPos += mItemList[i].anchoredPosition;
-
-                if (ReferItemBaseAP)
-                {
-                    tTargetPos += mItemBase.anchoredPosition;
-                }
                 seq.Join(mItemList[i].DOAnchorPos(tTargetPos, 0.5f));
             }
         }
@@ -775,10 +761,6 @@ public class InfiniteScrollSys : UIBehaviour
             item.anchoredPosition += (mDirection == Direction.Vertical) ?
                                         new Vector2(0, -ItemScale * (i + 1)) :
                                         new Vector2(ItemScale * (i + 1), 0);
-            if (ReferItemBaseAP)
-            {
-                item.anchoredPosition += mItemBase.anchoredPosition;
-            }
 
             mItemList.Add(item);
 
@@ -795,10 +777,6 @@ public class InfiniteScrollSys : UIBehaviour
                 mItemList[i].name = (i).ToString();
                 Vector2 tTargetPos = rt.anchoredPosition;
 
-                if (ReferItemBaseAP)
-                {
-                    tTargetPos += mItemBase.anchoredPosition;
-                }
                 if (mItemBaseIndex > 0)
                 {
                     // Rows being removed go behind go so they vanish under it.
@@ -814,11 +792,6 @@ public class InfiniteScrollSys : UIBehaviour
                                 new Vector2(-ItemScale * (num), 0);
 
                 tTargetPos += mItemList[i].anchoredPosition;
-
-                if (ReferItemBaseAP)
-                {
-                    tTargetPos += mItemBase.anchoredPosition;
-                }
                 seq.Join(mItemList[i].DOAnchorPos(tTargetPos, 0.5f));
             }
         }
