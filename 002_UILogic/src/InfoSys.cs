@@ -55,6 +55,8 @@ public partial class InfoSys : Singleton<InfoSys>
         if (status != EInfo_Source.FromModel)
             return;
 
+        curInfoStatus = status;
+
         IHUD v = role.GetComponent<IHUD>();
         if (v != null)
         {
