@@ -872,9 +872,9 @@ public struct sLeaderPlayer
 
         Score1 = 0;
         Score2 = 0;
-        // Allocates five entries while the myatt attribute declares six. The elements are left at
+        // Allocates six entries, matching the myatt attribute. The elements are left at
         // their default values, not built with the bool constructor.
-        WarriorAy = new sSimpleWarrior[5];
+        WarriorAy = new sSimpleWarrior[6];
         Name = string.Empty;
     }
 }
