@@ -861,7 +861,7 @@ public partial class InternalAffairsSys : Singleton<InternalAffairsSys>
     public string GetWaitTime(byte iAreaID, byte iBuildID)
     {
         // City and land are 1-based here, so both are reduced by one to index the arrays.
-        int isec = (ushort)m_InternalAffairsData.FortressAy[iAreaID - 1].LandAy[iBuildID - 1].GetWaitTime().TotalSeconds;
+        int isec = (int)m_InternalAffairsData.FortressAy[iAreaID - 1].LandAy[iBuildID - 1].GetWaitTime().TotalSeconds;
         if (isec > 0)
         {
             return string.Format(GText.Get((uint)350733), this.GetBuildTimeStr(isec));
