@@ -1048,7 +1048,7 @@ public partial class ItemSys : Singleton<ItemSys>
             return calculation;
         }
 
-        return mOriginalDic.Count;
+        return 0;
     }
 
     /// <summary> 檢核背包是否為已滿 </summary>
@@ -1297,10 +1297,10 @@ public partial class ItemSys : Singleton<ItemSys>
         // reported.
         if (CheckBagAddOverLimit(itemID, 255) == true)
         {
-            // With no stack of this ID yet, a whole new stack of 255 can be started.
+            // With no stack of this ID yet and no free slot, nothing can be added.
             if (CheckBagItem(itemID) == false)
             {
-                return 255;
+                return 0;
             }
 
             ItemInfo[] dataAy = GetBagItemStackAy(itemID);
@@ -1709,7 +1709,7 @@ public partial class ItemSys : Singleton<ItemSys>
         if (isAll == true)
         {
             //武器  -  寶箱
-            mResultList = SortKindRangeMeltingData(GUtil.ToByte(ItemSys.eItemKindRange.WeaponRangeStart_101), GUtil.ToByte(eItemKind.TreasureBox_194));
+            mResultList = SortOverKindRangeMeltingData(GUtil.ToByte(ItemSys.eItemKindRange.WeaponRangeStart_101), GUtil.ToByte(eItemKind.TreasureBox_194));
         }
         else
         {
