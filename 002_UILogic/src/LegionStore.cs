@@ -35,6 +35,7 @@ public class LegionStore : IStore, IStoreSecondaryPage, IStoreDragUnitG01
         switch (mLegionKind)
         {
             case StoreSys.eLegionNum.Product:
+            default:
                 StoreSys.eLegionNum tKind = GFunction.GetBtnConverKind<StoreSys.eLegionNum>(Idx);
 
                 Singleton<StoreSys>.Inst.UI.SetSecondaryPageColor(tKind);
@@ -197,9 +198,11 @@ public class LegionStore : IStore, IStoreSecondaryPage, IStoreDragUnitG01
             }
             else
             {
-                // Past the end of the list only the icon is closed; the buttons below are still
-                // bound using this out-of-range index.
+                // Past the end of the list the icon is closed and the cell is hidden; its buttons
+                // are not bound.
                 ItemIconManager.ProcessClose(ref Unit[i].ItemIcon);
+                Unit[i].Self.gameObject.SetActive(false);
+                continue;
             }
 
             Singleton<StoreSys>.Inst.SetBuyItem(ref Unit[i].Self, mIdx);
