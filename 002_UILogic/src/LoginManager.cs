@@ -57,25 +57,28 @@ public class LoginManager : Singleton<LoginManager>
     /// <summary>
     /// A null callback ends the coroutine before anything happens. With no ip given, the last
     /// server is used, and port 0 falls back to GSocket.ServerPort; with no saved IP it ends
-    /// quietly and the callback is never called.
+    /// before the mask opens and the callback gets false.
     /// </summary>
     public IEnumerator DoConnect(Action<bool> success, string ip = "", int port = 0)
     {
         if (success == null)
             yield break;
-        Singleton<AutoMaskChange>.Inst.Open();
 
         IsLogin = false;
         if (string.IsNullOrEmpty(ip))
         {
             if (string.IsNullOrEmpty(Singleton<GPlayerData>.Inst.LastServerIP))
+            {
+                success(false);
                 yield break;
+            }
             //開始
             ip = Singleton<GPlayerData>.Inst.LastServerIP;
             port = Singleton<GPlayerData>.Inst.LastServerPort;
             port = port == 0 ? GSocket.ServerPort : port;
         }
 
+        Singleton<AutoMaskChange>.Inst.Open();
         // Waits one frame after the mask opens before connecting.
         yield return null;
         PolicyServer(ip, port, false, success);
@@ -348,7 +351,7 @@ public class LoginManager : Singleton<LoginManager>
 
     /// <summary>
     /// clearall also zeroes the per-server levels and signs out of Facebook. The cached account in
-    /// mGetAct is kept, so a new scan for the same account returns at once.
+    /// mGetAct is cleared too, so a new scan for the same account runs again.
     /// </summary>
     public void DoLogout(bool clearall = true)
     {
@@ -361,6 +364,7 @@ public class LoginManager : Singleton<LoginManager>
         {
             if(mServerActLv != null)
                 Array.Clear(mServerActLv, 0, mServerActLv.Length);
+            mGetAct = string.Empty;
 
             //Fackbook logout
             if (Singleton<FBManager>.Inst.isLogin())
