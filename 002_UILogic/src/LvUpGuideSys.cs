@@ -37,7 +37,7 @@ public class LvUpGuideSys : Singleton<LvUpGuideSys>, IWatcher<sLv2nExp4>, IWatch
     private bool mShowInMain = true;
 
     /// <summary>
-    /// Holds the entry on display. ShowLvUp changes this instance in place, but
+    /// Holds the entry on display. ShowLvUp replaces it with a new object, and
     /// ShowFunctionAndTeach replaces it with a queued object.
     /// </summary>
     private LvUpTeachInfo mData = new LvUpTeachInfo(false, default(sLvUpGuideType));
@@ -81,10 +81,9 @@ public class LvUpGuideSys : Singleton<LvUpGuideSys>, IWatcher<sLv2nExp4>, IWatch
             return;
         }
         mShowKind = 0;
-        mData.IsLogin = false;
-        // Only the Info field is copied, so the teach object that mData pointed to before is
-        // changed as well.
-        mData.Info = mLvUpDataList[0];
+        // A new object is used, so the teach object that mData pointed to before is left as it
+        // was.
+        mData = new LvUpTeachInfo(false, mLvUpDataList[0]);
         mLvUpDataList.RemoveAt(0);
         MonoSingleton<UGUIManager>.Inst.OpenUI(10);
     }
