@@ -138,12 +138,13 @@ public partial class MailSys : Singleton<MailSys>
     /// <param name="smailData">信件</param>
     public void SaveMailHandler(sMailData smailData)
     {
-        // The ID is the length of manIDAy after the add, so deleting a letter and then receiving a
-        // new one can give it an ID already in use.
+        // The ID is one more than the highest stored ID, so it stays unique after deletions.
         setMailData.manIDAy.Add(Singleton<GPlayerData>.Inst.ManID);
 
         GetMailData temp = new GetMailData();
-        temp.ID = (uint) setMailData.manIDAy.Count;
+        temp.ID = 1;
+        foreach (var stored in setMailData.amailData)
+            if (stored.ID >= temp.ID) temp.ID = stored.ID + 1;
         temp.MailData = smailData;
         // New letters go in at the front, so the newest one comes first in amailData.
         setMailData.amailData.Insert(0, temp);
@@ -172,10 +173,9 @@ public partial class MailSys : Singleton<MailSys>
     public void ReSendNameHandler(sSimpleInfo tempInfo)
     {
         GetMailData temp = new GetMailData();
-        for (byte i = 0; i < setMailData.amailData.Count; i++)
+        for (int i = 0; i < setMailData.amailData.Count; i++)
         {
-            // Only the first letter whose ValuseAy[0] matches gets the name; the byte index limits
-            // the scan to 255 letters.
+            // Only the first letter whose ValuseAy[0] matches gets the name.
             if (tempInfo.ManID == setMailData.amailData[i].MailData.Msg.ValuseAy[0])
             {
                 temp = setMailData.amailData[i];
@@ -296,9 +296,8 @@ public partial class MailSys : Singleton<MailSys>
 
     public void DelGMAllHandler()
     {
-        // The array is sized for every GM mail; how GUtil.Add fills it, and so how many slots get
-        // sent, depends on that helper.
-        GetGMMailData[] noMailGM = new GetGMMailData[mGmItemList.Count];
+        // Only the deletable GM mails are collected, and only those are sent.
+        List<GetGMMailData> noMailGM = new List<GetGMMailData>();
         for (ushort i = 0; i < mGmItemList.Count; i++)
         {
             if (mGmItemList[i].MailFlag)
@@ -316,14 +315,14 @@ public partial class MailSys : Singleton<MailSys>
 
                 if (isAdd == 0)
                 {
-                    GUtil.Add(noMailGM, mGmItemList[i]);
+                    noMailGM.Add(mGmItemList[i]);
                 }
             }
         }
 
         TPacket.PushByte(4);
-        TPacket.PushByte((byte) noMailGM.Length);
-        for (ushort i = 0; i < noMailGM.Length; i++)
+        TPacket.PushByte((byte) noMailGM.Count);
+        for (ushort i = 0; i < noMailGM.Count; i++)
         {
             TPacket.PushDWord(noMailGM[i].gmData.SN);
         }
@@ -408,7 +407,7 @@ public partial class MailSys : Singleton<MailSys>
     GetMailData GetMailIdx(uint Idx)
     {
         GetMailData tempMail = new GetMailData(true);
-        for (byte i = 0; i < setMailData.amailData.Count; i++)
+        for (int i = 0; i < setMailData.amailData.Count; i++)
         {
             if (Idx == setMailData.amailData[i].ID)
             {
@@ -456,9 +455,11 @@ public partial class MailSys : Singleton<MailSys>
     public void ItemMailHandler(sItemMail sitemMail)
     {
         GetItemMailData ngm = new GetItemMailData();
-        // Item-mail IDs are the list count plus one, so after a deletion a new mail can repeat an
-        // existing ID; the server removes mails by SN.
-        ngm.ID = (uint)(mSystemItemList.Count + 1);
+        // Item-mail IDs are one more than the highest ID in the list; the server removes mails by
+        // SN.
+        ngm.ID = 1;
+        foreach (var item in mSystemItemList)
+            if (item.ID >= ngm.ID) ngm.ID = item.ID + 1;
         ngm.ItemData = sitemMail;
         mSystemItemList.Add(ngm);
         if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(104))
@@ -626,7 +627,7 @@ public partial class MailSys : Singleton<MailSys>
 
         if (!red)
         {
-            for (byte i = 0; i < setMailData.amailData.Count; i++)
+            for (int i = 0; i < setMailData.amailData.Count; i++)
             {
                 var temp = setMailData.amailData[i];
                 if (temp.MailData.RecManID == Singleton<GPlayerData>.Inst.ManID) //接受人有本人
