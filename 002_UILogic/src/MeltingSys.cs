@@ -517,7 +517,7 @@ public partial class MeltingSys : Singleton<MeltingSys>
             tRank = tMan.Rank;
             tPrivateConst = GUtil.ToUint(tRarity + 1);
 
-            if (GUtil.CheckIndex(RATE_START_VALUE, GUtil.ToInt(tRarity)))
+            if (GUtil.CheckIndex(RATE_START_VALUE, GUtil.ToInt(tRarity)) && tRank + 1 >= tPrivateConst)
             {
                 // Rarity indexes RATE_START_VALUE, so only rarities 0 to 4 earn stones; any other
                 // rarity adds nothing. Example: rarity 2, rank 5 gives 10 * 15 * (5 - 3 + 1) =
@@ -525,8 +525,8 @@ public partial class MeltingSys : Singleton<MeltingSys>
                 tReturnValue = 10u * RATE_START_VALUE[tRarity] * (tRank - tPrivateConst + 1);
             }
 
-            // tReturnValue is unsigned, so this test is never true; a rank below rarity + 1 wraps
-            // in the subtraction above instead of going negative.
+            // tReturnValue is unsigned, so this test is never true; a rank below rarity + 1 skips
+            // the subtraction above and leaves the value at 0.
             if (tReturnValue < 0)
             {
                 tReturnValue = 0;
@@ -801,7 +801,7 @@ public partial class MeltingSys : Singleton<MeltingSys>
             tLv = tMan.Level.Lv;
 
             if (tRarity >= LOWEST_RARITY_FOR_APPLYING_FORMULA &&
-                tRank >= 2 &&
+                tRank > 2 &&
                 tLv >= LOWEST_LEVEL_FOR_APPLYING_FORMULA)
             {
                 //Proceed with data check, stop the execution while it's out of sight
