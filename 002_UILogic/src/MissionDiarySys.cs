@@ -89,31 +89,39 @@ public class MissionDiarySys : Singleton<MissionDiarySys> {
 
 
     /// <summary>
-    /// Expands the chapter holding the current main mission. Children are inserted at i+1 while
-    /// walking backwards, so they end up in the diary's original order under their root.
+    /// Expands the chapter holding the current mission of the selected kind. Children are inserted
+    /// at i+1 while walking backwards, so they end up in the diary's original order under their
+    /// root.
     /// </summary>
     private void PreSelect()
     {
         sLeaderTitle mTitleTemp = new sLeaderTitle();
+        bool isCountry = CurrentSlectKind == EMission.Country;
+        ushort currentFlag = isCountry ? CountryCurrentFlag : MainCurrentFlag;
 
         for (int i = 0; i < mTitleList.Count; i++)
         {
-			if (Singleton<GData>.Inst.GetDiaryChapter(EMission.Main, MainCurrentFlag) == mTitleList[i].Value1)
+			if (isCountry || Singleton<GData>.Inst.GetDiaryChapter(EMission.Main, currentFlag) == mTitleList[i].Value1)
             {
                 mTitleTemp = mTitleList[i];
                 mTitleTemp.Value2 = true;
                 mTitleList[i] = mTitleTemp;
 
-				mLeaderList = Singleton<GData>.Inst.DiaryAy[(byte)mTitleTemp.Value1].MainList;
+				if (isCountry) {
+					CountryLeaderListRefresh();
+					mLeaderList = mCountryLeaderList;
+				} else {
+					mLeaderList = Singleton<GData>.Inst.DiaryAy[(byte)mTitleTemp.Value1].MainList;
+				}
 				for (int j = mLeaderList.Count - 1; j >= 0; j--)
                 {
 					// Only missions that are complete or in progress are listed.
-					if (!CheckMissionComplter(mLeaderList[j]) && !CheckMissionInProgress(mLeaderList[j]))
+					if (!isCountry && !CheckMissionComplter(mLeaderList[j]) && !CheckMissionInProgress(mLeaderList[j]))
                         continue;
 
                     mTitleTemp.TitleKind = ELeaderTitleKind.Sub;
                     mTitleTemp.Value1 = mLeaderList[j];
-					mTitleTemp.Value2 = (mLeaderList[j] == MainCurrentFlag) ? true : false;
+					mTitleTemp.Value2 = (mLeaderList[j] == currentFlag) ? true : false;
 					mTitleTemp.Name = Singleton<GData>.Inst.GetMissionName(mLeaderList[j]);
                     mTitleTemp.Click = SubClick;
 
@@ -143,7 +151,7 @@ public class MissionDiarySys : Singleton<MissionDiarySys> {
 		if (mTitleList.Count - 5 > 0) {
             LeaderboardUI.DiarySCRsys.MoveToSomeOneForOneUnit(mTitleList.Count - 5);
         }
-        LeaderboardUI.SetRightPanelDate(Singleton<GData>.Inst.GetMissionData(MainCurrentFlag));
+        LeaderboardUI.SetRightPanelDate(Singleton<GData>.Inst.GetMissionData(currentFlag));
     }
 
     /// <summary>
@@ -401,7 +409,8 @@ public class MissionDiarySys : Singleton<MissionDiarySys> {
 	}
 
 	/// <summary>
-	/// Holds only the current country mission, or throws if navigation has none.
+	/// Holds only the current country mission; navigation gives its default mission when the
+	/// player has none.
 	/// </summary>
 	private void CountryLeaderListRefresh()
 	{
