@@ -301,7 +301,7 @@ public partial class MissionNavInfoSys : Singleton<MissionNavInfoSys>, IWatcher<
         {
             uiMission.Mission = newMission;
 
-            if (uiMission.Mission.conditionData.Kind != EMission.Dungeon ||
+            if (uiMission.Mission.conditionData.Kind != EMission.Dungeon &&
                 uiMission.Mission.conditionData.Kind != EMission.Warrior)
             {
                 NewMissionStringTemp = GText.Get((uint)newMission.conditionData.TitleID);
@@ -343,7 +343,7 @@ public partial class MissionNavInfoSys : Singleton<MissionNavInfoSys>, IWatcher<
         if (uiMission.isEmpty)
             return;
 
-        if (uiMission.Mission.conditionData.Kind != EMission.Dungeon ||
+        if (uiMission.Mission.conditionData.Kind != EMission.Dungeon &&
             uiMission.Mission.conditionData.Kind != EMission.Warrior)
         {
             OldMissionStringTemp = GText.Get((uint)uiMission.Mission.conditionData.TitleID);
