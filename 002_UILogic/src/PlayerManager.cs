@@ -103,9 +103,9 @@ public partial class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESce
         PlayerData player = GetPlayer(id);
         if (player != null)
         {
-            // This throws if mSelf is still null, because the main role has not been created yet
+            // Self falls back to the placeholder when the main role has not been created yet
             // or it was deleted.
-            player.Teleport(x, z, Face, tpkind, id == mSelf.ManID);
+            player.Teleport(x, z, Face, tpkind, id == Self.ManID);
         }
     }
 
@@ -114,7 +114,7 @@ public partial class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESce
         PlayerData player = GetPlayer(id);
         if (player != null)
         {
-            bool autoplay = id == mSelf.ManID;
+            bool autoplay = id == Self.ManID;
             player.Teleport(x, z, Face, EObjectTeleport.None, autoplay);
             // A SceneID of 0 means no path target, so auto pathing only resumes for the local
             // player when a real target was given.
@@ -265,12 +265,12 @@ public partial class PlayerManager : MonoSingleton<PlayerManager>, IWatcher<ESce
         {
             if(open)
             {
-                // The scene and party checks return instead of continuing, so one failing player
-                // stops the pass for every player after it.
+                // The scene check stops the pass for everyone; a failing party check skips only
+                // that player.
                 if (!GFunction.CheckSceneLimitBySceneID(SceneSys.Inst.SceneID, ESceneLimit.ShowWarrior))
                     return;
                 if (!ScenesSimplePartySys.Inst.CheckRoleShowWarrior(player.ManID))
-                    return;
+                    continue;
                 if (!player.isCreatFollowWarrior)
                 {
                     player.ShowWarrior = true;
