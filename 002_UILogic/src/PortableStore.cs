@@ -115,13 +115,13 @@ public class PortableStore : IStore, IStoreSoldOut, IStoreSecondaryPage, IStoreD
             SetSoldOutTextToZero();
         }
 
-        // Entering Sold opens the bag when it is not yet visible. In every other case a visible
-        // bag is closed, and that includes a Sold refresh while the bag is already open.
+        // Entering Sold opens the bag when it is not yet visible. On Buy a visible bag is closed,
+        // while a Sold refresh keeps an already open bag.
         if (mKindNum == StoreSys.ePortableNum.Sold && !MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
         {
             Singleton<BagSys>.Inst.OpenBagUI(BagSys.eBagKind.BagStore);//開啟背包門
         }
-        else if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
+        else if (mKindNum != StoreSys.ePortableNum.Sold && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
         {
             Singleton<BagSys>.Inst.BagUI.CloseUI(); 
         }
@@ -448,8 +448,7 @@ public class PortableStore : IStore, IStoreSoldOut, IStoreSecondaryPage, IStoreD
                 // becomes list index 5.
                 mIdx -= 2;
 
-                // A slot past the end of the list only has its icon closed. The cell's other
-                // widgets keep what they last showed.
+                // A slot past the end of the list has its icon closed and the cell hidden.
                 if (mIdx < Singleton<StoreSys>.Inst.StoreList.Count)
                 {
                     mStoreData = Singleton<StoreSys>.Inst.StoreList[mIdx];
@@ -529,6 +528,7 @@ public class PortableStore : IStore, IStoreSoldOut, IStoreSecondaryPage, IStoreD
                 else
                 {
                     ItemIconManager.ProcessClose(ref Unit[i].ItemIcon);
+                    Unit[i].Self.gameObject.SetActive(false);
                 }
 
                 // Buy and reward hooks are bound with the shifted index even when that index is
