@@ -336,6 +336,8 @@ public class PowerSys : Singleton<PowerSys>, IWatcher<sFixPlayerNotify>, IWatche
                                                                     int buy = infoAy[(ushort)118].Now - mOldPower;
 
                                                                     Singleton<GMessage>.Inst.ShowMessage(EMessageType.Normal, string.Format(GText.Get(20924), buy));
+
+                                                                    ReSetPowerInfo();
                                                                 }
                                                             });
         }
