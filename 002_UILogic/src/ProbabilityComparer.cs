@@ -88,14 +88,15 @@ public class ProbabilityComparer : IComparer<ProbabilityData>
         if (x.rewardInfo.ColorLv != y.rewardInfo.ColorLv)
             return x.rewardInfo.ColorLv > y.rewardInfo.ColorLv ? -1 : 1;
 
-        if (x.isWarrior || y.isWarrior)
+        if (x.isWarrior != y.isWarrior)
             return x.isWarrior ? 1 : -1;
 
         if (x.rewardInfo.Kind != y.rewardInfo.Kind)
             return x.rewardInfo.Kind > y.rewardInfo.Kind ? 1 : -1;
 
-        // Equal counts return 1, never 0, so comparing an entry with itself is not zero; keep this
-        // in mind if a sort method checks for consistency.
+        // Higher count sorts first; equal counts return 0.
+        if (x.rewardInfo.Num == y.rewardInfo.Num)
+            return 0;
         return x.rewardInfo.Num > y.rewardInfo.Num ? -1 : 1;
     }
 
