@@ -88,8 +88,9 @@ public static class ProjectDataManager
     /// </summary>
     public static void SetCustomData(eArea area, eVersionDefine versionDefine, BitArray pluginAy, eBuildTarget buildTarget)
     {
-        // Clears the array currently held, which may be one a caller passed in earlier.
-        ClaerCashFlow();
+        // Clears the array currently held, which may be one a caller passed in earlier, unless it
+        // is the array passed in now.
+        if (!ReferenceEquals(mPlugin, pluginAy)) { ClaerCashFlow(); }
 
         mArea = area;
         mVersionDefine = versionDefine;
@@ -144,12 +145,20 @@ public static class ProjectDataManager
         // rebuilt set.
         ClaerCashFlow();
 
+        SetTWData();
+        SetHKData();
+        SetCNData();
+        SetTHData();
         SetGlobalData();
+        TSM_Debug();
         Release();
+        QA();
         Platform();
         // Called after the plugin setup. It only has an effect when UNITY_ANDROID is defined;
         // otherwise mBuildTarget keeps its previous value.
         Android();
+        iOS();
+        StandaloneWindows();
     }
 
     /// <summary>
