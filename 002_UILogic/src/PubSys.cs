@@ -203,8 +203,8 @@ public partial class PubSys : Singleton<PubSys>
             if (infoGetAy[i].Feeling >= need)
                 tmpList.Remove(infoGetAy[i]);
         }
-        // Resets the selection when the list shrinks below it. An index equal to Count is kept.
-        if (tmpList.Count < NowSelect)
+        // Resets the selection when the list shrinks below it. An index equal to Count is also reset.
+        if (tmpList.Count <= NowSelect)
             NowSelect = 0;
         return tmpList;
     }
