@@ -168,9 +168,8 @@ public class RMSWebLoad : Singleton<RMSWebLoad>
 
     public static void ChangeToDeCompress()
     {
-        mLoadCount--;
         mAllDecompressSize++;
-        if (mLoadCount == 0)
+        if (System.Threading.Interlocked.Decrement(ref mLoadCount) == 0)
         {
             Main.GameState = EGameState.Decompress;
         }
@@ -296,7 +295,7 @@ public class RMSWebLoad : Singleton<RMSWebLoad>
             reqinfo.mRequest = WebRequest.Create(reqinfo.mLoadPath) as HttpWebRequest;
         }
         reqinfo.mRequest.BeginGetResponse(new AsyncCallback(RespCallback), reqinfo);
-        mLoadCount++;
+        System.Threading.Interlocked.Increment(ref mLoadCount);
         mRequestList.Add(reqinfo);
     }
 
@@ -359,7 +358,10 @@ public class RMSWebLoad : Singleton<RMSWebLoad>
         if (mCoroutine != null)
         {
             mCoroutine.Stop();
+            mCoroutine = null;
         }
+        mIsDeCompress = false;
+        mIsLoadError = false;
         D.error(mErrorMsg);
     }
 
