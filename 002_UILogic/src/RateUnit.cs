@@ -27,8 +27,8 @@ public class RateUnit : UIBehaviour, IUnitSetup
 
     private readonly Color HEADER_ONE_COLOR = GColor.LemonYellow;
     private readonly Color HEADER_TWO_COLOR = GColor.Game_Color_21;
-    private readonly Color HEADER_THREE_COLOR = new Color(203, 202, 183, 255);
-    private readonly Color HEADER_NORMAL_COLOR = new Color(191, 191, 191, 255);
+    private readonly Color HEADER_THREE_COLOR = new Color32(203, 202, 183, 255);
+    private readonly Color HEADER_NORMAL_COLOR = new Color32(191, 191, 191, 255);
     private readonly int HEADER_ONE_FONT_SIZE = 26;
     private readonly int HEADER_TWO_FONT_SIZE = 24;
     private readonly int HEADER_THREE_FONT_SIZE = 22;
@@ -44,7 +44,7 @@ public class RateUnit : UIBehaviour, IUnitSetup
         //颜色与字体配色
         int newIndex;
         int fontSize = HEADER_NORMAL_FONT_SIZE;
-        Color color = new Color(147, 147, 147, 255);
+        Color color = new Color32(147, 147, 147, 255);
         for (int i = 0; i < mRates.Length; i++)
         {
             // Each row covers mRates.Length entries in a row of PrizeDropRates. With 3 slots, row
