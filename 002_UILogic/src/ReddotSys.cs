@@ -209,6 +209,7 @@ public class Reddot_Power : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = Singleton<PowerSys>.Inst.NowPower > 0;
+        base.CheckReddot(callback);
     }
 }
 
@@ -222,6 +223,7 @@ public class Reddot_WarriorLevel : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = Singleton<TrainOverviewSys>.Inst.GetTrainDot(TrainOverviewSys.eTarget.WarriorLvUp);
+        base.CheckReddot(callback);
     }
 }
 
@@ -247,6 +249,7 @@ public class Reddot_WarriorSkill : ReddotModule
         // byte.MaxValue means no skill has a dot. The index of the first skill with a dot stays
         // available for UI use.
         mReddot = (mIndex != byte.MaxValue);
+        base.CheckReddot(callback);
     }
 }
 
@@ -260,6 +263,7 @@ public class Reddot_WarriorRank : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = Singleton<TrainOverviewSys>.Inst.GetTrainDot(TrainOverviewSys.eTarget.WarriorRank);
+        base.CheckReddot(callback);
     }
 }
 
@@ -273,6 +277,7 @@ public class Reddot_WarriorEquip : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = Singleton<WarriorSys>.Inst.CheckCanUpEquipInTeam();
+        base.CheckReddot(callback);
     }
 }
 
@@ -286,6 +291,7 @@ public class Reddot_WarriorStory : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = MonoSingleton<DungeonSys>.Inst.CheckDungeonCanHit(EDungeonKind.Warrior);
+        base.CheckReddot(callback);
     }
 }
 
@@ -299,6 +305,7 @@ public class Reddot_WarriorTraining : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = Singleton<TrainOverviewSys>.Inst.GetTrainDot(TrainOverviewSys.eTarget.WarriorPartice);
+        base.CheckReddot(callback);
     }
 }
 
@@ -312,6 +319,7 @@ public class Reddot_Dungeon : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = MonoSingleton<DungeonSys>.Inst.CheckDungeonCanHit(EDungeonKind.Normal);
+        base.CheckReddot(callback);
     }
 }
 
@@ -343,6 +351,7 @@ public class Reddot_Formation : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = (int)FormationSys.FormaDotResult.Dot_Nil != Singleton<FormationSys>.Inst.mLastFormaDotResult;
+        base.CheckReddot(callback);
     }
 }
 
@@ -356,6 +365,7 @@ public class Reddot_Talent : ReddotModule
     public override void CheckReddot(Action<bool> callback = null)
     {
         mReddot = Singleton<TrainOverviewSys>.Inst.GetTrainDot(TrainOverviewSys.eTarget.OfficeTalent);
+        base.CheckReddot(callback);
     }
 }
 
