@@ -102,6 +102,11 @@ public class RenderColorController : MonoBehaviour
 				base.GetComponent<Renderer>().material.color = Color.Lerp(colorData.oriColor, colorData.color, (Time.time - colorData.startTime) / colorData.duration);
 				base.GetComponent<Renderer>().material.SetFloat("_Weight", colorData.weight);
 			}
+			else
+			{
+				base.GetComponent<Renderer>().material.color = colorData.color;
+				base.GetComponent<Renderer>().material.SetFloat("_Weight", colorData.weight);
+			}
 		}
 	}
 }
