@@ -176,12 +176,13 @@ public class SendDataToCganalysis
         SentData.IsSimulator = SaveDeviceInformation.Inst.DataInFile.IsSimulator;
 
         List<sAnalysisURL> analysisDatas = GData.Inst.AnalysisListAy;
-        // With no analysis entry the queue is kept, but SendDataWithQueueMission is already false,
-        // so new events go straight to SendData.
+        // With no analysis entry the queue is kept and queueing resumes, so new events are held
+        // until a later condition callback drains them.
         if (analysisDatas.Count <= 0)
         {
             UnityEngine.Debug.LogWarning("Cannot send message to elasticsearch, because server ip wasn't ready.");
 
+            SendDataWithQueueMission = true;
             return;
         }
 
