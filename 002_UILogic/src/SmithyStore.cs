@@ -152,7 +152,7 @@ public class SmithyStore :
         {
             Singleton<BagSys>.Inst.OpenBagUI(BagSys.eBagKind.BagStore);
         }
-        else if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
+        else if (mKindNum != eSmithyNum.Sold && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))
         {
             Singleton<BagSys>.Inst.BagUI.CloseUI();  // 關閉背包 ※ 目前確定背包是開啟的狀態才關閉
         }
