@@ -6,7 +6,7 @@ using System.Linq;
 
 
 //|----ugui sprite
-public class SpriteManager : MonoSingleton<UGUIManager>
+public class SpriteManager : MonoSingleton<SpriteManager>
 {
 
  
@@ -17,8 +17,7 @@ public class SpriteManager : MonoSingleton<UGUIManager>
 	const float totalCount = 16;
 
 	/// <summary>
-	/// Static and never reset here, so a second LoadSprite call starts above zero and the wait loop
-	/// does not end.
+	/// Static; LoadSprite resets it to zero before loading, so a second call can also finish.
 	/// </summary>
 	static float loadedCount = 0;
 	static public float loadProgress
@@ -35,6 +34,7 @@ public class SpriteManager : MonoSingleton<UGUIManager>
 	/// </summary>
 	public IEnumerator LoadSprite()
 	{
+        loadedCount = 0;
         RMS.AddRMSLock("heads");
         RMS.AddRMSLock("icons");
         RMS.AddRMSLock("items");
