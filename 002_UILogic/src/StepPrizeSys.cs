@@ -115,7 +115,7 @@ public class StepPrizeSys : Singleton<StepPrizeSys>
                 preSp.Step = 1;
                 preSp.Explan = 360003;
                 preSp.Prize = Singleton<GData>.Inst.GetPrize(normalPrizeID[i]);
-                if (preSp.Prize.Reward[0].ItemID != 0)
+                if (preSp.Prize.Reward != null && preSp.Prize.Reward.Length > 0 && preSp.Prize.Reward[0].ItemID != 0)
                 {
                     mStepList.Insert(0, preSp);
                 }
