@@ -447,7 +447,7 @@ public partial class StoreSys : Singleton<StoreSys>
     {
         bool canBuy = false;
         sStore checkData = new sStore(true);
-        List<sStore> dataList = GetStoreKindData(storeKind, Convert.ToInt32(storeNum),false).
+        List<sStore> dataList = GetStoreKindData(Convert.ToInt32(storeNum), storeKind, false).
             Where<sStore>(X => X.ItemID == itemID).ToList<sStore>();
 
         if (!GUtil.CheckIndex<sStore>(dataList, 0, ref checkData))
@@ -749,7 +749,7 @@ public partial class StoreSys : Singleton<StoreSys>
         // player confirms. For example, at price 100 with fake 50 and gold 80: fakeCanBuy is 0,
         // goldCanBuy is 0, and the combined total of 130 buys 1. mCanBuyNum becomes 1 and the
         // confirm hint carries CheckUseGoldMoney.
-        if (buyType == ItemSys.eItemValueKind.GoldMoney_1)
+        if (buyType == ItemSys.eItemValueKind.GoldMoney_1 && GetPrice() > 0)
         {
             uint fake = mCostKind;
 
@@ -1810,7 +1810,7 @@ public partial class StoreSys : Singleton<StoreSys>
     private bool DotFlag(int storeKind, int storeNum)
     {
         List<sStore> dataList = new List<sStore>();
-        dataList = GetStoreKindData(storeKind, storeNum, false);
+        dataList = GetStoreKindData(storeNum, storeKind, false);
 
         for (int i = 0; i < dataList.Count; ++i)
         {
@@ -1977,7 +1977,8 @@ public partial class StoreSys : Singleton<StoreSys>
             case eTimeKind.EveryMonth:
                 // EveryMonth compares days only. It opens at 00:00 on the on-day and closes at
                 // 00:00 on the off-day.
-                isOpen = TimeConversion(now.Year, now.Month, onTime.Day, 0, now.Year, now.Month, offTime.Day, 0);
+                int lastDay = DateTime.DaysInMonth(now.Year, now.Month);
+                isOpen = TimeConversion(now.Year, now.Month, Math.Min(onTime.Day, lastDay), 0, now.Year, now.Month, Math.Min(offTime.Day, lastDay), 0);
                 break;
             case eTimeKind.SpecifiedTime:
                 isOpen = TimeConversion(onTime.Year, onTime.Month, onTime.Day, onTime.Hour, offTime.Year, offTime.Month, offTime.Day, offTime.Hour);
@@ -1990,7 +1991,7 @@ public partial class StoreSys : Singleton<StoreSys>
     /// <summary>
     /// Both ends are inclusive. For EveryDay with hours 10 and 22, the entry is open from 10:00
     /// through 22:00:00. DateTime's constructor throws if a day does not exist in the month, for
-    /// example day 31 in a 30-day month for EveryMonth.
+    /// example day 31 in a 30-day month.
     /// </summary>
     private bool TimeConversion(int onYear, int onMonth, int onDay, int onHour, int offYear, int offMonth, int offDay, int offHour)
     {
