@@ -26,14 +26,17 @@ public class TalkPipe_Both : TalkPipe_Base
     public override void SetName(ref sTalkInfo info, ref sTalkInfo lastinfo)
     {
         bool _isAppear = info.speaker != ESpeaker.None;
-        // Names come from the previous line's info, so each side shows the character that entered
-        // there earlier.
+        // The previous line's character keeps its side and names it; a new speaker stands on the
+        // other side, which names the current line's character.
         bool _leftLastAppear = lastinfo.location == EModelLocation.Left && lastinfo.ModelPos != -1 && _isAppear;
         bool _rightLastAppear = lastinfo.location == EModelLocation.Right && lastinfo.ModelPos != -1 && _isAppear;
+        bool _nowAppear = info.ModelPos != -1 && info.ModelPos != lastinfo.ModelPos && _isAppear;
+        bool _leftNowAppear = _rightLastAppear && _nowAppear;
+        bool _rightNowAppear = _leftLastAppear && _nowAppear;
 
-        if (_leftLastAppear)
+        if (_leftLastAppear || _leftNowAppear)
         {
-            mTalkUI.LeftName.text = lastinfo.appear.name;
+            mTalkUI.LeftName.text = _leftNowAppear ? info.appear.name : lastinfo.appear.name;
             mTalkUI.Leftlable.gameObject.SetActive(true);
             mTalkUI.LeftName.color = GColor.Game_Color_1;
             mTalkUI.Leftlable.color = GColor.Game_Color_1;
@@ -43,9 +46,9 @@ public class TalkPipe_Both : TalkPipe_Base
             mTalkUI.Leftlable.gameObject.SetActive(false);
         }
 
-        if (_rightLastAppear)
+        if (_rightLastAppear || _rightNowAppear)
         {
-            mTalkUI.RightName.text = lastinfo.appear.name;
+            mTalkUI.RightName.text = _rightNowAppear ? info.appear.name : lastinfo.appear.name;
             mTalkUI.Rightlable.gameObject.SetActive(true);
             mTalkUI.RightName.color = GColor.Game_Color_1;
             mTalkUI.Rightlable.color = GColor.Game_Color_1;
