@@ -416,9 +416,10 @@ public partial class TeachSys : Singleton<TeachSys>, IWatcher<sUIEvent>, IWatche
                         Button.ButtonClickedEvent click = btn.onClick;
                         if (click != null)
                         {
-                            // The arrow shares the real button's click event, so a tap on the
-                            // arrow also triggers the target button's handlers.
-                            Arrow_Button.onClick = click;
+                            // The arrow gets its own click event that invokes the real button's,
+                            // so a tap on the arrow also triggers the target button's handlers.
+                            Arrow_Button.onClick = new Button.ButtonClickedEvent();
+                            Arrow_Button.onClick.AddListener(click.Invoke);
                             if (!NewHandBattle.isNewHand)
                             {
                                 Arrow_Button.onClick.AddListener(action);
@@ -550,9 +551,10 @@ public partial class TeachSys : Singleton<TeachSys>, IWatcher<sUIEvent>, IWatche
     /// </summary>
     public void SendTeachEnd()
     {
-        // Queued entries go first, and the tutorial is cleared only once the queue is empty.
+        // The finished tutorial is cleared, then a queued one opens if there is one.
         if (mTeachQueue.Count != 0)
         {
+            ClearTeach(false, false);
             OpenTeachUI();
         }
         else
