@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 /// <summary>
 /// Text that replaces each quad tag with a sprite Image child; the mesh pass records positions and
@@ -10,8 +11,8 @@ using System.Text.RegularExpressions;
 public class TextPic : Text
 {
     /// <summary>
-    /// Captures sprite name, scale and vertical offset; a trailing percent sign is matched but
-    /// float.Parse in UpdateQuadImage will throw on it.
+    /// Captures sprite name, scale and vertical offset; a trailing percent sign is matched and
+    /// stripped before parsing in UpdateQuadImage.
     /// </summary>
     static readonly Regex s_Regex = new Regex(@"<quad name=(.+?) value=(\d*\.?\d+%?) offsetY=(\d*\.?\d+%?) />", RegexOptions.Singleline);
 
@@ -44,8 +45,8 @@ public class TextPic : Text
             // a tag at index 2 gives vertex 11.
             info.VertexIndex = index * 4 + 3;
             info.SpriteName = match.Groups[1].Value;
-            info.Size = float.Parse(match.Groups[2].Value);
-            info.OffSetY = float.Parse(match.Groups[3].Value);
+            info.Size = float.Parse(match.Groups[2].Value.TrimEnd('%'), CultureInfo.InvariantCulture);
+            info.OffSetY = float.Parse(match.Groups[3].Value.TrimEnd('%'), CultureInfo.InvariantCulture);
             mImagesInfo.Add(info);
         }
     }
@@ -60,7 +61,7 @@ public class TextPic : Text
         {
             ImageInfo info = mImagesInfo[i];
             // Tags past the generated geometry, such as text truncated by overflow, are skipped.
-            if (info.VertexIndex >= toFill.currentIndexCount)
+            if (info.VertexIndex >= toFill.currentVertCount)
             {
                 continue;
             }
