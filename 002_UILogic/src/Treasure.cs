@@ -308,7 +308,7 @@ public class Treasure
             if (mDate != null)
                 for (int i = 0; i < mDate.Length; i++)
                 {
-                    if (mDate[0] == 0)
+                    if (mDate[i] == 0)
                         continue;
                     if (mDetail == string.Empty)
                         mDetail = GFunction.GetWeekDateStr(mDate[i]);
