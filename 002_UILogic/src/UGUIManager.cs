@@ -55,8 +55,8 @@ public partial class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext
 
 
     /// <summary>
-    /// Must match the LoadUI calls in LoadGameUI: 13 panels. LoadUI counts only when the asset
-    /// loads, so one missing bundle makes LoadGameUI wait forever.
+    /// Must match the LoadUI calls in LoadGameUI: 13 panels. LoadUI counts each finished attempt,
+    /// whether or not the asset loads.
     /// </summary>
     const float totalCount = 13;
 
@@ -350,7 +350,7 @@ public partial class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext
             if (mMyStack.Count > 0)
             {
                 mLastPage = mMyStack.Peek();
-                CloseUI(mLastPage.Index, true);
+                CloseUI(mLastPage.Index, false);
             }
             sStackInfo info;
             info = new sStackInfo();
@@ -699,8 +699,8 @@ public partial class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext
             {
                 D.error(string.Format("LoadUI Error {0} missing BaseUI", resName));
             }
-			loadedCount++;
 		}
+		loadedCount++;
         obj.DelObj();
     }
 
@@ -815,7 +815,7 @@ public partial class UGUIManager : MonoSingleton<UGUIManager>, IWatcher<sUrltext
         CoroutineMgr.StartCoroutineEx(LoadUI("UI054_ProgressInScene", EUILayer.Layer_3));
         CoroutineMgr.StartCoroutineEx(LoadUI("UI103_ChatRoom"));
         CoroutineMgr.StartCoroutineEx(LoadUI("UI034_BattleResult", EUILayer.Layer_3));
-        while (loadedCount != totalCount)
+        while (loadedCount < totalCount)
         {
             yield return null;
         }
