@@ -210,7 +210,7 @@ public class UI001_PublicInquiry : BaseUGUI
 	/// Out-of-range indices are ignored, and the previous default event stays in place.
 	/// </summary>
 	public void SetTimeUP_RunEvent(int index) {
-		if(index > 3 || index < 0)
+		if(index >= m_ClickEvent.Length || index < 0)
 			return;
 
 		TimeUPDefaultEvent = index;
