@@ -297,6 +297,7 @@ public partial class UI027_RoleSkill : BaseUGUI
             skill = Singleton<GData>.Inst.GetSkillData(manLeft.SkillAy[i + 2].Id);
             lv = manLeft.SkillAy[i + 2].Lv;
             bool isSkill = skill.ID > 0;
+            mLeftSkillInfo[i].ItemSelt.SetActive(isSkill);
             if (isSkill)
             {
                 if (Singleton<WarriorSys>.Inst.CheckSpSkill(skill))
@@ -1098,7 +1099,10 @@ public partial class UI027_RoleSkill : BaseUGUI
         // After a successful evolution the passed index may no longer be valid, so the default is
         // chosen instead.
         if (mIsReturnFlag)
+        {
+            mIsReturnFlag = false;
             InitUI( 0 );
+        }
         else
             InitUI( ManId );
     } 
