@@ -100,7 +100,7 @@ public partial class UI033_OfficeTalent : BaseUGUI
 					break;
 				}
 			}
-			if (tt.PageName == 0)
+			if (tt.PageName == 0 || i != tt.OfficeType)
 			{
 				BtnName[i].text = "--";
 				PgaeButton[i].gameObject.SetActive(false);
@@ -187,6 +187,7 @@ public partial class UI033_OfficeTalent : BaseUGUI
             }
             else
             {
+                ValueObj[i].Obj.SetActive(true);
                 ValueObj[i].Attr.text = GFunction.ItemEffect((byte)effect.Column[i].Column2);
                 ValueObj[i].UpObj.SetActive(true);
 
@@ -494,11 +495,13 @@ public partial class UI033_OfficeTalent : BaseUGUI
 				GetArrayData(mFivePage);
 				LastSelcet = null;
 				ReScroll(true);
-				// The first talent of the page is selected. This needs GetArrayData to have found
-				// at least one entry.
-				NowTanlent = TempArray[0];
-				OnShowUI();
-				reShowLeft();
+				// The first talent of the page is selected when the page has any.
+				if (TempArray.Count > 0)
+				{
+					NowTanlent = TempArray[0];
+					OnShowUI();
+					reShowLeft();
+				}
 			break;
 		case "Learn":
                 if (NotEnoughPoint)
