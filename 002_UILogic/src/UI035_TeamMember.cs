@@ -176,7 +176,7 @@ public class UI035_TeamMember : BaseUGUI
             m_bFirstOpen = false;
         }
         int iShowType = ShowType[0];
-        if (iShowType == (int)WindowsType.TeamMemberInfo)
+        if (iShowType == (int)WindowsType.SimpleTeamInfo)
         {
             Singleton<TeamMemberSys>.Inst.SetSimpleTeamDataToUI();
         }
