@@ -331,7 +331,7 @@ public class UI041_WordMap : BaseUGUI, IWatcher<sNpcNotify>, IWatcher<ESceneStat
         sMapBlockType block = new sMapBlockType();
 
         int i = 0;
-        for (int j = 0; j < keys.Length; j++)
+        for (int j = 0; j < keys.Length && i < MAX_BLOCK_SIZE; j++)
         {
             block = blocks[keys[j]];
 
@@ -347,6 +347,7 @@ public class UI041_WordMap : BaseUGUI, IWatcher<sNpcNotify>, IWatcher<ESceneStat
                 continue;
             }
 
+            bitmap.gameObject.SetActive(true);
             LoadOutSkirtTexture(bitmap, GetOutSkirtTextureName(block.MapNo));
 
             SetOutSkirtPosition(block, bitmap.rectTransform);
@@ -1227,13 +1228,13 @@ public class UI041_WordMap : BaseUGUI, IWatcher<sNpcNotify>, IWatcher<ESceneStat
         }
 
         // An active NPC that is not yet in the list gets a new marker. The blockSize offset is
-        // applied even in a town, where LoadTownNpcImg uses Vector2.zero.
+        // applied only outside a town, matching LoadTownNpcImg which uses Vector2.zero.
         if (!isNone && state.isActive)
         {
             sMapNpc mapnpc = MonoSingleton<NpcManager>.Inst.GetLocalMapNpc(state.sceneIndex);
             if (mapnpc.spriteName != string.Empty)
             {
-                LocalMapComponent component = CreateLocalMapComponent(mapnpc, mCurrentSceneKind, new Vector2(mblockSize, mblockSize));
+                LocalMapComponent component = CreateLocalMapComponent(mapnpc, mCurrentSceneKind, mCurrentSceneKind == EScene.Town ? Vector2.zero : new Vector2(mblockSize, mblockSize));
                 list.Add(component);
             }
         }
