@@ -333,10 +333,10 @@ public class UI042_ChapterSelect : BaseUGUI
             mPrizeItemType[i] = Singleton<GData>.Inst.GetItemType(mPrize.Reward[i].ItemID);
         }
 
-        // Only the first three rewards are copied. Array.Copy throws when the prize has fewer than
+        // Only the first three rewards are copied, or all of them when the prize has fewer than
         // three.
-        sPrizeReward[] ItemAyTemp = new sPrizeReward[3];
-        Array.Copy(mPrize.Reward, ItemAyTemp, 3);
+        sPrizeReward[] ItemAyTemp = new sPrizeReward[Math.Min(3, mPrize.Reward.Length)];
+        Array.Copy(mPrize.Reward, ItemAyTemp, ItemAyTemp.Length);
 
         RewardSys.sRewardInfo[] rewardInfo = ItemIconManager.GetRewardData(ItemAyTemp);
         RewardSys.sRewardInfo mRewardInfo = new RewardSys.sRewardInfo();
@@ -477,8 +477,11 @@ public class UI042_ChapterSelect : BaseUGUI
         {
             for (int i = 0; i < Btn_ChapterAy.Length; i++)
             {
-                // This indexes baseId with every pool slot, so it needs baseId to hold at least as
-                // many entries as there are chapter items.
+                // Only pool slots that have a baseId entry are refreshed; the rest stay hidden.
+                if (i >= baseId.Count)
+                {
+                    break;
+                }
                 SetChapterItemData(ref Btn_ChapterAy[i].Data,baseId[i]);
                 ChapterSelectItem comp = Btn_ChapterAy[i].item_obj.GetComponent<ChapterSelectItem>();
                 SetListenter(comp.Item.Chapter.Button_ChapterItme, Buttion_ChapterOnClick, i);
@@ -491,9 +494,9 @@ public class UI042_ChapterSelect : BaseUGUI
         {
             for (int i = 0; i < Btn_ChapterAy[NowOpenIndex].StageID.Count; i++)
             {
-                // Only the first needTemp stages have pooled level items attached to the open
-                // chapter.
-                if (i >= needTemp)
+                // Only the first needTemp stages, at most the pool size, have pooled level items
+                // attached to the open chapter.
+                if (i >= needTemp || i >= StageItemAy.Length)
                 {
                     return;
                 }
@@ -901,11 +904,11 @@ public class UI042_ChapterSelect : BaseUGUI
     {
         for (int i = 0; i < Btn_ChapterAy[index].StageID.Count; i++)
         {
-            // yield return 0 only waits one frame. The loop then goes on past needTemp, touching
-            // slots that were not attached.
-            if (i >= needTemp)
+            // The loop stops at needTemp or at the end of the pool, so only attached slots are
+            // shown.
+            if (i >= needTemp || i >= StageItemAy.Length)
             {
-                yield return 0;
+                yield break;
             }
             SetLevelData(ref StageItemAy[i], Singleton<GData>.Inst.GetsChapterStage(Btn_ChapterAy[index].StageID[i]));
             LevelItemShow(StageItemAy[i].obj, i);
