@@ -146,6 +146,7 @@ public class UI051_MissionNavigation : BaseUGUI,IWatcher<EMainRoleAction>,IWatch
         Singleton<NotifyManager>.Inst.UnRegister((IWatcher<EMainRoleAction>)this);
         Singleton<NotifyManager>.Inst.UnRegister((IWatcher<ESceneStatus>)this);
         Singleton<NotifyManager>.Inst.UnRegister((IWatcher<MissionNotifyUIChange>)this);
+        Singleton<NotifyManager>.Inst.UnRegister((IWatcher<sCountTime>)this);
     }
 
     private void ResetUIShow()
