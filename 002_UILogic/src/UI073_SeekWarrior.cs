@@ -1283,9 +1283,9 @@ public class UI073_SeekWarrior : BaseUGUI, IWatcher<sFixPlayerNotify>
     {
         Singleton<SeekWarriorSys>.Inst.mSeekWarriorListAy = Singleton<SeekWarriorSys>.Inst.GetSeekWarriorInfoToListAy(Singleton<SeekWarriorSys>.Inst.curArea);
         int total = 0;
-        // Rows are counted for rank indices from G02 up to, but not including, G04. The list is
+        // Rows are counted for rank indices from G01 up to, but not including, G04. The list is
         // reloaded for curArea first.
-        for (int i = (byte)CallGirl_Rank.G02; i < (byte)CallGirl_Rank.G04; i++)
+        for (int i = (byte)CallGirl_Rank.G01; i < (byte)CallGirl_Rank.G04; i++)
         {
             total += GetUnitNum(Singleton<SeekWarriorSys>.Inst.mSeekWarriorListAy[i].Count);
         }
@@ -1484,9 +1484,9 @@ public class UI073_SeekWarrior : BaseUGUI, IWatcher<sFixPlayerNotify>
             else
             {
                 SetUnit(ref unit[i], false);///無物件時
+                mColor = EColorLV.Blue;
             }
-            // mColor carries over from the previous cell for empty cells, and starts at Blue,
-            // which hides empty cells.
+            // Empty cells use Blue, which hides them.
             ShowColorBG(count, ref unit[i], mColor, true);
         }
     }
