@@ -132,7 +132,11 @@ public class UI091_CompoundItem : BaseUGUI
                     // On a resume, the current page is kept and only the selection box is
                     // refreshed. Otherwise the view resets to the All page.
                     mNowPageKind = Singleton<CompoundItemSys>.Inst.KeepUIDataReturn ? mNowPageKind : CompoundItemSys.ePageKind.All;
-                    Singleton<CompoundItemSys>.Inst.ItemDataList = Singleton<CompoundItemSys>.Inst.GetCompoundItemResult(mNowPageKind);
+                    Singleton<CompoundItemSys>.Inst.ItemDataList = (Singleton<CompoundItemSys>.Inst.KeepUIDataReturn
+                        && mNowPageKind == CompoundItemSys.ePageKind.Equip
+                        && mEquipKind != CompoundItemSys.eEquipKind.ALL)
+                        ? Singleton<CompoundItemSys>.Inst.GetCompoundItemEquipResult(mEquipKind)
+                        : Singleton<CompoundItemSys>.Inst.GetCompoundItemResult(mNowPageKind);
 
                     if (!Singleton<CompoundItemSys>.Inst.KeepUIDataReturn)
                     {
@@ -357,6 +361,7 @@ public class UI091_CompoundItem : BaseUGUI
         }
 
         mNowPageKind = kind;
+        mEquipKind = CompoundItemSys.eEquipKind.ALL;
         SetFilterObj(mNowPageKind == CompoundItemSys.ePageKind.Equip);
         if (ExpandMoveFlag)
         {
