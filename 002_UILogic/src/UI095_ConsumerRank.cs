@@ -586,6 +586,6 @@ public class UI095_ConsumerRank : BaseUGUI
     public void Click_CloseDescriptionHit()
     {
         SetDescription(false);
-        ShowModel(true);
+        ShowModel(IsRole(GetPrizeData));
     }
 }
