@@ -600,6 +600,10 @@ public class UI101_Login : BaseUGUI
         AccInput.transform.localPosition = isCreate ? new Vector3(0f, 140f, 0f) : new Vector3(0f, 100f, 0f);
         PwdInput.transform.localPosition = isCreate ? new Vector3(0f, 60f, 0f) : new Vector3(0f, 20f, 0f);
         PwdInput2.gameObject.SetActive(isCreate);
+        AccInput.interactable = true;
+        PwdInput.interactable = true;
+        KeyInOK.gameObject.SetActive(true);
+        KeyInCancel.gameObject.SetActive(true);
 
         AccInput.text = string.Empty;
         AccInputText.text = GText.Get(20297);
@@ -644,8 +648,8 @@ public class UI101_Login : BaseUGUI
         PwdInput2.text = pass;
         PwdInput2Text.text = pass;
 
-        // The inputs are locked here and this method does not unlock them. ResetCreateGroup only
-        // clears their text.
+        // The inputs are locked here and this method does not unlock them. ResetCreateGroup
+        // unlocks them again.
         AccInput.interactable = false;
         PwdInput.interactable = false;
 
