@@ -426,7 +426,7 @@ public class UI103_ChatRoom : BaseUGUI
 			}
 			else
 			{
-				ushort warriorID = Singleton<ChatRoomSys>.Inst.warriorSaveAy[idx].ID;
+				ushort warriorID = warriorList[idx].ID;
 				tempSWarriorType = Singleton<GData>.Inst.GetWarriorData(warriorID);
 				unit[j].ColorLv.gameObject.SetActive(true);
 				unit[j].ColorLv.overrideSprite = GFunction.GetColorLvIcon((byte)(tempSWarriorType.Rarity + 1));
@@ -516,6 +516,7 @@ public class UI103_ChatRoom : BaseUGUI
 					}
 					this.ClearInputMSG();
 				});
+				unit[i].Icon.gameObject.SetActive(true);
 				unit[i].Icon.overrideSprite = GFunction.GetItemIcon(Singleton<ChatRoomSys>.Inst.itemAy[idx].ID);
 				switch (curPost)
 				{
@@ -1204,7 +1205,7 @@ public class UI103_ChatRoom : BaseUGUI
 			{
 				Singleton<ChatRoomSys>.Inst.selPersonIndex = 0;
 			}
-			this.ChatSCRsys.CommonExpand(Singleton<ChatRoomSys>.Inst.GetPrivateInfoCount(this.curPersonIndex));
+			this.ChatSCRsys.CommonExpand(Singleton<ChatRoomSys>.Inst.GetPrivateInfoCount(Singleton<ChatRoomSys>.Inst.selPersonIndex));
 			this.ChatSCRsys.RefreshData();
 		}
 		else
