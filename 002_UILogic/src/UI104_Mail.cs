@@ -267,13 +267,13 @@ public class UI104_Mail : BaseUGUI
                 // A list row, as opposed to a reward cell.
                 if (unit.ChapterObj.name != "BG_Prize")
                 {
-                    if (Singleton<MailSys>.Inst.mSystemItemList.Count > 0)
+                    if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mSystemItemList, count - Singleton<MailSys>.Inst.mSystemList.Count))
                     {
-                        this.SetLeftTime(Singleton<MailSys>.Inst.mSystemItemList[count].ItemData.MailDate, unit.Text_Time);
+                        this.SetLeftTime(Singleton<MailSys>.Inst.mSystemItemList[(int)((ushort)count - Singleton<MailSys>.Inst.mSystemList.Count)].ItemData.MailDate, unit.Text_Time);
                         // The entry is found by subtracting the mSystemList count. For example,
                         // with 2 entries in mSystemList, row 3 reads item entry 1.
                         unit.Text_Chapter.text = GText.Get(Singleton<MailSys>.Inst.mSystemItemList[(int)((ushort)count - Singleton<MailSys>.Inst.mSystemList.Count)].ItemData.Msg.TitleID);
-                        unit.NewObj.SetActive(Singleton<MailSys>.Inst.mSystemItemList[(int)((ushort)count - Singleton<MailSys>.Inst.mSystemList.Count)].MailFlag);
+                        unit.NewObj.SetActive(!Singleton<MailSys>.Inst.mSystemItemList[(int)((ushort)count - Singleton<MailSys>.Inst.mSystemList.Count)].MailFlag);
                         this.DelAllBtnObj.SetActive(true);
                     }
                 }
@@ -282,8 +282,8 @@ public class UI104_Mail : BaseUGUI
                     // Reward cells describe the selected mail (GetMailIdx), not the row being
                     // drawn. A placeholder is used when the index is out of range.
                     sItemMail sitemMail = new sItemMail(true);
-                    if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mSystemItemList, this.GetMailIdx))
-                        sitemMail = Singleton<MailSys>.Inst.mSystemItemList[this.GetMailIdx].ItemData;
+                    if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mSystemItemList, this.GetMailIdx - Singleton<MailSys>.Inst.mSystemList.Count))
+                        sitemMail = Singleton<MailSys>.Inst.mSystemItemList[this.GetMailIdx - Singleton<MailSys>.Inst.mSystemList.Count].ItemData;
                     if (sitemMail.sAddItemAy.Length > 0)
                     {
                         ushort itemid = 0;
@@ -351,11 +351,11 @@ public class UI104_Mail : BaseUGUI
             case EMail.GM:
                 if (unit.ChapterObj.name != "BG_Prize")
                 {
-                    if (Singleton<MailSys>.Inst.mGmItemList.Count > 0)
+                    if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mGmItemList, count - Singleton<MailSys>.Inst.mGMList.Count))
                     {
-                        this.SetLeftTime(Singleton<MailSys>.Inst.mGmItemList[count].gmData.MailDate, unit.Text_Time);
+                        this.SetLeftTime(Singleton<MailSys>.Inst.mGmItemList[(int)((ushort)count - Singleton<MailSys>.Inst.mGMList.Count)].gmData.MailDate, unit.Text_Time);
                         unit.Text_Chapter.text = Singleton<MailSys>.Inst.mGmItemList[(int)((ushort)count - Singleton<MailSys>.Inst.mGMList.Count)].gmData.TitleMsg;
-                        unit.NewObj.SetActive(Singleton<MailSys>.Inst.mGmItemList[(int)((ushort)count - Singleton<MailSys>.Inst.mGMList.Count)].MailFlag);
+                        unit.NewObj.SetActive(!Singleton<MailSys>.Inst.mGmItemList[(int)((ushort)count - Singleton<MailSys>.Inst.mGMList.Count)].MailFlag);
                         // The delete-all button stays hidden on the GM tab.
                         this.DelAllBtnObj.SetActive(false);
                     }
@@ -366,8 +366,8 @@ public class UI104_Mail : BaseUGUI
                     // As in the System branch, reward cells show the selected GM mail's
                     // attachments.
                     sGMMail sgmMail = new sGMMail(true);
-                    if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mGmItemList, this.GetMailIdx))
-                        sgmMail = Singleton<MailSys>.Inst.mGmItemList[this.GetMailIdx].gmData;
+                    if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mGmItemList, this.GetMailIdx - Singleton<MailSys>.Inst.mGMList.Count))
+                        sgmMail = Singleton<MailSys>.Inst.mGmItemList[this.GetMailIdx - Singleton<MailSys>.Inst.mGMList.Count].gmData;
                     if (sgmMail.sAddItemAy.Length > 0)
                     {
                         ushort itemid = 0;
@@ -924,7 +924,7 @@ public class UI104_Mail : BaseUGUI
             case EMail.GM:
                 // Entries from mGMList are deleted by their own index. Entries from mGmItemList
                 // are deleted by the row minus the mGMList count.
-                if (Singleton<MailSys>.Inst.mGMList.Count > 0)
+                if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mGMList, this.GetMailIdx))
                 {
                     if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mGMList, this.GetMailIdx))
                         Singleton<MailSys>.Inst.DeleteMailHandler(Singleton<MailSys>.Inst.mGMList[this.GetMailIdx].ID);
@@ -1086,24 +1086,25 @@ public class UI104_Mail : BaseUGUI
         }
         if (NowStage == EMail.System)
         {
-            if (!GUtil.CheckIndex(Singleton<MailSys>.Inst.mSystemItemList, GetMailIdx))
+            if (!GUtil.CheckIndex(Singleton<MailSys>.Inst.mSystemItemList, GetMailIdx - Singleton<MailSys>.Inst.mSystemList.Count))
                 return;
 
             // The first byte depends on the tab: 0x02 for System and 0x04 for GM. The mail is
-            // identified by its SN, looked up with GetMailIdx as the item list index.
+            // identified by its SN, looked up with GetMailIdx minus the first list's count as the
+            // item list index.
             TPacket.PushByte(0x02);
             TPacket.PushByte(0x01);
-            TPacket.PushDWord(Singleton<MailSys>.Inst.mSystemItemList[GetMailIdx].ItemData.SN);
+            TPacket.PushDWord(Singleton<MailSys>.Inst.mSystemItemList[GetMailIdx - Singleton<MailSys>.Inst.mSystemList.Count].ItemData.SN);
             GSocket.SendMsg(0x08, 0x0B);
         }
         else if (NowStage == EMail.GM)
         {
-            if (!GUtil.CheckIndex(Singleton<MailSys>.Inst.mGmItemList, GetMailIdx))
+            if (!GUtil.CheckIndex(Singleton<MailSys>.Inst.mGmItemList, GetMailIdx - Singleton<MailSys>.Inst.mGMList.Count))
                 return;
 
             TPacket.PushByte(0x04);
             TPacket.PushByte(0x01);
-            TPacket.PushDWord(Singleton<MailSys>.Inst.mGmItemList[GetMailIdx].gmData.SN);
+            TPacket.PushDWord(Singleton<MailSys>.Inst.mGmItemList[GetMailIdx - Singleton<MailSys>.Inst.mGMList.Count].gmData.SN);
             GSocket.SendMsg(0x08, 0x0B);
         }
     }
@@ -1113,11 +1114,11 @@ public class UI104_Mail : BaseUGUI
     /// </summary>
     public void Send008_011DelHandler()
     {
-        if (!GUtil.CheckIndex(Singleton<MailSys>.Inst.mGmItemList, GetMailIdx))
+        if (!GUtil.CheckIndex(Singleton<MailSys>.Inst.mGmItemList, GetMailIdx - Singleton<MailSys>.Inst.mGMList.Count))
             return;
         TPacket.PushByte(0x04);
         TPacket.PushByte(0x01);
-        TPacket.PushDWord(Singleton<MailSys>.Inst.mGmItemList[GetMailIdx].gmData.SN);
+        TPacket.PushDWord(Singleton<MailSys>.Inst.mGmItemList[GetMailIdx - Singleton<MailSys>.Inst.mGMList.Count].gmData.SN);
         GSocket.SendMsg(0x08, 0x0B);
     }
 
