@@ -90,8 +90,10 @@ public class UI105_Friends : BaseUGUI
             // with the message instead.
             if (Singleton<FriendsSys>.Inst.FriendsCount >= Singleton<GPlayerData>.Inst.FriendsMaxNum)
             {
-                messageTxt.text = GText.Get(210161);
+                NowStage = EFriends.List;
+                UpdateButtonColor();
                 UpStage();
+                messageTxt.text = GText.Get(210161);
                 return;
             }
 
