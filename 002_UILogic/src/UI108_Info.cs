@@ -22,6 +22,8 @@ public class UI108_Info : BaseUGUI
 
 		public MultiGroupManager BtnGroupManager;
 
+		private int selectedRank;
+
 		public void ChangRankInit(uint ManID)
 		{
 			// Ranks compare as lower number means higher standing. The whole check rests on our
@@ -57,6 +59,7 @@ public class UI108_Info : BaseUGUI
 			if (Click > -1 && Click < BtnGroupManager.m_ButtonGroup.BtnColorManagerAy.Length)
 			{
 				imgSelect.transform.localPosition = BtnGroupManager.m_ButtonGroup.BtnColorManagerAy[Click].Panel.transform.localPosition;
+				selectedRank = Click;
 			}
 		}
 
@@ -66,7 +69,7 @@ public class UI108_Info : BaseUGUI
 			// The selected tab index is sent as the new rank, which relies on the same
 			// index-equals-rank rule as ChangRankInit. No request is sent when the rank is
 			// unchanged.
-			int nowTab = BtnGroupManager.NowTab;
+			int nowTab = selectedRank;
 			if (memberData.Rank != nowTab)
 			{
 				Singleton<FactionSys>.Inst.ChangeMemberRank(memberData.ID, (byte)nowTab);
