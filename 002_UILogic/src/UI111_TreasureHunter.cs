@@ -25,6 +25,11 @@ public class UI111_TreasureHunter : BaseUGUI
     Dictionary<UIPuzzle, Vector3> Board = new Dictionary<UIPuzzle, Vector3>();
 
     /// <summary>
+    /// Original slot positions, taken from the tiles the first time a game is loaded.
+    /// </summary>
+    private Vector3[] mSlots;
+
+    /// <summary>
     /// array[idx] is the tile that takes slot idx's original position. Its length must equal the
     /// tile count and each entry must be below it, or loading stops part way. Duplicate entries
     /// throw in Board.Add. Each showing lays the board out afresh.
@@ -34,6 +39,13 @@ public class UI111_TreasureHunter : BaseUGUI
         if (array.Length != mPuzzles.Length)
             return;
 
+        if (mSlots == null)
+        {
+            mSlots = new Vector3[mPuzzles.Length];
+            for (int idx = 0; idx < mPuzzles.Length; idx++)
+                mSlots[idx] = mPuzzles[idx].transform.localPosition;
+        }
+
         Board.Clear();
 
         for (int idx = 0; idx < mPuzzles.Length; idx++)
@@ -41,7 +53,7 @@ public class UI111_TreasureHunter : BaseUGUI
             if (array[idx] >= mPuzzles.Length)
                 return;
 
-            Board.Add(mPuzzles[array[idx]], mPuzzles[idx].transform.localPosition);
+            Board.Add(mPuzzles[array[idx]], mSlots[idx]);
         }
 
         for (int idx = 0; idx < mPuzzles.Length; idx++)
