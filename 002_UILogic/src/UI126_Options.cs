@@ -97,6 +97,10 @@ public class UI126_Options : BaseUGUI
             // Any other value leaves UISwitch as it was, so the previous variant is shown again,
             // or nothing is set on a first open.
             default:
+                if (UISwitch == null)
+                {
+                    return;
+                }
                 break;
         }
 
