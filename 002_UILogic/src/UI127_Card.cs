@@ -729,10 +729,9 @@ public class UI127_Card : BaseUGUI
                         ushort oneCardExp = eatCard.Exp;
                         if (mModeCardIdx == eatCard.CardIdx)
                         {
-                            // AddRate is divided by 100 in integer arithmetic before the multiply,
-                            // so a rate of 150 gives a factor of 1 and a rate under 100 gives 0,
-                            // leaving oneCardExp at 0.
-                            oneCardExp = (ushort)(oneCardExp * (eatCard.AddRate / 100));
+                            // AddRate is a percentage applied to the card's exp; the multiply is
+                            // done before dividing by 100 so the rate is not truncated.
+                            oneCardExp = (ushort)(oneCardExp * eatCard.AddRate / 100);
                          }
                         // Ceiling division: with surplusExp 250 and oneCardExp 100 the count is 3,
                         // so the last card may overshoot the cap. A oneCardExp of 0 throws here.
