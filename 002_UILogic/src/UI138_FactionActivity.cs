@@ -240,6 +240,7 @@ public partial class UI138_FactionActivity : BaseUGUI {
                 // threshold is met wins. For example, with thresholds 100 and 300 and a total of
                 // 350, the second tier's PrizeFlag is used as the box count. Tiers with a Value of
                 // zero are skipped.
+                AddRewardBoxNum = 0;
                 for (ushort idx = 0; idx < actprize.InfoAy.Length; idx++) {
                     if (actprize.InfoAy[idx].Value == 0) {
                         continue;
