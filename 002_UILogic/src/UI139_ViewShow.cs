@@ -55,13 +55,12 @@ public class UI139_ViewShow : BaseUGUI
         }
 
         Seq = DOTween.Sequence();
-        // The offset from start to target is used as a local position, which assumes the picture's
-        // parent sits at the anchored origin.
+        // The offset from start to target is added to the picture's current local position.
         Vector2 WillGo = Target - picTrans.anchoredPosition;
         // Shakes for one second, then pauses for 0.3 seconds before the flight.
         Seq.Append(Image_pic.rectTransform.DOShakeRotation(1f,90f,10,90f));
         Seq.AppendInterval(.3f);
-        Seq.Append(Image_pic.rectTransform.DOLocalMove(WillGo, MoveTime));
+        Seq.Append(Image_pic.rectTransform.DOLocalMove(picTrans.localPosition + (Vector3)WillGo, MoveTime));
         // Cleanup runs when the sequence is killed, including when it completes. The callback is
         // cleared after it runs so it fires only once, and then the screen closes.
         Seq.OnKill(() =>
