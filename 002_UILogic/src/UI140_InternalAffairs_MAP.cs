@@ -78,9 +78,14 @@ public class UI140_InternalAffairs_MAP : BaseUGUI
             D.log("isShow is true");
             return;
         }
-        // On hide, the plot buttons go back to their pool. The limit labels are not stored.
-        ClearPool(m_SourcePool, m_SourceBtnList.ToArray());
+        // On hide, the plot buttons stay built; they go back to their pool on destroy. The limit
+        // labels are not stored.
         D.log("isShow is false");
+    }
+
+    protected override void OnDestroy()
+    {
+        ClearPool(m_SourcePool, m_SourceBtnList.ToArray());
     }
 
     private void SetUIinfo()
