@@ -151,9 +151,8 @@ public class UI142_InternalAffairs_Raven : BaseUGUI
                                     _FortressLandInfo.GetName(),
                                     _ItemName,
                                     Singleton<GData>.Inst.GetPrize(landData.mRavenNum).Reward[0].Num);
-        // The shown log line is built from m_HistoryStr with the row index in all three places;
-        // _Str above is not used for the text.
-        iText.text = string.Format(m_HistoryStr, iCount, iCount, iCount);
+        // The shown log line is the localized _Str built above.
+        iText.text = _Str;
         D.log(iText.text);
     }
 
@@ -161,12 +160,18 @@ public class UI142_InternalAffairs_Raven : BaseUGUI
     {
         for (byte i = 0; i < m_MolelAy.Length; i++)
         {
-            // Slots beyond the target list keep their previous text and model; they are not
-            // cleared.
+            // Slots beyond the target list have their text cleared and their model hidden.
             if (Singleton<InternalAffairsSys>.Inst.RobbableInfoList.Count <= i)
             {
+                m_MolelAy[i].m_TextPlayerName.text = string.Empty;
+                m_MolelAy[i].m_TextPower.text = string.Empty;
+                m_MolelAy[i].m_TextCityLV.text = string.Empty;
+                m_MolelAy[i].m_TextSource.text = string.Empty;
+                m_MolelAy[i].m_TransModel.gameObject.SetActive(false);
+                m_MolelAy[i].m_HeroIndex = 0;
                 continue;
             }
+            m_MolelAy[i].m_TransModel.gameObject.SetActive(true);
             m_MolelAy[i].m_TextPlayerName.text = Singleton<InternalAffairsSys>.Inst.RobbableInfoList[i].PlayerName;
             m_MolelAy[i].m_TextPower.text = Singleton<InternalAffairsSys>.Inst.RobbableInfoList[i].BattlePoint.ToString();
             m_MolelAy[i].m_TextCityLV.text = Singleton<InternalAffairsSys>.Inst.RobbableInfoList[i].FortressLv.ToString();
