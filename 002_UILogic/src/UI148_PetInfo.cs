@@ -1032,11 +1032,11 @@ public class UI148_PetInfo : BaseUGUI
             {
                 return;
             }
-            // The changeable view is only for the acquired skill and opens only at exactly Blue
-            // evolution. Any other evolution leaves the popup closed.
+            // The changeable view is only for the acquired skill and opens from Blue evolution
+            // upward. A lower evolution leaves the popup closed.
             if (canChabgeSkill)
             {
-                if (showPet.Evolution != (byte)EPetEvolution.Blue)
+                if (showPet.Evolution < (byte)EPetEvolution.Blue)
                 {
                     return;
                 }
