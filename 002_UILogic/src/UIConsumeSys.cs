@@ -197,6 +197,7 @@ public partial class UIConsumeSys : Singleton<UIConsumeSys>
         var data = new CSAskCallBack<EUISell, UIQueryCallback>();
         data.CallBack = callback;
 
+        List<ushort> sendUniversal = new List<ushort>();
         for (int k = 0; k < consumerIds.Length; k++)
         {
             // mCheckSell only holds the id being examined; after the loop it is the last id in
@@ -207,6 +208,7 @@ public partial class UIConsumeSys : Singleton<UIConsumeSys>
             if (allwassend || !uiConsumer.ContainsKey(mCheckSell))
             {
                 data.SendList.Add(mCheckSell);
+                sendUniversal.Add(k < universal.Length ? universal[k] : (ushort)0);
             }
         }
 
@@ -226,10 +228,9 @@ public partial class UIConsumeSys : Singleton<UIConsumeSys>
         for (int i = 0; i < data.SendList.Count; i++)
         {
             TPacket.PushByte((byte)data.SendList[i]);
-            // universal is indexed by the position in SendList, not in consumerIds, so when cached
-            // ids are skipped the values can pair with the wrong id; a shorter non-empty array
-            // would throw.
-            if (universal.Length != 0) { TPacket.PushWord(universal[i]); } else { TPacket.PushWord(0); }
+            // universal values were taken by the position in consumerIds and kept with each sent id;
+            // a missing value is sent as 0.
+            TPacket.PushWord(sendUniversal[i]);
         }
         GSocket.SendMsg(3, 30);
     }
