@@ -21,6 +21,8 @@ public class UnderLine : MonoBehaviourEx
 
     private Color32 mColor;
 
+    private bool isColorSet;
+
     private Text text;
 
     private RectTransform textRectTransform;
@@ -49,7 +51,7 @@ public class UnderLine : MonoBehaviourEx
             }
 
             mWidth = value;
-            Refresh(mAndchor, mWidth, mHeight, mColor);
+            RefreshLayout();
         }
     }
 
@@ -67,7 +69,7 @@ public class UnderLine : MonoBehaviourEx
             }
 
             mHeight = value;
-            Refresh(mAndchor, mWidth, mHeight, mColor);
+            RefreshLayout();
         }
     }
 
@@ -80,8 +82,15 @@ public class UnderLine : MonoBehaviourEx
         set
         {
             mAndchor = value;
-            Refresh(mAndchor, mWidth, mHeight, mColor);
+            RefreshLayout();
         }
+    }
+
+    private void RefreshLayout()
+    {
+        bool colorSet = isColorSet;
+        Refresh(mAndchor, mWidth, mHeight, mColor);
+        isColorSet = colorSet;
     }
 
     private void Start()
@@ -93,6 +102,10 @@ public class UnderLine : MonoBehaviourEx
         lineImage = lineGameObject.AddComponent<Image>();
         // The line starts in the text colour until a Refresh supplies mColor.
         lineImage.color = text.color;
+        if (!isColorSet)
+        {
+            mColor = text.color;
+        }
         lineRectTransform = lineGameObject.GetComponent<RectTransform>();
         lineRectTransform.SetParent(transform, false);
         // Anchoring the line at the text's pivot makes AnchorPosition an offset from that pivot.
@@ -106,6 +119,7 @@ public class UnderLine : MonoBehaviourEx
         mWidth = width;
         mHeight = height;
         mColor = color;
+        isColorSet = true;
         // Before Start has created the line, the values are only stored, and Update retries every
         // frame until the line exists.
         if (lineRectTransform == null)
