@@ -177,7 +177,7 @@ public class UrlText : Text, IPointerClickHandler
         {
             ImageInfo imageInfo = mImagesInfo[i];
             // Tags whose vertices lie beyond the generated mesh are skipped.
-            if (imageInfo.VertexIndex < toFill.currentIndexCount)
+            if (imageInfo.VertexIndex < toFill.currentVertCount)
             {
                 toFill.PopulateUIVertex(ref mTopVertex, imageInfo.VertexIndex - 3);
                 toFill.PopulateUIVertex(ref mBottomVertex, imageInfo.VertexIndex);
@@ -225,7 +225,7 @@ public class UrlText : Text, IPointerClickHandler
         int startIndex = info.CharFromindex * 4 + 3;
         int endIndex = (info.CharEndindex - 1) * 4 + 3;
 
-        if (endIndex < toFill.currentIndexCount)
+        if (endIndex < toFill.currentVertCount)
         {
             int count = info.CharEndindex - info.CharFromindex;
             for (int i = 0; i < count; i++)
@@ -288,6 +288,7 @@ public class UrlText : Text, IPointerClickHandler
         mUnderLinePool.RemoveAll(image => image == null);
         // Overwrites the list with every child Image under this object, whatever created it.
         GetComponentsInChildren(mUnderLinePool);
+        mUnderLinePool.RemoveAll(image => mImagesPool.Contains(image));
 
         if (mUnderLineCount > mUnderLinePool.Count)
             AddUnderLine(mUnderLineCount - mUnderLinePool.Count);
@@ -307,6 +308,7 @@ public class UrlText : Text, IPointerClickHandler
     {
         mImagesPool.RemoveAll(image => image == null);
         GetComponentsInChildren(mImagesPool);
+        mImagesPool.RemoveAll(image => mUnderLinePool.Contains(image));
 
         if (mImagesInfo.Count > mImagesPool.Count)
             AddImage(mImagesInfo.Count - mImagesPool.Count);
