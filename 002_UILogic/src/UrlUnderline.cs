@@ -234,6 +234,11 @@ public static partial class Urlidentifier
                 urllist.Add(item);
                 txt = reg_ui.Replace(txt, item.content);
             }
+            else if (GetPatternUrlString(reg_store_ui_protocal, mc[i], 9, EUrlFunc.OpenStoreUI, out item))
+            {
+                urllist.Add(item);
+                txt = reg_store_ui_protocal.Replace(txt, item.content);
+            }
             else if (GetPatternUrlString(reg_store_ui, mc[i], 8, EUrlFunc.OpenStoreUI, out item))
             {
                 urllist.Add(item);
