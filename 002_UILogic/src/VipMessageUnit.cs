@@ -22,9 +22,9 @@ public class VipMessageUnit : UIBehaviour, IUnitSetup
 
   public void UpdateUnit(int count)
   {
-    // A count equal to Max_PlayVip is still shown, so there are Max_PlayVip + 1 rows, 0 through
-    // Max_PlayVip.
-    if (count < 0 || count > Singleton<VipSys>.Inst.Max_PlayVip)
+    // A count equal to Max_PlayVip is hidden, so there are Max_PlayVip rows, 0 through
+    // Max_PlayVip - 1.
+    if (count < 0 || count >= Singleton<VipSys>.Inst.Max_PlayVip)
     {
       this.mItem.Self.SetActive(false);
     }
