@@ -39,7 +39,7 @@ public class WarriorGroupInfoSys : Singleton<WarriorGroupInfoSys>
         mIsShowProbability = false;
         mInfoStatus = eInfoStatus.SeekDataStatus;
         SetIdList(IdList);
-        FilterWarriorData();
+        FilterWarriorData(filterRarity);
         if (mWarriorData.Count <= 0)
         {
             return;
@@ -211,9 +211,8 @@ public class WarriorGroupInfoSys : Singleton<WarriorGroupInfoSys>
         {
             Rarity = 0;
             // The prize section starts one past the current end, leaving a gap index between the
-            // two sections; when the recruit rows all began at zero (a single short run), the
-            // prize section also starts at zero.
-            TempIdx = TempIdx == 0 ? TempIdx : AllPDList.Count + 1;
+            // two sections; when no recruit entries precede it, the prize section starts at zero.
+            TempIdx = AllPDList.Count == 0 ? 0 : AllPDList.Count + 1;
             Num = 0;
             PrizePDListRowIdx = TempIdx;
             // Starts at -1 when nothing precedes so the first increment yields index 0; otherwise
@@ -314,7 +313,7 @@ public class WarriorGroupInfoSys : Singleton<WarriorGroupInfoSys>
                 // Item 14 recurses into the prize named by its Num, scaled by this entry's chance
                 // within the pack; the nested entries join the same list.
                 case 14:
-                    SetPrizeData((float)prize.Reward[i].Probability / (float)SumProbability, (ushort)prize.Reward[i].Num);
+                    SetPrizeData(weightsRatio * ((float)prize.Reward[i].Probability / (float)SumProbability), (ushort)prize.Reward[i].Num);
                     break;
             }
         }
