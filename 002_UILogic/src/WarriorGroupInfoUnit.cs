@@ -230,7 +230,7 @@ public class WarriorGroupInfoUnit : UIBehaviour, IUnitSetup
             }
             else if (pdData.rewardInfo.ID != 0 && pdData.rewardInfo.ColorLv == RowRarity && Idx >= 0)
             {
-                SetWarriorActive(ref seekWarriorInfoItem[i], true);
+                SetWarriorActive(ref seekWarriorInfoItem[i], false);
 
                 SetPrizeData(ref ItemIcon[i], pdData.rewardInfo);
                 IsEqual = false;
