@@ -1386,6 +1386,7 @@ public partial class WarriorSys : Singleton<WarriorSys>
                 int effIdx = Mathf.FloorToInt(slot / 10f);
                 int effPos = (int)(slot % 10);
                 bool AddFlag = true;
+                NextSkillAdd = false;
                 //--- 狀態穿透回技能本質
                 sBuffType buffType;
                 buffType = GData.Inst.GetBuffData(eff.Column[effIdx - 1].Column1);
@@ -1728,7 +1729,7 @@ public partial class WarriorSys : Singleton<WarriorSys>
         bool hasNew = false;
 
         sSaveMan man;
-        man = new sSaveMan();
+        man = GPlayerData.Inst.GetWarrior(wIdx);
 
         //! 去除不再陣型中的武將
         if (FormationSys.Inst.GetTheSameIdxInTeam(GPlayerData.Inst.GetNowTeam(), wIdx) == 255) return false;
@@ -2012,6 +2013,7 @@ public partial class WarriorSys : Singleton<WarriorSys>
         ushort[] staffRankAy = new ushort[2];
         sItemType itemData;
         byte iCount = 0;
+        byte dupCount = 0;
 
         //--- 取得該武官可晉升的清單 ---
         ushort nextRankID;
@@ -2075,17 +2077,23 @@ public partial class WarriorSys : Singleton<WarriorSys>
                     }
                     else if (isCheck == true)//檢查方式改變
                     {
+                        dupCount++;
+                        int haveCount = 0;
                         for (byte j = 0; j < GPlayerData.Inst.GetWarriorLength(); j++)
                         {
                             if (j != idx)
                             {
                                 if (GPlayerData.Inst.GetWarrior(j).ID == man.ID)
                                 {
-                                    //--- 全部清單存在 ---
-                                    iCount++;
+                                    haveCount++;
                                 }
                             }
 
+                        }
+                        if (haveCount >= dupCount)
+                        {
+                            //--- 全部清單存在 ---
+                            iCount++;
                         }
                     }
                     else
