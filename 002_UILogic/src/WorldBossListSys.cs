@@ -314,7 +314,7 @@ public partial class WorldBossListSys : Singleton<WorldBossListSys>
                 var boss = Singleton<GData>.Inst.GetBoss(item.mBossDataID);
                 if (boss.SortIdx == 0)
                     return false;
-                return boss.Tag == 1 || boss.Tag == 3 || boss.Tag == 4;
+                return boss.Tag == 1 || boss.Tag == 2 || boss.Tag == 3;
             })
             .OrderBy(item => Singleton<GData>.Inst.GetBoss(item.mBossDataID).SortIdx)
             //重整的話要重新排序
@@ -329,7 +329,7 @@ public partial class WorldBossListSys : Singleton<WorldBossListSys>
                var boss = Singleton<GData>.Inst.GetBoss(item.mBossDataID);
                if (boss.SortIdx == 0)
                    return false;
-               return boss.Tag == 2 || boss.Tag == 5 || boss.Tag == 6;
+               return boss.Tag == 4 || boss.Tag == 5 || boss.Tag == 6;
            })
            .OrderBy(item => Singleton<GData>.Inst.GetBoss(item.mBossDataID).SortIdx)
             //重整的話要重新排序
