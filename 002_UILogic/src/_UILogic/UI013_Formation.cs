@@ -2412,7 +2412,7 @@ namespace _UILogic
                                 manType = Singleton<GData>.Inst.GetWarriorData(man.ID);
                                 if (manType.ID == 0) continue;
                                 // Formation evolution levels are 1-based here, so level 1 uses
-                                // EvoModule[0]. Party entries index EvoModule by the raw EvoLv.
+                                // EvoModule[0]. Party entries use the same 1-based mapping.
                                 appIdx = manType.EvoModule[man.EvoLevel.Lv - 1];
                                 sex = manType.Sex;
                             }
@@ -2434,7 +2434,7 @@ namespace _UILogic
                                 // would get evo level -1.
                                 if (party[j].EvoLv == 0) continue;
                                 manType = Singleton<GData>.Inst.GetWarriorData(party[j].WarID);
-                                appIdx = manType.EvoModule[(int)party[j].EvoLv];
+                                appIdx = manType.EvoModule[(int)party[j].EvoLv - 1];
                                 sex = manType.Sex;
                                 evoLv = party[j].EvoLv;
                             }
