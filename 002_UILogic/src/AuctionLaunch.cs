@@ -285,15 +285,15 @@ public class AuctionLaunch
 
         if (Singleton<AuctionSys>.Inst.GetLaunchData(count, ref mAuctionData))
         {
-            // This condition is the reverse of the browse page. The hint set here is always
-            // replaced by the filled row below.
-            if (Singleton<GData>.Inst.TryGetItemType(mAuctionData.ItemData.ID, out mItemType))
+            // An item missing from the item table shows the empty hint instead of the row.
+            if (!Singleton<GData>.Inst.TryGetItemType(mAuctionData.ItemData.ID, out mItemType))
             {
                 MainUnit.HintGroup.SetActive(true);
                 MainUnit.ItemIcon.Select.SetActive(false);
                 MainUnit.AuctionGroup.SetActive(false);
                 MainUnit.HintText.text = GText.Get(20484);
                 SetNoAuctionItemBtn(ref MainUnit.Btn, count);
+                return;
             }
 
             MainUnit.HintGroup.SetActive(false);
