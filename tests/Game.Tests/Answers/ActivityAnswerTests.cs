@@ -23,6 +23,22 @@ namespace Game.Tests.Answers
         }
 
         [Fact]
+        public void QueryFailReachesTheUpdateQueuedBehindOneWithoutCallback()
+        {
+            ActiveSys active = Singleton<ActiveSys>.Inst;
+            bool? success = null;
+            List<ActiveGet> queue = Field<List<ActiveGet>>(active, "mActiveGetList");
+            queue.Add(new ActiveGet { UpdateId = 31 });
+            queue.Add(new ActiveGet { UpdateId = 31, CallBack = (ok, pack) => success = ok });
+            TPacket.PushByte(0);
+            TPacket.PushWord(31);
+            Answer(15, 1);
+
+            Assert.False(success);
+            Assert.DoesNotContain(queue, get => get.UpdateId == 31);
+        }
+
+        [Fact]
         public void GuildWarPushesFillThenUpdateTheRanking()
         {
             ActiveSys active = Singleton<ActiveSys>.Inst;
