@@ -161,8 +161,7 @@ public class MeritStore : IStore, IStoreSecondaryPage, IStoreDragUnitG01
             // past 65535.
             mIdx = (ushort)((count * 2) + i);
 
-            // Entries past the end of StoreList only get their icon closed; the cell's other parts
-            // are not touched here.
+            // Entries past the end of StoreList get their icon closed and their cell hidden.
             if (mIdx < Singleton<StoreSys>.Inst.StoreList.Count)
             {
                 mStoreData = Singleton<StoreSys>.Inst.StoreList[mIdx];
@@ -229,6 +228,7 @@ public class MeritStore : IStore, IStoreSecondaryPage, IStoreDragUnitG01
             else
             {
                 ItemIconManager.ProcessClose(ref Unit[i].ItemIcon);
+                Unit[i].Self.gameObject.SetActive(false);
             }
 
             // 購買按鈕設置
