@@ -305,7 +305,7 @@ public class GroceryStore : IStore, IStoreSoldOut, IStoreSecondaryPage, IStoreDr
             // This runs only for indexes of 2 or more, so the ushort never wraps below zero.
             mIdx -= 2;
             // Slots past the end of the list get their icon closed instead of goods data, and the
-            // unit's active state is left as it was.
+            // unit is hidden.
             if (mIdx < Singleton<StoreSys>.Inst.StoreList.Count) {
                 mStoreData = Singleton<StoreSys>.Inst.StoreList[mIdx];
                 Unit[i].Self.gameObject.SetActive(true);
@@ -360,6 +360,7 @@ public class GroceryStore : IStore, IStoreSoldOut, IStoreSecondaryPage, IStoreDr
             }
             else {
                 ItemIconManager.ProcessClose(ref Unit[i].ItemIcon);
+                Unit[i].Self.gameObject.SetActive(false);
             }
             // Buy and reward bindings run for every slot, including those past the end of the
             // list, and always with the shifted index.
