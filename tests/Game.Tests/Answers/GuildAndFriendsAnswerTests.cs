@@ -35,6 +35,18 @@ namespace Game.Tests.Answers
         }
 
         [Fact]
+        public void RankAnswerMakingAMemberLeaderMovesTheLeadershipToThem()
+        {
+            TPacket.PushType(new FactionMemberData { ID = 5001, Name = "Han", Rank = 3, InScene = string.Empty });
+            Answer(75, 1);
+            TPacket.PushDWord(5001);
+            TPacket.PushByte(0);          // rank 0: the leader
+            Answer(10, 18);
+
+            Assert.Equal(5001u, Singleton<FactionSys>.Inst.MyFaction.LeaderID);
+        }
+
+        [Fact]
         public void FriendListAnswerReachesFriendsAndMailThenADeleteRemovesTheFriend()
         {
             FriendsSys friends = Singleton<FriendsSys>.Inst;
