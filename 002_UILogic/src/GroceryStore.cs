@@ -56,12 +56,12 @@ public class GroceryStore : IStore, IStoreSoldOut, IStoreSecondaryPage, IStoreDr
             Singleton<StoreSys>.Inst.UI.SetMid04NpcTalk(1048, 20446);
             SetSoldOutTextToZero();
         }
-        // The bag opens only on the sell tab and only if it is not already showing. Any other case
-        // with the bag open, including the buy tab, closes it.
+        // The bag opens only on the sell tab and only if it is not already showing. On the buy tab
+        // an open bag is closed, while a sell refresh keeps an already open bag.
         if (mKindNum == StoreSys.eGroceryNum.Sold && (!MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag))) {
             Singleton<BagSys>.Inst.OpenBagUI(BagSys.eBagKind.BagStore);
         }
-        else if (MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag)) {
+        else if (mKindNum != StoreSys.eGroceryNum.Sold && MonoSingleton<UGUIManager>.Inst.IsUIVisible(EUINum.Bag)) {
             Singleton<BagSys>.Inst.BagUI.CloseUI();
         }
     }
