@@ -115,6 +115,35 @@ namespace Game.Tests.Host
         }
 
         [Fact]
+        public void MainBootsToTheLoginScreenWithAPanelMissingFromTheBundles()
+        {
+            string data = Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH");
+            string copy = Path.Combine(mPersistent, "data");
+            foreach (string f in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(copy, Path.GetRelativePath(data, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            // The battle result panel, one of the 13 LoadGameUI waits for, is not in the download.
+            File.Delete(Path.Combine(copy, "UI", "UI034.prefab"));
+            DownloadServer.Build(copy, 7001);
+            try
+            {
+                GameObject main = new GameObject("Main");
+                main.AddComponent<Main>();
+                Frames(() => MonoSingleton<UGUIManager>.Inst.IsUIVisible(101), 60);
+                Assert.Equal(EGameState.Complete, Main.GameState);
+                UnityEngine.Object.Destroy(main);
+                EngineLoop.RunFrame(0.02f);
+            }
+            finally
+            {
+                DownloadServer.Build(data, 7001);
+            }
+        }
+
+        [Fact]
         public void ASecondStartReusesTheSavedBundles()
         {
             Dictionary<string, DateTime> first = Load();
