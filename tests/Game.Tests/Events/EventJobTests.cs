@@ -1,3 +1,4 @@
+using System.Linq;
 using Game.Tests.ScreenPrefabs;
 using UnityEngine;
 using Xunit;
@@ -65,6 +66,39 @@ namespace Game.Tests.Events
             Tap("UI006/mCloseBtn");
             Tap("UI109/Buttons/CloseUI");
             Assert.False(Open(109));
+        }
+
+        [Fact]
+        public void DailyEventWithEveryBoxOpenedStillShowsThem()
+        {
+            Tap("UI002/Buttons/OpenDailyEventUI", 3);
+            Tap("UI109/Buttons/CloseUI");
+            string missions = HostRun.Replies().First(l => l.StartsWith("4-17 => ")).Substring("4-17 => ".Length);
+            sActPrizeInfo[] boxes = Singleton<GData>.Inst.GetActPrize(6).InfoAy.Take(4).ToArray();
+            bool[] opened = boxes.Select(b => Singleton<GPlayerData>.Inst.CheckFlagAy(b.PrizeFlag)).ToArray();
+            try
+            {
+                // ActPrize_C 6's four boxes all taken, and one done mission (the new-hand flag 1996)
+                // worth 200 points.
+                foreach (sActPrizeInfo box in boxes)
+                {
+                    HostRun.Push("18-2 byte:1 word:" + box.PrizeFlag);
+                }
+                HostRun.Push("4-17 byte:1 word:302 byte:2 word:0 word:0 byte:0 byte:200 byte:1 dword:1996 dword:0 dword:0 dword:0 dword:0 word:1996 byte:0 word:0 byte:0 dword:0 dword:0 dword:0 dword:0");
+                Tap("UI002/Buttons/OpenDailyEventUI", 3);
+                Assert.Equal(40u, Singleton<DailyEventSys>.Inst.DailyEventPrize[3].ActiveLimit);
+                Assert.DoesNotContain("Exception", HostRun.Printed);
+                Tap("UI109/Buttons/CloseUI");
+            }
+            finally
+            {
+                for (int i = 0; i < boxes.Length; i++)
+                {
+                    HostRun.Push("18-2 byte:" + (opened[i] ? 1 : 0) + " word:" + boxes[i].PrizeFlag);
+                }
+                HostRun.Push(missions);
+                HostRun.Frames(1);
+            }
         }
 
         [Fact]
