@@ -498,6 +498,7 @@ public class SmithyStore :
                 else
                 {
                     ItemIconManager.ProcessClose(ref Unit[i].ItemIcon);
+                    Unit[i].Self.gameObject.SetActive(false);
                 }
             }
 
