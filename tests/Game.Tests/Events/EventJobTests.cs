@@ -252,6 +252,19 @@ namespace Game.Tests.Events
             CloseDoors();
         }
 
+        [Fact]
+        public void TreasureHuntStartsFromTheSameLayoutWhenOpenedAgain()
+        {
+            OpenDoors();
+            for (int i = 0; i < 2; i++)
+            {
+                Tap("UI114/mScrollSys/List/0/mItem_1.Click", 2);
+                Assert.Equal(new Vector3(-200f, 0f, 0f), Tile(1));
+                Tap("UI111/Buttons/ClickExit");
+            }
+            CloseDoors();
+        }
+
         private static Vector3 Tile(int n)
         {
             return global::Host.Program.Find("UI111/Board/" + n).transform.localPosition;
