@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 public struct sIndexRect
 {
@@ -91,8 +92,8 @@ public class UrlText : Text, IPointerClickHandler
             ImageInfo imageInfo = new ImageInfo();
             imageInfo.VertexIndex = index * 4 + 3;
             imageInfo.SpriteName = match.Groups[1].Value;
-            imageInfo.Size = float.Parse(match.Groups[2].Value);
-            imageInfo.OffSetY = float.Parse(match.Groups[3].Value);
+            imageInfo.Size = float.Parse(match.Groups[2].Value.TrimEnd('%'), CultureInfo.InvariantCulture);
+            imageInfo.OffSetY = float.Parse(match.Groups[3].Value.TrimEnd('%'), CultureInfo.InvariantCulture);
             mImagesInfo.Add(imageInfo);
         }
     }
