@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests.Heroes
 {
     /// <summary>
-    /// Send sites that no example ran before (issue 21), as the end of Host/examples/pets.txt runs
+    /// Send sites that no example ran before, as the end of Host/examples/pets.txt runs
     /// them after the with-role login: the lost title's taking off, the team's questions and
     /// buttons. Each test starts on UI002 and closes what it opened.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests.Seams
 {
     /// <summary>
-    /// Values the build once guessed (issue 28): UI059's two lists, and the price keys the
+    /// Values the build once guessed: UI059's two lists, and the price keys the
     /// training screens ask for.
     /// </summary>
     [Collection("GSocket")]
