@@ -854,13 +854,13 @@ public partial class ActiveSys : Singleton<ActiveSys>, IWatcher<ESceneStatus>
             case 21:
             case 22:
             case 7:
-                MonoSingleton<UGUIManager>.Inst.NextPage((byte)EUI.CommonMessageUI, (int)CommonMessageType.General, (int)220139);
+                MonoSingleton<UGUIManager>.Inst.NextPage((byte)EUI.CommonMessageUI, (int)CommonMessageType.General, 220139);
                 break;
             case 12:
-                MonoSingleton<UGUIManager>.Inst.NextPage((byte)EUI.CommonMessageUI, (int)CommonMessageType.General, (int)210493);
+                MonoSingleton<UGUIManager>.Inst.NextPage((byte)EUI.CommonMessageUI, (int)CommonMessageType.General, 210493);
                 break;
             case 20:
-                MonoSingleton<UGUIManager>.Inst.NextPage((byte)EUI.CommonMessageUI, (int)CommonMessageType.General, (int)161533);
+                MonoSingleton<UGUIManager>.Inst.NextPage((byte)EUI.CommonMessageUI, (int)CommonMessageType.General, 161533);
                 break;
             case 23:
                 {
@@ -868,7 +868,7 @@ public partial class ActiveSys : Singleton<ActiveSys>, IWatcher<ESceneStatus>
                     // are read.
                     Singleton<AttackCitySys>.Inst.GetWarriorName(0);//做個預防,先取一值防到時候沒有戰士資訊
                     MonoSingleton<UGUIManager>.Inst.NextPage((byte)EUI.CommonMessageUI, (int)CommonMessageType.Param,
-                        (int)100486, 
+                        100486, 
                         Singleton<AttackCitySys>.Inst.GetWarriorName(0),
                         Singleton<AttackCitySys>.Inst.GetWarriorName(1),
                         Singleton<AttackCitySys>.Inst.GetWarriorName(2),

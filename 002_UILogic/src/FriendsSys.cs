@@ -377,11 +377,11 @@ public partial class FriendsSys : Singleton<FriendsSys>
                 friendsUI.mFrList.Sort((Friend r1, Friend r2) => {
                     byte[] r1FlagByte = BitConverter.GetBytes((short)r1.Flag);
                     BitArray r1FlagBit = new BitArray(r1FlagByte);
-                    bool r1Flag = r1FlagBit[(int)0];
+                    bool r1Flag = r1FlagBit[0];
 
                     byte[] r2FlagByte = BitConverter.GetBytes((short)r2.Flag);
                     BitArray r2FlagBit = new BitArray(r2FlagByte);
-                    bool r2Flag = r2FlagBit[(int)0];
+                    bool r2Flag = r2FlagBit[0];
 
 
                     return r1Flag.CompareTo(r2Flag);
