@@ -838,7 +838,7 @@ public partial class ArchSys : Singleton<ArchSys>
         if (success && infoAy.TryGetValue((ushort)RoleSaveKindDWord, out info))
         {
             // The dword value is compared at its full width.
-            uint temNum = (uint)info.Now;
+            uint temNum = info.Now;
 
             GetSaveCheck((ushort)RoleSaveKindDWord, temNum);
         }
