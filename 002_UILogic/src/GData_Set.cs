@@ -76,8 +76,9 @@ public partial class GData : Singleton<GData> {
 
     public static byte[] LoadByteData(string filename,bool isCompress =true) {
         RMSUnityObject RmsObj = new RMSUnityObject();
-        // The loaded object must be a TextAsset; otherwise the cast yields null and reading bytes
-        // throws.
+        // The named file is a design table under Resources/Table. The loaded object must be a
+        // TextAsset; otherwise the cast yields null and reading bytes throws.
+        RmsObj.data = Resources.Load("Table/" + filename, typeof(TextAsset));
         byte[] data = (RmsObj.data as TextAsset).bytes;
         // Decompression covers the whole buffer, offset 0 to its length. Pass false for data
         // stored raw.

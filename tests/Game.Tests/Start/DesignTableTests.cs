@@ -68,5 +68,16 @@ namespace Game.Tests.Start
             blob.CopyTo(longer, 0);
             Assert.ThrowsAny<System.Exception>(() => StructReader.ReadsMapBlockTypeArray(longer));
         }
+
+        /// <summary>
+        /// The editor's reader of the packed tables loads the table it names from Resources/Table
+        /// and unpacks it: the text table's rows read as at boot.
+        /// </summary>
+        [Fact]
+        public void EditorReaderLoadsTheNamedTable()
+        {
+            sLoadText[] rows = StructReader.ReadsLoadTextArray(GData.LoadByteData("TextData", true));
+            Assert.Contains(rows, r => r.stringID == 21477);
+        }
     }
 }
