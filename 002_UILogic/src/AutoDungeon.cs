@@ -219,6 +219,7 @@ public class AutoMaskChange : Singleton<AutoMaskChange>//自动战斗制造假�
     /// </summary>
     const double Time = 3000;
     System.Timers.Timer mTimer;
+    System.Threading.SynchronizationContext mMainThread;
     public void Open()
     {
         mTimer.Start();
@@ -253,7 +254,10 @@ public class AutoMaskChange : Singleton<AutoMaskChange>//自动战斗制造假�
         // Enabled = true starts the timer at Init, so the first tick can fire before Open is
         // called.
         mTimer.Enabled = true;
-        mTimer.Elapsed += ChangeMask;
+        // The timer ticks on a pool thread; each tick is posted to the thread that made this
+        // singleton (the main thread), since the engine's UI is touched there only.
+        mMainThread = System.Threading.SynchronizationContext.Current ?? new System.Threading.SynchronizationContext();
+        mTimer.Elapsed += (sender, e) => mMainThread.Post(state => ChangeMask(sender, e), null);
     }
     protected override void OnDestroyInst()
     {
