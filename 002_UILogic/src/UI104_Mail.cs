@@ -486,11 +486,10 @@ public class UI104_Mail : BaseUGUI
                 case EMail.System:
                     if ((ushort)(Singleton<MailSys>.Inst.mSystemList.Count + Singleton<MailSys>.Inst.mSystemItemList.Count) > 0)
                     {
-                        if (Singleton<MailSys>.Inst.mSystemList.Count + Singleton<MailSys>.Inst.mSystemItemList.Count > 0)
+                        if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mSystemItemList, index - Singleton<MailSys>.Inst.mSystemList.Count))
                         {
                             // Converts the row to an item list index, for example row 4 with 1
-                            // mSystemList entry gives item 3. If the row is smaller than the
-                            // mSystemList count, the ushort cast wraps to a large value.
+                            // mSystemList entry gives item 3.
                             ushort ItemIdx = (ushort)(index - Singleton<MailSys>.Inst.mSystemList.Count);
                             this.SetTime(Singleton<MailSys>.Inst.mSystemItemList[(int)ItemIdx].ItemData.MailDate, MailTimeStr);
                             MailTitleText.text = GText.Get(Singleton<MailSys>.Inst.mSystemItemList[(int)ItemIdx].ItemData.Msg.TitleID);
@@ -573,7 +572,7 @@ public class UI104_Mail : BaseUGUI
                 case EMail.GM:
                     if ((ushort)(Singleton<MailSys>.Inst.mGMList.Count + Singleton<MailSys>.Inst.mGmItemList.Count) > 0)
                     {
-                        if (Singleton<MailSys>.Inst.mGMList.Count + Singleton<MailSys>.Inst.mGmItemList.Count > 0)
+                        if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mGmItemList, index - Singleton<MailSys>.Inst.mGMList.Count))
                         {
                             this.SetTime(Singleton<MailSys>.Inst.mGmItemList[(int)((ushort)index - Singleton<MailSys>.Inst.mGMList.Count)].gmData.MailDate, MailTimeStr);
                             MailTitleText.text = Singleton<MailSys>.Inst.mGmItemList[(int)((ushort)index - Singleton<MailSys>.Inst.mGMList.Count)].gmData.TitleMsg;
@@ -908,11 +907,11 @@ public class UI104_Mail : BaseUGUI
                 break;
 
             case EMail.System:
-                if (this.GetMailIdx <= Singleton<MailSys>.Inst.mSystemList.Count && this.MailCount > 0u)
+                if (this.GetMailIdx < this.MailCount && this.MailCount > 0u)
                 {
-                    if (Singleton<MailSys>.Inst.mSystemList.Count > 0)
-                        Singleton<MailSys>.Inst.DeleteMailHandler(Singleton<MailSys>.Inst.mMailList[this.GetMailIdx].ID);
-                    else if (Singleton<MailSys>.Inst.mSystemList.Count > 0)
+                    if (GUtil.CheckIndex(Singleton<MailSys>.Inst.mSystemList, this.GetMailIdx))
+                        Singleton<MailSys>.Inst.DeleteMailHandler(Singleton<MailSys>.Inst.mSystemList[this.GetMailIdx].ID);
+                    else if (Singleton<MailSys>.Inst.mSystemItemList.Count > 0)
                         Singleton<MailSys>.Inst.DeleteMailHandler(Singleton<MailSys>.Inst.mSystemItemList[(ushort)this.GetMailIdx - Singleton<MailSys>.Inst.mSystemList.Count].ID);
                 }
                 else

@@ -229,6 +229,31 @@ namespace Game.Tests.People
             Close("tap UI104/Buttons/Button_CloseOnClick", 104);
         }
 
+        /// <summary>
+        /// The System tab's delete: with two item letters, the second chosen, the delete removes
+        /// that one (and not the first).
+        /// </summary>
+        [Fact]
+        public void MailDeletesTheChosenItemLetter()
+        {
+            Push("73-2 byte:0 dword:1001 dword:5011 " + DATE + " byte:0 dword:0 dword:0 dword:0 dword:0 dword:0 word:1 dword:5 word:0 dword:0 word:0 dword:0 word:0 dword:0", "push 73-2");
+            HostRun.Mark();
+            Push("73-2 byte:0 dword:1001 dword:5012 " + DATE + " byte:0 dword:0 dword:0 dword:0 dword:0 dword:0 word:1 dword:5 word:0 dword:0 word:0 dword:0 word:0 dword:0", "push 73-2");
+            HostRun.Until(() => Singleton<MailSys>.Inst.mSystemItemList.Exists(m => m.ItemData.SN == 5012), 30);
+            HostRun.Run("tap UI002/Buttons/OpenMail");
+            HostRun.Run("tap UI104/SystemSCRsys/List/1/mailItem.Button_Chapter");
+            HostRun.Run("tap UI104/Buttons/DelMailHandler");
+            HostRun.Frames(1);
+            Assert.DoesNotContain(Singleton<MailSys>.Inst.mSystemItemList, m => m.ItemData.SN == 5012);
+            Assert.Contains(Singleton<MailSys>.Inst.mSystemItemList, m => m.ItemData.SN == 5011);
+
+            HostRun.Run("tap UI104/SystemSCRsys/List/0/mailItem.Button_Chapter");
+            HostRun.Run("tap UI104/Buttons/DelMailHandler");
+            HostRun.Frames(1);
+            Assert.DoesNotContain(Singleton<MailSys>.Inst.mSystemItemList, m => m.ItemData.SN == 5011);
+            Close("tap UI104/Buttons/Button_CloseOnClick", 104);
+        }
+
         [Fact]
         public void FriendsListRefuseOwnNameAcceptAnInvitationAndRemoveAFriend()
         {
