@@ -469,8 +469,8 @@ public class CardSys : Singleton<CardSys> {
     /// </summary>
     /// <param name="ListIdx"></param>
     public void ClearEatCard(byte ListIdx) {
-        // Index 0 is never removed by this overload, and out-of-range indexes are ignored.
-        if (ListIdx > 0 && ListIdx < eatCardList.Count) {
+        // Out-of-range indexes are ignored.
+        if (ListIdx >= 0 && ListIdx < eatCardList.Count) {
             eatCardList.RemoveAt(ListIdx);
         }
     }
