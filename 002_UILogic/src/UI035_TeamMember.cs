@@ -564,14 +564,14 @@ public class UI035_TeamMember : BaseUGUI
         ShowWindows((int)WindowsType.TeamMemberInfo);
     }
     /// <summary>
-    /// type indexes the buff texts, and anything beyond their count is ignored. Every entry uses
-    /// the format text 20706, even though Init gives entries 1 and 2 their own texts.
+    /// type indexes the buff texts, and anything beyond their count is ignored. Each entry keeps
+    /// the format text Init gives it: 20706, 20691 and 20692.
     /// </summary>
     public void SetBuffInfoRate(byte type, byte value)
     {
         if(type < m_txtBuffInfo.Length)
         {
-            string str = string.Format(GText.Get(20706), value);
+            string str = string.Format(GText.Get(type == 1 ? 20691u : type == 2 ? 20692u : 20706u), value);
             m_txtBuffInfo[type].text = str;    
         }
     }
