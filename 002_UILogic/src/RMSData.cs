@@ -241,7 +241,7 @@ public class RMSData
 		WWW www = new WWW(RMSGlobal.GetServerUrl("ResourceList.txt"));
 		yield return www;
 		
-		assetInfoList = null;
+		assetInfoList = new AssetInfoList();
 		if(string.IsNullOrEmpty(www.error))
 			assetInfoList = JsonConvert.DeserializeObject<AssetInfoList>(RMSGlobal.DESdecrypt(www.text));
 		
@@ -349,7 +349,7 @@ public class RMSData
 		//讀取Server端Json
 		WWW www = new WWW(RMSGlobal.GetServerUrl("ResourceList.txt"));
 		yield return www;
-		assetInfoList = null;
+		assetInfoList = new AssetInfoList();
 		if(string.IsNullOrEmpty(www.error))
 			assetInfoList = JsonConvert.DeserializeObject<AssetInfoList>(RMSGlobal.DESdecrypt(www.text));
 		
@@ -460,7 +460,7 @@ public class RMSData
 		//讀取Server端Json
 		WWW www = new WWW(RMSGlobal.GetPatchDataUrl("PatchDataList.txt"));
 		yield return www;
-		assetInfoList = null;
+		assetInfoList = new AssetInfoList();
 		if(string.IsNullOrEmpty(www.error))
 			assetInfoList = JsonConvert.DeserializeObject<AssetInfoList>(www.text);
 		
@@ -572,7 +572,7 @@ public class RMSData
 		//讀取Server端Json
 		WWW www = new WWW(RMSGlobal.GetBasePackageUrl("BasePackageList.txt"));
 		yield return www;
-		assetInfoList = null;
+		assetInfoList = new AssetInfoList();
 		
 		if(string.IsNullOrEmpty(www.error))
 			assetInfoList = JsonConvert.DeserializeObject<AssetInfoList>(www.text);
@@ -720,9 +720,7 @@ public class RMSData
 			yield return null;
 			
 			UnityEngine.Object aObject = null;
-			AssetBundleRequest request = mUsingAssetsList[name].Asset.LoadAssetAsync(name, typeof(UnityEngine.Object));
-			yield return request;
-			aObject = request.asset;
+			aObject = Resources.Load(assetInfoList.Infos[name].Path, typeof(UnityEngine.Object));
 			
 			if(endAsyncEvent != null)
 				endAsyncEvent(name, aObject);
@@ -753,16 +751,16 @@ public class RMSData
 				break;
 				
 				case ELoadState.Loading:
-					while(!mUsingAssetsList[aAssetsName].Asset) yield return null;
+					while(mUsingAssetsList[aAssetsName].State == ELoadState.Loading) yield return null;
 				break;
 			}
 			
 			
-			AssetBundleRequest request = mUsingAssetsList[aAssetsName].Asset.LoadAssetAsync(name, typeof(UnityEngine.Object));
+			AssetBundleRequest request = mUsingAssetsList[aAssetsName].Asset ? mUsingAssetsList[aAssetsName].Asset.LoadAssetAsync(name, typeof(UnityEngine.Object)) : null;
 			yield return request;
 			
 			if(endAsyncEvent != null)
-				endAsyncEvent(name, request.asset);
+				endAsyncEvent(name, request != null ? request.asset : null);
             
             if(endload != null)
                 endload();
@@ -819,14 +817,14 @@ public class RMSData
 				break;
 				
 				case ELoadState.Loading:
-					while(!mUsingAssetsList[aAssetsName].Asset) yield return null;
+					while(mUsingAssetsList[aAssetsName].State == ELoadState.Loading) yield return null;
 				break;
 			}
 			
 			
-			AssetBundleRequest request = mUsingAssetsList[aAssetsName].Asset.LoadAssetAsync(name, typeof(UnityEngine.Object));
+			AssetBundleRequest request = mUsingAssetsList[aAssetsName].Asset ? mUsingAssetsList[aAssetsName].Asset.LoadAssetAsync(name, typeof(UnityEngine.Object)) : null;
 			yield return request;
-			resource.data = request.asset;
+			resource.data = request != null ? request.asset : null;
 			
 			//在此刪除資料
 			mWaitingAssetsList[aAssetsName] = Mathf.Max(mWaitingAssetsList[aAssetsName] - 1, 0);

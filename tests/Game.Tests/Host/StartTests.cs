@@ -54,9 +54,9 @@ namespace Game.Tests.Host
 
         /// <summary>
         /// A fresh start, as a new process has it: loads left over from other tests stop, the
-        /// resource manager and the downloader start afresh (a list as a new one has), the design
-        /// data and the screen manager are built again (the constructor also makes Main's next
-        /// start a first one; Dispose puts that and the game state back).
+        /// resource manager and the downloader start afresh (a list as a new one has, no bundle in
+        /// use), the design data and the screen manager are built again (the constructor also makes
+        /// Main's next start a first one; Dispose puts that and the game state back).
         /// </summary>
         internal static void Fresh()
         {
@@ -64,6 +64,10 @@ namespace Game.Tests.Host
             RMSGlobal.ResetRMS();
             RMS.RD.ClearLoad();
             RMS.RD.assetInfoList = new AssetInfoList();
+            foreach (string f in new[] { "mUsingAssetsList", "mWaitingAssetsList" })
+            {
+                ((System.Collections.IDictionary)typeof(RMSData).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(RMS.RD)).Clear();
+            }
             Singleton<GData>.DestroyInst();
             RMSWebLoad.ClearAll();
             Singleton<RMSWebLoad>.DestroyInst();
@@ -151,6 +155,84 @@ namespace Game.Tests.Host
             RMSGlobal.ResetRMS();
             RMS.RD.ClearLoad();
             Assert.Equal(first, Load());
+        }
+
+        [Theory]
+        [InlineData("PatchData")]
+        [InlineData("BasePackage")]
+        [InlineData("Resources")]
+        public void AListTheServerDoesNotHaveEndsTheLoadWithLoadCheckError(string list)
+        {
+            string path = list == "PatchData" ? RMSGlobal.PATCHDATA_PATH + RMSGlobal.PATCHDATA_LIST_FILENAME
+                : list == "BasePackage" ? RMSGlobal.BASEPACKAGE_PATH + RMSGlobal.BASEPACKAGE_LIST_FILENAME
+                : RMSGlobal.RESOURCES_PLATFORM_PATH + RMSGlobal.RESOURCES_LIST_FILENAME;
+            Served().Remove(path + RMSGlobal.TXT_FORMAT);
+            GameObject main = new GameObject("Main");
+            main.AddComponent<Main>();
+            Frames(() => RMS.RD.loadFinished, 60);
+            Assert.True(RMS.RD.loadFinished);
+            Assert.Equal(EVersionState.LoadCheckError, RMS.VersionState);
+            Assert.True(MonoSingleton<UGUIManager>.Inst.IsUIVisible(1));
+            UnityEngine.Object.Destroy(main);
+            EngineLoop.RunFrame(0.02f);
+        }
+
+        [Fact]
+        public void LoadAsyncFromTheResourcesFolderHandsBackTheAsset()
+        {
+            Load();
+            UnityEngine.Object loaded = null;
+            CoroutineMgr.StartCoroutineEx(RMS.LoadAsyncResource((name, obj) => loaded = obj, "AniTimeJson"));
+            Frames(() => loaded != null, 10);
+            Assert.NotNull(loaded);
+        }
+
+        [Fact]
+        public void TwoLoadAsyncOfABundleThatFailsToDownloadBothEnd()
+        {
+            Load();
+            File.Delete(Path.Combine(mPersistent, "json" + RMSGlobal.RESOURCES_EXTENSION));
+            Served().Remove(RMSGlobal.RESOURCES_PLATFORM_PATH + "json" + RMSGlobal.RESOURCES_EXTENSION);
+            Environment.SetEnvironmentVariable("UNITY_PLATFORM", "WindowsPlayer");
+            try
+            {
+                int ended = 0;
+                CoroutineMgr.StartCoroutineEx(RMS.LoadAsyncResource((name, obj) => ended++, "AniTimeJson"));
+                CoroutineMgr.StartCoroutineEx(RMS.LoadAsyncResource((name, obj) => ended++, "AniTimeJson"));
+                Frames(() => ended == 2, 10);
+                Assert.Equal(2, ended);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("UNITY_PLATFORM", null);
+            }
+        }
+
+        [Fact]
+        public void TwoLoadExOfABundleThatFailsToDownloadBothEnd()
+        {
+            Load();
+            File.Delete(Path.Combine(mPersistent, "json" + RMSGlobal.RESOURCES_EXTENSION));
+            Served().Remove(RMSGlobal.RESOURCES_PLATFORM_PATH + "json" + RMSGlobal.RESOURCES_EXTENSION);
+            Environment.SetEnvironmentVariable("UNITY_PLATFORM", "WindowsPlayer");
+            try
+            {
+                int ended = 0;
+                RMS.LoadEx<UnityEngine.Object>("AniTimeJson", obj => ended++);
+                RMS.LoadEx<UnityEngine.Object>("AniTimeJson", obj => ended++);
+                Frames(() => ended == 2, 10);
+                Assert.Equal(2, ended);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("UNITY_PLATFORM", null);
+            }
+        }
+
+        /// <summary>The download server's files by path, to take one away or change it.</summary>
+        private static Dictionary<string, byte[]> Served()
+        {
+            return (Dictionary<string, byte[]>)typeof(DownloadServer).GetField("mFiles", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 
         /// <summary>The version check and the resource manager's load, as the boot runs them; the bundles saved, with their times.</summary>
