@@ -329,12 +329,12 @@ public class RMSWebLoad : Singleton<RMSWebLoad>
         {
             RequestState reqinfo = (RequestState)asyncResult.AsyncState;
             int read = reqinfo.mResponseStream.EndRead(asyncResult);
+            if (reqinfo.mSaveStream == null)
+            {
+                reqinfo.mSaveStream = new FileStream(reqinfo.mSavePath, FileMode.Create);
+            }
             if (read > 0)
             {
-                if (reqinfo.mSaveStream == null)
-                {
-                    reqinfo.mSaveStream = new FileStream(reqinfo.mSavePath, FileMode.Create);
-                }
                 mLoadingSize += read;
                 reqinfo.mSaveStream.Write(reqinfo.mBufferRead, 0, read);
                 reqinfo.mResponseStream.BeginRead(reqinfo.mBufferRead, 0, BUFFER_SIZE, new AsyncCallback(ReadCallBack), reqinfo);

@@ -178,6 +178,13 @@ namespace Game.Tests.Host
         }
 
         [Fact]
+        public void ABundleWithAnEmptyBodyEndsTheLoad()
+        {
+            Served()[RMSGlobal.RESOURCES_PLATFORM_PATH + "json" + RMSGlobal.RESOURCES_EXTENSION] = new byte[0];
+            Load();
+        }
+
+        [Fact]
         public void LoadAsyncFromTheResourcesFolderHandsBackTheAsset()
         {
             Load();
