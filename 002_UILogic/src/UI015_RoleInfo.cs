@@ -526,7 +526,7 @@ public class UI015_RoleInfo : BaseUGUI
             moneyOri = moneyTemp;
             for (int j = 0; j < tempMan.SkillAy.Length; j++)
             {
-                upLimit = (tempMan.SkillAy[j].Lv + mSkillUpTempAy[j] + i) * 350;
+                upLimit = (tempMan.SkillAy[j].Lv + mSkillUpTempAy[j]) * 350;
                 if (moneyOri < upLimit)
                 {
                     if (moneyTemp == Singleton<GPlayerData>.Inst.Money)
@@ -541,7 +541,7 @@ public class UI015_RoleInfo : BaseUGUI
             //技能一起升
             for (int j = 0; j < tempMan.SkillAy.Length; j++)
             {
-                upLimit = (tempMan.SkillAy[j].Lv + mSkillUpTempAy[j] + i) * 350;
+                upLimit = (tempMan.SkillAy[j].Lv + mSkillUpTempAy[j]) * 350;
                 moneyTemp -= (uint)upLimit;
                 ++mSkillUpTempAy[j];
             }
@@ -1735,7 +1735,7 @@ public class UI015_RoleInfo : BaseUGUI
         //--------------------------一口氣升後扣掉
         for (int i = 0; i < mSkillUpTempAy.Length; i++)
         {
-            man.SkillAy[Singleton<WarriorSys>.Inst.NowUpSkillIdx].Lv += mSkillUpTempAy[i];
+            man.SkillAy[i].Lv += mSkillUpTempAy[i];
         }
         //---------------------------------
         Singleton<GPlayerData>.Inst.ResetCountInfo(mNowManIdx, man, ref warData);
@@ -2050,7 +2050,7 @@ public class UI015_RoleInfo : BaseUGUI
         mScrollSys.MoveToSomeOneForOneUnit(Singleton<WarriorSys>.Inst.GetIdxByWarIdx(mNowManIdx));
         mScrollSys.RefreshData();
         mNowPage = mPageJump;
-        mTagGroup.OnTabBtnClickEvent(0);
+        mTagGroup.OnTabBtnClickEvent(mPageJump);
         SetRightData();
         ResetValuePanelPos();
         UpdateTexture();

@@ -520,5 +520,23 @@ namespace Game.Tests.Heroes
             HostRun.Shows("UI015/mPlayerMoney \"2300\"");
             HostRun.Run("tap UI015/Buttons/CloseUI");
         }
+
+        /// <summary>
+        /// With warrior 3 at level 12 and his skills at 9 (30000 money), each skill is raised three
+        /// levels, each level once at its own price: (9 + 10 + 11) × 350 a skill, 21000 in all.
+        /// </summary>
+        [Fact]
+        public void AQuickLevelUpOfSkillsSeveralLevelsBelowTheWarriorPaysEachLevelOnce()
+        {
+            QuickLevelUp(HostRun.Role().Replace(" dword:1000 dword:50 ", " dword:30000 dword:50 ").Replace(
+                " byte:1 hex:030000010500000000000100000000000000000000000000f3250100f0250100",
+                " byte:1 hex:030000010c0000000000010000000000f3250900f02509000000000000000000"), 12);
+            HostRun.Shows("UI001/m_txtInquiryInfo \"Raise the warrior and skills to Lv.12 for 0 exp and 21000 money?\"");
+            HostRun.Run("tap UI001/Inquiry/btnInquiryConfirm");
+            HostRun.Until(() => HostRun.Printed.Contains("game: <- 4-22 (4 bytes): 01 01 03 00"), 20);
+            Assert.Contains("game: <- 4-22 (4 bytes): 01 00 03 00", HostRun.Printed);
+            HostRun.Shows("UI015/mPlayerMoney \"9000\"");
+            HostRun.Run("tap UI015/Buttons/CloseUI");
+        }
     }
 }
