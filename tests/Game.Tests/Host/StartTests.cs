@@ -194,8 +194,11 @@ namespace Game.Tests.Host
             Assert.NotNull(loaded);
         }
 
-        [Fact]
-        public void TwoLoadAsyncOfABundleThatFailsToDownloadBothEnd()
+        /// <summary>Two loads of one asset whose bundle fails to download, through LoadAsync and through LoadResource (LoadEx).</summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void TwoLoadsOfABundleThatFailsToDownloadBothEnd(bool async)
         {
             Load();
             File.Delete(Path.Combine(mPersistent, "json" + RMSGlobal.RESOURCES_EXTENSION));
@@ -204,29 +207,13 @@ namespace Game.Tests.Host
             try
             {
                 int ended = 0;
-                CoroutineMgr.StartCoroutineEx(RMS.LoadAsyncResource((name, obj) => ended++, "AniTimeJson"));
-                CoroutineMgr.StartCoroutineEx(RMS.LoadAsyncResource((name, obj) => ended++, "AniTimeJson"));
-                Frames(() => ended == 2, 10);
-                Assert.Equal(2, ended);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("UNITY_PLATFORM", null);
-            }
-        }
-
-        [Fact]
-        public void TwoLoadExOfABundleThatFailsToDownloadBothEnd()
-        {
-            Load();
-            File.Delete(Path.Combine(mPersistent, "json" + RMSGlobal.RESOURCES_EXTENSION));
-            Served().Remove(RMSGlobal.RESOURCES_PLATFORM_PATH + "json" + RMSGlobal.RESOURCES_EXTENSION);
-            Environment.SetEnvironmentVariable("UNITY_PLATFORM", "WindowsPlayer");
-            try
-            {
-                int ended = 0;
-                RMS.LoadEx<UnityEngine.Object>("AniTimeJson", obj => ended++);
-                RMS.LoadEx<UnityEngine.Object>("AniTimeJson", obj => ended++);
+                for (int i = 0; i < 2; i++)
+                {
+                    if (async)
+                        CoroutineMgr.StartCoroutineEx(RMS.LoadAsyncResource((name, obj) => ended++, "AniTimeJson"));
+                    else
+                        RMS.LoadEx<UnityEngine.Object>("AniTimeJson", obj => ended++);
+                }
                 Frames(() => ended == 2, 10);
                 Assert.Equal(2, ended);
             }
